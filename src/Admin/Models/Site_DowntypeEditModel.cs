@@ -1,0 +1,62 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
+using Microsoft.AspNetCore.Mvc;
+
+namespace Ralvovo.Web.Admin.Models
+{
+    /// <summary>
+    /// Site_Downtype 视图模型
+    /// </summary>
+    public class Site_DowntypeEditModel
+    {
+        /// <summary>
+        /// 类型ID
+        /// </summary>
+        public int Id { get; set; }
+
+        /// <summary>
+        /// 标题
+        /// </summary>
+        [DisplayName("标题")]
+        [Required(ErrorMessage = "标题不能为空")]
+        [StringLength(100, ErrorMessage = "标题过长！输入最大长度为120")]
+        public string Name { get; set; }
+
+        /// <summary>
+        /// 列表图片
+        /// </summary>
+        public string Listimg { get; set; }
+
+        /// <summary>
+        /// 说明
+        /// </summary>
+        [DisplayName("说明")]
+        [Required(ErrorMessage = "说明不能为空")]
+        [StringLength(100, ErrorMessage = "说明过长！输入最大长度为2147483647")]
+        public string Introduce { get; set; }
+
+        /// <summary>
+        /// 父类ID
+        /// </summary>
+        public int Fatherid { get; set; }
+
+        /// <summary>
+        /// 排序
+        /// </summary>
+        [Range(-1, int.MaxValue, ErrorMessage = "请选择排序")]
+        [DisplayName("排序")]
+        public int Sort { get; set; }
+
+        /// <summary>
+        /// 语言
+        /// </summary>
+        public int Language { get; set; }
+
+        /// <summary>
+        /// 是否锁定0否1是
+        /// </summary>
+        public int Islock { get; set; }
+
+    }
+}
