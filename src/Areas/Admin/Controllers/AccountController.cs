@@ -52,12 +52,12 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (WebHelper.IsGet())
             {
-                LoginModel model = new LoginModel();
-                model.ReturnUrl = returnUrl;
-                model.ShadowName = WorkContext.ShopConfig.ShadowName;
-                model.IsRemember = WorkContext.ShopConfig.IsRemember == 1;
-                model.IsVerifyCode = CommonHelper.IsInArray(this.WorkContext.PageKey, WorkContext.ShopConfig.VerifyPages);
-                return View(model);
+                LoginModel loginModel = new LoginModel();
+                loginModel.ReturnUrl = returnUrl;
+                loginModel.ShadowName = WorkContext.ShopConfig.ShadowName;
+                loginModel.IsRemember = WorkContext.ShopConfig.IsRemember == 1;
+                loginModel.IsVerifyCode = CommonHelper.IsInArray(this.WorkContext.PageKey, WorkContext.ShopConfig.VerifyPages);
+                return View(loginModel);
             }
 
             string accountName = WebHelper.GetFormString(WorkContext.ShopConfig.ShadowName);
@@ -144,7 +144,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     }
                     else if (model.userrid == 1)
                     {
-                        if (model.liftbantime > DateTime.Now)
+                        if (model.liftbantime < DateTime.Now)
                         {
                             Sys_UserranksInfo urinfo = Sys_Userranks.GetUserRankByCredits(model.paycredits);
                             Sys_Users.UpdateUserRankByUid(model.uid, urinfo.id);

@@ -1,0 +1,165 @@
+-- The database: one table per service, then the seed rows. Run once when the database file is created.
+
+create table if not exists sys_users (
+  uid INTEGER primary key,
+  username TEXT not null default '',
+  email TEXT not null default '',
+  mobile TEXT not null default '',
+  password TEXT not null default '',
+  userrid INT not null default 0,
+  admingid INT not null default 0,
+  nickname TEXT not null default '',
+  avatar TEXT not null default '',
+  paycredits INT not null default 0,
+  rankcredits INT not null default 0,
+  verifyemail INT not null default 0,
+  verifymobile INT not null default 0,
+  liftbantime DATETIME not null default '1970-01-01 00:00:00',
+  salt TEXT not null default '',
+  actions TEXT not null default '',
+  money DECIMAL not null default 0,
+  virtualmoney DECIMAL not null default 0,
+  role INT not null default 0,
+  islogin INT not null default 0,
+  identitys TEXT not null default '',
+  companyid BIGINT not null default 0,
+  departmentid BIGINT not null default 0,
+  positionid BIGINT not null default 0
+);
+
+create table if not exists sys_userdetails (
+  uid INTEGER primary key,
+  lastvisittime DATETIME not null default '1970-01-01 00:00:00',
+  lastvisitip TEXT not null default '',
+  lastvisitrgid INT not null default 0,
+  registertime DATETIME not null default '1970-01-01 00:00:00',
+  registerip TEXT not null default '',
+  registerrgid INT not null default 0,
+  gender INT not null default 0,
+  realname TEXT not null default '',
+  bday DATETIME not null default '1970-01-01 00:00:00',
+  idcard TEXT not null default '',
+  regionid INT not null default 0,
+  address TEXT not null default '',
+  bio TEXT not null default ''
+);
+
+create table if not exists sys_userranks (
+  id INTEGER primary key,
+  system INT not null default 0,
+  title TEXT not null default '',
+  subtitle TEXT not null default '',
+  avatar TEXT not null default '',
+  creditslower INT not null default 0,
+  creditsupper INT not null default 0,
+  limitdays INT not null default 0,
+  moneylower DECIMAL not null default 0,
+  moneysupper DECIMAL not null default 0,
+  moneybuy DECIMAL not null default 0,
+  creditsbuy DECIMAL not null default 0
+);
+
+create table if not exists user_loginfaillogs (
+  id INTEGER primary key,
+  loginip TEXT not null default '',
+  failtimes INT not null default 0,
+  lastlogintime DATETIME not null default '1970-01-01 00:00:00'
+);
+
+create table if not exists sys_onlineusers (
+  olid INTEGER primary key,
+  uid BIGINT not null default 0,
+  sid TEXT not null default '',
+  nickname TEXT not null default '',
+  ip TEXT not null default '',
+  regionid INT not null default 0,
+  updatetime DATETIME not null default '1970-01-01 00:00:00'
+);
+
+create table if not exists sys_admingroups (
+  admingid INTEGER primary key,
+  title TEXT not null default '',
+  actionlist TEXT not null default ''
+);
+
+create table if not exists sys_adminactions (
+  adminaid INTEGER primary key,
+  parentid BIGINT not null default 0,
+  title TEXT not null default '',
+  area TEXT not null default '',
+  controller TEXT not null default '',
+  action TEXT not null default '',
+  displayorder INT not null default 0,
+  grade INT not null default 0,
+  type INT not null default 0
+);
+
+create table if not exists sys_adminroleaction (
+  id INTEGER primary key,
+  roleid BIGINT not null default 0,
+  actionid BIGINT not null default 0,
+  actionvalue TEXT not null default '',
+  sort INT not null default 0,
+  adduid BIGINT not null default 0,
+  addtime DATETIME not null default '1970-01-01 00:00:00'
+);
+
+create table if not exists sys_adminroleuser (
+  id INTEGER primary key,
+  uid BIGINT not null default 0,
+  roleid BIGINT not null default 0,
+  sort INT not null default 0,
+  adduid BIGINT not null default 0,
+  addtime DATETIME not null default '1970-01-01 00:00:00'
+);
+
+create table if not exists sys_adminoperatelogs (
+  id INTEGER primary key,
+  uid BIGINT not null default 0,
+  nickname TEXT not null default '',
+  admingid INT not null default 0,
+  operation TEXT not null default '',
+  description TEXT not null default '',
+  ip TEXT not null default '',
+  operatetime DATETIME not null default '1970-01-01 00:00:00'
+);
+
+create table if not exists sys_menu (
+  id INTEGER primary key,
+  fatherid BIGINT not null default 0,
+  name TEXT not null default '',
+  adress TEXT not null default '',
+  stylevalue TEXT not null default '',
+  actionvalue TEXT not null default '',
+  levelcount INT not null default 0,
+  sort INT not null default 0,
+  type INT not null default 0,
+  islock INT not null default 0,
+  iscurrency INT not null default 0,
+  isshow INT not null default 1
+);
+
+-- Seed: the super administrator (admin / admin123), the admin groups, the default ranks.
+insert into sys_users(uid,username,email,mobile,password,userrid,admingid,nickname,salt) values
+  (1,'admin','admin@example.com','13800000000','dd31ec57886751c5674ee77c2f10f443',2,2,'超级管理员','a1b2c3');
+insert into sys_userdetails(uid,registertime,realname) values (1,'2026-01-01 00:00:00','超级管理员');
+
+insert into sys_admingroups(admingid,title,actionlist) values (1,'管理员',''),(2,'超级管理员','');
+
+insert into sys_userranks(id,system,title,creditslower,creditsupper) values
+  (1,1,'禁止访问',0,0),
+  (2,1,'游客',0,0),
+  (3,0,'普通会员',0,1000),
+  (4,0,'高级会员',1000,100000000);
+
+-- Seed: the admin shell's actions and menu.
+insert into sys_adminactions(adminaid,parentid,title,area,controller,action,displayorder,grade,type) values
+  (1,0,'后台首页','','','',1,1,0),
+  (2,1,'后台框架','admin','home','index',1,2,1),
+  (3,1,'后台主页','admin','home','main',2,2,1),
+  (4,1,'运行信息','admin','home','shopruninfo',3,2,1);
+
+insert into sys_menu(id,fatherid,name,adress,levelcount,sort) values
+  (1,0,'系统首页','',0,1),
+  (2,1,'后台主页','/admin/home/main',1,1),
+  (3,1,'运行信息','/admin/home/shopruninfo',1,2);

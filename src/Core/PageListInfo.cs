@@ -1,0 +1,50 @@
+using System.Collections;
+using System.Data;
+
+namespace Ralvovo.Core
+{
+    /// <summary>
+    /// A list page request (index from 1, size, filters in whereKey, pageSource naming the list) and its result.
+    /// </summary>
+    public class PageListInfo
+    {
+        public int pageIndex { get; set; } = 1;
+
+        public int pageSize { get; set; } = 20;
+
+        public Hashtable whereKey { get; set; } = new Hashtable();
+
+        public string pageSource { get; set; } = "";
+
+        public int ret_AllCount { get; set; }
+
+        public DataTable ret_Table { get; set; }
+
+        /// <summary>
+        /// The whereKey value as text, "" when absent.
+        /// </summary>
+        public string Key(string name) => whereKey[name]?.ToString() ?? "";
+    }
+
+    /// <summary>
+    /// The pager of a list view.
+    /// </summary>
+    public class PageModel
+    {
+        public PageModel(int pageSize, int pageNumber, int totalCount)
+        {
+            PageSize = pageSize < 1 ? 15 : pageSize;
+            TotalCount = totalCount < 0 ? 0 : totalCount;
+            TotalPages = Math.Max(1, (TotalCount + PageSize - 1) / PageSize);
+            PageNumber = pageNumber < 1 ? 1 : Math.Min(pageNumber, TotalPages);
+        }
+
+        public int PageSize { get; set; }
+
+        public int PageNumber { get; set; }
+
+        public int TotalCount { get; set; }
+
+        public int TotalPages { get; set; }
+    }
+}

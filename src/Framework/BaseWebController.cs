@@ -1,0 +1,125 @@
+using System.Text;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.Filters;
+using Newtonsoft.Json;
+using Ralvovo.Core;
+using Ralvovo.Model;
+using Ralvovo.Services;
+
+namespace Ralvovo.Web.Framework
+{
+    /// <summary>
+    /// The base of every controller: builds the WorkContext of each request and gives the reply helpers.
+    /// </summary>
+    public class BaseWebController : Controller
+    {
+        public WorkContext WorkContext { get; private set; } = new WorkContext();
+
+        protected virtual Sys_Config_PlatformCode Platform => Sys_Config_PlatformCode.PC;
+
+        public override void OnActionExecuting(ActionExecutingContext context)
+        {
+            var wc = WorkContext;
+            wc.ShopConfig = ConfigHelper.GetSystemConfigInfo();
+            wc.IP = WebHelper.GetIP();
+            wc.PlatformCode = (int)Platform;
+            wc.Sid = Sys_Users.GetSidCookie();
+            if (string.IsNullOrEmpty(wc.Sid))
+            {
+                wc.Sid = Sessions.GenerateSid();
+                Sys_Users.SetSidCookie(wc.Sid);
+            }
+            var routes = RouteData.Values;
+            wc.PageKey = string.Join("/", new[] { routes["area"], routes["controller"], routes["action"] }.Select(x => x?.ToString()).Where(x => !string.IsNullOrEmpty(x))).ToLower();
+            wc.RequestParameters = Request.QueryString.Value + (Request.HasFormContentType ? "&" + string.Join("&", Request.Form.Select(x => x.Key + "=" + x.Value)) : "");
+
+            var (uid, password) = Sys_Users.GetUserCookie();
+            var user = uid > 0 ? Sys_Users.GetByUid(uid) : null;
+            if (user != null && user.password == password)
+            {
+                wc.Uid = user.uid;
+                wc.Sys_UsersInfo = user;
+                wc.UserName = user.username;
+                wc.NickName = user.nickname;
+                wc.UserEmail = user.email;
+                wc.UserMobile = user.mobile;
+                wc.AdminGid = user.admingid;
+            }
+            Sys_Onlineusers.Update(wc.Sid, wc.Uid, wc.NickName, wc.IP, wc.RegionId);
+            base.OnActionExecuting(context);
+        }
+
+        protected ContentResult JsonContent(object value) => Content(JsonConvert.SerializeObject(value), "application/json", Encoding.UTF8);
+
+        /// <summary>
+        /// A message page with a link back to backUrl (an address, or an action of this controller); on an AJAX request, {msg, url} as JSON.
+        /// </summary>
+        [NonAction]
+        public ActionResult PromptView(string backUrl, string message, bool isAutoBack = true)
+        {
+            if (!string.IsNullOrEmpty(backUrl) && !backUrl.StartsWith("/") && !backUrl.Contains("://"))
+                backUrl = Url.Action(backUrl.Split('?')[0]) + (backUrl.Contains('?') ? backUrl.Substring(backUrl.IndexOf('?')) : "");
+            if (WebHelper.IsAjax())
+                return JsonContent(new { msg = message, url = backUrl });
+            ViewData["backUrl"] = backUrl;
+            ViewData["isAutoBack"] = isAutoBack;
+            return View("PromptView", message);
+        }
+
+        [NonAction]
+        public ActionResult PromptView(string message)
+        {
+            return PromptView(Request.Headers.Referer.ToString(), message, false);
+        }
+
+        /// <summary>
+        /// The reply of an AJAX action: {statusCode, msg}.
+        /// </summary>
+        [NonAction]
+        public ActionResult PromptView(string message, int statusCode)
+        {
+            return JsonContent(new { statusCode, msg = message });
+        }
+
+        /// <summary>
+        /// {"state":state,"content":content}; content goes in as it is when it is already JSON.
+        /// </summary>
+        [NonAction]
+        public ActionResult AjaxResult(string state, string content, bool contentIsJson = false)
+        {
+            return Content("{\"state\":" + JsonConvert.ToString(state) + ",\"content\":" + (contentIsJson ? content : JsonConvert.ToString(content)) + "}", "application/json", Encoding.UTF8);
+        }
+
+        /// <summary>
+        /// A whole number from the route, or else the query.
+        /// </summary>
+        [NonAction]
+        public int GetRouteInt(string key, int defaultValue = 0)
+        {
+            var value = RouteData.Values[key]?.ToString() ?? Request.Query[key].ToString();
+            return TypeHelper.StringToInt(value, defaultValue);
+        }
+
+        /// <summary>
+        /// Sets the view data that add forms share: the address to go back to.
+        /// </summary>
+        [NonAction]
+        public void Load()
+        {
+            ViewData["referer"] = GetAdminRefererCookie();
+        }
+
+        [NonAction]
+        public void SetAdminRefererCookie(string url)
+        {
+            Response.Cookies.Append("ralvovo_adminreferer", url ?? "", new Microsoft.AspNetCore.Http.CookieOptions { Path = "/" });
+        }
+
+        [NonAction]
+        public string GetAdminRefererCookie()
+        {
+            string url = Request.Cookies["ralvovo_adminreferer"];
+            return string.IsNullOrEmpty(url) ? "/admin/home/main" : url;
+        }
+    }
+}
