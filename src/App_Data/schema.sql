@@ -163,3 +163,31 @@ insert into sys_menu(id,fatherid,name,adress,levelcount,sort) values
   (1,0,'系统首页','',0,1),
   (2,1,'后台主页','/admin/home/main',1,1),
   (3,1,'运行信息','/admin/home/shopruninfo',1,2);
+
+-- Regions: provinces, cities and counties.
+create table if not exists sys_regions (
+  regionid INTEGER primary key,
+  parentid INT not null default 0,
+  layer INT not null default 0,
+  name TEXT not null default '',
+  provinceid INT not null default 0,
+  cityid INT not null default 0
+);
+
+insert into sys_regions(regionid,parentid,layer,name,provinceid,cityid) values
+  (110000,0,1,'北京市',0,0),
+  (110100,110000,2,'北京市',110000,0),
+  (110101,110100,3,'东城区',110000,110100),
+  (110102,110100,3,'西城区',110000,110100),
+  (110105,110100,3,'朝阳区',110000,110100),
+  (310000,0,1,'上海市',0,0),
+  (310100,310000,2,'上海市',310000,0),
+  (310101,310100,3,'黄浦区',310000,310100),
+  (310104,310100,3,'徐汇区',310000,310100),
+  (440000,0,1,'广东省',0,0),
+  (440100,440000,2,'广州市',440000,0),
+  (440103,440100,3,'荔湾区',440000,440100),
+  (440106,440100,3,'天河区',440000,440100),
+  (440300,440000,2,'深圳市',440000,0),
+  (440304,440300,3,'福田区',440000,440300),
+  (440305,440300,3,'南山区',440000,440300);
