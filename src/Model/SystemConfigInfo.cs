@@ -20,5 +20,6 @@ namespace Ralvovo.Model
         public int IsRemember { get; set; } = 1;
         public int LoginFailTimes { get; set; } = 5;
         public int OnlineUserExpire { get; set; } = 20;
+        public string RandomLibrary { get; set; } = "0123456789abcdefghijkmnpqrstuvwxyz";
     }
 }
