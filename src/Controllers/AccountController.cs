@@ -371,7 +371,7 @@ namespace Ralvovo.Web.Controllers
                         {
                             return Content("{\"statusCode\":100002051,\"msg\":\"验证码不能为空\"}");
                         }
-                        if (verifyCode.ToLower() != Services.Sessions.GetValueString(this.WorkContext.Sid, "verifyCode"))
+                        if (verifyCode.ToLower() != Core.Sessions.GetValueString(this.WorkContext.Sid, "verifyImageValue"))
                         {
                             return Content("{\"statusCode\":100002052,\"msg\":\"验证码不正确\"}");
                         }
@@ -687,7 +687,7 @@ namespace Ralvovo.Web.Controllers
                     {
                         return Content("{\"statusCode\":100002051,\"msg\":\"验证码不能为空\"}");
                     }
-                    if (verifyCode.ToLower() != Services.Sessions.GetValueString(this.WorkContext.Sid, "verifyCode"))
+                    if (verifyCode.ToLower() != Core.Sessions.GetValueString(this.WorkContext.Sid, "verifyImageValue"))
                     {
                         return Content("{\"statusCode\":100002052,\"msg\":\"验证码不正确\"}");
                     }
@@ -781,7 +781,7 @@ namespace Ralvovo.Web.Controllers
                 uinfo.bio = WebHelper.HtmlEncode(WebHelper.GetFormString("bio"));
                 uinfo.uid = RandomHelper.GetId();
                 bool blres = Sys_Users.Insert(uinfo);
-                if (blres)
+                if (!blres)
                 {
                     return base.AjaxResult("exception", "创建用户失败,请联系管理员");
                 }
@@ -1001,7 +1001,7 @@ namespace Ralvovo.Web.Controllers
                     {
                         return Content("{\"statusCode\":100002051,\"msg\":\"验证码不能为空\"}");
                     }
-                    if (verifyCode.ToLower() != Services.Sessions.GetValueString(this.WorkContext.Sid, "verifyCode"))
+                    if (verifyCode.ToLower() != Core.Sessions.GetValueString(this.WorkContext.Sid, "verifyImageValue"))
                     {
                         return Content("{\"statusCode\":100002052,\"msg\":\"验证码不正确\"}");
                     }
@@ -1095,7 +1095,7 @@ namespace Ralvovo.Web.Controllers
                 uinfo.bio = WebHelper.HtmlEncode(WebHelper.GetFormString("bio"));
                 uinfo.uid = RandomHelper.GetId();
                 bool blres = Sys_Users.Insert(uinfo);
-                if (blres)
+                if (!blres)
                 {
                     return base.AjaxResult("exception", "创建用户失败,请联系管理员");
                 }
@@ -1154,7 +1154,7 @@ namespace Ralvovo.Web.Controllers
                 {
                     valid.AppendFormat("{0}\"key\":\"{1}\",\"msg\":\"{2}\"{3},", "{", "verifyCode", "验证码不能为空", "}");
                 }
-                else if (verifyCode.ToLower() != Services.Sessions.GetValueString(this.WorkContext.Sid, "verifyCode"))
+                else if (verifyCode.ToLower() != Core.Sessions.GetValueString(this.WorkContext.Sid, "verifyImageValue"))
                 {
                     valid.AppendFormat("{0}\"key\":\"{1}\",\"msg\":\"{2}\"{3},", "{", "verifyCode", "验证码不正确", "}");
                 }
@@ -1244,7 +1244,7 @@ namespace Ralvovo.Web.Controllers
                 return AjaxResult("nocanfind", "由于您没有设置手机，所以不能通过手机找回此账号的密码");
             }
             string verifyCode = Randoms.CreateRandomValue(6);
-            Ralvovo.Services.Sessions.SetItem(this.WorkContext.Sid, "findPwdMoibleCode", verifyCode);
+            Ralvovo.Core.Sessions.SetItem(this.WorkContext.Sid, "findPwdMoibleCode", verifyCode);
             return AjaxResult("success", "验证码已发送,请查收");
         }
 
@@ -1267,7 +1267,7 @@ namespace Ralvovo.Web.Controllers
                 return AjaxResult("emptymobilecode", "手机验证码不能为空");
             }
 
-            if (Services.Sessions.GetValueString(this.WorkContext.Sid, "findPwdMoibleCode") != mobileCode)
+            if (Core.Sessions.GetValueString(this.WorkContext.Sid, "findPwdMoibleCode") != mobileCode)
             {
                 return AjaxResult("wrongmobilecode", "手机验证码不正确");
             }

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+
+namespace Ralvovo.Web.Models
+{
+    /// <summary>
+    /// The public login page.
+    /// </summary>
+    public class AccountLoginModel
+    {
+        public string ReturnUrl { get; set; } = "";
+        public string ShadowName { get; set; } = "";
+        public bool IsRemember { get; set; }
+        public bool IsVerifyCode { get; set; }
+        public List<string> OAuthPluginList { get; set; } = new List<string>();
+    }
+
+    /// <summary>
+    /// The public registration page.
+    /// </summary>
+    public class AccountRegisterModel
+    {
+        public string ReturnUrl { get; set; } = "";
+        public string ShadowName { get; set; } = "";
+        public bool IsVerifyCode { get; set; }
+    }
+
+    /// <summary>
+    /// The public login's JSON reply: {statusCode, msg}, as every other reply of the Account pages.
+    /// </summary>
+    public class c<T0, T1>
+    {
+        public c(T0 code, T1 msg)
+        {
+            statusCode = code;
+            this.msg = msg;
+        }
+
+        public T0 statusCode { get; set; }
+        public T1 msg { get; set; }
+    }
+}
