@@ -109,7 +109,7 @@ namespace Ralvovo.Web.Controllers
                 PageListInfo pageListInfo = new PageListInfo();
                 pageListInfo.pageIndex = WebHelper.GetQueryInt("pageIndex", 1);
                 pageListInfo.pageSize = WebHelper.GetQueryInt("pageSize", 10);
-                pageListInfo.whereKey["keyword"] = ViewBag.keyword;
+                pageListInfo.whereKey["keyword"] = WebHelper.GetQueryString("keyword");
                 pageListInfo.whereKey["chapterid"] = chapterid;
 
                 pageListInfo = School_Coursecomment.GetPageList(pageListInfo);

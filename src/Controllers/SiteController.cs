@@ -41,7 +41,7 @@ namespace Ralvovo.Web.Controllers
             // This is built after GetPageList so the pager sees the real total count.
             var aPage = new PageModel(page.pageSize, page.pageIndex, page.ret_AllCount);
             aPage.Page_version = 1;
-            aPage.Page_url = Url.Action("NewList", "cn", new { page = type_id });
+            aPage.Page_url = Url.Action("NewList", "Site", new { type = type_id });
             ViewData["pageLinkUrl"] = aPage;
             ViewData["newsTypeId"] = type_id;
             return View();
@@ -138,14 +138,14 @@ namespace Ralvovo.Web.Controllers
             page.sort = " sort asc, ";
             if (type_id > 0)
             {
-                page.where = "  and type_id=" + type_id.ToString();
+                page.where += "  and type_id=" + type_id.ToString();
 
             }
             page = Site_Download.GetPageList(page);
             ViewData["pageListInfo"] = page;
             var aPage = new PageModel(page.pageSize, page.pageIndex, page.ret_AllCount);
             aPage.Page_version = 1;
-            aPage.Page_url = Url.Action("download", "cn", new { page = type_id });
+            aPage.Page_url = Url.Action("DownloadList", "Site", new { type = type_id });
             ViewData["pageLinkUrl"] = aPage;
             return View();
         }
@@ -171,7 +171,7 @@ namespace Ralvovo.Web.Controllers
             ViewData["code"] = code;
             var aPage = new PageModel(page.pageSize, page.pageIndex, page.ret_AllCount);
             aPage.Page_version = 1;
-            aPage.Page_url = Url.Action("TechnologyList", "cn", new { page = code });
+            aPage.Page_url = Url.Action("InfoList", "Site", new { code = code });
             ViewData["pageLinkUrl"] = aPage;
             return View();
         }

@@ -24,6 +24,16 @@ namespace Ralvovo.Core
         /// The whereKey value as text, "" when absent.
         /// </summary>
         public string Key(string name) => whereKey[name]?.ToString() ?? "";
+
+        /// <summary>
+        /// A given SQL fragment starting with " and …", appended to the list's own filter (public site lists).
+        /// </summary>
+        public string where { get; set; } = "";
+
+        /// <summary>
+        /// A given order fragment ending with ", ", put before the list's own order key.
+        /// </summary>
+        public string sort { get; set; } = "";
     }
 
     /// <summary>
@@ -46,5 +56,12 @@ namespace Ralvovo.Core
         public int TotalCount { get; set; }
 
         public int TotalPages { get; set; }
+
+        public int Page_version { get; set; }
+
+        /// <summary>
+        /// The list's address; the pager adds page=N to it.
+        /// </summary>
+        public string Page_url { get; set; } = "";
     }
 }
