@@ -70,5 +70,21 @@ namespace Ralvovo.Services
             Sessions.Remove(sid);
             Sys_Onlineusers.DeleteBySid(sid);
         }
+
+        /// <summary>
+        /// The uid of the account with this user name, email or mobile; 0 when there is none.
+        /// </summary>
+        public static long GetUidByAccountName(string accountName) =>
+            Convert.ToInt64(DbHelper.Scalar("select uid from sys_users where username=@p0 or email=@p0 or mobile=@p0 order by uid limit 1", accountName ?? "") ?? 0L);
+
+        /// <summary>
+        /// Adds amount (negative to take money out) to the member's balance and logs the change with the balance given.
+        /// </summary>
+        public static bool BalanceChange(long uid, decimal amount, string ip, int changeType, int logType, decimal balance, string remark, int moduleCode, int platformCode)
+        {
+            if (DbHelper.Execute("update sys_users set money=money+@p0 where uid=@p1", amount, uid) < 1) return false;
+            Sys_Users_BalanceLog.Add(uid, amount, balance, changeType, logType, remark, ip, moduleCode, platformCode);
+            return true;
+        }
     }
 }

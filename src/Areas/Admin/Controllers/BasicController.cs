@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using Ralvovo.Core;
 using Ralvovo.Model.Basic;
-using Ralvovo.Model.GlobalVariable;
+using static Ralvovo.Model.GlobalVariable;
 using Ralvovo.Services;
 using Ralvovo.Services.Basic;
 using Ralvovo.Web.Framework;
@@ -691,9 +691,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     modelImport.id = RandomHelper.GetId();
                     modelImport.name = ObjectHelper.ObjectToString(nRow[0]);
                     modelImport.describes = ObjectHelper.ObjectToString(nRow[1]);
-                    // belongid is converted through ObjectToInt, so imported parents are limited
-                    // to the int range, whereas the form path reads it as a long.
-                    modelImport.belongid = ObjectHelper.ObjectToInt(nRow[2]);
+                    // belongid is read as a long, as the form path reads it; record ids exceed the
+                    // int range.
+                    modelImport.belongid = ObjectHelper.ObjectToLong(nRow[2]);
                     modelImport.labelname = ObjectHelper.ObjectToString(nRow[3]);
                     modelImport.labelvalue = ObjectHelper.ObjectToString(nRow[4]);
                     modelImport.labelicon = ObjectHelper.ObjectToString(nRow[5]);
@@ -1175,10 +1175,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     fileRow++;
                     modelImport = new Basic_UnittransformInfo();
                     modelImport.id = RandomHelper.GetId();
-                    // unitid and tounitid come through ObjectToInt and so are limited to the int
-                    // range even though the form paths read them as long.
-                    modelImport.unitid = ObjectHelper.ObjectToInt(nRow[0]);
-                    modelImport.tounitid = ObjectHelper.ObjectToInt(nRow[1]);
+                    // unitid and tounitid are read as long, as the form paths read them; unit ids
+                    // exceed the int range.
+                    modelImport.unitid = ObjectHelper.ObjectToLong(nRow[0]);
+                    modelImport.tounitid = ObjectHelper.ObjectToLong(nRow[1]);
                     // The conversion multiple falls back to 0 when the cell cannot be read as a
                     // decimal, so a blank or text cell imports a zero factor rather than failing
                     // the batch.
@@ -1296,8 +1296,8 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     fileRow++;
                     modelImport = new Basic_UnittransformInfo();
                     modelImport.id = RandomHelper.GetId();
-                    modelImport.unitid = ObjectHelper.ObjectToInt(nRow[0]);
-                    modelImport.tounitid = ObjectHelper.ObjectToInt(nRow[1]);
+                    modelImport.unitid = ObjectHelper.ObjectToLong(nRow[0]);
+                    modelImport.tounitid = ObjectHelper.ObjectToLong(nRow[1]);
                     modelImport.multiple = ObjectHelper.ObjectToDecimal(nRow[2], 0);
                     modelImport.sort = ObjectHelper.ObjectToInt(nRow[3]);
                     modelImport.addtime = DateTime.Now;

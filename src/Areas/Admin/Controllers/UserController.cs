@@ -260,7 +260,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                         , -userWithdrawInfo.money, WorkContext.IP
                         , (int)Sys_Users_BalanceLog.BalanceChangeTypeMenu.Withdraw
                         , (int)Sys_Users_BalanceLog.BalanceLogMenuMenu.Expenses
-                        , usersInfo.money
+                        , usersInfo.money - userWithdrawInfo.money
                         , "提现转账。账户余额：￥" + (usersInfo.money - userWithdrawInfo.money).ToString()
                             , Convert.ToInt32(Sys_Config_ModuleCode.USERWITHDRAW)
                             , Convert.ToInt32(Sys_Config_PlatformCode.ADMIN)
@@ -447,7 +447,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
 
             // The row is removed before the image file. If the row delete fails, the file is kept
-            // and the response still carries status 100000 with a failure message.
+            // and the response carries status 100002 with a failure message.
             if (User_Withdraw.DelById(id))
             {
                 //删除图片
@@ -458,7 +458,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 return Content("{\"statusCode\":100000,\"msg\":\"删除成功\"}");
             }
-            return Content("{\"statusCode\":100000,\"msg\":\"删除失败\"}");
+            return Content("{\"statusCode\":100002,\"msg\":\"删除失败\"}");
         }
 
         /// <summary>
@@ -482,7 +482,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else
             {
-                return Content("{\"statusCode\":100000,\"msg\":\"设置失败\"}");
+                return Content("{\"statusCode\":100002,\"msg\":\"设置失败\"}");
             }
         }
 
@@ -525,7 +525,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 AddAdminOperateLog("会员提现-作废订单", "管理员于" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "作废订单:" + id);
                 return Content("{\"statusCode\":100000,\"msg\":\"操作成功\"}");
             }
-            return View();
+            return Content("{\"statusCode\":100002,\"msg\":\"操作失败\"}");
         }
         #endregion
 
