@@ -191,3 +191,225 @@ insert into sys_regions(regionid,parentid,layer,name,provinceid,cityid) values
   (440300,440000,2,'深圳市',440000,0),
   (440304,440300,3,'福田区',440000,440300),
   (440305,440300,3,'南山区',440000,440300);
+
+-- Issues #5 and #6: admin basic data (positions, professionals, industries, dictionary, units, unit conversions),
+-- member verification, withdrawals and the balance log; their admin actions and menus (ids 200-299).
+
+create table if not exists basic_position (
+  id INTEGER primary key,
+  sn TEXT not null default '',
+  title TEXT not null default '',
+  subtitle TEXT not null default '',
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  sort INT not null default 0,
+  adduid BIGINT not null default 0
+);
+
+create table if not exists basic_professional (
+  id INTEGER primary key,
+  sn TEXT not null default '',
+  title TEXT not null default '',
+  subtitle TEXT not null default '',
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  sort INT not null default 0,
+  adduid BIGINT not null default 0
+);
+
+create table if not exists basic_industry (
+  id INTEGER primary key,
+  fatherid BIGINT not null default 0,
+  sn TEXT not null default '',
+  title TEXT not null default '',
+  subtitle TEXT not null default '',
+  listimg TEXT not null default '',
+  adduid BIGINT not null default 0,
+  addtime DATETIME not null default '1970-01-01 00:00:00',
+  sort INT not null default 0
+);
+
+create table if not exists basic_dictionary (
+  id INTEGER primary key,
+  name TEXT not null default '',
+  describes TEXT not null default '',
+  belongid BIGINT not null default 0,
+  labelname TEXT not null default '',
+  labelvalue TEXT not null default '',
+  labelicon TEXT not null default '',
+  sort INT not null default 0,
+  addtime DATETIME not null default '1970-01-01 00:00:00',
+  adduid BIGINT not null default 0
+);
+
+create table if not exists basic_unit (
+  id INTEGER primary key,
+  name TEXT not null default '',
+  sort INT not null default 0,
+  addtime DATETIME not null default '1970-01-01 00:00:00',
+  adduid BIGINT not null default 0
+);
+
+create table if not exists basic_unittransform (
+  id INTEGER primary key,
+  unitid BIGINT not null default 0,
+  tounitid BIGINT not null default 0,
+  multiple DECIMAL not null default 0,
+  sort INT not null default 0,
+  addtime DATETIME not null default '1970-01-01 00:00:00',
+  adduid BIGINT not null default 0
+);
+
+create table if not exists user_authen (
+  id INTEGER primary key,
+  user_id BIGINT not null default 0,
+  authentype INT not null default 0,
+  requesttime DATETIME not null default '1970-01-01 00:00:00',
+  state INT not null default 0,
+  requesttimes INT not null default 0,
+  audittime DATETIME not null default '1970-01-01 00:00:00',
+  audituid BIGINT not null default 0,
+  auditexplan TEXT not null default ''
+);
+
+create table if not exists user_authself (
+  id INTEGER primary key,
+  authen_id BIGINT not null default 0,
+  user_id BIGINT not null default 0,
+  ischeck INT not null default 0,
+  avatar TEXT not null default '',
+  realname TEXT not null default '',
+  sex INT not null default 0,
+  nation TEXT not null default '',
+  culturename INT not null default 0,
+  birthday DATETIME not null default '1970-01-01 00:00:00',
+  idcard TEXT not null default '',
+  idcardpath TEXT not null default '',
+  idcardbyhand TEXT not null default '',
+  homecounty_id INT not null default 0,
+  homeaddress TEXT not null default '',
+  nowcounty_id INT not null default 0,
+  nowaddress TEXT not null default '',
+  bio TEXT not null default ''
+);
+
+create table if not exists user_authcompany (
+  authen_id DECIMAL primary key,
+  name TEXT not null default '',
+  user_id BIGINT not null default 0,
+  regtime DATETIME not null default '1970-01-01 00:00:00',
+  ischeck INT not null default 0,
+  logo TEXT not null default '',
+  enterprisename TEXT not null default '',
+  tell TEXT not null default '',
+  adress TEXT not null default '',
+  licensenumber TEXT not null default '',
+  licensephoto TEXT not null default '',
+  fax TEXT not null default '',
+  legalperson TEXT not null default '',
+  legalpersonphone TEXT not null default '',
+  introduce TEXT not null default '',
+  pointx DECIMAL not null default 0,
+  pointy DECIMAL not null default 0,
+  sort INT not null default 0,
+  county_id INT not null default 0,
+  mail TEXT not null default '',
+  service TEXT not null default '',
+  contacttxt TEXT not null default ''
+);
+
+create table if not exists user_withdraw (
+  id INTEGER primary key,
+  uid BIGINT not null default 0,
+  type INT not null default 0,
+  companyname TEXT not null default '',
+  outletsname TEXT not null default '',
+  username TEXT not null default '',
+  mobile TEXT not null default '',
+  cardnumber TEXT not null default '',
+  applytime DATETIME not null default '1970-01-01 00:00:00',
+  state INT not null default 0,
+  transfertype INT not null default 0,
+  transfercode TEXT not null default '',
+  transfertime DATETIME not null default '1970-01-01 00:00:00',
+  transferimg TEXT not null default '',
+  remark TEXT not null default '',
+  sort INT not null default 0,
+  money DECIMAL not null default 0,
+  isinvalid INT not null default 0
+);
+
+create table if not exists sys_users_balancelog (
+  id INTEGER primary key,
+  uid BIGINT not null default 0,
+  money DECIMAL not null default 0,
+  balance DECIMAL not null default 0,
+  changetype INT not null default 0,
+  logtype INT not null default 0,
+  remark TEXT not null default '',
+  ip TEXT not null default '',
+  modulecode INT not null default 0,
+  platformcode INT not null default 0,
+  addtime DATETIME not null default '1970-01-01 00:00:00'
+);
+
+insert into sys_adminactions(adminaid,parentid,title,area,controller,action,displayorder,grade,type) values
+  (200,0,'基础资料','','','',20,1,0),
+  (240,0,'会员管理','','','',21,1,0),
+  (201,200,'职位列表','admin','basic','basic_positionList',1,2,1),
+  (202,200,'职位添加','admin','basic','basic_positionAdd',2,2,1),
+  (203,200,'职位编辑','admin','basic','basic_positionEdit',3,2,1),
+  (204,200,'职位详情','admin','basic','basic_positionInfo',4,2,1),
+  (205,200,'职位删除','admin','basic','basic_positionDel',5,2,1),
+  (206,200,'专业列表','admin','basic','basic_professionalList',6,2,1),
+  (207,200,'专业添加','admin','basic','basic_professionalAdd',7,2,1),
+  (208,200,'专业编辑','admin','basic','basic_professionalEdit',8,2,1),
+  (209,200,'专业详情','admin','basic','basic_professionalInfo',9,2,1),
+  (210,200,'专业删除','admin','basic','basic_professionalDel',10,2,1),
+  (211,200,'行业分类列表','admin','basic','basic_industryList',11,2,1),
+  (212,200,'行业分类添加','admin','basic','basic_industryAdd',12,2,1),
+  (213,200,'行业分类编辑','admin','basic','basic_industryEdit',13,2,1),
+  (214,200,'行业分类删除','admin','basic','basic_industryDel',14,2,1),
+  (215,200,'数据字典列表','admin','basic','basic_dictionaryList',15,2,1),
+  (216,200,'数据字典添加','admin','basic','basic_dictionaryAdd',16,2,1),
+  (217,200,'数据字典编辑','admin','basic','basic_dictionaryEdit',17,2,1),
+  (218,200,'数据字典详情','admin','basic','basic_dictionaryInfo',18,2,1),
+  (219,200,'数据字典删除','admin','basic','basic_dictionaryDel',19,2,1),
+  (220,200,'单位列表','admin','basic','basic_unitList',20,2,1),
+  (221,200,'单位添加','admin','basic','basic_unitAdd',21,2,1),
+  (222,200,'单位编辑','admin','basic','basic_unitEdit',22,2,1),
+  (223,200,'单位详情','admin','basic','basic_unitInfo',23,2,1),
+  (224,200,'单位删除','admin','basic','basic_unitDel',24,2,1),
+  (225,200,'单位换算列表','admin','basic','basic_unittransformList',25,2,1),
+  (226,200,'单位换算添加','admin','basic','basic_unittransformAdd',26,2,1),
+  (227,200,'单位换算编辑','admin','basic','basic_unittransformEdit',27,2,1),
+  (228,200,'单位换算详情','admin','basic','basic_unittransformInfo',28,2,1),
+  (229,200,'单位换算删除','admin','basic','basic_unittransformDel',29,2,1),
+  (241,240,'认证审核列表','admin','user','user_authenList',1,2,1),
+  (242,240,'认证审核详情','admin','user','user_authenInfo',2,2,1),
+  (243,240,'认证审核操作','admin','user','user_authen',3,2,1),
+  (244,240,'会员提现列表','admin','user','user_withdrawList',4,2,1),
+  (245,240,'会员提现添加','admin','user','user_withdrawAdd',5,2,1),
+  (246,240,'会员提现编辑','admin','user','user_withdrawEdit',6,2,1),
+  (247,240,'会员提现删除','admin','user','user_withdrawDel',7,2,1),
+  (248,240,'会员提现作废','admin','user','user_withdrawInvalid',8,2,1),
+  (249,240,'会员提现作废订单','admin','user','UserWithdrawToVoid',9,2,1),
+  (250,240,'企业认证列表','admin','user','user_authcompanyList',10,2,1),
+  (251,240,'企业认证添加','admin','user','user_authcompanyAdd',11,2,1),
+  (252,240,'企业认证编辑','admin','user','user_authcompanyEdit',12,2,1),
+  (253,240,'企业认证删除','admin','user','user_authcompanyDel',13,2,1),
+  (254,240,'个人认证列表','admin','user','user_authselfList',14,2,1),
+  (255,240,'个人认证查看','admin','user','user_authselfEdit',15,2,1),
+  (256,240,'个人认证删除','admin','user','user_authselfDel',16,2,1);
+
+insert into sys_menu(id,fatherid,name,adress,levelcount,sort) values
+  (200,0,'基础资料','',0,20),
+  (201,200,'职位管理','/admin/basic/basic_positionList',1,1),
+  (202,200,'专业管理','/admin/basic/basic_professionalList',1,2),
+  (203,200,'行业分类管理','/admin/basic/basic_industryList',1,3),
+  (204,200,'数据字典管理','/admin/basic/basic_dictionaryList',1,4),
+  (205,200,'单位管理','/admin/basic/basic_unitList',1,5),
+  (206,200,'单位换算管理','/admin/basic/basic_unittransformList',1,6),
+  (210,0,'会员管理','',0,21),
+  (211,210,'认证审核','/admin/user/user_authenList',1,1),
+  (212,210,'会员提现','/admin/user/user_withdrawList',1,2),
+  (213,210,'企业认证','/admin/user/user_authcompanyList',1,3),
+  (214,210,'个人认证','/admin/user/user_authselfList',1,4);
