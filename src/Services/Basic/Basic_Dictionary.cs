@@ -33,6 +33,6 @@ namespace Ralvovo.Services.Basic
         /// The parent picker: one page of types (belongid 0) whose name holds whereKey "keyword".
         /// </summary>
         public static PageListInfo GetDictionaryPageList(PageListInfo info) =>
-            DbHelper.GetPageList(info, "basic_dictionary", "belongid=0" + (info.Key("keyword") == "" ? "" : " and name like @p0"), "sort asc,id desc", "%" + info.Key("keyword") + "%");
+            DbHelper.GetPageList(info, "basic_dictionary", "*", "belongid=0" + (info.Key("keyword") == "" ? "" : " and name like @p0"), "sort asc,id desc", "%" + info.Key("keyword") + "%");
     }
 }

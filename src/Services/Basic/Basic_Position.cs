@@ -21,6 +21,6 @@ namespace Ralvovo.Services.Basic
         /// One page of positions whose title or code holds whereKey "keyword".
         /// </summary>
         public static PageListInfo GetPageList(PageListInfo info) =>
-            DbHelper.GetPageList(info, "basic_position", info.Key("keyword") == "" ? "" : "(title like @p0 or sn like @p0)", "sort asc,id desc", "%" + info.Key("keyword") + "%");
+            DbHelper.GetPageList(info, "basic_position", "*", info.Key("keyword") == "" ? "" : "(title like @p0 or sn like @p0)", "sort asc,id desc", "%" + info.Key("keyword") + "%");
     }
 }

@@ -26,6 +26,6 @@ namespace Ralvovo.Services.Basic
         /// One page of units whose name holds whereKey "keyword" (the list page and the unit pickers).
         /// </summary>
         public static PageListInfo GetPageList(PageListInfo info) =>
-            DbHelper.GetPageList(info, "basic_unit", info.Key("keyword") == "" ? "" : "name like @p0", "sort asc,id desc", "%" + info.Key("keyword") + "%");
+            DbHelper.GetPageList(info, "basic_unit", "*", info.Key("keyword") == "" ? "" : "name like @p0", "sort asc,id desc", "%" + info.Key("keyword") + "%");
     }
 }
