@@ -191,3 +191,154 @@ insert into sys_regions(regionid,parentid,layer,name,provinceid,cityid) values
   (440300,440000,2,'深圳市',440000,0),
   (440304,440300,3,'福田区',440000,440300),
   (440305,440300,3,'南山区',440000,440300);
+
+-- Issue #10 (admin System): API log, app versions, groupings, villages, banned IPs, page-view stats; menu and actions 500-599.
+create table if not exists sys_apilog (
+  id INTEGER primary key,
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  remark TEXT not null default '',
+  ip TEXT not null default ''
+);
+
+create table if not exists sys_appversion (
+  id INTEGER primary key,
+  appType INT not null default 0,
+  versionCode TEXT not null default '',
+  isMustUp INT not null default 0,
+  path TEXT not null default '',
+  title TEXT not null default '',
+  updateLog TEXT not null default '',
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  releasetime DATETIME not null default '1970-01-01 00:00:00'
+);
+
+create table if not exists sys_grouping (
+  id INTEGER primary key,
+  name TEXT not null default '',
+  subtitle TEXT not null default '',
+  remark TEXT not null default '',
+  listimg TEXT not null default '',
+  fatherid INT not null default 0,
+  islock INT not null default 0,
+  sort INT not null default 0,
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  istop INT not null default 0,
+  isshow INT not null default 0,
+  ishot INT not null default 0
+);
+
+create table if not exists sys_village (
+  id INTEGER primary key,
+  countyid INT not null default 0,
+  streetid INT not null default 0,
+  name TEXT not null default '',
+  coordinatex TEXT not null default '',
+  coordinatey TEXT not null default '',
+  familycount INT not null default 0,
+  peoplecount INT not null default 0,
+  housecount INT not null default 0,
+  housesetcount INT not null default 0,
+  houseprice DECIMAL not null default 0,
+  carplacecount INT not null default 0,
+  carcount INT not null default 0,
+  introduce TEXT not null default '',
+  supporting TEXT not null default '',
+  imgs TEXT not null default '',
+  propertycosts INT not null default 0,
+  volumerate INT not null default 0,
+  area INT not null default 0,
+  greening INT not null default 0,
+  checkintime DATETIME not null default '1970-01-01 00:00:00',
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  goodreviewcount INT not null default 0,
+  badreviewcount INT not null default 0,
+  sort INT not null default 0,
+  adress TEXT not null default '',
+  iconpath TEXT not null default ''
+);
+
+create table if not exists sys_bannedips (
+  id INTEGER primary key,
+  IP TEXT not null default '',
+  LiftBanTime DATETIME not null default '1970-01-01 00:00:00'
+);
+
+create table if not exists sys_pvstats (
+  id INTEGER primary key,
+  time DATETIME not null default '1970-01-01 00:00:00',
+  browser TEXT not null default '',
+  os TEXT not null default '',
+  regionid INT not null default 0
+);
+
+insert into sys_adminactions(adminaid,parentid,title,area,controller,action,displayorder,grade,type) values
+  (500,0,'系统管理','','','',10,1,0),
+  (501,500,'接口日志列表','admin','system','sys_apiloglist',1,2,1),
+  (502,500,'编辑接口日志','admin','system','sys_apilogedit',2,2,1),
+  (503,500,'删除接口日志','admin','system','sys_apilogdel',3,2,1),
+  (504,500,'App版本列表','admin','system','sys_appversionlist',4,2,1),
+  (505,500,'添加App版本','admin','system','sys_appversionadd',5,2,1),
+  (506,500,'编辑App版本','admin','system','sys_appversionedit',6,2,1),
+  (507,500,'删除App版本','admin','system','sys_appversiondel',7,2,1),
+  (508,500,'分类组织列表','admin','system','sys_groupinglist',8,2,1),
+  (509,500,'添加分类组织','admin','system','sys_groupingadd',9,2,1),
+  (510,500,'编辑分类组织','admin','system','sys_groupingedit',10,2,1),
+  (511,500,'删除分类组织','admin','system','sys_groupingdel',11,2,1),
+  (512,500,'小区列表','admin','system','sys_villagelist',12,2,1),
+  (513,500,'添加小区','admin','system','sys_villageadd',13,2,1),
+  (514,500,'编辑小区','admin','system','sys_villageedit',14,2,1),
+  (515,500,'删除小区','admin','system','sys_villagedel',15,2,1),
+  (516,500,'禁止IP列表','admin','system','sys_bannedipslist',16,2,1),
+  (517,500,'添加禁止IP','admin','system','sys_bannedipsadd',17,2,1),
+  (518,500,'编辑禁止IP','admin','system','sys_bannedipsedit',18,2,1),
+  (519,500,'删除禁止IP','admin','system','sys_bannedipsdel',19,2,1),
+  (520,500,'站点设置','admin','system','siteconfig',20,2,1),
+  (521,500,'商城设置','admin','system','systemconfig',21,2,1),
+  (522,500,'主题设置','admin','system','themeconfig',22,2,1),
+  (523,500,'设置默认主题','admin','system','themedefaultconfig',23,2,1),
+  (524,500,'短信设置','admin','system','smsconfig',24,2,1),
+  (525,500,'邮箱设置','admin','system','emailconfig',25,2,1),
+  (526,500,'访问控制','admin','system','accessconfig',26,2,1),
+  (527,500,'账号设置','admin','system','accountconfig',27,2,1),
+  (528,500,'性能设置','admin','system','performanceconfig',28,2,1),
+  (529,500,'上传设置','admin','system','uploadconfig',29,2,1),
+  (530,500,'清除缓存','admin','system','clearcache',30,2,1),
+  (531,500,'数据管理','admin','system','systemdatamanage',31,2,1),
+  (532,500,'运行SQL语句','admin','system','systemrunsql',32,2,1),
+  (533,500,'系统事件列表','admin','system','systemeventlist',33,2,1),
+  (534,500,'添加系统事件','admin','system','systemeventadd',34,2,1),
+  (535,500,'编辑系统事件','admin','system','systemeventedit',35,2,1),
+  (536,500,'执行系统事件','admin','system','systemeventexecute',36,2,1),
+  (537,500,'在线用户','admin','system','onlineuserlist',37,2,1),
+  (538,500,'访问趋势','admin','system','onlineusertrend',38,2,1),
+  (539,500,'客户端分析','admin','system','clientstat',39,2,1),
+  (540,500,'来访区域分析','admin','system','regionstat',40,2,1),
+  (541,500,'登录失败列表','admin','system','sys_loginfaillist',41,2,1),
+  (542,500,'查看登录失败','admin','system','sys_loginfailinfo',42,2,1),
+  (543,500,'删除登录失败','admin','system','sys_loginfaildel',43,2,1);
+
+insert into sys_menu(id,fatherid,name,adress,levelcount,sort) values
+  (500,0,'系统设置','',0,10),
+  (501,500,'站点设置','/admin/system/siteconfig',1,1),
+  (502,500,'商城设置','/admin/system/systemconfig',1,2),
+  (503,500,'主题设置','/admin/system/themeconfig',1,3),
+  (504,500,'短信设置','/admin/system/smsconfig',1,4),
+  (505,500,'邮箱设置','/admin/system/emailconfig',1,5),
+  (506,500,'访问控制','/admin/system/accessconfig',1,6),
+  (507,500,'账号设置','/admin/system/accountconfig',1,7),
+  (508,500,'性能设置','/admin/system/performanceconfig',1,8),
+  (509,500,'上传设置','/admin/system/uploadconfig',1,9),
+  (510,500,'系统事件','/admin/system/systemeventlist',1,10),
+  (511,500,'清除缓存','/admin/system/clearcache',1,11),
+  (512,500,'数据管理','/admin/system/systemdatamanage',1,12),
+  (520,0,'系统数据','',0,11),
+  (521,520,'接口日志','/admin/system/sys_apiloglist',1,21),
+  (522,520,'App版本','/admin/system/sys_appversionlist',1,22),
+  (523,520,'分类组织','/admin/system/sys_groupinglist',1,23),
+  (524,520,'小区','/admin/system/sys_villagelist',1,24),
+  (525,520,'禁止IP','/admin/system/sys_bannedipslist',1,25),
+  (526,520,'在线用户','/admin/system/onlineuserlist',1,26),
+  (527,520,'访问趋势','/admin/system/onlineusertrend',1,27),
+  (528,520,'客户端分析','/admin/system/clientstat',1,28),
+  (529,520,'来访区域分析','/admin/system/regionstat',1,29),
+  (530,520,'登录失败','/admin/system/sys_loginfaillist',1,30);

@@ -35,5 +35,23 @@ namespace Ralvovo.Core
         }
 
         public static SystemConfigInfo GetSystemConfigInfo() => XmlConfigGet<SystemConfigInfo>(system);
+
+        public const string sms = "sms";
+
+        public const string email = "email";
+
+        public const string events = "events";
+
+        public static EmailConfigInfo GetEmailConfigInfo() => XmlConfigGet<EmailConfigInfo>(email);
+
+        /// <summary>
+        /// The event config; the same cached object on every call, so an event edited in it is what a save then writes.
+        /// </summary>
+        public static EventConfigInfo GetEventConfigInfo() => XmlConfigGet<EventConfigInfo>(events);
+
+        /// <summary>
+        /// Forgets every config read so far; the next Get reads the file again.
+        /// </summary>
+        public static void ClearCache() => _cache.Clear();
     }
 }

@@ -21,5 +21,7 @@ namespace Ralvovo.Core
             File.Delete(physicalPath);
             return true;
         }
+
+        public static bool CheckDir(string physicalPath) => Directory.Exists(physicalPath);
     }
 }

@@ -22,6 +22,7 @@ namespace Ralvovo.Web.Framework
             var wc = WorkContext;
             wc.ShopConfig = ConfigHelper.GetSystemConfigInfo();
             wc.IP = WebHelper.GetIP();
+            if (Sys_BannedIPs.CheckIP(wc.IP)) { context.Result = PromptView("", "您的IP已被禁止访问"); return; }
             wc.PlatformCode = (int)Platform;
             wc.Sid = Sys_Users.GetSidCookie();
             if (string.IsNullOrEmpty(wc.Sid))
@@ -46,6 +47,7 @@ namespace Ralvovo.Web.Framework
                 wc.AdminGid = user.admingid;
             }
             Sys_Onlineusers.Update(wc.Sid, wc.Uid, wc.NickName, wc.IP, wc.RegionId);
+            Sys_PVStats.Add(wc.RegionId);
             base.OnActionExecuting(context);
         }
 

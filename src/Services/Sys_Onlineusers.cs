@@ -21,5 +21,20 @@ namespace Ralvovo.Services
         public static int GetOnlineUserCount() => DbHelper.Count("sys_onlineusers", "updatetime>@p0", Since);
 
         public static int GetOnlineGuestCount() => DbHelper.Count("sys_onlineusers", "uid=0 and updatetime>@p0", Since);
+
+        /// <summary>
+        /// Where the online users of a region are (column names prefixed with t): regionType 0 province, 1 city, 2 county; regionId 0 means everywhere.
+        /// </summary>
+        private static string RegionWhere(string t, int regionType, int regionId) => t + "updatetime>@p0" + (regionId < 1 ? ""
+            : " and (" + t + "regionid=@p1 or " + t + "regionid in (select regionid from sys_regions where " + (regionType == 0 ? "provinceid" : regionType == 1 ? "cityid" : "regionid") + "=@p1))");
+
+        public static int GetOnlineUserCount(int regionType, int regionId) => DbHelper.Count("sys_onlineusers", RegionWhere("", regionType, regionId), Since, regionId);
+
+        /// <summary>
+        /// One page of the online users of a region (as GetOnlineUserCount), latest first, with the region name.
+        /// </summary>
+        public static System.Data.DataTable GetOnlineUserList(int pageSize, int pageNumber, int regionType, int regionId) =>
+            DbHelper.GetPageList(new PageListInfo { pageSize = pageSize, pageIndex = pageNumber }, "sys_onlineusers o left join sys_regions r on r.regionid=o.regionid",
+                "o.olid,o.uid,o.nickname,o.ip,o.regionid,r.name as regionname,o.updatetime", RegionWhere("o.", regionType, regionId), "o.updatetime desc", Since, regionId).ret_Table;
     }
 }

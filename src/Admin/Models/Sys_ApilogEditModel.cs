@@ -22,12 +22,12 @@ namespace Ralvovo.Web.Admin.Models
         [DisplayName(@"添加时间")]
 		public DateTime Createtime { get; set; }
         /// <summary>
-        /// Required rejects null, empty and whitespace-only text, and StringLength caps the value
-        /// at 100 characters.
+        /// Required rejects null, empty and whitespace-only text; StringLength allows up to
+        /// 2147483647 characters, as its message says.
         /// </summary>
         [DisplayName(@"备注")]
         [DataAnnotations.Required(ErrorMessage = "备注不能为空")]
-        [StringLength(100, ErrorMessage = "备注过长！输入最大长度为2147483647")]
+        [StringLength(int.MaxValue, ErrorMessage = "备注过长！输入最大长度为2147483647")]
 		public string Remark { get; set; }
         [DisplayName(@"ip地址")]
         [DataAnnotations.Required(ErrorMessage = "ip地址不能为空")]

@@ -35,14 +35,14 @@ namespace Ralvovo.Web.Admin.Models
 		public string Path { get; set; }
         [DisplayName(@"版本描述")]
         [DataAnnotations.Required(ErrorMessage = "版本描述不能为空")]
-        [StringLength(100, ErrorMessage = "版本描述过长！输入最大长度为150")]
+        [StringLength(150, ErrorMessage = "版本描述过长！输入最大长度为150")]
 		public string Title { get; set; }
         /// <summary>
-        /// Like the other text fields here, this is limited to 100 characters by StringLength.
+        /// StringLength limits this to 4000 characters, as its message says.
         /// </summary>
         [DisplayName(@"更新日志")]
         [DataAnnotations.Required(ErrorMessage = "更新日志不能为空")]
-        [StringLength(100, ErrorMessage = "更新日志过长！输入最大长度为4000")]
+        [StringLength(4000, ErrorMessage = "更新日志过长！输入最大长度为4000")]
 		public string Updatelog { get; set; }
         /// <summary>
         /// A non-nullable DateTime carries no validation of its own here.
@@ -72,15 +72,15 @@ namespace Ralvovo.Web.Admin.Models
 		public int Ismustup { get; set; }
         [DisplayName(@"文件存储路径")]
         [DataAnnotations.Required(ErrorMessage = "文件存储路径不能为空")]
-        [StringLength(100, ErrorMessage = "文件存储路径过长！输入最大长度为150")]
+        [StringLength(150, ErrorMessage = "文件存储路径过长！输入最大长度为150")]
 		public string Path { get; set; }
         [DisplayName(@"版本描述")]
         [DataAnnotations.Required(ErrorMessage = "版本描述不能为空")]
-        [StringLength(100, ErrorMessage = "版本描述过长！输入最大长度为150")]
+        [StringLength(150, ErrorMessage = "版本描述过长！输入最大长度为150")]
 		public string Title { get; set; }
         [DisplayName(@"更新日志")]
         [DataAnnotations.Required(ErrorMessage = "更新日志不能为空")]
-        [StringLength(100, ErrorMessage = "更新日志过长！输入最大长度为4000")]
+        [StringLength(4000, ErrorMessage = "更新日志过长！输入最大长度为4000")]
 		public string Updatelog { get; set; }
         [DisplayName(@"发布时间")]
 		public DateTime Releasetime { get; set; }

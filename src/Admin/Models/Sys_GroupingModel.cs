@@ -23,7 +23,7 @@ namespace Ralvovo.Web.Admin.Models
         [StringLength(100, ErrorMessage = "副标题过长！输入最大长度为{1}")]
 		public string Subtitle { get; set; }
         [DisplayName(@"备注")]
-        [StringLength(100, ErrorMessage = "备注过长！输入最大长度为200")]
+        [StringLength(200, ErrorMessage = "备注过长！输入最大长度为200")]
 		public string Remark { get; set; }
 		/// <summary>
 		/// The image path and the int flags below carry no validation, and ints that are not bound
@@ -55,7 +55,7 @@ namespace Ralvovo.Web.Admin.Models
         [StringLength(100, ErrorMessage = "副标题过长！输入最大长度为{1}")]
 		public string Subtitle { get; set; }
         [DisplayName(@"备注")]
-        [StringLength(100, ErrorMessage = "备注过长！输入最大长度为200")]
+        [StringLength(200, ErrorMessage = "备注过长！输入最大长度为200")]
 		public string Remark { get; set; }
 		public string Listimg { get; set; }
 		public int Fatherid { get; set; }

@@ -311,11 +311,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 };
                 if (model.Istop == 1)
                 {
-                    item.istop = System.DateTime.Now.ToString("yyMMddHHmmss").ObjectToInt();
+                    item.istop = System.DateTime.Now.ToString("yyMMddHH").ObjectToInt();
                 }
                 if (model.Ishot == 1)
                 {
-                    item.ishot = System.DateTime.Now.ToString("yyMMddHHmmss").ObjectToInt();
+                    item.ishot = System.DateTime.Now.ToString("yyMMddHH").ObjectToInt();
                 }
 
                 var listimgFile = Request.Form.Files.GetFile("Listimg");
@@ -429,11 +429,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 };
                 if (model.Istop == 1)
                 {
-                    item.istop = System.DateTime.Now.ToString("yyMMddHHmmss").ObjectToInt();
+                    item.istop = System.DateTime.Now.ToString("yyMMddHH").ObjectToInt();
                 }
                 if (model.Ishot == 1)
                 {
-                    item.ishot = System.DateTime.Now.ToString("yyMMddHHmmss").ObjectToInt();
+                    item.ishot = System.DateTime.Now.ToString("yyMMddHH").ObjectToInt();
                 }
 
                 var listimgFile = Request.Form.Files.GetFile("listimgfile");
@@ -619,9 +619,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         [HttpPost]
         public ActionResult sys_villageEdit(Sys_VillageModel model)
         {
+            var detail = Sys_Village.GetById(WebHelper.GetFormLong("id"));
+            if (detail == null)
+            {
+                return PromptView("sys_villageList", "信息不存在");
+            }
             var item = new Sys_VillageInfo()
             {
-                id = RandomHelper.GetId(),
+                id = detail.id,
                 countyid = WebHelper.GetFormInt("Countyid"),
                 streetid = WebHelper.GetFormInt("streetid"),
                 name = WebHelper.GetFormString("name"),
@@ -642,7 +647,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 area = WebHelper.GetFormInt("area"),
                 greening = WebHelper.GetFormInt("greening"),
                 checkintime = WebHelper.GetFormString("checkintime").ObjectToDateTime(),
-                createtime = DateTime.Now,
+                createtime = detail.createtime,
                 goodreviewcount = WebHelper.GetFormInt("goodreviewcount"),
                 badreviewcount = WebHelper.GetFormInt("badreviewcount"),
                 sort = WebHelper.GetFormInt("sort"),
@@ -751,7 +756,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         public ActionResult sys_bannedipsAdd()
         {
             var model = new BannedIPModel();
-            ViewData["referer"] = BaseAdminController.GetAdminRefererCookie();
+            ViewData["referer"] = GetAdminRefererCookie();
             return View(model);
         }
 
@@ -788,7 +793,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 return PromptView("禁止IP添加成功");
             }
 
-            ViewData["referer"] = BaseAdminController.GetAdminRefererCookie();
+            ViewData["referer"] = GetAdminRefererCookie();
             return View(model);
         }
 
@@ -814,7 +819,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 IP4 = ips.Length == 4 ? ips[3] : "",
                 LiftBanTime = bannedIP.LiftBanTime
             };
-            ViewData["referer"] = BaseAdminController.GetAdminRefererCookie();
+            ViewData["referer"] = GetAdminRefererCookie();
             return View(model);
         }
 
@@ -856,7 +861,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 AddAdminOperateLog("修改禁止IP", "修改禁止IP,禁止IPID为:" + id);
                 return PromptView("禁止IP修改成功");
             }
-            ViewData["referer"] = BaseAdminController.GetAdminRefererCookie();
+            ViewData["referer"] = GetAdminRefererCookie();
             return View(model);
         }
 
@@ -998,7 +1003,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 foreach (DirectoryInfo item in dirInfoArray)
                 {
                     XmlDocument doc = new XmlDocument();
-                    doc.Load(item.FullName + "\\theme.xml");
+                    doc.Load(Path.Combine(item.FullName, "theme.xml"));
                     DataRow row = pcThemeDataTable.NewRow();
                     row["name"] = item.Name;
                     foreach (XmlAttribute attribute in doc.DocumentElement.Attributes)
@@ -1024,7 +1029,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     foreach (DirectoryInfo item in dirInfoArray)
                     {
                         XmlDocument doc = new XmlDocument();
-                        doc.Load(item.FullName + "\\theme.xml");
+                        doc.Load(Path.Combine(item.FullName, "theme.xml"));
                         DataRow row = mobileThemeDataTable.NewRow();
                         row["name"] = item.Name;
                         foreach (XmlAttribute attribute in doc.DocumentElement.Attributes)
@@ -1067,7 +1072,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 if (dirInfoArray != null && dirInfoArray.Length > 0)
                 {
                     XmlDocument doc = new XmlDocument();
-                    doc.Load(dirInfoArray[0].FullName + "\\theme.xml");
+                    doc.Load(Path.Combine(dirInfoArray[0].FullName, "theme.xml"));
                     var systemConfigInfo = ConfigHelper.GetSystemConfigInfo();
                     if (type == 0)
                     {
@@ -1093,8 +1098,8 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         [HttpGet]
         public ActionResult SmsConfig()
         {
-            var emailConfigInfo = Sys_Email.ConfigGet();
-            //发件箱设置兼容短信接口配置  
+            var emailConfigInfo = ConfigHelper.XmlConfigGet<SmsConfigInfo>(ConfigHelper.sms);
+            //读取POST所保存的短信接口配置
             var model = new SMSModel();
             model.Url = emailConfigInfo.Url;
             model.UserName = emailConfigInfo.UserName;
@@ -1178,7 +1183,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 emailConfigInfo.WebcomeBody = model.WebcomeBody;
                 Sys_Email.ConfigSave(emailConfigInfo);
                 AddAdminOperateLog("修改邮箱设置");
-                return PromptView(Url.Action("email"), "修改邮箱设置成功");
+                return PromptView(Url.Action("EmailConfig"), "修改邮箱设置成功");
             }
             return View(model);
         }
@@ -1238,7 +1243,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 Randoms.ResetRandomLibrary();
                 Sys_Filterwords.ResetIgnoreWordsRegex();
                 AddAdminOperateLog("修改访问控制");
-                return PromptView(Url.Action("access"), "修改访问控制成功");
+                return PromptView(Url.Action("AccessConfig"), "修改访问控制成功");
             }
             ViewData["verifyPages"] = CommonHelper.StringArrayToString(model.VerifyPages);
             return View(model);
@@ -1287,7 +1292,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 systemConfigInfo.LoginFailTimes = model.LoginFailTimes;
                 ConfigHelper.XmlConfigSave(systemConfigInfo, ConfigHelper.system);
                 AddAdminOperateLog("修改账号设置");
-                return PromptView(Url.Action("account"), "修改账号设置成功");
+                return PromptView(Url.Action("AccountConfig"), "修改账号设置成功");
             }
             return View(model);
         }
@@ -1339,7 +1344,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 systemConfigInfo.IsStatRegion = model.IsStatRegion;
                 ConfigHelper.XmlConfigSave(systemConfigInfo, ConfigHelper.system);
                 AddAdminOperateLog("修改性能设置");
-                return PromptView(Url.Action("performance"), "修改性能设置成功");
+                return PromptView(Url.Action("PerformanceConfig"), "修改性能设置成功");
             }
             return View(model);
         }
@@ -1403,7 +1408,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 ConfigHelper.XmlConfigSave(systemConfigInfo, ConfigHelper.system);
                 AddAdminOperateLog("修改上传设置");
-                return PromptView(Url.Action("upload"), "修改上传设置成功");
+                return PromptView(Url.Action("UploadConfig"), "修改上传设置成功");
             }
             LoadFont();
             return View(model);
@@ -1449,15 +1454,15 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (string.IsNullOrWhiteSpace(sql))
             {
-                return PromptView(Url.Action("manage"), "SQL语句不能为空");
+                return PromptView(Url.Action("SystemDataManage"), "SQL语句不能为空");
             }
             string sqlError = ServicesHelper.RunSql(sql);
             if (string.IsNullOrWhiteSpace(sqlError))
             {
                 AddAdminOperateLog("运行SQL语句", "运行SQL语句,SQL语句为:" + sql);
-                return PromptView(Url.Action("manage"), "SQL语句运行成功");
+                return PromptView(Url.Action("SystemDataManage"), "SQL语句运行成功");
             }
-            return PromptView(Url.Action("manage"), "SQL语句运行失败错误信息为：" + sqlError, false);
+            return PromptView(Url.Action("SystemDataManage"), "SQL语句运行失败错误信息为：" + sqlError, false);
         }
 
         /// <summary>
@@ -1470,7 +1475,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             model.BSPEventState = ConfigHelper.GetEventConfigInfo().BSPEventState;
             model.BSPEventList = ConfigHelper.GetEventConfigInfo().BSPEventList;
             model.BSPEventPeriod = ConfigHelper.GetEventConfigInfo().BSPEventPeriod;
-            BaseAdminController.SetAdminRefererCookie(Url.Action("list"));
+            SetAdminRefererCookie(Url.Action("SystemEventList"));
             return View(model);
         }
 
@@ -1482,7 +1487,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         public ActionResult SystemEventAdd()
         {
             var model = new EventModel();
-            ViewData["referer"] = BaseAdminController.GetAdminRefererCookie();
+            ViewData["referer"] = GetAdminRefererCookie();
             return View(model);
         }
 
@@ -1522,11 +1527,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 item.ClassName = model.ClassName;
                 item.Code = model.Code == null ? "" : model.Code;
                 item.Enabled = model.Enabled;
+                ConfigHelper.GetEventConfigInfo().BSPEventList.Add(item);
+                ConfigHelper.XmlConfigSave(ConfigHelper.GetEventConfigInfo(), ConfigHelper.events);
 
                 AddAdminOperateLog("添加事件", "添加事件,事件为:" + model.Title);
                 return PromptView("事件添加成功");
             }
-            ViewData["referer"] = BaseAdminController.GetAdminRefererCookie();
+            ViewData["referer"] = GetAdminRefererCookie();
             return View(model);
         }
 
@@ -1551,7 +1558,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             model.ClassName = item.ClassName;
             model.Code = item.Code;
             model.Enabled = item.Enabled;
-            ViewData["referer"] = BaseAdminController.GetAdminRefererCookie();
+            ViewData["referer"] = GetAdminRefererCookie();
             return View(model);
         }
 
@@ -1595,7 +1602,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 AddAdminOperateLog("编辑事件", "编辑事件,事件为:" + model.Title);
                 return PromptView("事件编辑成功");
             }
-            ViewData["referer"] = BaseAdminController.GetAdminRefererCookie();
+            ViewData["referer"] = GetAdminRefererCookie();
             return View(model);
         }
 
@@ -1611,7 +1618,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             {
                 return PromptView("事件不存在");
             }
-            ViewData["referer"] = BaseAdminController.GetAdminRefererCookie();
+            ViewData["referer"] = GetAdminRefererCookie();
             return PromptView("事件执行成功");
         }
 
