@@ -50,7 +50,7 @@ namespace Ralvovo.Factory
 
         private static object ToDbValue(object value)
         {
-            if (value == null) return DBNull.Value;
+            if (value == null) return ""; // every column is "not null"; form binding leaves empty texts null
             if (value is DateTime d) return d.ToString("yyyy-MM-dd HH:mm:ss");
             if (value is Enum) return Convert.ToInt32(value);
             return value;

@@ -13,7 +13,7 @@ namespace Ralvovo.Services
 
         public static long Insert(string ip, string remark) => DbHelper.Insert("sys_apilog", new Sys_ApilogInfo { ip = ip, remark = remark, createtime = DateTime.Now }, "id");
 
-        public static bool Update(Sys_ApilogInfo info) => DbHelper.Update("sys_apilog", NullText.Empty(info), "id");
+        public static bool Update(Sys_ApilogInfo info) => DbHelper.Update("sys_apilog", info, "id");
 
         public static bool DelByIds(string idList) => DbHelper.DelByIds("sys_apilog", "id", idList);
 

@@ -11,9 +11,9 @@ namespace Ralvovo.Services
     {
         public static Sys_VillageInfo GetById(long id) => DbHelper.GetById<Sys_VillageInfo>("sys_village", "id", id);
 
-        public static long Insert(Sys_VillageInfo info) => DbHelper.Insert("sys_village", NullText.Empty(info), "id");
+        public static long Insert(Sys_VillageInfo info) => DbHelper.Insert("sys_village", info, "id");
 
-        public static bool Update(Sys_VillageInfo info) => DbHelper.Update("sys_village", NullText.Empty(info), "id");
+        public static bool Update(Sys_VillageInfo info) => DbHelper.Update("sys_village", info, "id");
 
         public static bool DelById(long id) => DbHelper.DelById("sys_village", "id", id);
 

@@ -27,7 +27,7 @@ namespace Ralvovo.Services
             var authen = new User_AuthenInfo { id = RandomHelper.GetId(), user_id = info.user_id, authentype = (int)User_AuthenInfo.AuthenTypeMenu.CompanyAuthen, requesttime = DateTime.Now, state = info.ischeck, audittime = new DateTime(1970, 1, 1) };
             DbHelper.Insert("user_authen", authen, "id");
             info.authen_id = authen.id;
-            return DbHelper.Insert("user_authcompany", NullText.Fill(info)) > 0;
+            return DbHelper.Insert("user_authcompany", info) > 0;
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace Ralvovo.Services
         public static bool Update(User_AuthCompanyInfo info)
         {
             if (info.regtime == default) info.regtime = GetById(info.authen_id)?.regtime ?? info.regtime;
-            return DbHelper.Update("user_authcompany", NullText.Fill(info), "authen_id");
+            return DbHelper.Update("user_authcompany", info, "authen_id");
         }
 
         public static bool DelById(long id) => DbHelper.DelById("user_authcompany", "authen_id", id);

@@ -11,14 +11,13 @@ namespace Ralvovo.Services
     {
         public static User_WithdrawInfo GetById(long id) => DbHelper.GetById<User_WithdrawInfo>("user_withdraw", "id", id);
 
-        public static int Insert(User_WithdrawInfo info) => DbHelper.Insert("user_withdraw", NullText.Fill(info), "id") > 0 ? 1 : 0;
+        public static int Insert(User_WithdrawInfo info) => DbHelper.Insert("user_withdraw", info, "id") > 0 ? 1 : 0;
 
         /// <summary>
         /// The administrator's edit: every field but the member and the void flag. Returns the rows changed.
         /// </summary>
         public static int UpdateByAd(User_WithdrawInfo info)
         {
-            NullText.Fill(info);
             return DbHelper.Execute("update user_withdraw set type=@p0,companyname=@p1,outletsname=@p2,username=@p3,mobile=@p4,cardnumber=@p5,applytime=@p6,state=@p7,transfertype=@p8,"
                 + "transfercode=@p9,transfertime=@p10,transferimg=@p11,remark=@p12,sort=@p13,money=@p14 where id=@p15",
                 info.type, info.companyname, info.outletsname, info.username, info.mobile, info.cardnumber, info.applytime, info.state, info.transfertype,
