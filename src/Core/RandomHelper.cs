@@ -19,5 +19,10 @@ namespace Ralvovo.Core
         }
 
         public static string GetRndNumString(int length) => string.Concat(Enumerable.Range(0, length).Select(_ => Random.Shared.Next(10)));
+
+        /// <summary>
+        /// A new unique record id; the seed (the row's place in a batch) needs no handling, as every id is new.
+        /// </summary>
+        public static long GetId(int seed) => GetId();
     }
 }

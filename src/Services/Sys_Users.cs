@@ -70,5 +70,105 @@ namespace Ralvovo.Services
             Sessions.Remove(sid);
             Sys_Onlineusers.DeleteBySid(sid);
         }
+
+        /// <summary>
+        /// The user with its details (those are left at their defaults when the user has no details row).
+        /// </summary>
+        public static Sys_UsersFullInfo GetFullByUid(long uid)
+        {
+            var dt = DbHelper.Query("select d.*,u.* from sys_users u left join sys_userdetails d on d.uid=u.uid where u.uid=@p0", uid);
+            return dt.Rows.Count == 0 ? null : DbHelper.ToEntity<Sys_UsersFullInfo>(dt.Rows[0]);
+        }
+
+        /// <summary>
+        /// The user with its details, for the edit form.
+        /// </summary>
+        public static Sys_UsersFullInfo GetWithFullByUid(long uid) => GetFullByUid(uid);
+
+        /// <summary>
+        /// The administrators (admingid above 0) with their group's title; keyword (or searchKey) in the names, email or
+        /// mobile, islogin when 0 or more.
+        /// </summary>
+        public static PageListInfo GetAdminPageList(PageListInfo info)
+        {
+            string keyword = info.whereKey.ContainsKey("searchKey") ? info.Key("searchKey") : info.Key("keyword");
+            int islogin = info.whereKey.ContainsKey("islogin") ? TypeHelper.StringToInt(info.Key("islogin"), -1) : -1;
+            return DbHelper.GetPageList(info, "sys_users u left join sys_admingroups g on g.admingid=u.admingid",
+                "u.uid,u.username,u.nickname,u.email,u.mobile,u.admingid,ifnull(g.title,'') as grouptitle,u.islogin",
+                "u.admingid>0 and (u.username like @p0 or u.nickname like @p0 or u.email like @p0 or u.mobile like @p0) and (@p1<0 or u.islogin=@p1)", "u.uid", "%" + keyword + "%", islogin);
+        }
+
+        /// <summary>
+        /// All users with their rank's title; keyword in the names, email or mobile, userrid when above 0, islogin when 0 or more.
+        /// </summary>
+        public static PageListInfo GetUserPageList(PageListInfo info)
+        {
+            int userrid = TypeHelper.StringToInt(info.Key("userrid"));
+            int islogin = info.whereKey.ContainsKey("islogin") ? TypeHelper.StringToInt(info.Key("islogin"), -1) : -1;
+            return DbHelper.GetPageList(info, "sys_users u left join sys_userranks r on r.id=u.userrid",
+                "u.uid,u.username,u.nickname,u.email,u.mobile,u.userrid,ifnull(r.title,'') as ranktitle,u.admingid,u.paycredits,u.money,u.islogin",
+                "(u.username like @p0 or u.nickname like @p0 or u.email like @p0 or u.mobile like @p0) and (@p1=0 or u.userrid=@p1) and (@p2<0 or u.islogin=@p2)", "u.uid desc",
+                "%" + info.Key("keyword") + "%", userrid, islogin);
+        }
+
+        /// <summary>
+        /// Inserts the users; false when one could not be inserted (a uid that is taken).
+        /// </summary>
+        public static bool InsertByList(List<Sys_UsersInfo> list)
+        {
+            try { return list.All(x => Insert(x) > 0); }
+            catch (Microsoft.Data.Sqlite.SqliteException) { return false; }
+        }
+
+        public static long Insert(Sys_UsersInfo info) => DbHelper.Insert("sys_users", info, "uid");
+
+        public static bool Update(Sys_UsersInfo info) => DbHelper.Update("sys_users", info, "uid");
+
+        /// <summary>
+        /// Deletes the user with its details, roles and places in the organisation.
+        /// </summary>
+        public static bool DelByUid(long uid)
+        {
+            foreach (var table in new[] { "sys_userdetails", "sys_adminroleuser", "sys_userorganize" })
+                DbHelper.Execute("delete from " + table + " where uid=@p0", uid);
+            return DbHelper.DelById("sys_users", "uid", uid);
+        }
+
+        public static string GenerateUserSalt() => Guid.NewGuid().ToString("N").Substring(0, 6);
+
+        public static bool IsExistUserName(string username) => GetUidByUserName(username) > 0;
+
+        public static bool IsExistEmail(string email) => GetUidByEmail(email) > 0;
+
+        public static bool IsExistMobile(string mobile) => GetUidByMobile(mobile) > 0;
+
+        /// <summary>
+        /// The uid of the user with that name, email or mobile; 0 when none has it, or when it is empty.
+        /// </summary>
+        public static long GetUidByUserName(string username) => GetUidBy("username", username);
+
+        public static long GetUidByEmail(string email) => GetUidBy("email", email);
+
+        public static long GetUidByMobile(string mobile) => GetUidBy("mobile", mobile);
+
+        private static long GetUidBy(string column, string value) => string.IsNullOrEmpty(value) ? 0 : Convert.ToInt64(DbHelper.Scalar("select uid from sys_users where " + column + "=@p0", value) ?? 0L);
+
+        /// <summary>
+        /// The admin groups, title → admingid.
+        /// </summary>
+        public static System.Collections.Hashtable GetAdmingidHashtable()
+        {
+            var table = new System.Collections.Hashtable();
+            foreach (var g in DbHelper.GetList<Sys_AdmingroupsInfo>("sys_admingroups", "", "admingid"))
+                table[g.title] = g.admingid;
+            return table;
+        }
+
+        /// <summary>
+        /// Stores the comma list of the actions picked for the user.
+        /// </summary>
+        public static bool UserActionsCacheUpdateById(long uid, string actions) => DbHelper.Execute("update sys_users set actions=@p0 where uid=@p1", actions, uid) > 0;
+
+        public static bool UpdateUserPasswordByUid(long uid, string password) => DbHelper.Execute("update sys_users set password=@p0 where uid=@p1", password, uid) > 0;
     }
 }

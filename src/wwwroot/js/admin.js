@@ -1,6 +1,6 @@
 // The shared browser work of the site: AJAX forms with their message, list pages fed by their getpage POST, AJAX links.
 (function () {
-    var countKeys = ['ret_AllCount', 'totalCount', 'total', 'count', 'allCount', 'rowscount', 'all_count', 'recordCount', 'TotalCount'];
+    var countKeys = ['ret_AllCount', 'totalCount', 'total', 'count', 'allCount', 'rowscount', 'all_count', 'recordCount', 'TotalCount', 'totalcount'];
 
     function post(url, data) {
         return fetch(url, { method: 'POST', body: data, headers: { 'X-Requested-With': 'XMLHttpRequest' }, credentials: 'same-origin' })

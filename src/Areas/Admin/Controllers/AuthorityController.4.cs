@@ -1,6 +1,6 @@
 using Ralvovo.Core;
 using Ralvovo.Model;
-using Ralvovo.Model.GlobalVariable;
+using static Ralvovo.Model.GlobalVariable;
 using Ralvovo.Services;
 using Ralvovo.Web.Framework;
 using Microsoft.AspNetCore.Mvc;
@@ -150,7 +150,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 			info.positionid = WebHelper.GetFormLong("positionid");
 			string adminroleids = WebHelper.GetFormString("adminroleids");
 			//detail
-			Sys_UserdetailsInfo detailsInfo = Sys_Userdetails.GetById(info.uid);
+			Sys_UserdetailsInfo detailsInfo = Sys_Userdetails.GetById(info.uid) ?? new Sys_UserdetailsInfo { uid = info.uid };
 			detailsInfo.gender = WebHelper.GetFormInt("gender");
 			detailsInfo.realname = WebHelper.GetFormString("realname");
 			detailsInfo.bday = WebHelper.GetFormDateTime("bday");
@@ -170,7 +170,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 			// vertify phone and email#search
 			if (string.IsNullOrWhiteSpace(info.password))
 			{
-				return Json(new { result = ((int)ReturnStatusCode.成功), message = "密码不能为空" });
+				return Json(new { result = ((int)ReturnStatusCode.参数错误), message = "密码不能为空" });
 			}
 			if (!string.IsNullOrWhiteSpace(info.password) && info.password != "000000000000")
 			{
@@ -182,26 +182,26 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 			}
 			if (!string.IsNullOrEmpty(info.email) && !ValidateHelper.IsEmail(info.email))
 			{
-				return Json(new { result = ((int)ReturnStatusCode.成功), message = "EMAIL格式不正确" });
+				return Json(new { result = ((int)ReturnStatusCode.参数错误), message = "EMAIL格式不正确" });
 			}
 			if (!string.IsNullOrEmpty(info.mobile) && !ValidateHelper.IsMobile(info.mobile))
 			{
-				return Json(new { result = ((int)ReturnStatusCode.成功), message = "手机号格式不正确" });
+				return Json(new { result = ((int)ReturnStatusCode.参数错误), message = "手机号格式不正确" });
 			}
 			long uid = Sys_Users.GetUidByUserName(info.username);
 			if (uid > 0 && uid != info.uid)
 			{
-				return Json(new { result = ((int)ReturnStatusCode.成功), message = "名称已经存在" });
+				return Json(new { result = ((int)ReturnStatusCode.参数错误), message = "名称已经存在" });
 			}
 			uid = Sys_Users.GetUidByEmail(info.email);
 			if (uid > 0 && uid != info.uid)
 			{
-				return Json(new { result = ((int)ReturnStatusCode.成功), message = "邮箱地址已经存在" });
+				return Json(new { result = ((int)ReturnStatusCode.参数错误), message = "邮箱地址已经存在" });
 			}
 			uid = Sys_Users.GetUidByMobile(info.mobile);
 			if (uid > 0 && uid != info.uid)
 			{
-				return Json(new { result = ((int)ReturnStatusCode.成功), message = "手机号已经存在" });
+				return Json(new { result = ((int)ReturnStatusCode.参数错误), message = "手机号已经存在" });
 			}
 			if (Sys_Users.Update(info))
 			{
@@ -270,11 +270,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 		//管理权限
 		public ActionResult sys_adminusersEditAction(long uid = -1)
 		{
-			if (uid < 1) { return PromptView("AdminList", "用户不存在"); }
+			if (uid < 1) { return PromptView("sys_adminusersList", "用户不存在"); }
 			Sys_UsersInfo userInfo = Sys_Users.GetByUid(uid);
-			if (userInfo == null) { return PromptView("AdminList", "用户不存在"); }
-			if (userInfo.admingid == 2) { return PromptView("AdminList", "无权编辑"); }
-			if (userInfo.uid == 1) { return PromptView("AdminList", "无权编辑"); }
+			if (userInfo == null) { return PromptView("sys_adminusersList", "用户不存在"); }
+			if (userInfo.admingid == 2) { return PromptView("sys_adminusersList", "无权编辑"); }
+			if (userInfo.uid == 1) { return PromptView("sys_adminusersList", "无权编辑"); }
 			return View();
 		}
 		
@@ -283,13 +283,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 		{
 			long uid = ObjectHelper.ObjectToLong(Request.Form["uid"]);
 			string actionlist = WebHelper.GetFormString("ActionList");
-			if (string.IsNullOrEmpty(actionlist)) { return PromptView("AdminEditAction?uid=" + uid.ToString(), "请选择"); }
+			if (string.IsNullOrEmpty(actionlist)) { return PromptView("sys_adminusersEditAction?uid=" + uid.ToString(), "请选择"); }
 			actionlist = actionlist.Replace(" ", "");
-			if (uid < 1) { return PromptView("AdminList", "用户不存在"); }
+			if (uid < 1) { return PromptView("sys_adminusersList", "用户不存在"); }
 			Sys_UsersInfo userInfo = Sys_Users.GetByUid(uid);
-			if (userInfo == null) { return PromptView("AdminList", "用户不存在"); }
+			if (userInfo == null) { return PromptView("sys_adminusersList", "用户不存在"); }
 			Sys_AdmingroupsInfo admingroupInfo = Sys_Admingroups.GetAdminGroupById(userInfo.admingid);
-			if (admingroupInfo == null || admingroupInfo.admingid == 0) { return PromptView("AdminEditAction?uid=" + uid.ToString(), "管理员组不存在"); }
+			if (admingroupInfo == null || admingroupInfo.admingid == 0) { return PromptView("sys_adminusersEditAction?uid=" + uid.ToString(), "管理员组不存在"); }
 			string actions = "";
 			List<string> AG_ActionList = new List<string>();
 			foreach (string item in admingroupInfo.actionlist.Split(','))
@@ -303,9 +303,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 			if (!string.IsNullOrEmpty(actions)) { actions = actions.Substring(1, actions.Length - 1); }
 			if (Sys_Users.UserActionsCacheUpdateById(uid, actions))
 			{
-				return PromptView("AdminEditAction?uid=" + uid.ToString(), "更新完成");
+				return PromptView("sys_adminusersEditAction?uid=" + uid.ToString(), "更新完成");
 			}
-			return PromptView("AdminEditAction?uid=" + uid.ToString(), "更新失败");
+			return PromptView("sys_adminusersEditAction?uid=" + uid.ToString(), "更新失败");
 		}
 
 		//修改用户密码
@@ -329,18 +329,18 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 			{
 				return PromptView("请填写完整", ((int)ReturnStatusCode.参数错误));
 			}
-			if (newpass.ToLower() != passconfirm.ToLower())
+			if (newpass != passconfirm)
 			{
 				return PromptView("密码输入不一致", ((int)ReturnStatusCode.参数错误));
 			}
 			if (newpass.Length < 4 || newpass.Length > 32)
 			{
-				return PromptView("密码不能小于3且不大于32个字符", ((int)ReturnStatusCode.参数错误));
+				return PromptView("密码不能小于4且不大于32个字符", ((int)ReturnStatusCode.参数错误));
 			}
 			Sys_UsersInfo info = Sys_Users.GetByUid(uid); if (info == null) { return PromptView("用户不存在", ((int)ReturnStatusCode.参数错误)); }
-			oldpass = Sys_Users.CreateUserPassword(oldpass.ToLower().Trim(), info.salt);
+			oldpass = Sys_Users.CreateUserPassword(oldpass.Trim(), info.salt);
 			if (oldpass != info.password) { return PromptView("旧密码不正确", ((int)ReturnStatusCode.参数错误)); }
-			newpass = Sys_Users.CreateUserPassword(newpass.ToLower(), info.salt);
+			newpass = Sys_Users.CreateUserPassword(newpass, info.salt);
 			Sys_Users.UpdateUserPasswordByUid(info.uid, newpass);
 			return PromptView("修改成功", ((int)ReturnStatusCode.成功));
 		}

@@ -8,8 +8,7 @@ using static Ralvovo.Model.GlobalVariable;
 
 namespace Ralvovo.Web.Areas.Admin.Controllers;
 
-[Area("Admin")]
-public class AuthorityController : BaseAdminController
+public partial class AuthorityController : BaseAdminController
 {
 
     #region  sys_adminrole：系统管理员角色管理
@@ -90,6 +89,8 @@ public class AuthorityController : BaseAdminController
                     // its own id seed: 1 for the first new row, 2 for the second, and so on.
                     curNum++;
                     Sys_AdminactionsInfo p1 = sel_actionList.Find(m => m.adminaid == adminaid);
+                    // Ids not in the action list are skipped, as on add.
+                    if (p1 == null) continue;
                     p2 = new Sys_AdminroleactionInfo();
                     p2.id = RandomHelper.GetId(curNum);
                     p2.roleid = entity.id;
@@ -451,7 +452,7 @@ public class AuthorityController : BaseAdminController
 
         var result = Services.Sys_Adminactions.Insert(saveEntity);
         if (result){
-            AddAdminOperateLog("添加角色成员", "添加角色,角色为:" + saveEntity.area + "@" + saveEntity.controller + "@" + saveEntity.action);
+            AddAdminOperateLog("添加管理员动作", "添加管理员动作,动作为:" + saveEntity.area + "@" + saveEntity.controller + "@" + saveEntity.action);
 
             return Json(new { code = (int)ReturnStatusCode.HandledSuccessfully, msg = "添加成功" });
         }
@@ -472,7 +473,7 @@ public class AuthorityController : BaseAdminController
             ModelState.AddModelError("AdminactionsList", "ID不存在");
         }
         Sys_AdminactionsInfo model = Services.Sys_Adminactions.GetByAdminaid(Adminaid);
-        if (model.adminaid < 1)
+        if (model == null || model.adminaid < 1)
         {
             ModelState.AddModelError("AdminactionsList", "不存在");
         }
@@ -495,7 +496,7 @@ public class AuthorityController : BaseAdminController
         saveEntity = Services.Sys_Adminactions.GetByAdminaid(saveEntity.adminaid);
         if (saveEntity == null)
         {
-            return Json(new { code = (int)ReturnStatusCode.DataRepetition, msg = "信息不存在" });
+            return Json(new { code = (int)ReturnStatusCode.RecordNotExist, msg = "信息不存在" });
         }
         saveEntity.title = WebHelper.GetFormString("title");
         saveEntity.area = WebHelper.GetFormString("area");
@@ -537,7 +538,7 @@ public class AuthorityController : BaseAdminController
         var result = Services.Sys_Adminactions.Update(saveEntity);
         if (result)
         {
-            AddAdminOperateLog("添加角色成员", "添加角色,角色为:" + saveEntity.area + "@" + saveEntity.controller + "@" + saveEntity.action);
+            AddAdminOperateLog("编辑管理员动作", "编辑管理员动作,动作为:" + saveEntity.area + "@" + saveEntity.controller + "@" + saveEntity.action);
 
             return PromptView("编辑成功", (int)ReturnStatusCode.HandledSuccessfully);
         }

@@ -237,7 +237,7 @@ public partial class AuthorityController : BaseAdminController
                 iRow++;
                 #region 验证基本数据
                 entity = new Sys_UserranksInfo();
-                entity.id = RandomHelper.GetId();
+                entity.id = 0; // rank ids are int (sys_users.userrid): the database assigns them
                 entity.system = ObjectHelper.ObjectToInt(dataRow[0]);
                 entity.title = ObjectHelper.ObjectToString(dataRow[1]);
                 entity.subtitle = ObjectHelper.ObjectToString(dataRow[2]);
@@ -265,7 +265,7 @@ public partial class AuthorityController : BaseAdminController
         #region 创建数据
         {
             Sys_UserranksInfo entity = new Sys_UserranksInfo();
-            entity.id = RandomHelper.GetId();
+            entity.id = 0; // rank ids are int (sys_users.userrid): the database assigns them
             entity.system = WebHelper.GetFormInt("system");
             entity.title = WebHelper.GetFormString("title");
             entity.subtitle = WebHelper.GetFormString("subtitle");
@@ -346,7 +346,7 @@ public partial class AuthorityController : BaseAdminController
                 iRow++;
                 #region 验证基本数据
                 entity = new Sys_UserranksInfo();
-                entity.id = RandomHelper.GetId();
+                entity.id = 0; // rank ids are int (sys_users.userrid): the database assigns them
                 entity.system = ObjectHelper.ObjectToInt(dataRow[0]);
                 entity.title = ObjectHelper.ObjectToString(dataRow[1]);
                 entity.subtitle = ObjectHelper.ObjectToString(dataRow[2]);
@@ -374,7 +374,7 @@ public partial class AuthorityController : BaseAdminController
         #region 编辑数据
         {
             Sys_UserranksInfo entity = new Sys_UserranksInfo();
-            entity.id = WebHelper.GetFormLong("id");
+            entity.id = WebHelper.GetFormInt("id");
             entity = Sys_Userranks.GetById(entity.id);
             if (entity == null)
             {

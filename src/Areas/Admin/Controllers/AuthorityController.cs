@@ -10,7 +10,7 @@ using static Ralvovo.Model.GlobalVariable;
 namespace Ralvovo.Web.Areas.Admin.Controllers
 {
     [Area("Admin")]
-    public class AuthorityController : BaseAdminController
+    public partial class AuthorityController : BaseAdminController
     {
         #region 后台管理员信息
         /// <summary>
