@@ -18,7 +18,7 @@ namespace Ralvovo.Services
         /// </summary>
         public static PageListInfo GetAdminGroupPage(PageListInfo info)
         {
-            return DbHelper.GetPageList(info, Table, "title like @p0", "admingid", "%" + info.Key("keyword") + "%");
+            return DbHelper.GetPageList(info, Table, "*", "title like @p0", "admingid", "%" + info.Key("keyword") + "%");
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace Ralvovo.Services
             var start = info.whereKey["startTime"] is DateTime s && s >= none ? s : DateTime.MinValue;
             var end = info.whereKey["endTime"] is DateTime e && e >= none ? e : DateTime.MaxValue;
             long uid = Ralvovo.Core.TypeHelper.StringToLong(info.Key("uid"));
-            return DbHelper.GetPageList(info, "sys_adminoperatelogs", "(operation like @p0 or description like @p0 or nickname like @p0) and operatetime>=@p1 and operatetime<=@p2 and (@p3=0 or uid=@p3)",
+            return DbHelper.GetPageList(info, "sys_adminoperatelogs", "*", "(operation like @p0 or description like @p0 or nickname like @p0) and operatetime>=@p1 and operatetime<=@p2 and (@p3=0 or uid=@p3)",
                 "id desc", "%" + info.Key("keyword") + "%", start, end, uid);
         }
     }

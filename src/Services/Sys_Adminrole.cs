@@ -38,6 +38,7 @@ namespace Ralvovo.Services
         /// </summary>
         public static bool DelById(long id)
         {
+            Sys_Menu.DelAdminMenuJsFile();
             DbHelper.Execute("delete from sys_adminroleaction where roleid=@p0", id);
             DbHelper.Execute("delete from sys_adminroleuser where roleid=@p0", id);
             return DbHelper.DelById(Table, "id", id);

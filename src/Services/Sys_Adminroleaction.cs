@@ -11,7 +11,14 @@ namespace Ralvovo.Services
     {
         private const string Table = "sys_adminroleaction";
 
-        public static bool InsertByList(List<Sys_AdminroleactionInfo> list) => list.All(x => DbHelper.Insert(Table, x, "id") > 0);
+        /// <summary>
+        /// Adds the rows; the administrators' menu scripts are written again when next needed.
+        /// </summary>
+        public static bool InsertByList(List<Sys_AdminroleactionInfo> list)
+        {
+            Sys_Menu.DelAdminMenuJsFile();
+            return list.All(x => DbHelper.Insert(Table, x, "id") > 0);
+        }
 
         public static List<Sys_AdminroleactionInfo> GetByRoleid(long roleid) => DbHelper.GetList<Sys_AdminroleactionInfo>(Table, "roleid=@p0", "sort", roleid);
 
@@ -20,6 +27,7 @@ namespace Ralvovo.Services
         /// </summary>
         public static bool DelByNoActionidsAndRoleid(long roleid, string actionIds)
         {
+            Sys_Menu.DelAdminMenuJsFile();
             var ids = StringHelper.SplitString(actionIds).Select(x => TypeHelper.StringToLong(x)).ToList();
             return DbHelper.Execute("delete from " + Table + " where roleid=@p0" + (ids.Count == 0 ? "" : " and actionid not in(" + string.Join(",", ids) + ")"), roleid) > 0;
         }

@@ -19,6 +19,7 @@ namespace Ralvovo.Services
         public static void InsertByUidAndRoleids(long uid, string roleIds, long adduid)
         {
             var ids = StringHelper.SplitString(roleIds).Select(x => TypeHelper.StringToLong(x)).Where(x => x > 0).Distinct().ToList();
+            Sys_Menu.DelAdminMenuJsFile();
             DbHelper.Execute("delete from " + Table + " where uid=@p0" + (ids.Count == 0 ? "" : " and roleid not in(" + string.Join(",", ids) + ")"), uid);
             foreach (long roleid in ids.Where(x => GetCountByUidAndRoleid(uid, x) == 0))
                 Insert(new Sys_AdminroleuserInfo { id = RandomHelper.GetId(), uid = uid, roleid = roleid, adduid = adduid, addtime = DateTime.Now });
@@ -39,11 +40,26 @@ namespace Ralvovo.Services
         /// </summary>
         public static int GetCountByUidAndRoleid(long id, long uid, long roleid) => DbHelper.Count(Table, "uid=@p0 and roleid=@p1 and id<>@p2", uid, roleid, id);
 
-        public static long Insert(Sys_AdminroleuserInfo info) => DbHelper.Insert(Table, info, "id");
+        /// <summary>
+        /// Insert, Update and DelById change rights: the administrators' menu scripts are written again when next needed.
+        /// </summary>
+        public static long Insert(Sys_AdminroleuserInfo info)
+        {
+            Sys_Menu.DelAdminMenuJsFile();
+            return DbHelper.Insert(Table, info, "id");
+        }
 
-        public static bool Update(Sys_AdminroleuserInfo info) => DbHelper.Update(Table, info, "id");
+        public static bool Update(Sys_AdminroleuserInfo info)
+        {
+            Sys_Menu.DelAdminMenuJsFile();
+            return DbHelper.Update(Table, info, "id");
+        }
 
-        public static bool DelById(long id) => DbHelper.DelById(Table, "id", id);
+        public static bool DelById(long id)
+        {
+            Sys_Menu.DelAdminMenuJsFile();
+            return DbHelper.DelById(Table, "id", id);
+        }
 
         /// <summary>
         /// The links with the user's nickname and the role's name; keyword in either.

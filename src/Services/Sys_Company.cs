@@ -26,7 +26,7 @@ namespace Ralvovo.Services
         /// </summary>
         public static PageListInfo GetPageList(PageListInfo info)
         {
-            return DbHelper.GetPageList(info, Table, "(csn like @p0 or name like @p0 or shortname like @p0)", "sort asc,id desc", "%" + info.Key("keyword") + "%");
+            return DbHelper.GetPageList(info, Table, "*", "(csn like @p0 or name like @p0 or shortname like @p0)", "sort asc,id desc", "%" + info.Key("keyword") + "%");
         }
 
         /// <summary>

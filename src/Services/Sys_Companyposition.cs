@@ -29,7 +29,7 @@ namespace Ralvovo.Services
 
         public static PageListInfo GetPageList(PageListInfo info)
         {
-            return DbHelper.GetPageList(info, Table, "(sn like @p0 or name like @p0 or subtitle like @p0)", "sort asc,id desc", "%" + info.Key("keyword") + "%");
+            return DbHelper.GetPageList(info, Table, "*", "(sn like @p0 or name like @p0 or subtitle like @p0)", "sort asc,id desc", "%" + info.Key("keyword") + "%");
         }
     }
 }

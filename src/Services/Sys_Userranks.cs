@@ -29,7 +29,7 @@ namespace Ralvovo.Services
 
         public static Ralvovo.Core.PageListInfo GetPageList(Ralvovo.Core.PageListInfo info)
         {
-            return DbHelper.GetPageList(info, "sys_userranks", "(title like @p0 or subtitle like @p0)", "system desc,creditslower,id", "%" + info.Key("keyword") + "%");
+            return DbHelper.GetPageList(info, "sys_userranks", "*", "(title like @p0 or subtitle like @p0)", "system desc,creditslower,id", "%" + info.Key("keyword") + "%");
         }
     }
 }

@@ -111,16 +111,16 @@ namespace Ralvovo.Services
                 "%" + info.Key("keyword") + "%", userrid, islogin);
         }
 
-        /// <summary>
-        /// Inserts the users; false when one could not be inserted (a uid that is taken).
-        /// </summary>
-        public static bool InsertByList(List<Sys_UsersInfo> list)
-        {
-            try { return list.All(x => Insert(x) > 0); }
-            catch (Microsoft.Data.Sqlite.SqliteException) { return false; }
-        }
+        public static bool InsertByList(List<Sys_UsersInfo> list) => list.All(x => Insert(x) > 0);
 
-        public static long Insert(Sys_UsersInfo info) => DbHelper.Insert("sys_users", info, "uid");
+        /// <summary>
+        /// Inserts the user (a uid of 0 is left to the database); returns the uid, 0 when the uid is taken.
+        /// </summary>
+        public static long Insert(Sys_UsersInfo info)
+        {
+            try { return DbHelper.Insert("sys_users", info, "uid"); }
+            catch (Microsoft.Data.Sqlite.SqliteException) { return 0; }
+        }
 
         public static bool Update(Sys_UsersInfo info) => DbHelper.Update("sys_users", info, "uid");
 
