@@ -307,8 +307,10 @@ namespace Ralvovo.Web.Tests
             Assert.Equal("普通会员", (string)row["ranktitle"]);
             string uid = (string)row["uid"];
             Assert.Equal("添加失败", (string)(await admin.PostJson(U + "sys_usersAdd", ("uid", uid), ("username", "again" + t)))["msg"]);
+            DbHelper.Execute("update sys_users set companyid=42 where uid=@p0", long.Parse(uid));
             await admin.Post(U + "sys_usersEdit", ("uid", uid), ("username", "m" + t), ("nickname", "改" + t), ("userrid", "4"));
             Assert.Contains("改" + t, await admin.GetStringAsync(U + "sys_usersInfo?uid=" + uid));
+            Assert.Equal(42, Id("select companyid from sys_users where uid=@p0", long.Parse(uid)));
             Assert.Equal("删除成功", (string)(await admin.PostJson(U + "sys_usersDel?uid=" + uid))["msg"]);
         }
 

@@ -81,7 +81,8 @@ public partial class AuthorityController : BaseAdminController
         #endregion
         #region 编辑数据
         {
-            Sys_UsersInfo entity = new Sys_UsersInfo();
+            // The stored row is loaded first, so the columns this form does not carry (company, department, position) keep their values.
+            Sys_UsersInfo entity = Sys_Users.GetByUid(WebHelper.GetFormLong("uid")) ?? new Sys_UsersInfo();
             entity.uid = WebHelper.GetFormLong("uid");
             entity.username = WebHelper.GetFormString("username");
             entity.email = WebHelper.GetFormString("email");
