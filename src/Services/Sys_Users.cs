@@ -170,5 +170,21 @@ namespace Ralvovo.Services
         public static bool UserActionsCacheUpdateById(long uid, string actions) => DbHelper.Execute("update sys_users set actions=@p0 where uid=@p1", actions, uid) > 0;
 
         public static bool UpdateUserPasswordByUid(long uid, string password) => DbHelper.Execute("update sys_users set password=@p0 where uid=@p1", password, uid) > 0;
+
+        /// <summary>
+        /// The uid of the account with this user name, email or mobile; 0 when there is none.
+        /// </summary>
+        public static long GetUidByAccountName(string accountName) =>
+            Convert.ToInt64(DbHelper.Scalar("select uid from sys_users where username=@p0 or email=@p0 or mobile=@p0 order by uid limit 1", accountName ?? "") ?? 0L);
+
+        /// <summary>
+        /// Adds amount (negative to take money out) to the member's balance and logs the change with the balance given.
+        /// </summary>
+        public static bool BalanceChange(long uid, decimal amount, string ip, int changeType, int logType, decimal balance, string remark, int moduleCode, int platformCode)
+        {
+            if (DbHelper.Execute("update sys_users set money=money+@p0 where uid=@p1", amount, uid) < 1) return false;
+            Sys_Users_BalanceLog.Add(uid, amount, balance, changeType, logType, remark, ip, moduleCode, platformCode);
+            return true;
+        }
     }
 }
