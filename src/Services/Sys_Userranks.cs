@@ -14,10 +14,6 @@ namespace Ralvovo.Services
                 ?? DbHelper.Get<Sys_UserranksInfo>("sys_userranks", "system=0 order by creditslower desc");
         }
 
-        /// <summary>
-        /// The non-system rank with the lowest credits: the rank of a new member.
-        /// </summary>
-        public static Sys_UserranksInfo GetLowestUserRank() => DbHelper.Get<Sys_UserranksInfo>("sys_userranks", "system=0 order by creditslower");
         public static Sys_UserranksInfo GetById(long id) => DbHelper.GetById<Sys_UserranksInfo>("sys_userranks", "id", id);
 
         /// <summary>
@@ -35,5 +31,10 @@ namespace Ralvovo.Services
         {
             return DbHelper.GetPageList(info, "sys_userranks", "*", "(title like @p0 or subtitle like @p0)", "system desc,creditslower,id", "%" + info.Key("keyword") + "%");
         }
+
+        /// <summary>
+        /// The non-system rank with the lowest credits: the rank of a new member.
+        /// </summary>
+        public static Sys_UserranksInfo GetLowestUserRank() => DbHelper.Get<Sys_UserranksInfo>("sys_userranks", "system=0 order by creditslower");
     }
 }

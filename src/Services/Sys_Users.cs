@@ -72,29 +72,6 @@ namespace Ralvovo.Services
         }
 
         /// <summary>
-        /// The time of the latest registration from the IP; 1970-01-01 when there is none.
-        /// </summary>
-        public static DateTime GetRegisterTimeByRegisterIP(string ip) => TypeHelper.StringToDateTime(DbHelper.Scalar("select max(registertime) from sys_userdetails where registerip=@p0", ip)?.ToString(), new DateTime(1970, 1, 1));
-
-        public static bool IsExistUserName(string username) => DbHelper.Count("sys_users", "username=@p0", username) > 0;
-
-        public static bool IsExistEmail(string email) => DbHelper.Count("sys_users", "email=@p0", email) > 0;
-
-        public static bool IsExistMobile(string mobile) => DbHelper.Count("sys_users", "mobile=@p0", mobile) > 0;
-
-        public static long GetUidByUserName(string username) => Convert.ToInt64(DbHelper.Scalar("select uid from sys_users where username=@p0", username) ?? 0L);
-
-        public static long GetUidByMobile(string mobile) => Convert.ToInt64(DbHelper.Scalar("select uid from sys_users where mobile=@p0", mobile) ?? 0L);
-
-        /// <summary>
-        /// Registers a member: its sys_users row and its sys_userdetails row.
-        /// </summary>
-        public static bool Insert(Sys_UsersFullInfo u)
-        {
-            int n = DbHelper.Execute("insert into sys_users(uid,username,email,mobile,password,userrid,admingid,nickname,avatar,paycredits,rankcredits,verifyemail,verifymobile,salt) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13)",
-                u.uid, u.username, u.email, u.mobile, u.password, u.userrid, u.admingid, u.nickname, u.avatar, u.paycredits, u.rankcredits, u.verifyemail, u.verifymobile, u.salt);
-            return n > 0 && DbHelper.Execute("insert into sys_userdetails(uid,lastvisittime,lastvisitip,lastvisitrgid,registertime,registerip,registerrgid,gender,realname,bday,idcard,regionid,address,bio) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13)",
-                u.uid, u.lastvisittime, u.lastvisitip, u.lastvisitrgid, u.registertime, u.registerip, u.registerrgid, u.gender, u.realname, u.bday, u.idcard, u.regionid, u.address, u.bio) > 0;
         /// The user with its details (those are left at their defaults when the user has no details row).
         /// </summary>
         public static Sys_UsersFullInfo GetFullByUid(long uid)
@@ -208,6 +185,22 @@ namespace Ralvovo.Services
             if (DbHelper.Execute("update sys_users set money=money+@p0 where uid=@p1", amount, uid) < 1) return false;
             Sys_Users_BalanceLog.Add(uid, amount, balance, changeType, logType, remark, ip, moduleCode, platformCode);
             return true;
+        }
+
+        /// <summary>
+        /// The time of the latest registration from the IP; 1970-01-01 when there is none.
+        /// </summary>
+        public static DateTime GetRegisterTimeByRegisterIP(string ip) => TypeHelper.StringToDateTime(DbHelper.Scalar("select max(registertime) from sys_userdetails where registerip=@p0", ip)?.ToString(), new DateTime(1970, 1, 1));
+
+        /// <summary>
+        /// Registers a member: its sys_users row and its sys_userdetails row.
+        /// </summary>
+        public static bool Insert(Sys_UsersFullInfo u)
+        {
+            int n = DbHelper.Execute("insert into sys_users(uid,username,email,mobile,password,userrid,admingid,nickname,avatar,paycredits,rankcredits,verifyemail,verifymobile,salt) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13)",
+                u.uid, u.username, u.email, u.mobile, u.password, u.userrid, u.admingid, u.nickname, u.avatar, u.paycredits, u.rankcredits, u.verifyemail, u.verifymobile, u.salt);
+            return n > 0 && DbHelper.Execute("insert into sys_userdetails(uid,lastvisittime,lastvisitip,lastvisitrgid,registertime,registerip,registerrgid,gender,realname,bday,idcard,regionid,address,bio) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13)",
+                u.uid, u.lastvisittime, u.lastvisitip, u.lastvisitrgid, u.registertime, u.registerip, u.registerrgid, u.gender, u.realname, u.bday, u.idcard, u.regionid, u.address, u.bio) > 0;
         }
     }
 }
