@@ -1201,7 +1201,7 @@ namespace Ralvovo.Web.Controllers
                 return AjaxResult("error", valid.Remove(valid.Length - 1, 1).Append("]").ToString(), true);
             }
 
-            return null;
+            return AjaxResult("success", "/Account/SelectFindPwdType?uid=" + user.uid);
         }
 
         public ActionResult SelectFindPwdType()
@@ -1217,7 +1217,7 @@ namespace Ralvovo.Web.Controllers
 
         public ActionResult SendFindPwdEmail()
         {
-            long uid = 0;
+            long uid = WebHelper.GetQueryLong("uid", 0);
             var user = Ralvovo.Services.Sys_Users.GetByUid(uid);
             if (user == null)
             {
@@ -1227,6 +1227,10 @@ namespace Ralvovo.Web.Controllers
             if (user.email.Length == 0)
             {
                 return AjaxResult("nocanfind", "由于您没有设置邮箱，所以不能通过邮箱找回此账号的密码");
+            }
+            if (!Sys_Email.SendEmail(user.email, "找回密码", ConfigHelper.GetEmailConfigInfo().FindPwdBody.Replace("{code}", " " + Request.Scheme + "://" + Request.Host + FindPwdUrl(user) + " ")))
+            {
+                return AjaxResult("error", "邮件发送失败");
             }
             return AjaxResult("success", "邮件已发送,请查收");
         }
@@ -1250,7 +1254,7 @@ namespace Ralvovo.Web.Controllers
 
         public ActionResult VerifyFindPwdMobile()
         {
-            long uid = 0;
+            long uid = WebHelper.GetQueryLong("uid", 0);
             string mobileCode = WebHelper.GetFormString("mobileCode");
 
             var user = Ralvovo.Services.Sys_Users.GetByUid(uid);
@@ -1271,16 +1275,43 @@ namespace Ralvovo.Web.Controllers
             {
                 return AjaxResult("wrongmobilecode", "手机验证码不正确");
             }
-            string findPwdUrl = "";
+            string findPwdUrl = FindPwdUrl(user);
             return AjaxResult("success", findPwdUrl);
         }
 
         public ActionResult ResetPwd()
         {
             string vcode = WebHelper.GetQueryString("v");
+            // v is FindPwdUrl's "uid|ticks|password hash": good for 30 minutes and until the password changes.
+            string[] parts = SecureHelper.AESDecrypt(vcode, WorkContext.ShopConfig.SecretKey).Split('|');
+            var user = parts.Length == 3 ? Ralvovo.Services.Sys_Users.GetByUid(TypeHelper.StringToLong(parts[0])) : null;
+            if (user == null || user.password != parts[2] || new DateTime(TypeHelper.StringToLong(parts[1])) < DateTime.Now.AddMinutes(-30))
+            {
+                return PromptView("/Account/FindPwd", "链接无效或已过期");
+            }
+            if (WebHelper.IsGet())
+            {
+                return View();
+            }
+            string password = WebHelper.GetFormString("password");
+            if (password.Length < 4 || password.Length > 32)
+            {
+                return AjaxResult("error", "密码必须大于3且不大于32个字符");
+            }
+            if (password != WebHelper.GetFormString("confirmPwd"))
+            {
+                return AjaxResult("error", "两次输入的密码不一样");
+            }
+            Ralvovo.Services.Sys_Users.UpdateUserPasswordByUid(user.uid, Ralvovo.Services.Sys_Users.CreateUserPassword(password, user.salt));
+            return AjaxResult("success", "密码已重设,请登录");
+        }
 
-
-            return View();
+        /// <summary>
+        /// The address of the reset page for this user: ResetPwd?v= the uid, the time and the password hash, encrypted.
+        /// </summary>
+        private string FindPwdUrl(Sys_UsersInfo user)
+        {
+            return "/Account/ResetPwd?v=" + Uri.EscapeDataString(SecureHelper.AESEncrypt(user.uid + "|" + DateTime.Now.Ticks + "|" + user.password, WorkContext.ShopConfig.SecretKey));
         }
         #endregion
     }

@@ -1,4 +1,7 @@
 using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Ralvovo.Web.Tests
@@ -58,6 +61,58 @@ namespace Ralvovo.Web.Tests
             var reg = await TestSite.NewClient().PostJson("/Account/Register", ("accountName", "siteuser3"), ("password", "pass1234"), ("confirmPwd", "pass9999"));
             Assert.Equal(100002043, (int)reg["statusCode"]);
             Assert.Equal("两次输入的密码不一样", (string)reg["msg"]);
+        }
+
+        /// <summary>
+        /// A one-mail SMTP server on the listener: answers every command and returns the message text.
+        /// </summary>
+        private static async Task<string> CatchOneMail(TcpListener listener)
+        {
+            using var client = await listener.AcceptTcpClientAsync();
+            using var stream = client.GetStream();
+            var reader = new StreamReader(stream);
+            var writer = new StreamWriter(stream) { AutoFlush = true, NewLine = "\r\n" };
+            await writer.WriteLineAsync("220 test");
+            var data = new StringBuilder();
+            bool inData = false;
+            string line;
+            while ((line = await reader.ReadLineAsync()) != null)
+            {
+                if (inData && line == ".") { inData = false; await writer.WriteLineAsync("250 ok"); }
+                else if (inData) data.AppendLine(line);
+                else if (line.StartsWith("DATA")) { inData = true; await writer.WriteLineAsync("354 go"); }
+                else if (line.StartsWith("QUIT")) { await writer.WriteLineAsync("221 bye"); break; }
+                else await writer.WriteLineAsync("250 ok");
+            }
+            string text = data.ToString();
+            int body = text.IndexOf("\n\n");
+            return text.Contains("base64") ? Encoding.UTF8.GetString(Convert.FromBase64String(text.Substring(body).Trim())) : text;
+        }
+
+        [Fact]
+        public async Task Password_is_recovered_by_mail_and_the_link_works_once()
+        {
+            var client = TestSite.NewClient();
+            Factory.DbHelper.Execute("insert into sys_users(uid,username,email,password,salt,userrid) values(1201,'findpwd1','findpwd1@example.com',@p0,'s',3)", Services.Sys_Users.CreateUserPassword("oldpass1", "s"));
+            var found = await client.PostJson("/Account/FindPwd", ("accountName", "findpwd1"));
+            Assert.Equal("/Account/SelectFindPwdType?uid=1201", (string)found["content"]);
+            Assert.Contains("通过邮箱找回", await client.GetStringAsync((string)found["content"]));
+
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var email = Core.ConfigHelper.GetEmailConfigInfo();
+            int port = email.Port;
+            email.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var mail = CatchOneMail(listener);
+            Assert.Equal("success", (string)(await client.PostJson("/Account/SendFindPwdEmail?uid=1201"))["state"]);
+            string link = Regex.Match(await mail, @"/Account/ResetPwd\?v=\S+").Value;
+            listener.Stop();
+            email.Port = port;
+
+            Assert.Contains("name=\"confirmPwd\"", await client.GetStringAsync(link));
+            Assert.Equal("success", (string)(await client.PostJson(link, ("password", "newpass1"), ("confirmPwd", "newpass1")))["state"]);
+            Assert.Equal(100000, (int)(await client.PostJson("/Account/Login", ("accountName", "findpwd1"), ("password", "newpass1")))["statusCode"]);
+            Assert.Contains("链接无效或已过期", await TestSite.NewClient().GetStringAsync(link));
         }
     }
 }
