@@ -191,3 +191,24 @@ insert into sys_regions(regionid,parentid,layer,name,provinceid,cityid) values
   (440300,440000,2,'深圳市',440000,0),
   (440304,440300,3,'福田区',440000,440300),
   (440305,440300,3,'南山区',440000,440300);
+
+-- Issue #14 (api-tool): SMS verification codes.
+create table if not exists sys_verificode (
+  number BIGINT primary key,
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  sendadress TEXT not null default '',
+  numbercode TEXT not null default '',
+  sendtxt TEXT not null default '',
+  issend INT not null default 0,
+  sendtime DATETIME not null default '1970-01-01 00:00:00',
+  createuid BIGINT not null default 0,
+  shadowname TEXT not null default '',
+  fromtype INT not null default 0,
+  sending INT not null default 0,
+  isuse INT not null default 0,
+  interfacecode INT not null default 0,
+  interfacereturn TEXT not null default '',
+  verifitype INT not null default 0,
+  ip TEXT not null default '',
+  osname TEXT not null default ''
+);

@@ -70,5 +70,13 @@ namespace Ralvovo.Services
             Sessions.Remove(sid);
             Sys_Onlineusers.DeleteBySid(sid);
         }
+
+        /// <summary>
+        /// A token for an API client: the uid, the sid and the time of issue, encrypted with the system config's secret key.
+        /// </summary>
+        public static string CreateToken(long uid, string sid)
+        {
+            return SecureHelper.AESEncrypt(uid + "|" + sid + "|" + DateTime.Now.Ticks, ConfigHelper.GetSystemConfigInfo().SecretKey);
+        }
     }
 }

@@ -82,8 +82,6 @@ namespace Ralvovo.Web.Api.Controllers
             string verifyImageValue = Randoms.CreateRandomValue(4, false).ToLower();
               var verifyImage = Randoms.CreateRandomImage(verifyImageValue, width, height, System.Drawing.Color.White, System.Drawing.Color.Blue, System.Drawing.Color.DarkRed);
               Sessions.SetItem(sid, "verifyImageValue", verifyImageValue);
-              //测试是否设置成功
-              string aaa = Sessions.GetValue(sid, "verifyImageValue").ToString();
               return new ImageResult(verifyImage.Image, verifyImage.ContentType);
           }
         #endregion
@@ -158,7 +156,7 @@ namespace Ralvovo.Web.Api.Controllers
             {
                 imgByte = imgByte.Trim().Replace(" ", "+");
                 fileName = ImageHelper.ImageToSave(imgByte, fileName, FileHelper.GetMapPath(tmpPath));
-                jsonStr = "{\"statusCode\":10000,msg:\"ok\",\"imgName\":\"" + imgName + "\",\"image1\":\"" + tmpPath + fileName + "\"}";             
+                jsonStr = "{\"statusCode\":100000,\"msg\":\"ok\",\"imgName\":\"" + imgName + "\",\"image1\":\"" + tmpPath + fileName + "\"}";             
             }
             return Content(jsonStr);
         }
@@ -181,11 +179,16 @@ namespace Ralvovo.Web.Api.Controllers
                     fileInfo.inFilePath = "/upload/temp/";
                     fileInfo.inFileName = "";
                     await FileUploadHelper.UploadHttpPostedFileAsync(fileInfo);
+                    if (fileInfo.uploadState == 1)
+                    {
+                        _imgjosn += (_count > 0 ? "},{" : "") + "\"url\":\"" + fileInfo.uploadFilePath + "\"";
+                        _count += 1;
+                    }
                 }
                 _imgjosn += "}";
                 jsonStr = "{\"success\":true,\"erro\":1,\"msg\":\"sucess\",\"count\":" + _count.ToString() + ",\"imgurls\":[" + _imgjosn + "]}";
             }
-            return Json(jsonStr);
+            return Content(jsonStr);
         }
 
         #endregion
@@ -198,7 +201,7 @@ namespace Ralvovo.Web.Api.Controllers
         public async Task<IActionResult> ReceiveUploadBigFile()
         {
             FormValueProvider formModel;
-            formModel = await FileStreamingHelper.StreamFiles(Request, @"D:\UploadingFiles");
+            formModel = await FileStreamingHelper.StreamFiles(Request, FileHelper.GetMapPath("/upload/temp/"));
             var viewModel = new MyViewModel();
             var bindingSuccessful = await TryUpdateModelAsync(viewModel, prefix: "",
                 valueProvider: formModel);
@@ -246,7 +249,7 @@ namespace Ralvovo.Web.Api.Controllers
                 {
                     _imgjosn = _imgjosn.Substring(1, _imgjosn.Length - 1);
                 }
-                jsonStr = "{\"statusCode\":100000,\"msg\":\"sucess\",\"allcount\":\"" + _count + "\",\"imgspath\":\"[" + _imgjosn + "]\"}";
+                jsonStr = "{\"statusCode\":100000,\"msg\":\"sucess\",\"allcount\":\"" + _count + "\",\"imgspath\":[" + _imgjosn + "]}";
                 return Content(jsonStr);
             }
         }
@@ -272,7 +275,7 @@ namespace Ralvovo.Web.Api.Controllers
                     fileInfo.inFilePath = "/upload/temp/";
                     fileInfo.inFileName = "";
                     await FileUploadHelper.UploadHttpPostedFileAsync(fileInfo);
-                    returnJson = "{\"statusCode\":100000,\"msg\":\"sucess\",\"uploadcount\":" + 1 + ",\"files\":[{url:\"" + fileInfo.uploadFilePath + "\",size:\"0\",format:\"\"}]}";
+                    returnJson = "{\"statusCode\":100000,\"msg\":\"sucess\",\"uploadcount\":" + 1 + ",\"files\":[{\"url\":\"" + fileInfo.uploadFilePath + "\",\"size\":\"0\",\"format\":\"\"}]}";
                     return Content(returnJson);
                 }
             }
@@ -298,9 +301,9 @@ namespace Ralvovo.Web.Api.Controllers
                         if(fileInfo.uploadState == 1)
                         {
                             uploadCount += 1;                        
-                            returnJson += "url:\"" + fileInfo.uploadFilePath + "\"";
-                            returnJson += ",size:\"" + fileInfo.uploadFileSize.ToString() + "\"";
-                            returnJson += ",format:\"" + fileInfo.uploadFilePath.Substring(fileInfo.uploadFilePath.IndexOf(".") + 1) + "\"";
+                            returnJson += "\"url\":\"" + fileInfo.uploadFilePath + "\"";
+                            returnJson += ",\"size\":\"" + fileInfo.uploadFileSize.ToString() + "\"";
+                            returnJson += ",\"format\":\"" + fileInfo.uploadFilePath.Substring(fileInfo.uploadFilePath.IndexOf(".") + 1) + "\"";
                         }
                         returnJson += "}";
                     }
@@ -343,7 +346,7 @@ namespace Ralvovo.Web.Api.Controllers
                     listName.Add(fileInfo.inHttpPostedFile.FileName);
                 }
             }
-            return Json(new { code = 100000, msg = "sucess", filenumber = files.Count, data = list ,datalistname = listName});
+            return Json(new { code = 100000, msg = "sucess", filenumber = uploadCount, data = list ,datalistname = listName});
         }
 
         #endregion
@@ -359,7 +362,7 @@ namespace Ralvovo.Web.Api.Controllers
             if (!string.IsNullOrEmpty(folder))
             {
                 folder = SqlFilterHelper.FilterSqlKeyWord(folder);
-                tmpPath = "/upload/" + folder;
+                tmpPath = "/upload/" + folder + "/";
             }
             Sys_FileInfo rVideom = new Sys_FileInfo();
             foreach (var formFile in upfile)
@@ -372,7 +375,7 @@ namespace Ralvovo.Web.Api.Controllers
                 await FileUploadHelper.UploadHttpPostedFileAsync(fileInfo);
                 if (fileInfo.uploadState == 1)
                 {
-                    rVideom.filename = fileInfo.inFileName;
+                    rVideom.filename = formFile.FileName;
                     rVideom.fileformat = fileInfo.uploadFileFormat;
                     rVideom.filesize = fileInfo.uploadFileSize;
                     rVideom.filepath = fileInfo.uploadFilePath;
@@ -399,7 +402,7 @@ namespace Ralvovo.Web.Api.Controllers
             {
                 return Content("{\"statusCode\":100002,\"msg\":\"参数错误\"}");
             }
-            Sys_ReturnInfo returnLog = null;
+            Sys_ReturnInfo returnLog = new Sys_ReturnInfo();
             WorkContext.ResponseJsonStr = "{\"statusCode\":100001,\"msg\":\"系统错误\"}";
             Sys_BarCodeInfo codeInfo = null;
             try
@@ -454,9 +457,9 @@ namespace Ralvovo.Web.Api.Controllers
                     if (fileInfo.uploadState == 1)
                     {
                         uploadCount += 1;
-                        returnJson += "url:\"" + fileInfo.uploadFilePath + "\"";
-                        returnJson += ",size:\"" + fileInfo.uploadFileSize.ToString() + "\"";
-                        returnJson += ",format:\"" + fileInfo.uploadFilePath.Substring(fileInfo.uploadFilePath.IndexOf(".") + 1) + "\"";
+                        returnJson += "\"url\":\"" + fileInfo.uploadFilePath + "\"";
+                        returnJson += ",\"size\":\"" + fileInfo.uploadFileSize.ToString() + "\"";
+                        returnJson += ",\"format\":\"" + fileInfo.uploadFilePath.Substring(fileInfo.uploadFilePath.IndexOf(".") + 1) + "\"";
                     }
                     returnJson += "}";
                 }
@@ -464,7 +467,7 @@ namespace Ralvovo.Web.Api.Controllers
                 {
                     returnJson = returnJson.Substring(1, returnJson.Length - 1);
                 }
-                returnJson = "{\"statusCode\":100000,\"msg\":\"system erro\",\"uploadcount\":" + uploadCount.ToString() + ",\"files\":[" + returnJson + "]}";
+                returnJson = "{\"statusCode\":100000,\"msg\":\"sucess\",\"uploadcount\":" + uploadCount.ToString() + ",\"files\":[" + returnJson + "]}";
                 return Content(returnJson);
             }
         }

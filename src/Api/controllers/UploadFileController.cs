@@ -30,7 +30,7 @@ namespace Ralvovo.Web.Api.Controllers
         [HttpPost]
         public async Task<IActionResult> FileSave()
         {
-            string TmpPath = "/upload/temp/";
+            string TmpPath = FileHelper.GetMapPath("/upload/temp/");
             var httpRequest = Request;
             var files =Request.Form.Files;
             long size = files.Sum(f => f.Length);
@@ -40,7 +40,7 @@ namespace Ralvovo.Web.Api.Controllers
                 if (file.Length > 0)
                 {
                     //文件后缀
-                    string fileExt = file.FileName.Substring(file.FileName.IndexOf('.'));
+                    string fileExt = Path.GetExtension(file.FileName);
                     long fileSize = file.Length;
                     //创建每次上传文件的文件夹
                     string temporary = CombineWithin(TmpPath, Request.Form["guid"]);
@@ -71,7 +71,7 @@ namespace Ralvovo.Web.Api.Controllers
         [HttpPost]
         public async Task<IActionResult> FileMerge()
         {
-            string TmpPath = "/upload/temp/";          
+            string TmpPath = FileHelper.GetMapPath("/upload/temp/");          
             bool result = false;
             string errmsg = "";
             try

@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using Ralvovo.Core;
 using Ralvovo.Model;
-using Ralvovo.Model.GlobalVariable;
+using static Ralvovo.Model.GlobalVariable;
 using Ralvovo.Services;
 using Ralvovo.Web.Areas.Api.Models;
 using System;
@@ -33,16 +33,18 @@ namespace Ralvovo.Web.Areas.Api.Controllers
             int extindex = filename.LastIndexOf(".");
             string filenamenew = RandomHelper.GetId().ToString() + (extindex >= 0 ? filename.Substring(extindex) : "");
 
-            string requstTxt = "http://api.dogecloud.com/auth/upload.json?filename=" + filename + "&vn=" + videotitle;
+            string requstTxt = Dogecloud.ApiUrl + "/auth/upload.json?filename=" + filename + "&vn=" + videotitle;
 
             string sign = Dogecloud.HMACSHA1Text(requstTxt, Dogecloud.SecretKey);
             sign = "TOKEN " + Dogecloud.AccessKey + ":" + sign;
             string message = NetHelper.HttpGet(requstTxt, "", sign);
 
-
+            //the token API's answer goes back to the caller, with the file name to upload under
             return Json(new
             {
-                statusCode = 200
+                statusCode = 200,
+                filenamenew,
+                data = message.StartsWith("{") ? JsonHelper.JSONToObject<object>(message) : message
             });
         }
     }
