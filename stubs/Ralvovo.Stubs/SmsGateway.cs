@@ -1,5 +1,5 @@
 // Stands in for the SMS gateway that Sys_Verificode.SendSms posts to (the SMS config's Url).
-// POST /sms/send, form fields username, password, mobile, content. It checks the user name and password it was
+// POST /sms, form fields username, password, mobile, content. It checks the user name and password it was
 // started with (Sms:UserName, Sms:Password), records each message to its console and to OutDir/sms.log, and answers
 // {"code":0,"msg":"ok","msgid":"…"}; a wrong user or password answers {"code":401,…}, a missing field {"code":400,…}.
 namespace Ralvovo.Stubs
@@ -11,7 +11,7 @@ namespace Ralvovo.Stubs
         public static void Map(WebApplication app, string userName, string password, string outDir)
         {
             var log = app.Services.GetRequiredService<ILoggerFactory>().CreateLogger("SmsGateway");
-            app.MapPost("/sms/send", async (HttpRequest request) =>
+            app.MapPost("/sms", async (HttpRequest request) =>
             {
                 var form = request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty;
                 if (form["username"] != userName || form["password"] != password)

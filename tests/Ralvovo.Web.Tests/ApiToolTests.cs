@@ -107,7 +107,7 @@ namespace Ralvovo.Web.Tests
             var sms = ConfigHelper.XmlConfigGet<SmsConfigInfo>("sms");
             var (url, user, password) = (sms.Url, sms.UserName, sms.Password);
             using var gateway = new Listener("{\"code\":0,\"msg\":\"ok\"}");
-            (sms.Url, sms.UserName, sms.Password) = (gateway.Url + "sms/send", "test-user", "test-pass");
+            (sms.Url, sms.UserName, sms.Password) = (gateway.Url + "sms", "test-user", "test-pass");
             try
             {
                 var reply = await client.PostJson("/api/tool/sendsms", ("mobile", "13900001414"), ("sendtxt", "验证码{code}，十分钟内有效"));
