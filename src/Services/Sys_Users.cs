@@ -72,11 +72,6 @@ namespace Ralvovo.Services
         }
 
         /// <summary>
-        /// A token for an API client: the uid, the sid and the time of issue, encrypted with the system config's secret key.
-        /// </summary>
-        public static string CreateToken(long uid, string sid)
-        {
-            return SecureHelper.AESEncrypt(uid + "|" + sid + "|" + DateTime.Now.Ticks, ConfigHelper.GetSystemConfigInfo().SecretKey);
         /// The uid of the account with this user name, email or mobile; 0 when there is none.
         /// </summary>
         public static long GetUidByAccountName(string accountName) =>
@@ -90,6 +85,14 @@ namespace Ralvovo.Services
             if (DbHelper.Execute("update sys_users set money=money+@p0 where uid=@p1", amount, uid) < 1) return false;
             Sys_Users_BalanceLog.Add(uid, amount, balance, changeType, logType, remark, ip, moduleCode, platformCode);
             return true;
+        }
+
+        /// <summary>
+        /// A token for an API client: the uid, the sid and the time of issue, encrypted with the system config's secret key.
+        /// </summary>
+        public static string CreateToken(long uid, string sid)
+        {
+            return SecureHelper.AESEncrypt(uid + "|" + sid + "|" + DateTime.Now.Ticks, ConfigHelper.GetSystemConfigInfo().SecretKey);
         }
     }
 }
