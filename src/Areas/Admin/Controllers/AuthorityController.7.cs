@@ -81,7 +81,8 @@ public partial class AuthorityController : BaseAdminController
         #endregion
         #region 编辑数据
         {
-            Sys_UsersInfo entity = new Sys_UsersInfo();
+            // The stored row is loaded first, so the columns this form does not carry (company, department, position) keep their values.
+            Sys_UsersInfo entity = Sys_Users.GetByUid(WebHelper.GetFormLong("uid")) ?? new Sys_UsersInfo();
             entity.uid = WebHelper.GetFormLong("uid");
             entity.username = WebHelper.GetFormString("username");
             entity.email = WebHelper.GetFormString("email");
@@ -237,7 +238,7 @@ public partial class AuthorityController : BaseAdminController
                 iRow++;
                 #region 验证基本数据
                 entity = new Sys_UserranksInfo();
-                entity.id = RandomHelper.GetId();
+                entity.id = 0; // rank ids are int (sys_users.userrid): the database assigns them
                 entity.system = ObjectHelper.ObjectToInt(dataRow[0]);
                 entity.title = ObjectHelper.ObjectToString(dataRow[1]);
                 entity.subtitle = ObjectHelper.ObjectToString(dataRow[2]);
@@ -265,7 +266,7 @@ public partial class AuthorityController : BaseAdminController
         #region 创建数据
         {
             Sys_UserranksInfo entity = new Sys_UserranksInfo();
-            entity.id = RandomHelper.GetId();
+            entity.id = 0; // rank ids are int (sys_users.userrid): the database assigns them
             entity.system = WebHelper.GetFormInt("system");
             entity.title = WebHelper.GetFormString("title");
             entity.subtitle = WebHelper.GetFormString("subtitle");
@@ -346,7 +347,7 @@ public partial class AuthorityController : BaseAdminController
                 iRow++;
                 #region 验证基本数据
                 entity = new Sys_UserranksInfo();
-                entity.id = RandomHelper.GetId();
+                entity.id = 0; // rank ids are int (sys_users.userrid): the database assigns them
                 entity.system = ObjectHelper.ObjectToInt(dataRow[0]);
                 entity.title = ObjectHelper.ObjectToString(dataRow[1]);
                 entity.subtitle = ObjectHelper.ObjectToString(dataRow[2]);
@@ -374,7 +375,7 @@ public partial class AuthorityController : BaseAdminController
         #region 编辑数据
         {
             Sys_UserranksInfo entity = new Sys_UserranksInfo();
-            entity.id = WebHelper.GetFormLong("id");
+            entity.id = WebHelper.GetFormInt("id");
             entity = Sys_Userranks.GetById(entity.id);
             if (entity == null)
             {
