@@ -19,7 +19,7 @@ namespace Ralvovo.Services
         /// </summary>
         public static bool SendSms(Sys_VerificodeInfo info)
         {
-            var config = ConfigHelper.XmlConfigGet<SmsConfigInfo>("sms");
+            var config = ConfigHelper.XmlConfigGet<SmsConfigInfo>(ConfigHelper.sms);
             info.numbercode = Randoms.CreateRandomValue(6, true);
             string text = string.IsNullOrEmpty(info.sendtxt) ? config.SCVerifyBody : info.sendtxt;
             info.sendtxt = text.Contains("{code}") ? text.Replace("{code}", info.numbercode) : text + info.numbercode;

@@ -104,7 +104,7 @@ namespace Ralvovo.Web.Tests
         public async Task Sms_code_reaches_the_gateway_and_is_then_effective()
         {
             var client = TestSite.NewClient();
-            var sms = ConfigHelper.XmlConfigGet<SmsConfigInfo>("sms");
+            var sms = ConfigHelper.XmlConfigGet<SmsConfigInfo>(ConfigHelper.sms);
             var (url, user, password) = (sms.Url, sms.UserName, sms.Password);
             using var gateway = new Listener("{\"code\":0,\"msg\":\"ok\"}");
             (sms.Url, sms.UserName, sms.Password) = (gateway.Url + "sms", "test-user", "test-pass");
