@@ -43,5 +43,14 @@ namespace Ralvovo.Web.Framework
         {
             Sys_Adminoperatelogs.Add(WorkContext.Uid, WorkContext.NickName, WorkContext.AdminGid, WorkContext.IP, operation, description);
         }
+
+        /// <summary>
+        /// The success reply of an AJAX action: {statusCode: 100000, msg}.
+        /// </summary>
+        [NonAction]
+        public ActionResult PromptViewSucess(string message)
+        {
+            return PromptView(message, (int)GlobalVariable.ReturnStatusCode.Success);
+        }
     }
 }

@@ -1,0 +1,42 @@
+using Ralvovo.Core;
+using Ralvovo.Factory;
+using Ralvovo.Model;
+using Ralvovo.Model.Site;
+
+namespace Ralvovo.Services.Site
+{
+    /// <summary>
+    /// News articles (table site_news).
+    /// </summary>
+    public static class Site_News
+    {
+        private const string T = "site_news";
+
+        /// <summary>
+        /// One page of articles, newest first; whereKey keyword (title), isshow (0 all, 1 shown, 2 hidden), newstypeid (-1 all).
+        /// </summary>
+        public static PageListInfo GetPageList(PageListInfo info)
+        {
+            var args = new List<object>();
+            string where = SiteDb.Like(info.Key("keyword"), "Title", args);
+            int isshow = TypeHelper.StringToInt(info.Key("isshow"), 0);
+            if (isshow > 0) where += SiteDb.Eq("IsShow", isshow == 1 ? 1 : 0, args);
+            int newstypeid = TypeHelper.StringToInt(info.Key("newstypeid"), -1);
+            if (newstypeid > 0) where += SiteDb.Eq("NewsTypeId", newstypeid, args);
+            return SiteDb.Page(info, T + " n", "NewsId,NewsTypeId,(select Name from site_newstypes t where t.NewsTypeId=n.NewsTypeId) as TypeName,Title,IsShow,IsTop,IsHome,DisplayOrder,AddTime", where, "NewsId desc", args);
+        }
+
+        public static NewsInfo GetNewsById(long newsId) => DbHelper.GetById<NewsInfo>(T, "NewsId", newsId);
+
+        /// <summary>
+        /// The id of the article with this title, 0 when there is none.
+        /// </summary>
+        public static int AdminGetNewsIdByTitle(string title) => Convert.ToInt32(DbHelper.Scalar("select NewsId from site_news where Title=@p0 limit 1", title ?? "") ?? 0);
+
+        public static int CreateNews(NewsInfo info) => (int)SiteDb.Insert(T, info, "NewsId");
+
+        public static bool UpdateNews(NewsInfo info) => SiteDb.Update(T, info, "NewsId");
+
+        public static bool DeleteNewsById(long newsId) => DbHelper.DelById(T, "NewsId", newsId);
+    }
+}

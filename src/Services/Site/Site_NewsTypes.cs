@@ -1,0 +1,32 @@
+using Ralvovo.Core;
+using Ralvovo.Factory;
+using Ralvovo.Model;
+using Ralvovo.Model.Site;
+
+namespace Ralvovo.Services.Site
+{
+    /// <summary>
+    /// News types (table site_newstypes), a tree by father_id.
+    /// </summary>
+    public static class Site_NewsTypes
+    {
+        private const string T = "site_newstypes";
+
+        public static List<NewsTypeInfo> GetNewsTypeList() => DbHelper.GetList<NewsTypeInfo>(T, "", "DisplayOrder,NewsTypeId");
+
+        public static NewsTypeInfo GetNewsTypeByName(string name) => DbHelper.Get<NewsTypeInfo>(T, "Name=@p0", name ?? "");
+
+        public static NewsTypeInfo GetNewsTypeById(int newsTypeId) => DbHelper.GetById<NewsTypeInfo>(T, "NewsTypeId", newsTypeId);
+
+        /// <summary>
+        /// The level of a new child of fatherId: 1 under the root, else the father's level + 1.
+        /// </summary>
+        public static int GetNewsTypelevelByFatherid(int fatherId) => fatherId > 0 ? (GetNewsTypeById(fatherId)?.levelId ?? 0) + 1 : 1;
+
+        public static int CreateNewsType(NewsTypeInfo info) => (int)SiteDb.Insert(T, info, "NewsTypeId");
+
+        public static bool UpdateNewsType(NewsTypeInfo info) => SiteDb.Update(T, info, "NewsTypeId");
+
+        public static bool DeleteNewsTypeById(int newsTypeId) => DbHelper.DelById(T, "NewsTypeId", newsTypeId);
+    }
+}
