@@ -354,6 +354,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             else
             {
                 //加载数据
+                NewLoad();
                 Load();
                 return View(model);
             }
@@ -475,6 +476,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             else
             {
                 //加载数据
+                NewLoad();
                 Load();
                 return View(model);
             }
@@ -516,7 +518,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             {
 
 
-                return Json(new PageResultInfoWithData<int, string, List<Site_NewssectionInfo>>(100000, "sucesss", Site_Newssection.GetListTreeCache()));
+                return Json(new PageResultInfoWithData<int, string, List<Site_NewssectionInfo>>(100000, "sucesss", Site_Newssection.GetListTreeCache().FindAll(m => m.newsid == newsId)));
             }
 
             //获取文件列表
@@ -595,32 +597,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// 编辑新闻段落
         /// </summary>
         /// <returns></returns>
-        public ActionResult site_newsSectionEdit()
+        public ActionResult site_newsSectionEdit(long id = 0)
         {
-            Site_NewssectionInfo model = new Site_NewssectionInfo();
-
-            model.id = WebHelper.GetFormLong("id", 0);
-            model.number = WebHelper.GetFormString("number", "");
-            model.newsid = WebHelper.GetFormLong("newsid", 0);
-            model.newstypeid = WebHelper.GetFormLong("newstypeid", 0);
-            model.type = WebHelper.GetFormInt("type", 0);
-            model.addtime = DateTime.Now;
-            model.title = WebHelper.GetFormString("title");
-            model.subtitle = WebHelper.GetFormString("subtitle");
-            model.abstracts = WebHelper.GetFormString("abstracts");
-            model.body = WebHelper.GetFormString("body");
-            model.paragraphid = WebHelper.GetFormLong("paragraphid", 0);
-            model.sort = WebHelper.GetFormInt("sort", 1);
-
-            if (Site_Newssection.Update(model))
-            {
-                return PromptView("添加成功", 100000);
-            }
-            else
-            {
-                return PromptView("添加失败", 100002);
-            }
-
+            Site_NewssectionInfo model = Site_Newssection.GetById(id);
+            return View(model);
         }
 
         [HttpPost]
@@ -640,7 +620,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             info.body = WebHelper.GetFormString("body");
             info.paragraphid = WebHelper.GetFormLong("paragraphid", 0);
             info.sort = WebHelper.GetFormInt("sort", 1);
-            info.number = info.number + info.sort.ToString();
 
             if (Site_Newssection.Update(info))
             {
@@ -740,7 +719,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (newsId < 1)
             {
-                return PromptView("site_newsList", "添加成功");
+                return PromptView("site_newsList", "参数错误");
             }
             ViewData["newsId"] = newsId;
             return View();
@@ -887,7 +866,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else
             {
-                return PromptView("编辑成功", 100001);
+                return PromptView("编辑失败", 100001);
             }
 
 
@@ -939,7 +918,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             {
                 return PromptView("参数错误", 100002);
             }
-            Site_NewsfileInfo file = Site_Newsfile.GetById(id, newsId);
+            Site_NewsfileInfo file = Site_Newsfile.GetById(newsId, id);
 
             return View(file);
 
@@ -975,7 +954,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 Site_NewuserInfo n = new Site_NewuserInfo
                 {
-                    id = RandomHelper.GetId(),
+                    id = WebHelper.GetFormInt("id"),
                     uid = WorkContext.Uid,
 
                     createtime = DateTime.Now,
@@ -1627,7 +1606,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         public ActionResult site_friendlinksEdit()
         {
             Site_FriendlinksInfo _site_friendlinksInfo = new Site_FriendlinksInfo();
-            _site_friendlinksInfo.id = WebHelper.GetFormInt("id");
+            _site_friendlinksInfo.id = WebHelper.GetFormLong("id");
             _site_friendlinksInfo.name = WebHelper.GetFormString("name");
             _site_friendlinksInfo.title = WebHelper.GetFormString("title");
             _site_friendlinksInfo.logo = WebHelper.GetFormString("logo");
@@ -2447,6 +2426,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 islock = model.Islock,
                 createtime = model.Createtime,
                 filepath = model.Filepath,
+                loadtimes = model.Loadtimes,
                 fileformat = model.Fileformat,
                 filesize = model.Filesize,
                 type_id = model.Type_Id
@@ -2578,7 +2558,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// <returns></returns>
         public ActionResult site_infoAdd()
         {
-            int fatherid = WebHelper.GetFormInt("fatherid");
+            int fatherid = WebHelper.GetQueryInt("fatherid", 0);
             ViewData["Father_Id"] = fatherid;
             Load();
             return View();
@@ -2797,7 +2777,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 string articleFilePath = WebHelper.GetFormString("VideopathOld");
 
-                if (IsPathUnder(info.videopath, "/"))
+                if (info.videopath != articleFilePath && IsPathUnder(info.videopath, "/"))
                 {
                     if (IsPathUnder(articleFilePath, "/upload/"))
                     {
@@ -2815,7 +2795,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 string articleFilePath2 = WebHelper.GetFormString("AudiopathOld");
 
-                if (IsPathUnder(info.audiopath, "/"))
+                if (info.audiopath != articleFilePath2 && IsPathUnder(info.audiopath, "/"))
                 {
                     if (IsPathUnder(articleFilePath2, "/upload/"))
                     {
