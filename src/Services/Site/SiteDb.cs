@@ -34,6 +34,18 @@ namespace Ralvovo.Services.Site
         }
 
         /// <summary>
+        /// The rows of a tree in reading order: each row followed by its children (a row whose parent is missing counts as a root).
+        /// </summary>
+        public static List<T> TreeOrder<T>(List<T> all, Func<T, long> id, Func<T, long> parentId)
+        {
+            var ids = all.Select(id).ToHashSet();
+            var list = new List<T>();
+            void Add(T row) { list.Add(row); foreach (var child in all.Where(x => parentId(x) == id(row) && id(x) != id(row))) Add(child); }
+            foreach (var root in all.Where(x => !ids.Contains(parentId(x)))) Add(root);
+            return list;
+        }
+
+        /// <summary>
         /// A "like" filter on the keyword: the where fragment, and its value appended to args; "" when there is no keyword.
         /// </summary>
         public static string Like(string keyword, string column, List<object> args)

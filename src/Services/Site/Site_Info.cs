@@ -13,9 +13,9 @@ namespace Ralvovo.Services.Site
         private const string T = "site_info";
 
         /// <summary>
-        /// Every column by father and sort; soft-deleted ones only when withDeleted.
+        /// Every column in tree order, by sort; soft-deleted ones only when withDeleted.
         /// </summary>
-        public static List<Site_InfoInfo> GetAllList(bool withDeleted) => DbHelper.GetList<Site_InfoInfo>(T, withDeleted ? "" : "isdel=0", "father_id,sort,id");
+        public static List<Site_InfoInfo> GetAllList(bool withDeleted) => SiteDb.TreeOrder(DbHelper.GetList<Site_InfoInfo>(T, withDeleted ? "" : "isdel=0", "sort,id"), x => x.id, x => x.father_id);
 
         public static Site_InfoInfo GetById(int id) => DbHelper.GetById<Site_InfoInfo>(T, "id", id);
 

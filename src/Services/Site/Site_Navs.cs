@@ -31,14 +31,7 @@ namespace Ralvovo.Services.Site
         /// <summary>
         /// The whole tree in order: each entry followed by its children.
         /// </summary>
-        public static List<NavInfo> GetNavList()
-        {
-            var all = DbHelper.GetList<NavInfo>(T, "", "DisplayOrder,Id");
-            var list = new List<NavInfo>();
-            void Add(long pid) { foreach (var n in all.Where(x => x.Pid == pid)) { list.Add(n); Add(n.Id); } }
-            Add(0);
-            return list;
-        }
+        public static List<NavInfo> GetNavList() => SiteDb.TreeOrder(DbHelper.GetList<NavInfo>(T, "", "DisplayOrder,Id"), x => x.Id, x => x.Pid);
 
         /// <summary>
         /// Every entry under id, at any depth.

@@ -12,7 +12,10 @@ namespace Ralvovo.Services.Site
     {
         private const string T = "site_newstypes";
 
-        public static List<NewsTypeInfo> GetNewsTypeList() => DbHelper.GetList<NewsTypeInfo>(T, "", "DisplayOrder,NewsTypeId");
+        /// <summary>
+        /// All types in tree order (each followed by its children), by display order.
+        /// </summary>
+        public static List<NewsTypeInfo> GetNewsTypeList() => SiteDb.TreeOrder(DbHelper.GetList<NewsTypeInfo>(T, "", "DisplayOrder,NewsTypeId"), x => x.NewsTypeId, x => x.father_id);
 
         public static NewsTypeInfo GetNewsTypeByName(string name) => DbHelper.Get<NewsTypeInfo>(T, "Name=@p0", name ?? "");
 
