@@ -11,7 +11,7 @@ namespace Ralvovo.Core
         {
             string s = Text(o);
             if (int.TryParse(s, out var v)) return v;
-            return decimal.TryParse(s, out var d) ? (int)d : defaultValue;
+            return decimal.TryParse(s, out var d) && d >= int.MinValue && d <= int.MaxValue ? (int)d : defaultValue;
         }
 
         public static long ObjectToLong(object o, long defaultValue = 0) => TypeHelper.StringToLong(Text(o), defaultValue);
