@@ -182,6 +182,17 @@ namespace Ralvovo.Factory
             return Execute(sql, args) > 0;
         }
 
+        /// <summary>
+        /// Updates only the named columns (comma list of property names) of the row whose key equals the entity's key.
+        /// </summary>
+        public static bool Update<T>(string table, T entity, string key, string columns)
+        {
+            var names = columns.Split(',');
+            var args = names.Select(n => typeof(T).GetProperty(n).GetValue(entity)).Append(typeof(T).GetProperty(key).GetValue(entity)).ToArray();
+            string sql = "update " + table + " set " + string.Join(",", names.Select((n, i) => n + "=@p" + i)) + " where " + key + "=@p" + names.Length;
+            return Execute(sql, args) > 0;
+        }
+
         public static bool DelById(string table, string key, object id)
         {
             return Execute("delete from " + table + " where " + key + "=@p0", id) > 0;
