@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Ralvovo.Core;
 using Ralvovo.Model;
-using Ralvovo.Model.GlobalVariable;
+using static Ralvovo.Model.GlobalVariable;
 using Ralvovo.Services;
 using Ralvovo.Web.Framework;
 using System;

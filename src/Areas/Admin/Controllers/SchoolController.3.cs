@@ -598,7 +598,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 model.sn= WebHelper.GetFormString("sn");
                 model.name= WebHelper.GetFormString("name");
                 model.type= WebHelper.GetFormInt("type");
-                model.path= WebHelper.GetFormString("cover");
+                model.path= WebHelper.GetFormString("path");
                 model.des= WebHelper.GetFormString("des");
                 model.sort= WebHelper.GetFormInt("sort");
                 model.addtime=DateTime.Now;//添加时间

@@ -307,7 +307,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-                pageList = School_Coursecomment.GetPageList(pageList);
+                pageList = School_Course.GetPageList(pageList);
                 object obj = new { status = ReturnStatusCode.Success, msg = "sucesss", allCount = pageList.ret_AllCount, pageTable = pageList.ret_Table };
                 pageList = null;
                 return Json(obj);
@@ -320,7 +320,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-                pageList = School_Coursecomment.GetPageList(pageList);
+                pageList = School_Coursechapter.GetPageList(pageList);
                 object obj = new { status = ReturnStatusCode.Success, msg = "sucesss", allCount = pageList.ret_AllCount, pageTable = pageList.ret_Table };
                 pageList = null;
                 return Json(obj);
@@ -333,7 +333,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-                pageList = School_Coursecomment.GetPageList(pageList);
+                pageList = Sys_Userdetails.GetAdminPageList(pageList);
                 object obj = new { status = ReturnStatusCode.Success, msg = "sucesss", allCount = pageList.ret_AllCount, pageTable = pageList.ret_Table };
                 pageList = null;
                 return Json(obj);
@@ -436,7 +436,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-                pageList = School_Coursecomment.GetPageList(pageList);
+                pageList = School_Course.GetPageList(pageList);
                 object obj = new { status = ReturnStatusCode.Success, msg = "sucesss", allCount = pageList.ret_AllCount, pageTable = pageList.ret_Table };
                 pageList = null;
                 return Json(obj);
@@ -449,7 +449,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-                pageList = School_Coursecomment.GetPageList(pageList);
+                pageList = School_Coursechapter.GetPageList(pageList);
                 object obj = new { status = ReturnStatusCode.Success, msg = "sucesss", allCount = pageList.ret_AllCount, pageTable = pageList.ret_Table };
                 pageList = null;
                 return Json(obj);
@@ -462,7 +462,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-                pageList = School_Coursecomment.GetPageList(pageList);
+                pageList = Sys_Userdetails.GetAdminPageList(pageList);
                 object obj = new { status = ReturnStatusCode.Success, msg = "sucesss", allCount = pageList.ret_AllCount, pageTable = pageList.ret_Table };
                 pageList = null;
                 return Json(obj);
@@ -634,7 +634,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-                pageList = School_Courselearnrecord.GetPageList(pageList);
+                pageList = School_Course.GetPageList(pageList);
                 object obj = new { status = ReturnStatusCode.Success, msg = "sucesss", allCount = pageList.ret_AllCount, pageTable = pageList.ret_Table };
                 pageList = null;
                 return Json(obj);
@@ -647,7 +647,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-                pageList = School_Courselearnrecord.GetPageList(pageList);
+                pageList = School_Coursechapter.GetPageList(pageList);
                 object obj = new { status = ReturnStatusCode.Success, msg = "sucesss", allCount = pageList.ret_AllCount, pageTable = pageList.ret_Table };
                 pageList = null;
                 return Json(obj);

@@ -98,7 +98,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 // GetPageList returns the pager with ret_AllCount and ret_Table filled; the total
                 // count lets the client compute the page count, e.g. 45 records at size 20 gives 3
                 // pages.
-                pager = School_Courselearnrecord.GetPageList(pager);
+                pager = School_Course.GetPageList(pager);
                 var pageData = new
                 {
                     status = 100000,
@@ -111,13 +111,12 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else if (pageAction == "getchapteridpage")
             {
-                // This branch queries the same source as the course lookup; only the pageAction
-                // value differs.
+                // Same paging as the course lookup, but over chapters.
                 PageListInfo pager = new PageListInfo();
                 pager.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pager.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pager.whereKey.Add("keyword", WebHelper.GetFormString("keyword"));
-                pager = School_Courselearnrecord.GetPageList(pager);
+                pager = School_Coursechapter.GetPageList(pager);
                 var pageData = new
                 {
                     status = 100000,
@@ -314,7 +313,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pager.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pager.whereKey.Add("keyword", WebHelper.GetFormString("keyword"));
-                pager = School_Coursepreference.GetPageList(pager);
+                pager = School_Course.GetPageList(pager);
                 var pageData = new
                 {
                     status = 100000,
@@ -331,7 +330,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pager.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pager.whereKey.Add("keyword", WebHelper.GetFormString("keyword"));
-                pager = School_Coursepreference.GetPageList(pager);
+                pager = School_Coursechapter.GetPageList(pager);
                 var pageData = new
                 {
                     status = 100000,
@@ -449,7 +448,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pager.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pager.whereKey.Add("keyword", WebHelper.GetFormString("keyword"));
-                pager = School_Coursepreference.GetPageList(pager);
+                pager = School_Course.GetPageList(pager);
                 var pageData = new
                 {
                     status = 100000,
@@ -466,7 +465,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pager.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pager.whereKey.Add("keyword", WebHelper.GetFormString("keyword"));
-                pager = School_Coursepreference.GetPageList(pager);
+                pager = School_Coursechapter.GetPageList(pager);
                 var pageData = new
                 {
                     status = 100000,
@@ -653,7 +652,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pager.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pager.whereKey.Add("keyword", WebHelper.GetFormString("keyword"));
-                pager = School_Coursestudent.GetPageList(pager);
+                pager = School_Course.GetPageList(pager);
                 var pageData = new
                 {
                     status = 100000,
@@ -670,7 +669,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pager.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pager.whereKey.Add("keyword", WebHelper.GetFormString("keyword"));
-                pager = School_Coursestudent.GetPageList(pager);
+                pager = School_Coursechapter.GetPageList(pager);
                 var pageData = new
                 {
                     status = 100000,
@@ -687,7 +686,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pager.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pager.whereKey.Add("keyword", WebHelper.GetFormString("keyword"));
-                pager = School_Coursestudent.GetPageList(pager);
+                pager = Sys_Userdetails.GetAdminPageList(pager);
                 var pageData = new
                 {
                     status = 100000,

@@ -96,7 +96,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
     
                 // This lookup sends only the keyword and leaves pageSource unset, unlike the list
                 // action.
-                pageInfo = School_Coursestudent.GetPageList(pageInfo);
+                pageInfo = School_Course.GetPageList(pageInfo);
                 var retModelList = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
                 // The reply object already holds ret_AllCount and ret_Table, so dropping pageInfo
                 // here does not empty the response.
@@ -111,7 +111,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageInfo.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
     
-                pageInfo = School_Coursestudent.GetPageList(pageInfo);
+                pageInfo = School_Coursechapter.GetPageList(pageInfo);
                 var retModelList = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
                 pageInfo = null;
                 return Json(retModelList);
@@ -124,7 +124,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageInfo.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
     
-                pageInfo = School_Coursestudent.GetPageList(pageInfo);
+                pageInfo = Sys_Userdetails.GetAdminPageList(pageInfo);
                 var retModelList = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
                 pageInfo = null;
                 return Json(retModelList);
@@ -327,9 +327,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageInfo.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
     
-                // The school id picker pages through School_Student with the typed keyword as its
+                // The school id picker pages through School with the typed keyword as its
                 // only filter.
-                pageInfo = School_Student.GetPageList(pageInfo);
+                pageInfo = School.GetPageList(pageInfo);
                 var retModelList = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
                 pageInfo = null;
                 return Json(retModelList);
@@ -456,7 +456,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageInfo.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
     
-                pageInfo = School_Student.GetPageList(pageInfo);
+                pageInfo = School.GetPageList(pageInfo);
                 var retModelList = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
                 pageInfo = null;
                 return Json(retModelList);
@@ -661,7 +661,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageInfo.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
     
-                pageInfo = School_Studyline.GetPageList(pageInfo);
+                pageInfo = School.GetPageList(pageInfo);
                 var retModelList = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
                 pageInfo = null;
                 return Json(retModelList);

@@ -5,7 +5,7 @@ using System.Web;
 using System.Data;
 using Ralvovo.Core;
 using Ralvovo.Model;
-using Ralvovo.Model.GlobalVariable;
+using static Ralvovo.Model.GlobalVariable;
 using Ralvovo.Services;
 using Ralvovo.Web.Framework;
 using Microsoft.AspNetCore.Mvc;
@@ -78,9 +78,8 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 				getPageInfo.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
 				getPageInfo.pageSize = WebHelper.GetFormInt("pageSize", 20);
 				getPageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-				getPageInfo = School_Studyline.GetPageList(getPageInfo);
-				// This lookup feeds the foreign-key picker with the same paged search as the list.
-				// It sets no pageSource.
+				getPageInfo = School.GetPageList(getPageInfo);
+				// This lookup feeds the school picker from the school list. It sets no pageSource.
 				var res = new { ret = ReturnStatusCode.Success, msg = "sucesss", count = getPageInfo.ret_AllCount, list = getPageInfo.ret_Table };
 				getPageInfo = null;
 				return Json(res);
@@ -272,7 +271,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 				getPageInfo.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
 				getPageInfo.pageSize = WebHelper.GetFormInt("pageSize", 20);
 				getPageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-				getPageInfo = School_Studylinecourse.GetPageList(getPageInfo);
+				getPageInfo = School_Studyline.GetPageList(getPageInfo);
 				var res = new { ret = ReturnStatusCode.Success, msg = "sucesss", count = getPageInfo.ret_AllCount, list = getPageInfo.ret_Table };
 				getPageInfo = null;
 				return Json(res);
@@ -284,7 +283,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 				getPageInfo.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
 				getPageInfo.pageSize = WebHelper.GetFormInt("pageSize", 20);
 				getPageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-				getPageInfo = School_Studylinecourse.GetPageList(getPageInfo);
+				getPageInfo = School_Course.GetPageList(getPageInfo);
 				var res = new { ret = ReturnStatusCode.Success, msg = "sucesss", count = getPageInfo.ret_AllCount, list = getPageInfo.ret_Table };
 				getPageInfo = null;
 				return Json(res);
@@ -401,7 +400,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 				getPageInfo.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
 				getPageInfo.pageSize = WebHelper.GetFormInt("pageSize", 20);
 				getPageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-				getPageInfo = School_Studylinecourse.GetPageList(getPageInfo);
+				getPageInfo = School_Studyline.GetPageList(getPageInfo);
 				var res = new { ret = ReturnStatusCode.Success, msg = "sucesss", count = getPageInfo.ret_AllCount, list = getPageInfo.ret_Table };
 				getPageInfo = null;
 				return Json(res);
@@ -413,7 +412,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 				getPageInfo.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
 				getPageInfo.pageSize = WebHelper.GetFormInt("pageSize", 20);
 				getPageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-				getPageInfo = School_Studylinecourse.GetPageList(getPageInfo);
+				getPageInfo = School_Course.GetPageList(getPageInfo);
 				var res = new { ret = ReturnStatusCode.Success, msg = "sucesss", count = getPageInfo.ret_AllCount, list = getPageInfo.ret_Table };
 				getPageInfo = null;
 				return Json(res);
@@ -595,7 +594,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 				getPageInfo.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
 				getPageInfo.pageSize = WebHelper.GetFormInt("pageSize", 20);
 				getPageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-				getPageInfo = School_Teacher.GetPageList(getPageInfo);
+				getPageInfo = School.GetPageList(getPageInfo);
 				var res = new { ret = ReturnStatusCode.Success, msg = "sucesss", count = getPageInfo.ret_AllCount, list = getPageInfo.ret_Table };
 				getPageInfo = null;
 				return Json(res);

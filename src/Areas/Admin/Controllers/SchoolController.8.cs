@@ -4,7 +4,7 @@ using System.Data;
 using Microsoft.AspNetCore.Mvc;
 using Ralvovo.Core;
 using Ralvovo.Model;
-using Ralvovo.Model.GlobalVariable;
+using static Ralvovo.Model.GlobalVariable;
 using Ralvovo.Web.Framework;
 using Ralvovo.Services;
 
@@ -93,7 +93,7 @@ public partial class SchoolController : BaseAdminController
 			myPageInfo.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
 			myPageInfo.pageSize = WebHelper.GetFormInt("pageSize", 20);
 			myPageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-			myPageInfo = School_Teacher.GetPageList(myPageInfo);
+			myPageInfo = School.GetPageList(myPageInfo);
 			var myData = new
 			{
 				status = ReturnStatusCode.操作成功,

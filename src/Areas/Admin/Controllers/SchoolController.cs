@@ -545,7 +545,7 @@ public partial class SchoolController : BaseAdminController
                 , 20);
 
             pageModel.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-            pageModel = Services.School_Class.GetPageList(pageModel);
+            pageModel = Services.School.GetPageList(pageModel);
 
             var dataResult = new
             {
@@ -721,7 +721,7 @@ public partial class SchoolController : BaseAdminController
                 , 20);
 
             pageModel.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-            pageModel = Services.School_Class.GetPageList(pageModel);
+            pageModel = Services.School.GetPageList(pageModel);
 
             var dataResult = new
             {

@@ -1,0 +1,16 @@
+namespace Ralvovo.Model
+{
+    /// <summary>
+    /// 课堂讨论 (table school_coursecomment).
+    /// </summary>
+    public class School_CoursecommentInfo
+    {
+        public long id { get; set; }
+        public long courseid { get; set; }
+        public long chapterid { get; set; }
+        public long commentuid { get; set; }
+        public int sort { get; set; }
+        public DateTime addtime { get; set; } = new DateTime(1970, 1, 1);
+        public long adduid { get; set; }
+    }
+}
