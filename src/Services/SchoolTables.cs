@@ -51,8 +51,8 @@ namespace Ralvovo.Services
         {
             string kw = info.Key("keyword");
             if (kw == "")
-                return DbHelper.GetPageList(info, table, "", "id desc");
-            return DbHelper.GetPageList(info, table, "(" + string.Join(" or ", columns.Select(c => c + " like @p0")) + ")", "id desc", "%" + kw + "%");
+                return DbHelper.GetPageList(info, table, "*", "", "id desc");
+            return DbHelper.GetPageList(info, table, "*", "(" + string.Join(" or ", columns.Select(c => c + " like @p0")) + ")", "id desc", "%" + kw + "%");
         }
 
         /// <summary>
@@ -62,8 +62,8 @@ namespace Ralvovo.Services
         {
             string kw = info.Key("keyword");
             if (kw == "")
-                return DbHelper.GetPageList(info, table, "", "id desc");
-            return DbHelper.GetPageList(info, table, "courseid in(select id from school_course where name like @p0)", "id desc", "%" + kw + "%");
+                return DbHelper.GetPageList(info, table, "*", "", "id desc");
+            return DbHelper.GetPageList(info, table, "*", "courseid in(select id from school_course where name like @p0)", "id desc", "%" + kw + "%");
         }
     }
 }

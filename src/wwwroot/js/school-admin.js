@@ -1,6 +1,8 @@
 // Foreign-key pickers of the school admin forms:
 // <select class="fk-picker" name="schoolid" data-action="getschoolidpage" data-value="…"> is filled from the form's own
 // POST with that pageAction (first 50 rows); the keyword box beside it narrows the list.
+// <input type="file" class="upload-file" data-for="cover"> sends the chosen file to the Api upload endpoint
+// (/api/tool/layuiupload) and writes the path it answers into the form field named by data-for.
 (function () {
     function rowsOf(r) {
         for (var k in r) if (Array.isArray(r[k])) return r[k];
@@ -26,7 +28,20 @@
         });
     }
 
+    function upload(input) {
+        var data = new FormData(), target = input.form.querySelector('[name="' + input.dataset.for + '"]');
+        if (!input.files.length) return;
+        data.append('file', input.files[0]);
+        Ralvovo.post('/api/tool/layuiupload', data).then(function (r) {
+            if (r.data && r.data.length) target.value = r.data[0];
+            else alert(Ralvovo.message(r) || '上传失败');
+        });
+    }
+
     document.addEventListener('DOMContentLoaded', function () {
+        document.querySelectorAll('input.upload-file').forEach(function (input) {
+            input.addEventListener('change', function () { upload(input); });
+        });
         document.querySelectorAll('select.fk-picker').forEach(function (sel) {
             load(sel);
             var kw = sel.parentNode.querySelector('.fk-keyword');
