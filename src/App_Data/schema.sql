@@ -192,26 +192,6 @@ insert into sys_regions(regionid,parentid,layer,name,provinceid,cityid) values
   (440304,440300,3,'福田区',440000,440300),
   (440305,440300,3,'南山区',440000,440300);
 
--- Issue #14 (api-tool): SMS verification codes.
-create table if not exists sys_verificode (
-  number BIGINT primary key,
-  createtime DATETIME not null default '1970-01-01 00:00:00',
-  sendadress TEXT not null default '',
-  numbercode TEXT not null default '',
-  sendtxt TEXT not null default '',
-  issend INT not null default 0,
-  sendtime DATETIME not null default '1970-01-01 00:00:00',
-  createuid BIGINT not null default 0,
-  shadowname TEXT not null default '',
-  fromtype INT not null default 0,
-  sending INT not null default 0,
-  isuse INT not null default 0,
-  interfacecode INT not null default 0,
-  interfacereturn TEXT not null default '',
-  verifitype INT not null default 0,
-  ip TEXT not null default '',
-  osname TEXT not null default ''
-);
 -- Issue #4 (authority): companies, departments, positions, the organisation tree, users on it, admin roles;
 -- the admin actions and menus of the Authority pages (ids 100-199).
 create table if not exists sys_company (
@@ -1407,3 +1387,24 @@ insert into sys_adminactions(adminaid,parentid,title,area,controller,action,disp
   (368,300,'讲师添加','admin','school','school_teacherAdd',68,2,1),
   (369,300,'讲师编辑','admin','school','school_teacherEdit',69,2,1),
   (370,300,'讲师删除','admin','school','school_teacherDel',70,2,1);
+
+-- Issue #14 (api-tool): SMS verification codes.
+create table if not exists sys_verificode (
+  number BIGINT primary key,
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  sendadress TEXT not null default '',
+  numbercode TEXT not null default '',
+  sendtxt TEXT not null default '',
+  issend INT not null default 0,
+  sendtime DATETIME not null default '1970-01-01 00:00:00',
+  createuid BIGINT not null default 0,
+  shadowname TEXT not null default '',
+  fromtype INT not null default 0,
+  sending INT not null default 0,
+  isuse INT not null default 0,
+  interfacecode INT not null default 0,
+  interfacereturn TEXT not null default '',
+  verifitype INT not null default 0,
+  ip TEXT not null default '',
+  osname TEXT not null default ''
+);
