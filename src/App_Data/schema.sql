@@ -1387,3 +1387,24 @@ insert into sys_adminactions(adminaid,parentid,title,area,controller,action,disp
   (368,300,'讲师添加','admin','school','school_teacherAdd',68,2,1),
   (369,300,'讲师编辑','admin','school','school_teacherEdit',69,2,1),
   (370,300,'讲师删除','admin','school','school_teacherDel',70,2,1);
+
+-- Issue #14 (api-tool): SMS verification codes.
+create table if not exists sys_verificode (
+  number BIGINT primary key,
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  sendadress TEXT not null default '',
+  numbercode TEXT not null default '',
+  sendtxt TEXT not null default '',
+  issend INT not null default 0,
+  sendtime DATETIME not null default '1970-01-01 00:00:00',
+  createuid BIGINT not null default 0,
+  shadowname TEXT not null default '',
+  fromtype INT not null default 0,
+  sending INT not null default 0,
+  isuse INT not null default 0,
+  interfacecode INT not null default 0,
+  interfacereturn TEXT not null default '',
+  verifitype INT not null default 0,
+  ip TEXT not null default '',
+  osname TEXT not null default ''
+);

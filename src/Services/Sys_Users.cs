@@ -186,5 +186,13 @@ namespace Ralvovo.Services
             Sys_Users_BalanceLog.Add(uid, amount, balance, changeType, logType, remark, ip, moduleCode, platformCode);
             return true;
         }
+
+        /// <summary>
+        /// A token for an API client: the uid, the sid and the time of issue, encrypted with the system config's secret key.
+        /// </summary>
+        public static string CreateToken(long uid, string sid)
+        {
+            return SecureHelper.AESEncrypt(uid + "|" + sid + "|" + DateTime.Now.Ticks, ConfigHelper.GetSystemConfigInfo().SecretKey);
+        }
     }
 }
