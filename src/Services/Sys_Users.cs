@@ -188,6 +188,14 @@ namespace Ralvovo.Services
         }
 
         /// <summary>
+        /// A token for an API client: the uid, the sid and the time of issue, encrypted with the system config's secret key.
+        /// </summary>
+        public static string CreateToken(long uid, string sid)
+        {
+            return SecureHelper.AESEncrypt(uid + "|" + sid + "|" + DateTime.Now.Ticks, ConfigHelper.GetSystemConfigInfo().SecretKey);
+        }
+
+        /// <summary>
         /// The time of the latest registration from the IP; 1970-01-01 when there is none.
         /// </summary>
         public static DateTime GetRegisterTimeByRegisterIP(string ip) => TypeHelper.StringToDateTime(DbHelper.Scalar("select max(registertime) from sys_userdetails where registerip=@p0", ip)?.ToString(), new DateTime(1970, 1, 1));
