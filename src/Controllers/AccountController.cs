@@ -1247,7 +1247,12 @@ namespace Ralvovo.Web.Controllers
             {
                 return AjaxResult("nocanfind", "由于您没有设置手机，所以不能通过手机找回此账号的密码");
             }
-            string verifyCode = Randoms.CreateRandomValue(6);
+            var sms = new Sys_VerificodeInfo { number = RandomHelper.GetId(), sendadress = user.mobile, sendtxt = ConfigHelper.XmlConfigGet<SmsConfigInfo>(ConfigHelper.sms).FindPwdBody, createuid = uid, shadowname = WorkContext.Sid, ip = WorkContext.IP };
+            if (!Ralvovo.Services.Sys_Verificode.SendSms(sms))
+            {
+                return AjaxResult("error", "验证码发送失败");
+            }
+            string verifyCode = sms.numbercode;
             Ralvovo.Core.Sessions.SetItem(this.WorkContext.Sid, "findPwdMoibleCode", verifyCode);
             return AjaxResult("success", "验证码已发送,请查收");
         }
