@@ -1209,7 +1209,8 @@ create table if not exists school_coursecomment (
   commentuid BIGINT not null default 0,
   sort INT not null default 0,
   addtime DATETIME not null default '1970-01-01 00:00:00',
-  adduid BIGINT not null default 0
+  adduid BIGINT not null default 0,
+  contents TEXT not null default ''
 );
 
 create table if not exists school_courselearnrecord (

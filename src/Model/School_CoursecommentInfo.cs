@@ -12,5 +12,14 @@ namespace Ralvovo.Model
         public int sort { get; set; }
         public DateTime addtime { get; set; } = new DateTime(1970, 1, 1);
         public long adduid { get; set; }
+        public string contents { get; set; } = "";
+    }
+
+    /// <summary>
+    /// A comment with the commenter's nickname (GetFullById).
+    /// </summary>
+    public class School_CoursecommentFullInfo : School_CoursecommentInfo
+    {
+        public string nickname { get; set; } = "";
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Ralvovo.Model;
 
 namespace Ralvovo.Web.Models
 {
@@ -37,5 +38,16 @@ namespace Ralvovo.Web.Models
 
         public T0 statusCode { get; set; }
         public T1 msg { get; set; }
+    }
+
+    /// <summary>
+    /// The course study page: the course, its sections, the section shown and its materials.
+    /// </summary>
+    public class CourseInfoModel
+    {
+        public School_CourseInfo CourseInfo { get; set; }
+        public List<School_CoursesectionInfo> Coursesections { get; set; } = new List<School_CoursesectionInfo>();
+        public School_CoursesectionInfo CoursesectionInfo { get; set; }
+        public List<School_CoursematerialInfo> Coursematerials { get; set; } = new List<School_CoursematerialInfo>();
     }
 }

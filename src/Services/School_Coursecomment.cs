@@ -19,6 +19,21 @@ namespace Ralvovo.Services
 
         public static bool DelById(long id) => DbHelper.DelById("school_coursecomment", "id", id);
 
-        public static PageListInfo GetPageList(PageListInfo info) => SchoolTables.GetPageListByCourseName(info, "school_coursecomment");
+        /// <summary>
+        /// With whereKey chapterid (the public study page): that chapter's comments, newest first, with the commenter's
+        /// nickname, keyword in the text. Otherwise the admin list.
+        /// </summary>
+        public static PageListInfo GetPageList(PageListInfo info) => info.whereKey.ContainsKey("chapterid")
+            ? DbHelper.GetPageList(info, "school_coursecomment c left join sys_users u on u.uid=c.commentuid", "c.*,ifnull(u.nickname,'') as nickname", "c.chapterid=@p0 and c.contents like @p1", "c.addtime desc,c.id desc", info.whereKey["chapterid"], "%" + info.Key("keyword") + "%")
+            : SchoolTables.GetPageListByCourseName(info, "school_coursecomment");
+
+        /// <summary>
+        /// The comment with the commenter's nickname, or null.
+        /// </summary>
+        public static School_CoursecommentFullInfo GetFullById(long id)
+        {
+            var dt = DbHelper.Query("select c.*,ifnull(u.nickname,'') as nickname from school_coursecomment c left join sys_users u on u.uid=c.commentuid where c.id=@p0", id);
+            return dt.Rows.Count == 0 ? null : DbHelper.ToEntity<School_CoursecommentFullInfo>(dt.Rows[0]);
+        }
     }
 }

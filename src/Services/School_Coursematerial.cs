@@ -20,5 +20,7 @@ namespace Ralvovo.Services
         public static bool DelById(long id) => DbHelper.DelById("school_coursematerial", "id", id);
 
         public static PageListInfo GetPageList(PageListInfo info) => SchoolTables.GetPageList(info, "school_coursematerial", "name", "sn");
+
+        public static List<School_CoursematerialInfo> GetBySectionid(long sectionid) => DbHelper.GetList<School_CoursematerialInfo>("school_coursematerial", "sectionid=@p0", "sort,id", sectionid);
     }
 }

@@ -20,5 +20,12 @@ namespace Ralvovo.Services
         public static bool DelById(long id) => DbHelper.DelById("school_coursesection", "id", id);
 
         public static PageListInfo GetPageList(PageListInfo info) => SchoolTables.GetPageList(info, "school_coursesection", "name");
+
+        public static List<School_CoursesectionInfo> GetAllByCourseid(long courseid) => DbHelper.GetList<School_CoursesectionInfo>("school_coursesection", "courseid=@p0", "sort,id", courseid);
+
+        /// <summary>
+        /// The course's first section (by sort), or null.
+        /// </summary>
+        public static School_CoursesectionInfo GetIndexByCourseId(long courseid) => DbHelper.Get<School_CoursesectionInfo>("school_coursesection", "courseid=@p0 order by sort,id", courseid);
     }
 }

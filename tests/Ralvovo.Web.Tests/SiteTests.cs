@@ -114,5 +114,36 @@ namespace Ralvovo.Web.Tests
             Assert.Equal(100000, (int)(await client.PostJson("/Account/Login", ("accountName", "findpwd1"), ("password", "newpass1")))["statusCode"]);
             Assert.Contains("链接无效或已过期", await TestSite.NewClient().GetStringAsync(link));
         }
+
+        [Fact]
+        public async Task Course_added_by_admin_is_listed_and_its_study_page_opens()
+        {
+            var admin = await TestSite.AdminClient();
+            await admin.Post("/admin/school/school_courseAdd", ("sn", "PS12"), ("name", "公开课12"), ("industrys", "制造业"));
+            long courseId = Convert.ToInt64(Factory.DbHelper.Scalar("select id from school_course where name='公开课12'"));
+            await admin.Post("/admin/school/school_coursesectionAdd", ("courseid", courseId.ToString()), ("chapterid", "1201"), ("name", "第一节12"));
+
+            var visitor = TestSite.NewClient();
+            Assert.Contains("公开课12", await visitor.GetStringAsync("/School/CourseList?keyword=" + Uri.EscapeDataString("课12")));
+            Assert.DoesNotContain("公开课12", await visitor.GetStringAsync("/School/CourseList?buystate=2&keyword=" + Uri.EscapeDataString("课12")));
+            Assert.Contains("第一节12", await visitor.GetStringAsync("/School/CourseInfo/" + courseId));
+            Assert.Equal(1L, Factory.DbHelper.Scalar("select viewtimes from school_coursesection where courseid=@p0", courseId));
+            Assert.Contains("公开课12", await visitor.GetStringAsync("/"));
+        }
+
+        [Fact]
+        public async Task Comment_is_posted_when_signed_in_and_refused_when_not()
+        {
+            var refused = await TestSite.NewClient().PostJson("/School/CourseInfo/5", ("pageAction", "subcomment"), ("courseid", "5"), ("chapterid", "1207"), ("contents", "好课"));
+            Assert.Equal("请先登录", (string)refused["msg"]);
+
+            var client = await RegisterAndLogin("siteuser4");
+            var posted = await client.PostJson("/School/CourseInfo/5", ("pageAction", "subcomment"), ("courseid", "5"), ("chapterid", "1207"), ("contents", "好课12"));
+            Assert.Equal("评论成功", (string)posted["msg"]);
+            var page = await TestSite.NewClient().PostJson("/School/CourseInfo/5?pageIndex=1", ("pageAction", "getcommentpage"), ("chapterid", "1207"));
+            Assert.Equal(1, (int)page["count"]);
+            Assert.Equal("好课12", (string)page["data"][0]["contents"]);
+            Assert.Equal((string)posted["data"]["nickname"], (string)page["data"][0]["nickname"]);
+        }
     }
 }
