@@ -191,3 +191,87 @@ insert into sys_regions(regionid,parentid,layer,name,provinceid,cityid) values
   (440300,440000,2,'深圳市',440000,0),
   (440304,440300,3,'福田区',440000,440300),
   (440305,440300,3,'南山区',440000,440300);
+
+-- Issue #11 (cms): the CMS tree, custom fields, field groups and field values; a system column; the CMS admin menu and actions.
+create table if not exists cms_content (
+  id INTEGER primary key,
+  type INT not null default 0,
+  fatherid BIGINT not null default 0,
+  language INT not null default 0,
+  chid BIGINT not null default 0,
+  name TEXT not null default '',
+  listimg TEXT not null default '',
+  introduce TEXT not null default '',
+  sort INT not null default 0,
+  islock INT not null default 0,
+  isdel INT not null default 0,
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  refreshtime DATETIME not null default '1970-01-01 00:00:00',
+  viewcount INT not null default 0,
+  likecount INT not null default 0,
+  badcommentcount INT not null default 0,
+  commentcount INT not null default 0,
+  collectioncount INT not null default 0,
+  seotitle TEXT not null default '',
+  seokeyword TEXT not null default '',
+  seodes TEXT not null default '',
+  issystem INT not null default 0
+);
+
+create table if not exists cms_field (
+  id INTEGER primary key,
+  contentid BIGINT not null default 0,
+  fieldgroupid BIGINT not null default 0,
+  name TEXT not null default '',
+  notes TEXT not null default '',
+  fieldtype INT not null default 0,
+  labtype INT not null default 0,
+  fieldmaxlength INT not null default 0,
+  defaultfieldvalue TEXT not null default '',
+  tips TEXT not null default '',
+  isdisplay INT not null default 0,
+  sort INT not null default 0
+);
+
+create table if not exists cms_fieldgroup (
+  id INTEGER primary key,
+  name TEXT not null default '',
+  contentid BIGINT not null default 0,
+  sort INT not null default 0
+);
+
+create table if not exists cms_fieldvalue (
+  id INTEGER primary key,
+  columnid BIGINT not null default 0,
+  fieldgroupid BIGINT not null default 0,
+  contentid BIGINT not null default 0,
+  fieldid BIGINT not null default 0,
+  fieldvalue TEXT not null default ''
+);
+
+insert into cms_content(id,type,fatherid,language,name,sort,createtime,refreshtime,issystem) values
+  (600,1,0,100,'系统栏目',1,'2026-01-01 00:00:00','2026-01-01 00:00:00',1);
+
+insert into sys_adminactions(adminaid,parentid,title,area,controller,action,displayorder,grade,type) values
+  (600,0,'CMS内容管理','','','',60,1,0),
+  (601,600,'内容列表','admin','cms','cms_contentList',1,2,1),
+  (602,600,'查看内容','admin','cms','cms_contentInfo',2,2,1),
+  (603,600,'添加内容','admin','cms','cms_contentAdd',3,2,1),
+  (604,600,'编辑内容','admin','cms','cms_contentEdit',4,2,1),
+  (605,600,'删除内容','admin','cms','cms_contentDel',5,2,1),
+  (606,600,'字段列表','admin','cms','cms_fieldList',6,2,1),
+  (607,600,'查看字段','admin','cms','cms_fieldInfo',7,2,1),
+  (608,600,'添加字段','admin','cms','cms_fieldAdd',8,2,1),
+  (609,600,'编辑字段','admin','cms','cms_fieldEdit',9,2,1),
+  (610,600,'删除字段','admin','cms','cms_fieldDel',10,2,1),
+  (611,600,'字段组列表','admin','cms','cms_fieldgroupList',11,2,1),
+  (612,600,'查看字段组','admin','cms','cms_fieldgroupInfo',12,2,1),
+  (613,600,'添加字段组','admin','cms','cms_fieldgroupAdd',13,2,1),
+  (614,600,'编辑字段组','admin','cms','cms_fieldgroupEdit',14,2,1),
+  (615,600,'删除字段组','admin','cms','cms_fieldgroupDel',15,2,1);
+
+insert into sys_menu(id,fatherid,name,adress,levelcount,sort) values
+  (600,0,'CMS内容','',0,60),
+  (601,600,'内容管理','/admin/cms/cms_contentList',1,1),
+  (602,600,'自定义字段','/admin/cms/cms_fieldList',1,2),
+  (603,600,'字段组','/admin/cms/cms_fieldgroupList',1,3);

@@ -19,5 +19,10 @@ namespace Ralvovo.Core
         }
 
         public static string GetRndNumString(int length) => string.Concat(Enumerable.Range(0, length).Select(_ => Random.Shared.Next(10)));
+
+        /// <summary>
+        /// An id for the index-th record made in one batch; every call gives a new id, so the indexes of a batch never share one.
+        /// </summary>
+        public static long GetId(int index) => GetId();
     }
 }

@@ -510,7 +510,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     page.whereKey["keyword"] = WebHelper.GetFormString("keyword");
                     page.whereKey["contentid"] = WebHelper.GetFormLong("contentid", 0);
                     //执行存储过程名称
-                    page.pageSource = "cms_contentList";
+                    page.pageSource = "cms_fieldList";
 
                     //执行
                     page = Cms_Field.GetPageList(page);

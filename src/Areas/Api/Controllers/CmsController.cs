@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using Ralvovo.Core;
 using Ralvovo.Model.Cms;
-using Ralvovo.Model.GlobalVariable;
+using static Ralvovo.Model.GlobalVariable;
 using Ralvovo.Services.Cms;
 using Ralvovo.Web.Controllers;
 using Ralvovo.Web.Models;
