@@ -275,3 +275,83 @@ insert into sys_menu(id,fatherid,name,adress,levelcount,sort) values
   (601,600,'内容管理','/admin/cms/cms_contentList',1,1),
   (602,600,'自定义字段','/admin/cms/cms_fieldList',1,2),
   (603,600,'字段组','/admin/cms/cms_fieldgroupList',1,3);
+
+-- Issue #13 (cms): the Api's private messages, bank accounts, shipping addresses, news favourites, reading history and
+-- news activity; a member to sign in as (apimember / Member123, balance 100).
+create table if not exists user_msg (
+  id INTEGER primary key,
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  title TEXT not null default '',
+  contents TEXT not null default '',
+  sendtype INT not null default 0,
+  sendstate INT not null default 0,
+  senduid BIGINT not null default 0,
+  sendisdel INT not null default 0,
+  replyid BIGINT not null default 0,
+  receivetype INT not null default 0,
+  receiveadress TEXT not null default '',
+  receiveuid BIGINT not null default 0,
+  receivetime DATETIME not null default '1970-01-01 00:00:00',
+  receiveisread INT not null default 0,
+  receivereadtime DATETIME not null default '1970-01-01 00:00:00',
+  receiveisdel INT not null default 0
+);
+
+create table if not exists user_bank (
+  id INTEGER primary key,
+  bankid INT not null default 0,
+  uid BIGINT not null default 0,
+  type INT not null default 0,
+  username TEXT not null default '',
+  bankname TEXT not null default '',
+  bankdotname TEXT not null default '',
+  bankcode TEXT not null default '',
+  countyid INT not null default 0,
+  isdefault INT not null default 0,
+  description TEXT not null default '',
+  sort INT not null default 0,
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  mobile TEXT not null default ''
+);
+
+create table if not exists user_shipaddresses (
+  id INTEGER primary key,
+  uid BIGINT not null default 0,
+  regionid INT not null default 0,
+  isdefault INT not null default 0,
+  alias TEXT not null default '',
+  consignee TEXT not null default '',
+  mobile TEXT not null default '',
+  phone TEXT not null default '',
+  email TEXT not null default '',
+  zipcode TEXT not null default '',
+  address TEXT not null default ''
+);
+
+create table if not exists site_newsfavorite (
+  id INTEGER primary key,
+  createTime DATETIME not null default '1970-01-01 00:00:00',
+  new_id BIGINT not null default 0,
+  user_id BIGINT not null default 0
+);
+
+create table if not exists site_newsbrowse (
+  id INTEGER primary key,
+  uid BIGINT not null default 0,
+  newsid BIGINT not null default 0,
+  addtime DATETIME not null default '1970-01-01 00:00:00',
+  count INT not null default 0
+);
+
+create table if not exists site_newsactivity (
+  id INTEGER primary key,
+  uid BIGINT not null default 0,
+  newsid BIGINT not null default 0,
+  type INT not null default 0,
+  ip TEXT not null default '',
+  createtime DATETIME not null default '1970-01-01 00:00:00'
+);
+
+insert into sys_users(uid,username,email,mobile,password,userrid,admingid,nickname,salt,money) values
+  (600,'apimember','apimember@example.com','13900000600','adff8cbe8351a730e5d18b7bae48da22',3,0,'接口会员','m6n0s1',100);
+insert into sys_userdetails(uid,registertime,realname) values (600,'2026-01-01 00:00:00','接口会员');

@@ -24,6 +24,18 @@ namespace Ralvovo.Core
         /// The whereKey value as text, "" when absent.
         /// </summary>
         public string Key(string name) => whereKey[name]?.ToString() ?? "";
+        /// <summary>
+        /// A cursor page (the Api's "solid" pages): -1 or a pageObj below 1 the first page, 0 the rows after the cursor
+        /// pageObj in the list's order, 1 the rows before it.
+        /// </summary>
+        public int pageType { get; set; }
+
+        public long pageObj { get; set; }
+
+        /// <summary>
+        /// 0 newest first, 1 oldest first.
+        /// </summary>
+        public int pageSortType { get; set; }
     }
 
     /// <summary>

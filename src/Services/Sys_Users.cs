@@ -70,5 +70,17 @@ namespace Ralvovo.Services
             Sessions.Remove(sid);
             Sys_Onlineusers.DeleteBySid(sid);
         }
+
+        public static bool UpdateUserPasswordByUid(long uid, string password) => DbHelper.Execute("update sys_users set password=@p0 where uid=@p1", password, uid) > 0;
+
+        /// <summary>
+        /// Closes a member's own account: the banned rank with no lift time, so it can no longer sign in.
+        /// </summary>
+        public static bool UpdateUnsubscribe(long uid) => DbHelper.Execute("update sys_users set userrid=1,liftbantime='9999-12-31 00:00:00' where uid=@p0", uid) > 0;
+
+        /// <summary>
+        /// Sets the member's mobile number, verified (it came with an SMS code).
+        /// </summary>
+        public static bool UpdateUserMobileByUid(long uid, string mobile) => DbHelper.Execute("update sys_users set mobile=@p0,verifymobile=1 where uid=@p1", mobile, uid) > 0;
     }
 }
