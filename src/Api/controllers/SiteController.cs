@@ -362,11 +362,11 @@ public class SiteController : BaseApiController
         }
         else if (pageInfo.pageIndex == Math.Ceiling(Convert.ToDecimal(pageInfo.ret_AllCount) / pageInfo.pageSize))
         {
-            json = string.Format("{{\"statusCode\":101004,\"msg\":\"最后一页\",\"allcount\":{0},data:[{1}]}}", pageInfo.ret_AllCount, JsonHelper.DateTableToJsonStr(pageInfo.ret_Table));
+            json = string.Format("{{\"statusCode\":101004,\"msg\":\"最后一页\",\"allcount\":{0},\"data\":[{1}]}}", pageInfo.ret_AllCount, JsonHelper.DateTableToJsonStr(pageInfo.ret_Table));
         }
         else
         {
-            json = string.Format("{{\"statusCode\":100000,\"msg\":\"获取成功\",\"allcount\":{0},data:[{1}]}}", pageInfo.ret_AllCount, JsonHelper.DateTableToJsonStr(pageInfo.ret_Table));
+            json = string.Format("{{\"statusCode\":100000,\"msg\":\"获取成功\",\"allcount\":{0},\"data\":[{1}]}}", pageInfo.ret_AllCount, JsonHelper.DateTableToJsonStr(pageInfo.ret_Table));
         }
         return Content(json);
 
@@ -527,7 +527,7 @@ public class SiteController : BaseApiController
         {
             if (model.userName.Length > 30)
             {
-                return PromptView(100002, "标题过长");
+                return PromptView(100002, "姓名过长");
             }
         }
         if (!string.IsNullOrEmpty(model.title))

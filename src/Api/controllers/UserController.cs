@@ -58,7 +58,7 @@ namespace Ralvovo.Web.Api.controllers
                 return Json(new { statusCode = 100004, msg = "用户未登陆" });
             if (id<1)
                 return Json(new { statusCode = 100002, msg = "参数错误" });
-            if (User_Msg.DelById(id))
+            if (User_Msg.DelById(id, WorkContext.Uid))
                 return Json(new { statusCode = 100000, msg = "删除成功" });
             return Json(new { statusCode = 100002, msg = "删除失败" });
         }
@@ -289,11 +289,11 @@ namespace Ralvovo.Web.Api.controllers
             if (sys_User == null)
                 return PromptView(104, "用户不存在");
 
-            oldpass = Sys_Users.CreateUserPassword(oldpass.ToLower(), WorkContext.Sys_UsersInfo.salt);
+            oldpass = Sys_Users.CreateUserPassword(oldpass, WorkContext.Sys_UsersInfo.salt);
             if (oldpass != WorkContext.Sys_UsersInfo.password)
                 return PromptView(105, "旧密码不正确");
 
-            newpass = Sys_Users.CreateUserPassword(newpass.ToLower(), WorkContext.Sys_UsersInfo.salt);
+            newpass = Sys_Users.CreateUserPassword(newpass, WorkContext.Sys_UsersInfo.salt);
             Sys_Users.UpdateUserPasswordByUid(sys_User.uid, newpass);
 
             return PromptView(100000, "修改成功"); 
@@ -522,7 +522,7 @@ namespace Ralvovo.Web.Api.controllers
             auth.enterprisename = Request.Form["enterprisename"];
             auth.user_id = WorkContext.Uid;
             auth.regtime = ObjectHelper.ObjectToDateTime(Request.Form["regtime"], Convert.ToDateTime("1970-01-01"));
-            auth.ischeck = ObjectHelper.ObjectToInt(Request.Form["ischeck"]);
+            auth.ischeck = 0;
             auth.logo = Request.Form["logo"];
             auth.tell = Request.Form["tell"];
             auth.adress = Request.Form["adress"];
@@ -782,7 +782,11 @@ namespace Ralvovo.Web.Api.controllers
             model.address = ObjectHelper.IsNullStrToDefault(address);
             //添加
             if (User_Shipaddresses.Insert(model) > 0)
+            {
+                if (model.isdefault == 1)
+                    User_Shipaddresses.UpdateShipAddressIsDefault(model.id, model.uid);
                 return Json(new { statusCode = 100000, msg = "sucesss" });
+            }
             else
                 return Json(new { statusCode = 100002, msg = "失败" });
         }
@@ -820,7 +824,7 @@ namespace Ralvovo.Web.Api.controllers
             if (WorkContext.Uid < 1)
                 return Content("{\"statusCode\":100004,\"msg\":\"用户未登陆\"}");
 
-            decimal money = ObjectHelper.ObjectToInt(Request.Form["money"]);
+            decimal money = ObjectHelper.ObjectToDecimal(Request.Form["money"]);
             long userbankid = ObjectHelper.ObjectToLong(Request.Form["userbankid"]);
             if (userbankid < 1)
                 return Content("{\"statusCode\":100002,\"msg\":\"请选择收款账户\"}");

@@ -1,4 +1,4 @@
-using Ralvovo.Model.GlobalVariable;
+using static Ralvovo.Model.GlobalVariable;
 
 namespace Ralvovo.Web.Areas.Api.Models
 {
