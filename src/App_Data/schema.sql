@@ -497,7 +497,8 @@ create table if not exists user_withdraw (
   remark TEXT not null default '',
   sort INT not null default 0,
   money DECIMAL not null default 0,
-  isinvalid INT not null default 0
+  isinvalid INT not null default 0,
+  userbankid BIGINT not null default 0
 );
 
 create table if not exists sys_users_balancelog (

@@ -34,5 +34,10 @@ namespace Ralvovo.Model
             Failed = 2,
             Transfered = 3
         }
+
+        /// <summary>
+        /// The member's bank account (user_bank.id) the money goes to, for requests made through the Api.
+        /// </summary>
+        public long userbankid { get; set; }
     }
 }

@@ -46,5 +46,7 @@ namespace Ralvovo.Services
         /// </summary>
         public static PageListInfo GetPageList(PageListInfo info) =>
             DbHelper.GetPageList(info, "user_authcompany c left join sys_users u on u.uid=c.user_id", "c.*,ifnull(u.username,'') accountname", "", "c.regtime desc");
+
+        public static bool InsertByUser(User_AuthCompanyInfo info) => DbHelper.Insert("user_authcompany", NullText.Fill(info)) > 0;
     }
 }

@@ -28,5 +28,11 @@ namespace Ralvovo.Services
             return DbHelper.GetPageList(info, "user_authen a left join sys_users u on u.uid=a.user_id", "a.*,ifnull(u.username,'') username,ifnull(u.mobile,'') mobile",
                 where, "a.requesttime desc,a.id desc", "%" + info.Key("keyword") + "%", state);
         }
+
+        public static User_AuthenInfo GetByUidAndAuthentype(long uid, int authentype) => DbHelper.Get<User_AuthenInfo>("user_authen", "user_id=@p0 and authentype=@p1", uid, authentype);
+
+        public static bool Insert(User_AuthenInfo info) => DbHelper.Insert("user_authen", NullText.Fill(info), "id") > 0;
+
+        public static bool Update(User_AuthenInfo info) => DbHelper.Update("user_authen", NullText.Fill(info), "id");
     }
 }

@@ -26,5 +26,18 @@ namespace Ralvovo.Services
         /// </summary>
         public static PageListInfo GetPageList(PageListInfo info) =>
             DbHelper.GetPageList(info, "user_authself s left join sys_users u on u.uid=s.user_id", "s.*,ifnull(u.username,'') accountname", "", "s.id desc");
+
+        public static bool UserInsert(User_AuthselfInfo info) => DbHelper.Insert("user_authself", NullText.Fill(info), "id") > 0;
+
+        /// <summary>
+        /// The member's new details over their record of this request (authen_id and user_id); the row id stays.
+        /// </summary>
+        public static bool UserUpdate(User_AuthselfInfo info)
+        {
+            var old = GetByAuthidAndUid(info.authen_id, info.user_id);
+            if (old == null) return UserInsert(info);
+            info.id = old.id;
+            return DbHelper.Update("user_authself", NullText.Fill(info), "id");
+        }
     }
 }

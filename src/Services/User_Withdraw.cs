@@ -34,5 +34,20 @@ namespace Ralvovo.Services
         /// </summary>
         public static PageListInfo GetPageList(PageListInfo info) =>
             DbHelper.GetPageList(info, "user_withdraw w left join sys_users u on u.uid=w.uid", "w.*,ifnull(u.username,'') accountname", "", "w.applytime desc,w.id desc");
+
+        /// <summary>
+        /// The member's change of their own request while it still waits for review (state Applied); rows changed.
+        /// </summary>
+        public static int UpdateByUser(User_WithdrawInfo info)
+        {
+            NullText.Fill(info);
+            return DbHelper.Execute("update user_withdraw set type=@p0,companyname=@p1,outletsname=@p2,username=@p3,mobile=@p4,cardnumber=@p5,applytime=@p6,money=@p7,userbankid=@p8 where id=@p9 and uid=@p10 and state=@p11",
+                info.type, info.companyname, info.outletsname, info.username, info.mobile, info.cardnumber, info.applytime, info.money, info.userbankid, info.id, info.uid, (int)User_WithdrawInfo.WithdrawStateMenu.Applied);
+        }
+
+        /// <summary>
+        /// The member withdraws their own request while it still waits for review.
+        /// </summary>
+        public static bool DelByUser(long id, long uid) => DbHelper.Execute("delete from user_withdraw where id=@p0 and uid=@p1 and state=@p2", id, uid, (int)User_WithdrawInfo.WithdrawStateMenu.Applied) > 0;
     }
 }
