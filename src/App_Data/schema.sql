@@ -355,6 +355,188 @@ create table if not exists site_newsactivity (
 insert into sys_users(uid,username,email,mobile,password,userrid,admingid,nickname,salt,money) values
   (600,'apimember','apimember@example.com','13900000600','adff8cbe8351a730e5d18b7bae48da22',3,0,'接口会员','m6n0s1',100);
 insert into sys_userdetails(uid,registertime,realname) values (600,'2026-01-01 00:00:00','接口会员');
+-- Issue #4 (authority): companies, departments, positions, the organisation tree, users on it, admin roles;
+-- the admin actions and menus of the Authority pages (ids 100-199).
+create table if not exists sys_company (
+  id INTEGER primary key,
+  csn TEXT not null default '',
+  name TEXT not null default '',
+  shortname TEXT not null default '',
+  regtime DATETIME not null default '1970-01-01 00:00:00',
+  logo TEXT not null default '',
+  tell TEXT not null default '',
+  fax TEXT not null default '',
+  adress TEXT not null default '',
+  legalperson TEXT not null default '',
+  legalpersonphone TEXT not null default '',
+  introduce TEXT not null default '',
+  pointx TEXT not null default '',
+  pointy TEXT not null default '',
+  province_id INT not null default 0,
+  county_id INT not null default 0,
+  mail TEXT not null default '',
+  uid BIGINT not null default 0,
+  licensecode TEXT not null default '',
+  licenseimg TEXT not null default '',
+  taxnumber TEXT not null default '',
+  companynature INT not null default 0,
+  peoplecount INT not null default 0,
+  issystem INT not null default 0,
+  sort INT not null default 0,
+  addtime DATETIME not null default '1970-01-01 00:00:00',
+  adduid BIGINT not null default 0
+);
+
+create table if not exists sys_companydepartment (
+  id INTEGER primary key,
+  companyid BIGINT not null default 0,
+  sn TEXT not null default '',
+  name TEXT not null default '',
+  shortintroduce TEXT not null default '',
+  introduces TEXT not null default '',
+  listimg TEXT not null default '',
+  sort INT not null default 0,
+  addtime DATETIME not null default '1970-01-01 00:00:00',
+  adduid BIGINT not null default 0
+);
+
+create table if not exists sys_companyposition (
+  id INTEGER primary key,
+  sn TEXT not null default '',
+  name TEXT not null default '',
+  subtitle TEXT not null default '',
+  sort INT not null default 0,
+  addtime DATETIME not null default '1970-01-01 00:00:00',
+  adduid BIGINT not null default 0
+);
+
+create table if not exists sys_companyorganize (
+  id INTEGER primary key,
+  type INT not null default 0,
+  organizationid BIGINT not null default 0,
+  fatherid BIGINT not null default 0,
+  companyid BIGINT not null default 0,
+  title TEXT not null default '',
+  cover TEXT not null default '',
+  introduce TEXT not null default '',
+  sort INT not null default 0,
+  addtime DATETIME not null default '1970-01-01 00:00:00',
+  adduid BIGINT not null default 0
+);
+
+create table if not exists sys_userorganize (
+  id INTEGER primary key,
+  organizeid BIGINT not null default 0,
+  uid BIGINT not null default 0,
+  addtime DATETIME not null default '1970-01-01 00:00:00',
+  adduid BIGINT not null default 0
+);
+
+create table if not exists sys_adminrole (
+  id INTEGER primary key,
+  groupid BIGINT not null default 0,
+  name TEXT not null default '',
+  sort INT not null default 0,
+  addtime DATETIME not null default '1970-01-01 00:00:00',
+  adduid BIGINT not null default 0
+);
+
+insert into sys_adminactions(adminaid,parentid,title,area,controller,action,displayorder,grade,type) values
+  (100,0,'权限管理','','','',100,1,0),
+  (101,100,'个人信息','','','',1,2,0),
+  (102,100,'组织机构','','','',2,2,0),
+  (103,100,'管理员','','','',3,2,0),
+  (104,100,'角色与权限','','','',4,2,0),
+  (105,100,'会员','','','',5,2,0),
+  (106,101,'个人信息','admin','authority','admineditmyinfo',1,3,1),
+  (107,101,'修改个人密码','admin','authority','admineditmypass',2,3,1),
+  (108,102,'单位列表','admin','authority','sys_companylist',1,3,1),
+  (109,102,'单位添加','admin','authority','sys_companyadd',2,3,1),
+  (110,102,'单位编辑','admin','authority','sys_companyedit',3,3,1),
+  (111,102,'单位详情','admin','authority','sys_companyinfo',4,3,1),
+  (112,102,'单位删除','admin','authority','sys_companydel',5,3,1),
+  (113,102,'部门列表','admin','authority','sys_companydepartmentlist',6,3,1),
+  (114,102,'部门添加','admin','authority','sys_companydepartmentadd',7,3,1),
+  (115,102,'部门编辑','admin','authority','sys_companydepartmentedit',8,3,1),
+  (116,102,'部门详情','admin','authority','sys_companydepartmentinfo',9,3,1),
+  (117,102,'部门删除','admin','authority','sys_companydepartmentdel',10,3,1),
+  (118,102,'岗位列表','admin','authority','sys_companypositionlist',11,3,1),
+  (119,102,'岗位添加','admin','authority','sys_companypositionadd',12,3,1),
+  (120,102,'岗位编辑','admin','authority','sys_companypositionedit',13,3,1),
+  (121,102,'岗位详情','admin','authority','sys_companypositioninfo',14,3,1),
+  (122,102,'岗位删除','admin','authority','sys_companypositiondel',15,3,1),
+  (123,102,'组织列表','admin','authority','sys_companyorganizelist',16,3,1),
+  (124,102,'组织添加','admin','authority','sys_companyorganizeadd',17,3,1),
+  (125,102,'组织编辑','admin','authority','sys_companyorganizeedit',18,3,1),
+  (126,102,'组织详情','admin','authority','sys_companyorganizeinfo',19,3,1),
+  (127,102,'组织删除','admin','authority','sys_companyorganizedel',20,3,1),
+  (128,103,'管理员列表','admin','authority','sys_adminuserslist',1,3,1),
+  (129,103,'管理员添加','admin','authority','sys_adminusersadd',2,3,1),
+  (130,103,'管理员编辑','admin','authority','sys_adminusersedit',3,3,1),
+  (131,103,'管理员详情','admin','authority','sys_adminusersinfo',4,3,1),
+  (132,103,'管理员删除','admin','authority','sys_adminusersdel',5,3,1),
+  (133,103,'管理员权限','admin','authority','sys_adminuserseditaction',6,3,1),
+  (134,103,'管理员密码','admin','authority','sys_adminuserseditpass',7,3,1),
+  (135,103,'人员组织列表','admin','authority','sys_userorganizelist',8,3,1),
+  (136,103,'人员组织添加','admin','authority','sys_userorganizeadd',9,3,1),
+  (137,103,'人员组织编辑','admin','authority','sys_userorganizeedit',10,3,1),
+  (138,103,'人员组织详情','admin','authority','sys_userorganizeinfo',11,3,1),
+  (139,103,'人员组织删除','admin','authority','sys_userorganizedel',12,3,1),
+  (140,103,'角色成员列表','admin','authority','sys_adminroleuserlist',13,3,1),
+  (141,103,'角色成员添加','admin','authority','sys_adminroleuseradd',14,3,1),
+  (142,103,'角色成员编辑','admin','authority','sys_adminroleuseredit',15,3,1),
+  (143,103,'角色成员详情','admin','authority','sys_adminroleuserinfo',16,3,1),
+  (144,103,'角色成员删除','admin','authority','sys_adminroleuserdel',17,3,1),
+  (145,104,'角色列表','admin','authority','sys_adminrolelist',1,3,1),
+  (146,104,'角色添加','admin','authority','sys_adminroleadd',2,3,1),
+  (147,104,'角色编辑','admin','authority','sys_adminroleedit',3,3,1),
+  (148,104,'角色详情','admin','authority','sys_adminroleinfo',4,3,1),
+  (149,104,'角色删除','admin','authority','sys_adminroledel',5,3,1),
+  (150,104,'管理员组列表','admin','authority','sys_admingroupslist',6,3,1),
+  (151,104,'管理员组添加','admin','authority','sys_admingroupsadd',7,3,1),
+  (152,104,'管理员组编辑','admin','authority','sys_admingroupsedit',8,3,1),
+  (153,104,'管理员组删除','admin','authority','sys_admingroupsdel',9,3,1),
+  (154,104,'管理员组更新菜单','admin','authority','sys_admingroupsupdatemenu',10,3,1),
+  (155,104,'动作列表','admin','authority','sys_adminactionslist',11,3,1),
+  (156,104,'动作添加','admin','authority','sys_adminactionsadd',12,3,1),
+  (157,104,'动作编辑','admin','authority','sys_adminactionsedit',13,3,1),
+  (158,104,'动作删除','admin','authority','sys_adminactionsdel',14,3,1),
+  (159,104,'菜单列表','admin','authority','sys_menulist',15,3,1),
+  (160,104,'菜单添加','admin','authority','sys_menuadd',16,3,1),
+  (161,104,'菜单编辑','admin','authority','sys_menuedit',17,3,1),
+  (162,104,'菜单删除','admin','authority','sys_menudel',18,3,1),
+  (163,104,'操作日志列表','admin','authority','sys_adminoperatelogslist',19,3,1),
+  (164,104,'操作日志删除','admin','authority','sys_adminoperatelogsdel',20,3,1),
+  (165,105,'会员列表','admin','authority','sys_userslist',1,3,1),
+  (166,105,'会员添加','admin','authority','sys_usersadd',2,3,1),
+  (167,105,'会员编辑','admin','authority','sys_usersedit',3,3,1),
+  (168,105,'会员详情','admin','authority','sys_usersinfo',4,3,1),
+  (169,105,'会员删除','admin','authority','sys_usersdel',5,3,1),
+  (170,105,'会员等级列表','admin','authority','sys_userrankslist',6,3,1),
+  (171,105,'会员等级添加','admin','authority','sys_userranksadd',7,3,1),
+  (172,105,'会员等级编辑','admin','authority','sys_userranksedit',8,3,1),
+  (173,105,'会员等级详情','admin','authority','sys_userranksinfo',9,3,1),
+  (174,105,'会员等级删除','admin','authority','sys_userranksdel',10,3,1);
+
+insert into sys_menu(id,fatherid,name,adress,levelcount,sort) values
+  (100,0,'权限管理','',0,100),
+  (101,100,'个人信息','/admin/authority/adminEditMyInfo',1,1),
+  (102,100,'修改密码','/admin/authority/adminEditMyPass',1,2),
+  (103,100,'单位管理','/admin/authority/sys_companyList',1,3),
+  (104,100,'部门管理','/admin/authority/sys_companydepartmentList',1,4),
+  (105,100,'岗位管理','/admin/authority/sys_companypositionList',1,5),
+  (106,100,'组织架构','/admin/authority/sys_companyorganizeList',1,6),
+  (107,100,'管理员','/admin/authority/sys_adminusersList',1,7),
+  (108,100,'人员组织','/admin/authority/sys_userorganizeList',1,8),
+  (109,100,'角色成员','/admin/authority/sys_adminroleuserList',1,9),
+  (110,100,'角色管理','/admin/authority/sys_adminroleList',1,10),
+  (111,100,'管理员组','/admin/authority/sys_admingroupsList',1,11),
+  (112,100,'动作管理','/admin/authority/sys_adminactionsList',1,12),
+  (113,100,'菜单管理','/admin/authority/sys_menuList',1,13),
+  (114,100,'操作日志','/admin/authority/sys_adminoperatelogsList',1,14),
+  (115,0,'会员管理','',0,101),
+  (116,115,'会员列表','/admin/authority/sys_usersList',1,1),
+  (117,115,'会员等级','/admin/authority/sys_userranksList',1,2);
 -- Issues #5 and #6: admin basic data (positions, professionals, industries, dictionary, units, unit conversions),
 -- member verification, withdrawals and the balance log; their admin actions and menus (ids 200-299).
 
@@ -577,3 +759,153 @@ insert into sys_menu(id,fatherid,name,adress,levelcount,sort) values
   (212,210,'会员提现','/admin/user/user_withdrawList',1,2),
   (213,210,'企业认证','/admin/user/user_authcompanyList',1,3),
   (214,210,'个人认证','/admin/user/user_authselfList',1,4);
+-- Issue #10 (admin System): API log, app versions, groupings, villages, banned IPs, page-view stats; menu and actions 500-599.
+create table if not exists sys_apilog (
+  id INTEGER primary key,
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  remark TEXT not null default '',
+  ip TEXT not null default ''
+);
+
+create table if not exists sys_appversion (
+  id INTEGER primary key,
+  appType INT not null default 0,
+  versionCode TEXT not null default '',
+  isMustUp INT not null default 0,
+  path TEXT not null default '',
+  title TEXT not null default '',
+  updateLog TEXT not null default '',
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  releasetime DATETIME not null default '1970-01-01 00:00:00'
+);
+
+create table if not exists sys_grouping (
+  id INTEGER primary key,
+  name TEXT not null default '',
+  subtitle TEXT not null default '',
+  remark TEXT not null default '',
+  listimg TEXT not null default '',
+  fatherid INT not null default 0,
+  islock INT not null default 0,
+  sort INT not null default 0,
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  istop INT not null default 0,
+  isshow INT not null default 0,
+  ishot INT not null default 0
+);
+
+create table if not exists sys_village (
+  id INTEGER primary key,
+  countyid INT not null default 0,
+  streetid INT not null default 0,
+  name TEXT not null default '',
+  coordinatex TEXT not null default '',
+  coordinatey TEXT not null default '',
+  familycount INT not null default 0,
+  peoplecount INT not null default 0,
+  housecount INT not null default 0,
+  housesetcount INT not null default 0,
+  houseprice DECIMAL not null default 0,
+  carplacecount INT not null default 0,
+  carcount INT not null default 0,
+  introduce TEXT not null default '',
+  supporting TEXT not null default '',
+  imgs TEXT not null default '',
+  propertycosts INT not null default 0,
+  volumerate INT not null default 0,
+  area INT not null default 0,
+  greening INT not null default 0,
+  checkintime DATETIME not null default '1970-01-01 00:00:00',
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  goodreviewcount INT not null default 0,
+  badreviewcount INT not null default 0,
+  sort INT not null default 0,
+  adress TEXT not null default '',
+  iconpath TEXT not null default ''
+);
+
+create table if not exists sys_bannedips (
+  id INTEGER primary key,
+  IP TEXT not null default '',
+  LiftBanTime DATETIME not null default '1970-01-01 00:00:00'
+);
+
+create table if not exists sys_pvstats (
+  id INTEGER primary key,
+  time DATETIME not null default '1970-01-01 00:00:00',
+  browser TEXT not null default '',
+  os TEXT not null default '',
+  regionid INT not null default 0
+);
+
+insert into sys_adminactions(adminaid,parentid,title,area,controller,action,displayorder,grade,type) values
+  (500,0,'系统管理','','','',10,1,0),
+  (501,500,'接口日志列表','admin','system','sys_apiloglist',1,2,1),
+  (502,500,'编辑接口日志','admin','system','sys_apilogedit',2,2,1),
+  (503,500,'删除接口日志','admin','system','sys_apilogdel',3,2,1),
+  (504,500,'App版本列表','admin','system','sys_appversionlist',4,2,1),
+  (505,500,'添加App版本','admin','system','sys_appversionadd',5,2,1),
+  (506,500,'编辑App版本','admin','system','sys_appversionedit',6,2,1),
+  (507,500,'删除App版本','admin','system','sys_appversiondel',7,2,1),
+  (508,500,'分类组织列表','admin','system','sys_groupinglist',8,2,1),
+  (509,500,'添加分类组织','admin','system','sys_groupingadd',9,2,1),
+  (510,500,'编辑分类组织','admin','system','sys_groupingedit',10,2,1),
+  (511,500,'删除分类组织','admin','system','sys_groupingdel',11,2,1),
+  (512,500,'小区列表','admin','system','sys_villagelist',12,2,1),
+  (513,500,'添加小区','admin','system','sys_villageadd',13,2,1),
+  (514,500,'编辑小区','admin','system','sys_villageedit',14,2,1),
+  (515,500,'删除小区','admin','system','sys_villagedel',15,2,1),
+  (516,500,'禁止IP列表','admin','system','sys_bannedipslist',16,2,1),
+  (517,500,'添加禁止IP','admin','system','sys_bannedipsadd',17,2,1),
+  (518,500,'编辑禁止IP','admin','system','sys_bannedipsedit',18,2,1),
+  (519,500,'删除禁止IP','admin','system','sys_bannedipsdel',19,2,1),
+  (520,500,'站点设置','admin','system','siteconfig',20,2,1),
+  (521,500,'商城设置','admin','system','systemconfig',21,2,1),
+  (522,500,'主题设置','admin','system','themeconfig',22,2,1),
+  (523,500,'设置默认主题','admin','system','themedefaultconfig',23,2,1),
+  (524,500,'短信设置','admin','system','smsconfig',24,2,1),
+  (525,500,'邮箱设置','admin','system','emailconfig',25,2,1),
+  (526,500,'访问控制','admin','system','accessconfig',26,2,1),
+  (527,500,'账号设置','admin','system','accountconfig',27,2,1),
+  (528,500,'性能设置','admin','system','performanceconfig',28,2,1),
+  (529,500,'上传设置','admin','system','uploadconfig',29,2,1),
+  (530,500,'清除缓存','admin','system','clearcache',30,2,1),
+  (531,500,'数据管理','admin','system','systemdatamanage',31,2,1),
+  (532,500,'运行SQL语句','admin','system','systemrunsql',32,2,1),
+  (533,500,'系统事件列表','admin','system','systemeventlist',33,2,1),
+  (534,500,'添加系统事件','admin','system','systemeventadd',34,2,1),
+  (535,500,'编辑系统事件','admin','system','systemeventedit',35,2,1),
+  (536,500,'执行系统事件','admin','system','systemeventexecute',36,2,1),
+  (537,500,'在线用户','admin','system','onlineuserlist',37,2,1),
+  (538,500,'访问趋势','admin','system','onlineusertrend',38,2,1),
+  (539,500,'客户端分析','admin','system','clientstat',39,2,1),
+  (540,500,'来访区域分析','admin','system','regionstat',40,2,1),
+  (541,500,'登录失败列表','admin','system','sys_loginfaillist',41,2,1),
+  (542,500,'查看登录失败','admin','system','sys_loginfailinfo',42,2,1),
+  (543,500,'删除登录失败','admin','system','sys_loginfaildel',43,2,1);
+
+insert into sys_menu(id,fatherid,name,adress,levelcount,sort) values
+  (500,0,'系统设置','',0,10),
+  (501,500,'站点设置','/admin/system/siteconfig',1,1),
+  (502,500,'商城设置','/admin/system/systemconfig',1,2),
+  (503,500,'主题设置','/admin/system/themeconfig',1,3),
+  (504,500,'短信设置','/admin/system/smsconfig',1,4),
+  (505,500,'邮箱设置','/admin/system/emailconfig',1,5),
+  (506,500,'访问控制','/admin/system/accessconfig',1,6),
+  (507,500,'账号设置','/admin/system/accountconfig',1,7),
+  (508,500,'性能设置','/admin/system/performanceconfig',1,8),
+  (509,500,'上传设置','/admin/system/uploadconfig',1,9),
+  (510,500,'系统事件','/admin/system/systemeventlist',1,10),
+  (511,500,'清除缓存','/admin/system/clearcache',1,11),
+  (512,500,'数据管理','/admin/system/systemdatamanage',1,12),
+  (520,0,'系统数据','',0,11),
+  (521,520,'接口日志','/admin/system/sys_apiloglist',1,21),
+  (522,520,'App版本','/admin/system/sys_appversionlist',1,22),
+  (523,520,'分类组织','/admin/system/sys_groupinglist',1,23),
+  (524,520,'小区','/admin/system/sys_villagelist',1,24),
+  (525,520,'禁止IP','/admin/system/sys_bannedipslist',1,25),
+  (526,520,'在线用户','/admin/system/onlineuserlist',1,26),
+  (527,520,'访问趋势','/admin/system/onlineusertrend',1,27),
+  (528,520,'客户端分析','/admin/system/clientstat',1,28),
+  (529,520,'来访区域分析','/admin/system/regionstat',1,29),
+  (530,520,'登录失败','/admin/system/sys_loginfaillist',1,30);

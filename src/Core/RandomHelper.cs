@@ -21,8 +21,8 @@ namespace Ralvovo.Core
         public static string GetRndNumString(int length) => string.Concat(Enumerable.Range(0, length).Select(_ => Random.Shared.Next(10)));
 
         /// <summary>
-        /// An id for the index-th record made in one batch; every call gives a new id, so the indexes of a batch never share one.
+        /// A new unique record id; the seed (the row's place in a batch) needs no handling, as every id is new.
         /// </summary>
-        public static long GetId(int index) => GetId();
+        public static long GetId(int seed) => GetId();
     }
 }

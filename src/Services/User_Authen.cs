@@ -31,8 +31,8 @@ namespace Ralvovo.Services
 
         public static User_AuthenInfo GetByUidAndAuthentype(long uid, int authentype) => DbHelper.Get<User_AuthenInfo>("user_authen", "user_id=@p0 and authentype=@p1", uid, authentype);
 
-        public static bool Insert(User_AuthenInfo info) => DbHelper.Insert("user_authen", NullText.Fill(info), "id") > 0;
+        public static bool Insert(User_AuthenInfo info) => DbHelper.Insert("user_authen", info, "id") > 0;
 
-        public static bool Update(User_AuthenInfo info) => DbHelper.Update("user_authen", NullText.Fill(info), "id");
+        public static bool Update(User_AuthenInfo info) => DbHelper.Update("user_authen", info, "id");
     }
 }

@@ -27,7 +27,7 @@ namespace Ralvovo.Services
         public static PageListInfo GetPageList(PageListInfo info) =>
             DbHelper.GetPageList(info, "user_authself s left join sys_users u on u.uid=s.user_id", "s.*,ifnull(u.username,'') accountname", "", "s.id desc");
 
-        public static bool UserInsert(User_AuthselfInfo info) => DbHelper.Insert("user_authself", NullText.Fill(info), "id") > 0;
+        public static bool UserInsert(User_AuthselfInfo info) => DbHelper.Insert("user_authself", info, "id") > 0;
 
         /// <summary>
         /// The member's new details over their record of this request (authen_id and user_id); the row id stays.
@@ -37,7 +37,7 @@ namespace Ralvovo.Services
             var old = GetByAuthidAndUid(info.authen_id, info.user_id);
             if (old == null) return UserInsert(info);
             info.id = old.id;
-            return DbHelper.Update("user_authself", NullText.Fill(info), "id");
+            return DbHelper.Update("user_authself", info, "id");
         }
     }
 }
