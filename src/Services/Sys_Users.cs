@@ -207,5 +207,13 @@ namespace Ralvovo.Services
                 info.uid, info.lastvisittime, info.lastvisitip, info.gender, info.realname, info.bday, info.idcard, info.regionid, info.address, info.bio);
             return DbHelper.Execute("update sys_users set nickname=@p1,avatar=@p2 where uid=@p0", info.uid, info.nickname, info.avatar) > 0;
         }
+
+        /// <summary>
+        /// A token for an API client: the uid, the sid and the time of issue, encrypted with the system config's secret key.
+        /// </summary>
+        public static string CreateToken(long uid, string sid)
+        {
+            return SecureHelper.AESEncrypt(uid + "|" + sid + "|" + DateTime.Now.Ticks, ConfigHelper.GetSystemConfigInfo().SecretKey);
+        }
     }
 }
