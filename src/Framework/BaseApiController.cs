@@ -1,5 +1,8 @@
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.Filters;
+using Ralvovo.Core;
 using Ralvovo.Model;
+using Ralvovo.Services;
 
 namespace Ralvovo.Web.Framework
 {
@@ -21,5 +24,31 @@ namespace Ralvovo.Web.Framework
 
         [NonAction]
         public JsonResult PromptViewSucess(string msg) => PromptView((int)GlobalVariable.ReturnStatusCode.Success, msg);
+
+        /// <summary>
+        /// A client without the login cookie may send the token of Api/Tool/GetToken in the Authorization header ("Bearer "
+        /// optional). It signs in the token's uid only while that uid is signed in on the token's sid (the sid cookie of a
+        /// cookie sign-in), because GetToken itself issues a token for any uid.
+        /// </summary>
+        public override void OnActionExecuting(ActionExecutingContext context)
+        {
+            base.OnActionExecuting(context);
+            string token = Request.Headers.Authorization.ToString();
+            if (WorkContext.Uid > 0 || token == "")
+                return;
+            if (token.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase))
+                token = token.Substring(7);
+            var parts = SecureHelper.AESDecrypt(token, WorkContext.ShopConfig.SecretKey).Split('|');
+            var user = parts.Length == 3 && Sys_Onlineusers.IsSignedIn(parts[1], TypeHelper.StringToLong(parts[0])) ? Sys_Users.GetByUid(TypeHelper.StringToLong(parts[0])) : null;
+            if (user == null)
+                return;
+            WorkContext.Uid = user.uid;
+            WorkContext.Sys_UsersInfo = user;
+            WorkContext.UserName = user.username;
+            WorkContext.NickName = user.nickname;
+            WorkContext.UserEmail = user.email;
+            WorkContext.UserMobile = user.mobile;
+            WorkContext.AdminGid = user.admingid;
+        }
     }
 }

@@ -36,5 +36,10 @@ namespace Ralvovo.Services
         public static System.Data.DataTable GetOnlineUserList(int pageSize, int pageNumber, int regionType, int regionId) =>
             DbHelper.GetPageList(new PageListInfo { pageSize = pageSize, pageIndex = pageNumber }, "sys_onlineusers o left join sys_regions r on r.regionid=o.regionid",
                 "o.olid,o.uid,o.nickname,o.ip,o.regionid,r.name as regionname,o.updatetime", RegionWhere("o.", regionType, regionId), "o.updatetime desc", Since, regionId).ret_Table;
+
+        /// <summary>
+        /// Whether the member uid is signed in on the session sid (its online row carries the uid).
+        /// </summary>
+        public static bool IsSignedIn(string sid, long uid) => uid > 0 && DbHelper.Count("sys_onlineusers", "sid=@p0 and uid=@p1", sid ?? "", uid) > 0;
     }
 }

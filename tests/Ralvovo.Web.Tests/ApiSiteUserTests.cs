@@ -37,6 +37,26 @@ namespace Ralvovo.Web.Tests
         }
 
         [Fact]
+        public async Task A_token_for_a_signed_in_session_signs_in_a_client_without_cookies()
+        {
+            var browser = TestSite.Factory.CreateClient(new Microsoft.AspNetCore.Mvc.Testing.WebApplicationFactoryClientOptions { HandleCookies = false });
+            var login = new HttpRequestMessage(HttpMethod.Post, "/admin/account/login") { Content = new FormUrlEncodedContent(new Dictionary<string, string> { ["accountName"] = "apimember", ["password"] = "Member123" }) };
+            var cookies = (await browser.SendAsync(login)).Headers.GetValues("Set-Cookie").Select(c => c.Split(';')[0]).ToList();
+            string sid = cookies.Single(c => c.StartsWith("ralvovo_sid=")).Substring(12);
+            var signedIn = new HttpRequestMessage(HttpMethod.Post, "/api/tool/GetToken") { Content = new FormUrlEncodedContent(new Dictionary<string, string> { ["uid"] = "600", ["sid"] = sid }) };
+            signedIn.Headers.Add("Cookie", string.Join("; ", cookies));
+            string token = await (await browser.SendAsync(signedIn)).Content.ReadAsStringAsync();
+
+            var app = TestSite.NewClient();
+            app.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", "Bearer " + token);
+            Assert.Equal("apimember", (string)(await app.PostJson("/api/user/UsersGetMyInfo"))["item"]["username"]);
+            // A token for another uid on this session signs in nobody.
+            var other = TestSite.NewClient();
+            other.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", await other.Post("/api/tool/GetToken", ("uid", "1"), ("sid", sid)));
+            Assert.Equal(100004, (int)(await other.PostJson("/api/user/UsersGetMyInfo"))["statusCode"]);
+        }
+
+        [Fact]
         public async Task Member_adds_lists_and_deletes_a_favourite()
         {
             var member = await Member();
