@@ -192,6 +192,90 @@ insert into sys_regions(regionid,parentid,layer,name,provinceid,cityid) values
   (440304,440300,3,'福田区',440000,440300),
   (440305,440300,3,'南山区',440000,440300);
 
+-- Issue #11 (cms): the CMS tree, custom fields, field groups and field values; a system column; the CMS admin menu and actions.
+create table if not exists cms_content (
+  id INTEGER primary key,
+  type INT not null default 0,
+  fatherid BIGINT not null default 0,
+  language INT not null default 0,
+  chid BIGINT not null default 0,
+  name TEXT not null default '',
+  listimg TEXT not null default '',
+  introduce TEXT not null default '',
+  sort INT not null default 0,
+  islock INT not null default 0,
+  isdel INT not null default 0,
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  refreshtime DATETIME not null default '1970-01-01 00:00:00',
+  viewcount INT not null default 0,
+  likecount INT not null default 0,
+  badcommentcount INT not null default 0,
+  commentcount INT not null default 0,
+  collectioncount INT not null default 0,
+  seotitle TEXT not null default '',
+  seokeyword TEXT not null default '',
+  seodes TEXT not null default '',
+  issystem INT not null default 0
+);
+
+create table if not exists cms_field (
+  id INTEGER primary key,
+  contentid BIGINT not null default 0,
+  fieldgroupid BIGINT not null default 0,
+  name TEXT not null default '',
+  notes TEXT not null default '',
+  fieldtype INT not null default 0,
+  labtype INT not null default 0,
+  fieldmaxlength INT not null default 0,
+  defaultfieldvalue TEXT not null default '',
+  tips TEXT not null default '',
+  isdisplay INT not null default 0,
+  sort INT not null default 0
+);
+
+create table if not exists cms_fieldgroup (
+  id INTEGER primary key,
+  name TEXT not null default '',
+  contentid BIGINT not null default 0,
+  sort INT not null default 0
+);
+
+create table if not exists cms_fieldvalue (
+  id INTEGER primary key,
+  columnid BIGINT not null default 0,
+  fieldgroupid BIGINT not null default 0,
+  contentid BIGINT not null default 0,
+  fieldid BIGINT not null default 0,
+  fieldvalue TEXT not null default ''
+);
+
+insert into cms_content(id,type,fatherid,language,name,sort,createtime,refreshtime,issystem) values
+  (600,1,0,100,'系统栏目',1,'2026-01-01 00:00:00','2026-01-01 00:00:00',1);
+
+insert into sys_adminactions(adminaid,parentid,title,area,controller,action,displayorder,grade,type) values
+  (600,0,'CMS内容管理','','','',60,1,0),
+  (601,600,'内容列表','admin','cms','cms_contentList',1,2,1),
+  (602,600,'查看内容','admin','cms','cms_contentInfo',2,2,1),
+  (603,600,'添加内容','admin','cms','cms_contentAdd',3,2,1),
+  (604,600,'编辑内容','admin','cms','cms_contentEdit',4,2,1),
+  (605,600,'删除内容','admin','cms','cms_contentDel',5,2,1),
+  (606,600,'字段列表','admin','cms','cms_fieldList',6,2,1),
+  (607,600,'查看字段','admin','cms','cms_fieldInfo',7,2,1),
+  (608,600,'添加字段','admin','cms','cms_fieldAdd',8,2,1),
+  (609,600,'编辑字段','admin','cms','cms_fieldEdit',9,2,1),
+  (610,600,'删除字段','admin','cms','cms_fieldDel',10,2,1),
+  (611,600,'字段组列表','admin','cms','cms_fieldgroupList',11,2,1),
+  (612,600,'查看字段组','admin','cms','cms_fieldgroupInfo',12,2,1),
+  (613,600,'添加字段组','admin','cms','cms_fieldgroupAdd',13,2,1),
+  (614,600,'编辑字段组','admin','cms','cms_fieldgroupEdit',14,2,1),
+  (615,600,'删除字段组','admin','cms','cms_fieldgroupDel',15,2,1);
+
+insert into sys_menu(id,fatherid,name,adress,levelcount,sort) values
+  (600,0,'CMS内容','',0,60),
+  (601,600,'内容管理','/admin/cms/cms_contentList',1,1),
+  (602,600,'自定义字段','/admin/cms/cms_fieldList',1,2),
+  (603,600,'字段组','/admin/cms/cms_fieldgroupList',1,3);
+
 -- Issue #4 (authority): companies, departments, positions, the organisation tree, users on it, admin roles;
 -- the admin actions and menus of the Authority pages (ids 100-199).
 create table if not exists sys_company (
@@ -516,7 +600,8 @@ create table if not exists user_withdraw (
   remark TEXT not null default '',
   sort INT not null default 0,
   money DECIMAL not null default 0,
-  isinvalid INT not null default 0
+  isinvalid INT not null default 0,
+  userbankid BIGINT not null default 0
 );
 
 create table if not exists sys_users_balancelog (
@@ -780,7 +865,8 @@ create table if not exists site_news (
   Remark TEXT not null default '',
   seotitle TEXT not null default '',
   seokeyword TEXT not null default '',
-  seodes TEXT not null default ''
+  seodes TEXT not null default '',
+  followcount INT not null default 0
 );
 
 create table if not exists site_newssection (
@@ -1104,6 +1190,96 @@ insert into sys_menu(id,fatherid,name,adress,levelcount,sort) values
   (415,400,'留言管理','/admin/site/site_messagelist',1,15),
   (416,400,'导航管理','/admin/site/site_navslist',1,16);
 
+-- Issue #13 (cms): the Api's private messages, bank accounts, shipping addresses, news favourites, reading history and
+-- news activity; members to sign in as (apimember / Member123, balance 100; apimember2 / Member123), two shown
+-- articles and an advert (after the site tables).
+create table if not exists user_msg (
+  id INTEGER primary key,
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  title TEXT not null default '',
+  contents TEXT not null default '',
+  sendtype INT not null default 0,
+  sendstate INT not null default 0,
+  senduid BIGINT not null default 0,
+  sendisdel INT not null default 0,
+  replyid BIGINT not null default 0,
+  receivetype INT not null default 0,
+  receiveadress TEXT not null default '',
+  receiveuid BIGINT not null default 0,
+  receivetime DATETIME not null default '1970-01-01 00:00:00',
+  receiveisread INT not null default 0,
+  receivereadtime DATETIME not null default '1970-01-01 00:00:00',
+  receiveisdel INT not null default 0
+);
+
+create table if not exists user_bank (
+  id INTEGER primary key,
+  bankid INT not null default 0,
+  uid BIGINT not null default 0,
+  type INT not null default 0,
+  username TEXT not null default '',
+  bankname TEXT not null default '',
+  bankdotname TEXT not null default '',
+  bankcode TEXT not null default '',
+  countyid INT not null default 0,
+  isdefault INT not null default 0,
+  description TEXT not null default '',
+  sort INT not null default 0,
+  createtime DATETIME not null default '1970-01-01 00:00:00',
+  mobile TEXT not null default ''
+);
+
+create table if not exists user_shipaddresses (
+  id INTEGER primary key,
+  uid BIGINT not null default 0,
+  regionid INT not null default 0,
+  isdefault INT not null default 0,
+  alias TEXT not null default '',
+  consignee TEXT not null default '',
+  mobile TEXT not null default '',
+  phone TEXT not null default '',
+  email TEXT not null default '',
+  zipcode TEXT not null default '',
+  address TEXT not null default ''
+);
+
+create table if not exists site_newsfavorite (
+  id INTEGER primary key,
+  createTime DATETIME not null default '1970-01-01 00:00:00',
+  new_id BIGINT not null default 0,
+  user_id BIGINT not null default 0
+);
+
+create table if not exists site_newsbrowse (
+  id INTEGER primary key,
+  uid BIGINT not null default 0,
+  newsid BIGINT not null default 0,
+  addtime DATETIME not null default '1970-01-01 00:00:00',
+  count INT not null default 0
+);
+
+create table if not exists site_newsactivity (
+  id INTEGER primary key,
+  uid BIGINT not null default 0,
+  newsid BIGINT not null default 0,
+  type INT not null default 0,
+  ip TEXT not null default '',
+  createtime DATETIME not null default '1970-01-01 00:00:00'
+);
+
+insert into sys_users(uid,username,email,mobile,password,userrid,admingid,nickname,salt,money) values
+  (600,'apimember','apimember@example.com','13900000600','adff8cbe8351a730e5d18b7bae48da22',3,0,'接口会员','m6n0s1',100);
+insert into sys_userdetails(uid,registertime,realname) values (600,'2026-01-01 00:00:00','接口会员');
+
+insert into sys_users(uid,username,email,mobile,password,userrid,admingid,nickname,salt,money) values
+  (601,'apimember2','apimember2@example.com','13900000601','adff8cbe8351a730e5d18b7bae48da22',3,0,'接口会员二','m6n0s1',0);
+insert into sys_userdetails(uid,registertime,realname) values (601,'2026-01-01 00:00:00','接口会员二');
+insert into site_news(NewsId,NewsTypeId,IsShow,AddTime,Title,Body) values
+  (600,0,1,'2026-01-02 08:00:00','接口测试新闻','正文'),
+  (601,0,1,'2026-01-03 08:00:00','接口测试新闻二','正文');
+insert into site_advertpositions(adposid,displayorder,title) values (600,1,'接口广告位');
+insert into site_adverts(adid,adposid,state,starttime,endtime,displayorder,title,url) values
+  (600,600,0,'2026-01-01 00:00:00','2099-12-31 00:00:00',1,'接口广告','/');
 -- Issue 7 (Admin School): schools, classes, courses, chapters, sections, materials, comments, learn records,
 -- preferences, course students, students, study lines, study-line courses, teachers; their menu and admin actions.
 create table if not exists school (
