@@ -42,13 +42,7 @@ namespace Ralvovo.Web.Framework
             var user = parts.Length == 3 && Sys_Onlineusers.IsSignedIn(parts[1], TypeHelper.StringToLong(parts[0])) ? Sys_Users.GetByUid(TypeHelper.StringToLong(parts[0])) : null;
             if (user == null)
                 return;
-            WorkContext.Uid = user.uid;
-            WorkContext.Sys_UsersInfo = user;
-            WorkContext.UserName = user.username;
-            WorkContext.NickName = user.nickname;
-            WorkContext.UserEmail = user.email;
-            WorkContext.UserMobile = user.mobile;
-            WorkContext.AdminGid = user.admingid;
+            SetUser(user);
         }
     }
 }

@@ -37,18 +37,24 @@ namespace Ralvovo.Web.Framework
             var (uid, password) = Sys_Users.GetUserCookie();
             var user = uid > 0 ? Sys_Users.GetByUid(uid) : null;
             if (user != null && user.password == password)
-            {
-                wc.Uid = user.uid;
-                wc.Sys_UsersInfo = user;
-                wc.UserName = user.username;
-                wc.NickName = user.nickname;
-                wc.UserEmail = user.email;
-                wc.UserMobile = user.mobile;
-                wc.AdminGid = user.admingid;
-            }
+                SetUser(user);
             Sys_Onlineusers.Update(wc.Sid, wc.Uid, wc.NickName, wc.IP, wc.RegionId);
             Sys_PVStats.Add(wc.RegionId);
             base.OnActionExecuting(context);
+        }
+
+        /// <summary>
+        /// Makes the user the signed-in visitor of this request.
+        /// </summary>
+        protected void SetUser(Sys_UsersInfo user)
+        {
+            WorkContext.Uid = user.uid;
+            WorkContext.Sys_UsersInfo = user;
+            WorkContext.UserName = user.username;
+            WorkContext.NickName = user.nickname;
+            WorkContext.UserEmail = user.email;
+            WorkContext.UserMobile = user.mobile;
+            WorkContext.AdminGid = user.admingid;
         }
 
         protected ContentResult JsonContent(object value) => Content(JsonConvert.SerializeObject(value), "application/json", Encoding.UTF8);

@@ -1,18 +1,15 @@
+using Ralvovo.Core;
+
 namespace Ralvovo.Model
 {
     /// <summary>
     /// A JSON reply: {statusCode, msg}.
     /// </summary>
-    public class PageResultInfo<T0, T1>
+    public class PageResultInfo<T0, T1> : ModelMsg<T0, T1>
     {
-        public PageResultInfo(T0 statusCode, T1 msg)
+        public PageResultInfo(T0 statusCode, T1 msg) : base(statusCode, msg)
         {
-            this.statusCode = statusCode;
-            this.msg = msg;
         }
-
-        public T0 statusCode { get; set; }
-        public T1 msg { get; set; }
     }
 
     /// <summary>

@@ -1,36 +1,24 @@
+using Ralvovo.Core;
+
 namespace Ralvovo.Model
 {
     /// <summary>
     /// A list reply: {statusCode, msg, count, data}.
     /// </summary>
-    public class TableResult<T0, T1, T2, T3>
+    public class TableResult<T0, T1, T2, T3> : ArrayMsg<T0, T1, T2, T3>
     {
-        public TableResult(T0 statusCode, T1 msg, T2 count, T3 data)
+        public TableResult(T0 statusCode, T1 msg, T2 count, T3 data) : base(statusCode, msg, count, data)
         {
-            this.statusCode = statusCode;
-            this.msg = msg;
-            this.count = count;
-            this.data = data;
         }
-
-        public T0 statusCode { get; set; }
-        public T1 msg { get; set; }
-        public T2 count { get; set; }
-        public T3 data { get; set; }
     }
 
     /// <summary>
     /// A plain reply: {statusCode, msg}.
     /// </summary>
-    public class JsonResult<T0, T1>
+    public class JsonResult<T0, T1> : ModelMsg<T0, T1>
     {
-        public JsonResult(T0 statusCode, T1 msg)
+        public JsonResult(T0 statusCode, T1 msg) : base(statusCode, msg)
         {
-            this.statusCode = statusCode;
-            this.msg = msg;
         }
-
-        public T0 statusCode { get; set; }
-        public T1 msg { get; set; }
     }
 }
