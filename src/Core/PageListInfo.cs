@@ -34,6 +34,17 @@ namespace Ralvovo.Core
         /// A given order fragment ending with ", ", put before the list's own order key.
         /// </summary>
         public string sort { get; set; } = "";
+        /// A cursor page (the Api's "solid" pages): -1 or a pageObj below 1 the first page, 0 the rows after the cursor
+        /// pageObj in the list's order, 1 the rows before it.
+        /// </summary>
+        public int pageType { get; set; }
+
+        public long pageObj { get; set; }
+
+        /// <summary>
+        /// 0 newest first, 1 oldest first.
+        /// </summary>
+        public int pageSortType { get; set; }
     }
 
     /// <summary>

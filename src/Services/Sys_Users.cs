@@ -188,6 +188,27 @@ namespace Ralvovo.Services
         }
 
         /// <summary>
+        /// Closes a member's own account: the banned rank with no lift time, so it can no longer sign in.
+        /// </summary>
+        public static bool UpdateUnsubscribe(long uid) => DbHelper.Execute("update sys_users set userrid=1,liftbantime='9999-12-31 00:00:00' where uid=@p0", uid) > 0;
+
+        /// <summary>
+        /// Sets the member's mobile number, verified (it came with an SMS code).
+        /// </summary>
+        public static bool UpdateUserMobileByUid(long uid, string mobile) => DbHelper.Execute("update sys_users set mobile=@p0,verifymobile=1 where uid=@p1", mobile, uid) > 0;
+
+        /// <summary>
+        /// Writes a member's own profile: nickname and avatar, and the details row (made when missing).
+        /// </summary>
+        public static bool UpdateFull(Sys_UsersFullInfo info)
+        {
+            DbHelper.Execute("insert or ignore into sys_userdetails(uid) values(@p0)", info.uid);
+            DbHelper.Execute("update sys_userdetails set lastvisittime=@p1,lastvisitip=@p2,gender=@p3,realname=@p4,bday=@p5,idcard=@p6,regionid=@p7,address=@p8,bio=@p9 where uid=@p0",
+                info.uid, info.lastvisittime, info.lastvisitip, info.gender, info.realname, info.bday, info.idcard, info.regionid, info.address, info.bio);
+            return DbHelper.Execute("update sys_users set nickname=@p1,avatar=@p2 where uid=@p0", info.uid, info.nickname, info.avatar) > 0;
+        }
+
+        /// <summary>
         /// A token for an API client: the uid, the sid and the time of issue, encrypted with the system config's secret key.
         /// </summary>
         public static string CreateToken(long uid, string sid)

@@ -38,5 +38,10 @@ namespace Ralvovo.Services.Site
         public static bool Update(Site_AdvertsInfo info) => DbHelper.Update(T, info, "adid");
 
         public static bool DelById(long adid) => DbHelper.DelById(T, "adid", adid);
+
+        /// <summary>
+        /// The adverts shown now (state 0, inside their time) in a position, in display order.
+        /// </summary>
+        public static List<Site_AdvertsInfo> GetAdvertList(int adposid) => DbHelper.GetList<Site_AdvertsInfo>(T, "adposid=@p0 and state=0 and starttime<=@p1 and endtime>=@p1", "displayorder,adid", adposid, DateTime.Now);
     }
 }

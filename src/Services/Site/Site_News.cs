@@ -38,5 +38,28 @@ namespace Ralvovo.Services.Site
         public static bool UpdateNews(NewsInfo info) => DbHelper.Update(T, info, "NewsId");
 
         public static bool DeleteNewsById(long newsId) => DbHelper.DelById(T, "NewsId", newsId);
+
+        /// <summary>
+        /// A cursor page of the shown articles on their time: pageObj and the rows' timekey are Unix seconds of AddTime;
+        /// whereKey newstypeid filters when above 0.
+        /// </summary>
+        public static PageListInfo GetSolidPageByTime(PageListInfo info) => ApiSolidPage(info, "cast(strftime('%s',AddTime) as integer)");
+
+        /// <summary>
+        /// A cursor page of the shown articles on their id (pageObj = a NewsId); whereKey newstypeid filters when above 0.
+        /// </summary>
+        public static PageListInfo GetSolidPageById(PageListInfo info) => ApiSolidPage(info, "NewsId");
+
+        private static PageListInfo ApiSolidPage(PageListInfo info, string key)
+        {
+            long newstypeid = TypeHelper.StringToLong(info.Key("newstypeid"), 0);
+            return SolidPage.Get(info, T, "NewsId,NewsTypeId,Title,Subtitle,listImg,Url,IsTop,comment,reviews,AddTime,cast(strftime('%s',AddTime) as integer) as timekey",
+                key, "IsShow=1" + (newstypeid > 0 ? " and NewsTypeId=@p0" : ""), newstypeid);
+        }
+
+        /// <summary>
+        /// A member likes the article: its good-review count (reviews) goes up by one; false when there is no such article.
+        /// </summary>
+        public static bool SetLike(long newsid, long uid) => DbHelper.Execute("update site_news set reviews=reviews+1 where NewsId=@p0", newsid) > 0;
     }
 }
