@@ -145,5 +145,38 @@ namespace Ralvovo.Web.Tests
             Assert.Equal("好课12", (string)page["data"][0]["contents"]);
             Assert.Equal((string)posted["data"]["nickname"], (string)page["data"][0]["nickname"]);
         }
+
+        [Fact]
+        public async Task Guestbook_message_is_stored()
+        {
+            var client = TestSite.NewClient();
+            Assert.Contains("name=\"contents\"", await client.GetStringAsync("/Site/Message"));
+            var reply = await client.PostJson("/Site/Message", ("title", "留言12"), ("userName", "访客"), ("email", "v@example.com"), ("phone", "13900001212"), ("contents", "你好"));
+            Assert.Equal(100000, (int)reply["statusCode"]);
+            Assert.Equal("你好", Factory.DbHelper.Scalar("select contents from site_message where title='留言12' and islook=0"));
+        }
+
+        [Fact]
+        public async Task Site_content_lists_page_by_their_type_and_open_their_articles()
+        {
+            var client = TestSite.NewClient();
+            for (int i = 1; i <= 9; i++)
+                Factory.DbHelper.Execute("insert into site_news(NewsId,NewsTypeId,IsShow,AddTime,Title,Body) values(@p0,1209,1,'2026-01-01 00:00:00',@p1,'正文12')", 120900 + i, "新闻12-" + i);
+            string list = await client.GetStringAsync("/Site/NewList?type=1209");
+            Assert.Equal(8, Regex.Matches(list, "新闻12-").Count);
+            Assert.Contains("/Site/NewList?type=1209&amp;page=2", list);
+            Assert.Contains("新闻12-1<", await client.GetStringAsync("/Site/NewList?type=1209&page=2"));
+            Assert.Contains("正文12", await client.GetStringAsync("/Site/NewInfo/120901"));
+
+            Factory.DbHelper.Execute("insert into site_download(name,islock,type_id) values('开放下载12',0,1212),('锁定下载12',1,1212)");
+            string downloads = await client.GetStringAsync("/Site/DownloadList?type=1212");
+            Assert.Contains("开放下载12", downloads);
+            Assert.DoesNotContain("锁定下载12", downloads);
+
+            Factory.DbHelper.Execute("insert into site_info(id,code,title,description,levelcode) values(1212,'1212','支持12','说明12',2)");
+            Assert.Contains("/Site/Info/1212", await client.GetStringAsync("/Site/InfoList?code=1212"));
+            Assert.Contains("说明12", await client.GetStringAsync("/Site/Info/1212"));
+            Assert.Contains("说明12", await client.GetStringAsync("/Site/InfoGet?code=1212"));
+        }
     }
 }

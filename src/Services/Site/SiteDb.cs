@@ -41,11 +41,13 @@ namespace Ralvovo.Services.Site
         }
 
         /// <summary>
-        /// DbHelper.GetPageList with a where built by Like/Eq (each starting with " and ").
+        /// DbHelper.GetPageList with a where built by Like/Eq (each starting with " and "), then the page's own given
+        /// where and sort fragments (the public site's lists).
         /// </summary>
         public static Ralvovo.Core.PageListInfo Page(Ralvovo.Core.PageListInfo info, string table, string fields, string where, string order, List<object> args)
         {
-            return DbHelper.GetPageList(info, table, fields, where.StartsWith(" and ") ? where.Substring(5) : where, order, args.ToArray());
+            where += info.where;
+            return DbHelper.GetPageList(info, table, fields, where.StartsWith(" and ") ? where.Substring(5) : where, info.sort + order, args.ToArray());
         }
     }
 }

@@ -35,5 +35,10 @@ namespace Ralvovo.Services.Site
         public static bool DeleteHelpById(int id) => DbHelper.DelById(T, "id", id);
 
         public static bool UpdateHelpDisplayOrder(int id, int displayOrder) => DbHelper.Execute("update site_helps set displayorder=@p0 where id=@p1", displayOrder, id) > 0;
+
+        /// <summary>
+        /// The help article shown first: the first article (not a category) in display order, or null.
+        /// </summary>
+        public static Site_HelpsInfo GetHelpDefault() => DbHelper.Get<Site_HelpsInfo>(T, "pid>0 order by displayorder,id");
     }
 }

@@ -46,5 +46,17 @@ namespace Ralvovo.Services.Site
         public static int DelByFatherId(int fatherId) => DbHelper.Execute("with recursive sub(id) as (select id from site_info where father_id=@p0 union select s.id from site_info s join sub on s.father_id=sub.id) delete from site_info where id in (select id from sub)", fatherId);
 
         public static bool DelBaseById(int id) => DbHelper.DelById(T, "id", id);
+
+        /// <summary>
+        /// One page of the columns that are not deleted, filtered by the page's given where fragment.
+        /// </summary>
+        public static PageListInfo GetPageList(PageListInfo info) => SiteDb.Page(info, T, "*", "isdel=0", "sort,id", new List<object>());
+
+        /// <summary>
+        /// The column for the public site, null when it does not exist or is deleted.
+        /// </summary>
+        public static Site_InfoInfo UserGetById(int id) => DbHelper.Get<Site_InfoInfo>(T, "id=@p0 and isdel=0", id);
+
+        public static Site_InfoInfo UserGetByCode(string code) => DbHelper.Get<Site_InfoInfo>(T, "code=@p0 and isdel=0 order by id", code);
     }
 }
