@@ -178,5 +178,27 @@ namespace Ralvovo.Web.Tests
             Assert.Contains("说明12", await client.GetStringAsync("/Site/Info/1212"));
             Assert.Contains("说明12", await client.GetStringAsync("/Site/InfoGet?code=1212"));
         }
+
+        [Fact]
+        public async Task Find_password_checks_the_captcha_the_image_stored()
+        {
+            var config = Core.ConfigHelper.GetSystemConfigInfo();
+            string pages = config.VerifyPages;
+            config.VerifyPages = "account/findpwd";
+            try
+            {
+                var client = TestSite.Factory.CreateClient(new Microsoft.AspNetCore.Mvc.Testing.WebApplicationFactoryClientOptions { HandleCookies = false });
+                client.DefaultRequestHeaders.Add("Cookie", "ralvovo_sid=captcha12");
+                await client.GetAsync("/api/tool/verifyimage");
+                string code = Core.Sessions.GetValueString("captcha12", "verifyImageValue");
+                var wrong = await client.PostJson("/Account/FindPwd", ("accountName", "admin"), ("verifyCode", code + "x"));
+                Assert.Equal("验证码不正确", (string)wrong["content"][0]["msg"]);
+                Assert.Equal("success", (string)(await client.PostJson("/Account/FindPwd", ("accountName", "admin"), ("verifyCode", code.ToUpper())))["state"]);
+            }
+            finally
+            {
+                config.VerifyPages = pages;
+            }
+        }
     }
 }
