@@ -1253,7 +1253,7 @@ namespace Ralvovo.Web.Controllers
                 return AjaxResult("error", "验证码发送失败");
             }
             string verifyCode = sms.numbercode;
-            Ralvovo.Core.Sessions.SetItem(this.WorkContext.Sid, "findPwdMoibleCode", verifyCode);
+            Ralvovo.Core.Sessions.SetItem(this.WorkContext.Sid, "findPwdMoibleCode", uid + ":" + verifyCode);
             return AjaxResult("success", "验证码已发送,请查收");
         }
 
@@ -1276,7 +1276,7 @@ namespace Ralvovo.Web.Controllers
                 return AjaxResult("emptymobilecode", "手机验证码不能为空");
             }
 
-            if (Core.Sessions.GetValueString(this.WorkContext.Sid, "findPwdMoibleCode") != mobileCode)
+            if (Core.Sessions.GetValueString(this.WorkContext.Sid, "findPwdMoibleCode") != uid + ":" + mobileCode)
             {
                 return AjaxResult("wrongmobilecode", "手机验证码不正确");
             }

@@ -200,5 +200,41 @@ namespace Ralvovo.Web.Tests
                 config.VerifyPages = pages;
             }
         }
+
+        [Fact]
+        public async Task Mobile_code_sent_for_one_account_opens_only_its_reset_page()
+        {
+            var client = TestSite.NewClient();
+            Factory.DbHelper.Execute("insert into sys_users(uid,username,mobile,password,salt,userrid) values(1202,'findpwd2','13700001202','x','s',3),(1203,'findpwd3','13700001203','x','s',3)");
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using var gateway = new HttpListener();
+            gateway.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            gateway.Start();
+            var sms = Core.ConfigHelper.XmlConfigGet<Model.SmsConfigInfo>(Core.ConfigHelper.sms);
+            string url = sms.Url;
+            sms.Url = "http://127.0.0.1:" + port + "/sms";
+            try
+            {
+                var sent = client.PostJson("/Account/SendFindPwdMobile?uid=1202");
+                var context = await gateway.GetContextAsync();
+                string body = WebUtility.UrlDecode(await new StreamReader(context.Request.InputStream).ReadToEndAsync());
+                await context.Response.OutputStream.WriteAsync(Encoding.UTF8.GetBytes("{\"code\":0}"));
+                context.Response.Close();
+                Assert.Equal("success", (string)(await sent)["state"]);
+                Assert.Contains("mobile=13700001202", body);
+                string code = Regex.Match(body, @"content=\D*(\d{6})").Groups[1].Value;
+
+                Assert.Equal("wrongmobilecode", (string)(await client.PostJson("/Account/VerifyFindPwdMobile?uid=1203", ("mobileCode", code)))["state"]);
+                var verified = await client.PostJson("/Account/VerifyFindPwdMobile?uid=1202", ("mobileCode", code));
+                Assert.Contains("name=\"confirmPwd\"", await client.GetStringAsync((string)verified["content"]));
+            }
+            finally
+            {
+                sms.Url = url;
+            }
+        }
     }
 }
