@@ -371,7 +371,7 @@ namespace Ralvovo.Web.Controllers
                         {
                             return Content("{\"statusCode\":100002051,\"msg\":\"验证码不能为空\"}");
                         }
-                        if (verifyCode.ToLower() != Services.Sessions.GetValueString(this.WorkContext.Sid, "verifyCode"))
+                        if (verifyCode.ToLower() != Core.Sessions.GetValueString(this.WorkContext.Sid, "verifyImageValue"))
                         {
                             return Content("{\"statusCode\":100002052,\"msg\":\"验证码不正确\"}");
                         }
@@ -687,7 +687,7 @@ namespace Ralvovo.Web.Controllers
                     {
                         return Content("{\"statusCode\":100002051,\"msg\":\"验证码不能为空\"}");
                     }
-                    if (verifyCode.ToLower() != Services.Sessions.GetValueString(this.WorkContext.Sid, "verifyCode"))
+                    if (verifyCode.ToLower() != Core.Sessions.GetValueString(this.WorkContext.Sid, "verifyImageValue"))
                     {
                         return Content("{\"statusCode\":100002052,\"msg\":\"验证码不正确\"}");
                     }
@@ -781,7 +781,7 @@ namespace Ralvovo.Web.Controllers
                 uinfo.bio = WebHelper.HtmlEncode(WebHelper.GetFormString("bio"));
                 uinfo.uid = RandomHelper.GetId();
                 bool blres = Sys_Users.Insert(uinfo);
-                if (blres)
+                if (!blres)
                 {
                     return base.AjaxResult("exception", "创建用户失败,请联系管理员");
                 }
@@ -1001,7 +1001,7 @@ namespace Ralvovo.Web.Controllers
                     {
                         return Content("{\"statusCode\":100002051,\"msg\":\"验证码不能为空\"}");
                     }
-                    if (verifyCode.ToLower() != Services.Sessions.GetValueString(this.WorkContext.Sid, "verifyCode"))
+                    if (verifyCode.ToLower() != Core.Sessions.GetValueString(this.WorkContext.Sid, "verifyImageValue"))
                     {
                         return Content("{\"statusCode\":100002052,\"msg\":\"验证码不正确\"}");
                     }
@@ -1095,7 +1095,7 @@ namespace Ralvovo.Web.Controllers
                 uinfo.bio = WebHelper.HtmlEncode(WebHelper.GetFormString("bio"));
                 uinfo.uid = RandomHelper.GetId();
                 bool blres = Sys_Users.Insert(uinfo);
-                if (blres)
+                if (!blres)
                 {
                     return base.AjaxResult("exception", "创建用户失败,请联系管理员");
                 }
@@ -1154,7 +1154,7 @@ namespace Ralvovo.Web.Controllers
                 {
                     valid.AppendFormat("{0}\"key\":\"{1}\",\"msg\":\"{2}\"{3},", "{", "verifyCode", "验证码不能为空", "}");
                 }
-                else if (verifyCode.ToLower() != Services.Sessions.GetValueString(this.WorkContext.Sid, "verifyCode"))
+                else if (verifyCode.ToLower() != Core.Sessions.GetValueString(this.WorkContext.Sid, "verifyImageValue"))
                 {
                     valid.AppendFormat("{0}\"key\":\"{1}\",\"msg\":\"{2}\"{3},", "{", "verifyCode", "验证码不正确", "}");
                 }
@@ -1201,7 +1201,7 @@ namespace Ralvovo.Web.Controllers
                 return AjaxResult("error", valid.Remove(valid.Length - 1, 1).Append("]").ToString(), true);
             }
 
-            return null;
+            return AjaxResult("success", "/Account/SelectFindPwdType?uid=" + user.uid);
         }
 
         public ActionResult SelectFindPwdType()
@@ -1217,7 +1217,7 @@ namespace Ralvovo.Web.Controllers
 
         public ActionResult SendFindPwdEmail()
         {
-            long uid = 0;
+            long uid = WebHelper.GetQueryLong("uid", 0);
             var user = Ralvovo.Services.Sys_Users.GetByUid(uid);
             if (user == null)
             {
@@ -1227,6 +1227,10 @@ namespace Ralvovo.Web.Controllers
             if (user.email.Length == 0)
             {
                 return AjaxResult("nocanfind", "由于您没有设置邮箱，所以不能通过邮箱找回此账号的密码");
+            }
+            if (!Sys_Email.SendEmail(user.email, "找回密码", ConfigHelper.GetEmailConfigInfo().FindPwdBody.Replace("{code}", " " + Request.Scheme + "://" + Request.Host + FindPwdUrl(user) + " ")))
+            {
+                return AjaxResult("error", "邮件发送失败");
             }
             return AjaxResult("success", "邮件已发送,请查收");
         }
@@ -1243,14 +1247,19 @@ namespace Ralvovo.Web.Controllers
             {
                 return AjaxResult("nocanfind", "由于您没有设置手机，所以不能通过手机找回此账号的密码");
             }
-            string verifyCode = Randoms.CreateRandomValue(6);
-            Ralvovo.Services.Sessions.SetItem(this.WorkContext.Sid, "findPwdMoibleCode", verifyCode);
+            var sms = new Sys_VerificodeInfo { number = RandomHelper.GetId(), sendadress = user.mobile, sendtxt = ConfigHelper.XmlConfigGet<SmsConfigInfo>(ConfigHelper.sms).FindPwdBody, createuid = uid, shadowname = WorkContext.Sid, ip = WorkContext.IP };
+            if (!Ralvovo.Services.Sys_Verificode.SendSms(sms))
+            {
+                return AjaxResult("error", "验证码发送失败");
+            }
+            string verifyCode = sms.numbercode;
+            Ralvovo.Core.Sessions.SetItem(this.WorkContext.Sid, "findPwdMoibleCode", uid + ":" + verifyCode);
             return AjaxResult("success", "验证码已发送,请查收");
         }
 
         public ActionResult VerifyFindPwdMobile()
         {
-            long uid = 0;
+            long uid = WebHelper.GetQueryLong("uid", 0);
             string mobileCode = WebHelper.GetFormString("mobileCode");
 
             var user = Ralvovo.Services.Sys_Users.GetByUid(uid);
@@ -1267,20 +1276,47 @@ namespace Ralvovo.Web.Controllers
                 return AjaxResult("emptymobilecode", "手机验证码不能为空");
             }
 
-            if (Services.Sessions.GetValueString(this.WorkContext.Sid, "findPwdMoibleCode") != mobileCode)
+            if (Core.Sessions.GetValueString(this.WorkContext.Sid, "findPwdMoibleCode") != uid + ":" + mobileCode)
             {
                 return AjaxResult("wrongmobilecode", "手机验证码不正确");
             }
-            string findPwdUrl = "";
+            string findPwdUrl = FindPwdUrl(user);
             return AjaxResult("success", findPwdUrl);
         }
 
         public ActionResult ResetPwd()
         {
             string vcode = WebHelper.GetQueryString("v");
+            // v is FindPwdUrl's "uid|ticks|password hash": good for 30 minutes and until the password changes.
+            string[] parts = SecureHelper.AESDecrypt(vcode, WorkContext.ShopConfig.SecretKey).Split('|');
+            var user = parts.Length == 3 ? Ralvovo.Services.Sys_Users.GetByUid(TypeHelper.StringToLong(parts[0])) : null;
+            if (user == null || user.password != parts[2] || new DateTime(TypeHelper.StringToLong(parts[1])) < DateTime.Now.AddMinutes(-30))
+            {
+                return PromptView("/Account/FindPwd", "链接无效或已过期");
+            }
+            if (WebHelper.IsGet())
+            {
+                return View();
+            }
+            string password = WebHelper.GetFormString("password");
+            if (password.Length < 4 || password.Length > 32)
+            {
+                return AjaxResult("error", "密码必须大于3且不大于32个字符");
+            }
+            if (password != WebHelper.GetFormString("confirmPwd"))
+            {
+                return AjaxResult("error", "两次输入的密码不一样");
+            }
+            Ralvovo.Services.Sys_Users.UpdateUserPasswordByUid(user.uid, Ralvovo.Services.Sys_Users.CreateUserPassword(password, user.salt));
+            return AjaxResult("success", "密码已重设,请登录");
+        }
 
-
-            return View();
+        /// <summary>
+        /// The address of the reset page for this user: ResetPwd?v= the uid, the time and the password hash, encrypted.
+        /// </summary>
+        private string FindPwdUrl(Sys_UsersInfo user)
+        {
+            return "/Account/ResetPwd?v=" + Uri.EscapeDataString(SecureHelper.AESEncrypt(user.uid + "|" + DateTime.Now.Ticks + "|" + user.password, WorkContext.ShopConfig.SecretKey));
         }
         #endregion
     }

@@ -26,6 +26,14 @@ namespace Ralvovo.Core
         public string Key(string name) => whereKey[name]?.ToString() ?? "";
 
         /// <summary>
+        /// A given SQL fragment starting with " and …", appended to the list's own filter (public site lists).
+        /// </summary>
+        public string where { get; set; } = "";
+
+        /// <summary>
+        /// A given order fragment ending with ", ", put before the list's own order key.
+        /// </summary>
+        public string sort { get; set; } = "";
         /// A cursor page (the Api's "solid" pages): -1 or a pageObj below 1 the first page, 0 the rows after the cursor
         /// pageObj in the list's order, 1 the rows before it.
         /// </summary>
@@ -59,5 +67,12 @@ namespace Ralvovo.Core
         public int TotalCount { get; set; }
 
         public int TotalPages { get; set; }
+
+        public int Page_version { get; set; }
+
+        /// <summary>
+        /// The list's address; the pager adds page=N to it.
+        /// </summary>
+        public string Page_url { get; set; } = "";
     }
 }

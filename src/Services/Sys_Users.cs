@@ -215,5 +215,21 @@ namespace Ralvovo.Services
         {
             return SecureHelper.AESEncrypt(uid + "|" + sid + "|" + DateTime.Now.Ticks, ConfigHelper.GetSystemConfigInfo().SecretKey);
         }
+
+        /// <summary>
+        /// The time of the latest registration from the IP; 1970-01-01 when there is none.
+        /// </summary>
+        public static DateTime GetRegisterTimeByRegisterIP(string ip) => TypeHelper.StringToDateTime(DbHelper.Scalar("select max(registertime) from sys_userdetails where registerip=@p0", ip)?.ToString(), new DateTime(1970, 1, 1));
+
+        /// <summary>
+        /// Registers a member: its sys_users row and its sys_userdetails row.
+        /// </summary>
+        public static bool Insert(Sys_UsersFullInfo u)
+        {
+            int n = DbHelper.Execute("insert into sys_users(uid,username,email,mobile,password,userrid,admingid,nickname,avatar,paycredits,rankcredits,verifyemail,verifymobile,salt) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13)",
+                u.uid, u.username, u.email, u.mobile, u.password, u.userrid, u.admingid, u.nickname, u.avatar, u.paycredits, u.rankcredits, u.verifyemail, u.verifymobile, u.salt);
+            return n > 0 && DbHelper.Execute("insert into sys_userdetails(uid,lastvisittime,lastvisitip,lastvisitrgid,registertime,registerip,registerrgid,gender,realname,bday,idcard,regionid,address,bio) values(@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13)",
+                u.uid, u.lastvisittime, u.lastvisitip, u.lastvisitrgid, u.registertime, u.registerip, u.registerrgid, u.gender, u.realname, u.bday, u.idcard, u.regionid, u.address, u.bio) > 0;
+        }
     }
 }
