@@ -22,7 +22,8 @@ namespace Ralvovo.Web.Framework
             var wc = WorkContext;
             wc.ShopConfig = ConfigHelper.GetSystemConfigInfo();
             wc.IP = WebHelper.GetIP();
-            if (Sys_BannedIPs.CheckIP(wc.IP)) { context.Result = PromptView("", "您的IP已被禁止访问"); return; }
+            string refusal = AccessRefusal(wc.ShopConfig, wc.IP);
+            if (refusal != null) { context.Result = PromptView("", refusal); return; }
             wc.PlatformCode = (int)Platform;
             wc.Sid = Sys_Users.GetSidCookie();
             if (string.IsNullOrEmpty(wc.Sid))
@@ -41,6 +42,28 @@ namespace Ralvovo.Web.Framework
             Sys_Onlineusers.Update(wc.Sid, wc.Uid, wc.NickName, wc.IP, wc.RegionId);
             Sys_PVStats.Add(wc.RegionId);
             base.OnActionExecuting(context);
+        }
+
+        /// <summary>
+        /// Why the access settings refuse this request, or null. A banned IP is refused everywhere; the admin area keeps to
+        /// AdminAllowAccessIP; the public site and the Api to IsClosed, BanAccessIP, AllowAccessIP and BanAccessTime. The lists
+        /// hold one IP or one time range HH:mm-HH:mm a line; a range may pass midnight.
+        /// </summary>
+        private string AccessRefusal(SystemConfigInfo config, string ip)
+        {
+            if (Sys_BannedIPs.CheckIP(ip))
+                return "您的IP已被禁止访问";
+            if (Platform == Sys_Config_PlatformCode.ADMIN)
+                return string.IsNullOrWhiteSpace(config.AdminAllowAccessIP) || CommonHelper.IsInArray(ip, config.AdminAllowAccessIP, "\n") ? null : "您的IP不允许访问后台";
+            if (config.IsClosed == 1)
+                return config.CloseReason;
+            if (CommonHelper.IsInArray(ip, config.BanAccessIP, "\n") || !string.IsNullOrWhiteSpace(config.AllowAccessIP) && !CommonHelper.IsInArray(ip, config.AllowAccessIP, "\n"))
+                return "您的IP已被禁止访问";
+            var now = DateTime.Now.TimeOfDay;
+            bool banned = StringHelper.SplitString(config.BanAccessTime, "\n").Select(x => x.Split('-')).Any(r => r.Length == 2
+                && TimeSpan.TryParse(r[0], out var from) && TimeSpan.TryParse(r[1], out var to)
+                && (from <= to ? now >= from && now < to : now >= from || now < to));
+            return banned ? "网站在此时段关闭访问" : null;
         }
 
         /// <summary>

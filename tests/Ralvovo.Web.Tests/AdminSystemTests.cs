@@ -128,9 +128,14 @@ namespace Ralvovo.Web.Tests
         public async Task Site_settings_are_saved_and_a_wrong_choice_is_refused_with_its_message()
         {
             var client = await TestSite.AdminClient();
-            Assert.Equal("修改站点信息成功", await Msg(client, "SiteConfig", ("ShopName", "Shop-t1"), ("SiteTitle", "T"), ("IsLicensed", "1")));
+            Assert.Equal("修改站点信息成功", await Msg(client, "SiteConfig", ("ShopName", "Shop-t1"), ("SiteTitle", "T"), ("SEOKeyword", "kw-t1"), ("ICP", "ICP-t1"), ("IsLicensed", "1")));
             Assert.Contains("<ShopName>Shop-t1</ShopName>", File.ReadAllText(ConfigFile("system")));
             Assert.Contains("value=\"Shop-t1\"", await client.GetStringAsync(S + "SiteConfig"));
+            var home = await TestSite.NewClient().GetStringAsync("/");
+            Assert.Contains("<title>T</title>", home);
+            Assert.Contains("content=\"kw-t1\"", home);
+            Assert.Contains("ICP-t1", home);
+            Assert.Contains("<title>新闻 - Shop-t1</title>", await TestSite.NewClient().GetStringAsync("/site/newlist"));
 
             Assert.Contains("请选择正确的选项", await client.Post(S + "SiteConfig", ("ShopName", "Shop-t2"), ("IsLicensed", "5")));
             Assert.Equal("Shop-t1", ConfigHelper.GetSystemConfigInfo().ShopName);
@@ -197,6 +202,43 @@ namespace Ralvovo.Web.Tests
             Assert.Contains("name=\"verifyCode\"", await TestSite.NewClient().GetStringAsync("/admin/account/login"));
             await Msg(client, "AccessConfig", before.ToArray());
             Assert.DoesNotContain("verifyCode", await TestSite.NewClient().GetStringAsync("/admin/account/login"));
+        }
+
+        [Fact]
+        public async Task Access_settings_close_the_site_and_hold_the_ip_and_time_lists()
+        {
+            var client = await TestSite.AdminClient();
+            var before = Now(ConfigHelper.GetSystemConfigInfo(), "IsClosed", "CloseReason", "BanAccessTime", "BanAccessIP", "AllowAccessIP", "AdminAllowAccessIP",
+                "SecretKey", "CookieDomain", "RandomLibrary", "VerifyPages", "IgnoreWords", "AllowEmailProvider", "BanEmailProvider");
+            Task<string> Save(params (string, string)[] changes) => Msg(client, "AccessConfig", before.Where(f => !changes.Any(c => c.Item1 == f.Item1)).Concat(changes).ToArray());
+            HttpClient Visitor(string ip) { var v = TestSite.NewClient(); v.DefaultRequestHeaders.Add("X-Test-IP", ip); return v; }
+            try
+            {
+                Assert.Equal("修改访问控制成功", await Save(("IsClosed", "1"), ("CloseReason", "维护中-t1")));
+                Assert.Contains("维护中-t1", await Visitor("127.0.0.1").GetStringAsync("/"));
+                Assert.Contains("维护中-t1", await Visitor("127.0.0.1").GetStringAsync("/api/site/AdvertList?adposid=600"));
+                Assert.Contains("name=\"password\"", await Visitor("127.0.0.1").GetStringAsync("/admin/account/login"));
+
+                await Save(("BanAccessIP", "10.3.3.3\r\n10.3.3.4"), ("AdminAllowAccessIP", "127.0.0.1\r\n10.3.3.4"));
+                Assert.Contains("您的IP已被禁止访问", await Visitor("10.3.3.4").GetStringAsync("/"));
+                Assert.Contains("热门课程", await Visitor("10.3.3.5").GetStringAsync("/"));
+                Assert.Contains("您的IP不允许访问后台", await Visitor("10.3.3.5").GetStringAsync("/admin/account/login"));
+                Assert.Contains("name=\"password\"", await Visitor("10.3.3.4").GetStringAsync("/admin/account/login"));
+
+                await Save(("AllowAccessIP", "10.3.3.5"));
+                Assert.Contains("您的IP已被禁止访问", await Visitor("10.3.3.6").GetStringAsync("/"));
+                Assert.Contains("热门课程", await Visitor("10.3.3.5").GetStringAsync("/"));
+
+                var now = DateTime.Now;
+                await Save(("BanAccessTime", $"bad\n{now.AddHours(-1):HH:mm}-{now.AddHours(1):HH:mm}"));
+                Assert.Contains("网站在此时段关闭访问", await Visitor("127.0.0.1").GetStringAsync("/"));
+                await Save(("BanAccessTime", $"{now.AddHours(1):HH:mm}-{now.AddHours(2):HH:mm}"));
+                Assert.Contains("热门课程", await Visitor("127.0.0.1").GetStringAsync("/"));
+            }
+            finally
+            {
+                await Save();
+            }
         }
 
         [Fact]
