@@ -18,6 +18,8 @@ namespace Ralvovo.Core
                 var sheet = string.IsNullOrEmpty(sheetName) ? workbook.GetSheetAt(0) : workbook.GetSheet(sheetName) ?? workbook.GetSheetAt(0);
                 var table = new DataTable();
                 var formatter = new DataFormatter();
+                // A whole number in a numeric cell is written as its digits: the formatter gives 15-digit ids in scientific notation.
+                Func<ICell, string> text = cell => cell?.CellType == CellType.Numeric && !DateUtil.IsCellDateFormatted(cell) && cell.NumericCellValue % 1 == 0 ? cell.NumericCellValue.ToString("0") : formatter.FormatCellValue(cell);
                 int width = Enumerable.Range(sheet.FirstRowNum, sheet.LastRowNum - sheet.FirstRowNum + 1).Select(i => sheet.GetRow(i)?.LastCellNum ?? 0).DefaultIfEmpty((short)0).Max();
                 var first = sheet.GetRow(sheet.FirstRowNum);
                 for (int c = 0; c < width; c++)
@@ -29,7 +31,7 @@ namespace Ralvovo.Core
                 {
                     var row = sheet.GetRow(r);
                     if (row == null || row.Cells.All(x => formatter.FormatCellValue(x).Trim() == "")) continue;
-                    table.Rows.Add(Enumerable.Range(0, width).Select(c => (object)formatter.FormatCellValue(row.GetCell(c))).ToArray());
+                    table.Rows.Add(Enumerable.Range(0, width).Select(c => (object)text(row.GetCell(c))).ToArray());
                 }
                 return table;
             }

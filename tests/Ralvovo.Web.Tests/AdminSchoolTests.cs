@@ -110,12 +110,13 @@ namespace Ralvovo.Web.Tests
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             var book = new XSSFWorkbook();
             var sheet = book.CreateSheet("Sheet1");
-            string[][] rows = { new[] { "courseid", "name", "cover", "contents", "author", "sort" }, new[] { "12", "导入章一" + t, "", "内容", "王", "1" }, new[] { "12", "导入章二" + t, "", "", "李", "2" } };
+            string[][] rows = { new[] { "courseid", "name", "cover", "contents", "author", "sort" }, new[] { "183456789012345", "导入章一" + t, "", "内容", "王", "1" }, new[] { "183456789012345", "导入章二" + t, "", "", "李", "2" } };
             for (int r = 0; r < rows.Length; r++)
             {
                 var row = sheet.CreateRow(r);
                 for (int c = 0; c < rows[r].Length; c++)
-                    row.CreateCell(c).SetCellValue(rows[r][c]);
+                    if (r == 1 && double.TryParse(rows[r][c], out var n)) row.CreateCell(c).SetCellValue(n); // a number cell, as Excel makes it
+                    else row.CreateCell(c).SetCellValue(rows[r][c]);
             }
             using (var stream = File.Create(file)) book.Write(stream);
             try
@@ -125,7 +126,7 @@ namespace Ralvovo.Web.Tests
                 Assert.Equal("sucess", (string)reply["msg"]);
                 var imported = await Page(client, "school_coursechapter", t);
                 Assert.Equal(new[] { "导入章二" + t, "导入章一" + t }, imported.Select(x => (string)x["name"]));
-                Assert.All(imported, x => Assert.Equal(12, (long)x["courseid"]));
+                Assert.All(imported, x => Assert.Equal(183456789012345, (long)x["courseid"]));
 
                 reply = await client.PostJson(S + "school_coursechapterAdd", ("pageAction", "fileImport"), ("fileimport_value", "/upload/school-test/none.xlsx"));
                 Assert.Equal("文件不存在", (string)reply["msg"]);

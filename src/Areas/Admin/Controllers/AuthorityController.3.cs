@@ -272,7 +272,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     i = i + 1;
                     //进入excel 模型读取模块
                     addmodel = new Sys_UsersInfo();
-                    addmodel.uid = ObjectHelper.ObjectToInt(itemrow[0]);
+                    addmodel.uid = ObjectHelper.ObjectToLong(itemrow[0]);
                     addmodel.username = ObjectHelper.ObjectToString(itemrow[1]);
                     addmodel.email = ObjectHelper.ObjectToString(itemrow[2]);
                     addmodel.mobile = ObjectHelper.ObjectToString(itemrow[3]);

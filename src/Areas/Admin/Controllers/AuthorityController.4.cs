@@ -43,7 +43,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 foreach (DataRow dr in dt.Rows)
                 {
 					rowIndex++; rowInfo = new Sys_UsersInfo();
-					rowInfo.uid = ObjectHelper.ObjectToInt(dr[0]);
+					rowInfo.uid = ObjectHelper.ObjectToLong(dr[0]);
 					rowInfo.username = ObjectHelper.ObjectToString(dr[1]);
 					rowInfo.email = ObjectHelper.ObjectToString(dr[2]);
 					rowInfo.mobile = ObjectHelper.ObjectToString(dr[3]);

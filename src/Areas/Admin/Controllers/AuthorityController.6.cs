@@ -690,7 +690,7 @@ public partial class AuthorityController : BaseAdminController
             {
                 curNum++;
                 entity = new Sys_UsersInfo();
-                entity.uid = ObjectHelper.ObjectToInt(curRow[0]);
+                entity.uid = ObjectHelper.ObjectToLong(curRow[0]);
                 entity.username = ObjectHelper.ObjectToString(curRow[1]);
                 entity.email = ObjectHelper.ObjectToString(curRow[2]);
                 entity.mobile = ObjectHelper.ObjectToString(curRow[3]);

@@ -45,7 +45,7 @@ public partial class AuthorityController : BaseAdminController
                 iRow++;
                 #region 验证基本数据
                 entity = new Sys_UsersInfo();
-                entity.uid = ObjectHelper.ObjectToInt(dataRow[0]);
+                entity.uid = ObjectHelper.ObjectToLong(dataRow[0]);
                 entity.username = ObjectHelper.ObjectToString(dataRow[1]);
                 entity.email = ObjectHelper.ObjectToString(dataRow[2]);
                 entity.mobile = ObjectHelper.ObjectToString(dataRow[3]);

@@ -135,7 +135,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                             modelTemp.province_id = ObjectHelper.ObjectToInt(dr[13], 0);
                             modelTemp.county_id = ObjectHelper.ObjectToInt(dr[14], 0);
                             modelTemp.mail = ObjectHelper.ObjectToString(dr[15]);
-                            modelTemp.uid = ObjectHelper.ObjectToInt(dr[16], 0);
+                            modelTemp.uid = ObjectHelper.ObjectToLong(dr[16], 0);
                             modelTemp.licensecode = ObjectHelper.ObjectToString(dr[17]);
                             modelTemp.licenseimg = ObjectHelper.ObjectToString(dr[18]);
                             modelTemp.taxnumber = ObjectHelper.ObjectToString(dr[19]);
@@ -286,7 +286,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                             modelTemp.province_id = ObjectHelper.ObjectToInt(dr[13], 0);
                             modelTemp.county_id = ObjectHelper.ObjectToInt(dr[14], 0);
                             modelTemp.mail = ObjectHelper.ObjectToString(dr[15]);
-                            modelTemp.uid = ObjectHelper.ObjectToInt(dr[16], 0);
+                            modelTemp.uid = ObjectHelper.ObjectToLong(dr[16], 0);
                             modelTemp.licensecode = ObjectHelper.ObjectToString(dr[17]);
                             modelTemp.licenseimg = ObjectHelper.ObjectToString(dr[18]);
                             modelTemp.taxnumber = ObjectHelper.ObjectToString(dr[19]);
@@ -488,7 +488,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                             modelTemp.id = RandomHelper.GetId();
                             // The sheet's second column (parent department id) is not read; only
                             // the columns mapped below reach the record.
-                            modelTemp.companyid = ObjectHelper.ObjectToInt(dr[0], 0);
+                            modelTemp.companyid = ObjectHelper.ObjectToLong(dr[0], 0);
                             modelTemp.sn = ObjectHelper.ObjectToString(dr[2]);
                             modelTemp.name = ObjectHelper.ObjectToString(dr[3]);
                             modelTemp.shortintroduce = ObjectHelper.ObjectToString(dr[4]);

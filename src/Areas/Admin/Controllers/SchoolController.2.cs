@@ -59,10 +59,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     number++;
                     model = new School_CourseInfo();
                     model.id = RandomHelper.GetId();
-                    // ObjectToInt falls back to 0 for a cell it cannot convert, so a blank or
+                    // ObjectToLong/ObjectToInt fall back to 0 for a cell they cannot convert, so a blank or
                     // non-numeric schoolid, difficulty, publishuid or sort cell is stored as 0
                     // rather than rejecting the row.
-                    model.schoolid = ObjectHelper.ObjectToInt(_item[0], 0);
+                    model.schoolid = ObjectHelper.ObjectToLong(_item[0], 0);
                     model.sn = ObjectHelper.ObjectToString(_item[1]);
                     model.name = ObjectHelper.ObjectToString(_item[2]);
                     model.cover = ObjectHelper.ObjectToString(_item[3]);
@@ -71,7 +71,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     model.types = ObjectHelper.ObjectToString(_item[6]);
                     model.functions = ObjectHelper.ObjectToString(_item[7]);
                     model.difficulty = ObjectHelper.ObjectToInt(_item[8], 0);
-                    model.publishuid = ObjectHelper.ObjectToInt(_item[9], 0);
+                    model.publishuid = ObjectHelper.ObjectToLong(_item[9], 0);
                     model.des = ObjectHelper.ObjectToString(_item[10]);
                     model.sort = ObjectHelper.ObjectToInt(_item[11], 0);
                     model.addtime = DateTime.Now;
@@ -208,7 +208,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     number++;
                     model = new School_CourseInfo();
                     model.id = RandomHelper.GetId();
-                    model.schoolid = ObjectHelper.ObjectToInt(_item[0], 0);
+                    model.schoolid = ObjectHelper.ObjectToLong(_item[0], 0);
                     model.sn = ObjectHelper.ObjectToString(_item[1]);
                     model.name = ObjectHelper.ObjectToString(_item[2]);
                     model.cover = ObjectHelper.ObjectToString(_item[3]);
@@ -217,7 +217,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     model.types = ObjectHelper.ObjectToString(_item[6]);
                     model.functions = ObjectHelper.ObjectToString(_item[7]);
                     model.difficulty = ObjectHelper.ObjectToInt(_item[8], 0);
-                    model.publishuid = ObjectHelper.ObjectToInt(_item[9], 0);
+                    model.publishuid = ObjectHelper.ObjectToLong(_item[9], 0);
                     model.des = ObjectHelper.ObjectToString(_item[10]);
                     model.sort = ObjectHelper.ObjectToInt(_item[11], 0);
                     model.addtime = DateTime.Now;
@@ -409,7 +409,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     // The chapter sheet uses columns 0 to 5: courseid, name, cover, contents,
                     // author and sort. A courseid cell that cannot be converted becomes 0 and is
                     // not checked against existing courses.
-                    model.courseid = ObjectHelper.ObjectToInt(_item[0], 0);
+                    model.courseid = ObjectHelper.ObjectToLong(_item[0], 0);
                     model.name = ObjectHelper.ObjectToString(_item[1]);
                     model.cover = ObjectHelper.ObjectToString(_item[2]);
                     model.contents = ObjectHelper.ObjectToString(_item[3]);
@@ -532,7 +532,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     number++;
                     model = new School_CoursechapterInfo();
                     model.id = RandomHelper.GetId();
-                    model.courseid = ObjectHelper.ObjectToInt(_item[0], 0);
+                    model.courseid = ObjectHelper.ObjectToLong(_item[0], 0);
                     model.name = ObjectHelper.ObjectToString(_item[1]);
                     model.cover = ObjectHelper.ObjectToString(_item[2]);
                     model.contents = ObjectHelper.ObjectToString(_item[3]);

@@ -66,16 +66,16 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     School_CoursesectionInfo model = new School_CoursesectionInfo();
                     //赋值开始
                     model.id= RandomHelper.GetId();
-                    model.courseid= ObjectHelper.ObjectToInt(item[0]);//课程ID；外键关联
-	                model.chapterid= ObjectHelper.ObjectToInt(item[1]);//章节ID；外键关联
+                    model.courseid= ObjectHelper.ObjectToLong(item[0]);//课程ID；外键关联
+	                model.chapterid= ObjectHelper.ObjectToLong(item[1]);//章节ID；外键关联
 	                model.name= ObjectHelper.ObjectToString(item[2]);//名称；长度50
 	                model.cover= ObjectHelper.ObjectToString(item[3]);//封面；长度200
 	                model.videotitle= ObjectHelper.ObjectToString(item[4]);//视频标题；长度200
 	                model.videourl= ObjectHelper.ObjectToString(item[5]);//视频地址；长度200
-	                model.liveid= ObjectHelper.ObjectToInt(item[6]);//直播ID；外键关联
+	                model.liveid= ObjectHelper.ObjectToLong(item[6]);//直播ID；外键关联
 	                model.contents= ObjectHelper.ObjectToString(item[7]);//内容
 	                model.author= ObjectHelper.ObjectToString(item[8]);//作者；长度50
-	                model.publishuid= ObjectHelper.ObjectToInt(item[9]);//发布人UID；外键关联
+	                model.publishuid= ObjectHelper.ObjectToLong(item[9]);//发布人UID；外键关联
 	                model.viewtimes= ObjectHelper.ObjectToInt(item[10]);//浏览人次
 	                model.liketimes= ObjectHelper.ObjectToInt(item[11]);//喜欢人次
 	                model.sort= ObjectHelper.ObjectToInt(item[12]);//排序
@@ -260,16 +260,16 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     School_CoursesectionInfo model = new School_CoursesectionInfo();
                     //赋值开始
                     model.id= RandomHelper.GetId();
-                    model.courseid= ObjectHelper.ObjectToInt(item[0]);//课程ID；外键关联
-	                model.chapterid= ObjectHelper.ObjectToInt(item[1]);//章节ID；外键关联
+                    model.courseid= ObjectHelper.ObjectToLong(item[0]);//课程ID；外键关联
+	                model.chapterid= ObjectHelper.ObjectToLong(item[1]);//章节ID；外键关联
 	                model.name= ObjectHelper.ObjectToString(item[2]);//名称；长度50
 	                model.cover= ObjectHelper.ObjectToString(item[3]);//封面；长度200
 	                model.videotitle= ObjectHelper.ObjectToString(item[4]);//视频标题；长度200
 	                model.videourl= ObjectHelper.ObjectToString(item[5]);//视频地址；长度200
-	                model.liveid= ObjectHelper.ObjectToInt(item[6]);//直播ID；外键关联
+	                model.liveid= ObjectHelper.ObjectToLong(item[6]);//直播ID；外键关联
 	                model.contents= ObjectHelper.ObjectToString(item[7]);//内容
 	                model.author= ObjectHelper.ObjectToString(item[8]);//作者；长度50
-	                model.publishuid= ObjectHelper.ObjectToInt(item[9]);//发布人UID；外键关联
+	                model.publishuid= ObjectHelper.ObjectToLong(item[9]);//发布人UID；外键关联
 	                model.viewtimes= ObjectHelper.ObjectToInt(item[10]);//浏览人次
 	                model.liketimes= ObjectHelper.ObjectToInt(item[11]);//喜欢人次
 	                model.sort= ObjectHelper.ObjectToInt(item[12]);//排序
@@ -530,8 +530,8 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     School_CoursematerialInfo model = new School_CoursematerialInfo();
                     //赋值开始
                     model.id= RandomHelper.GetId();
-                    model.courseid= ObjectHelper.ObjectToInt(item[0]);//课程ID；外键关联
-	                model.sectionid= ObjectHelper.ObjectToInt(item[1]);//小节ID；外键关联
+                    model.courseid= ObjectHelper.ObjectToLong(item[0]);//课程ID；外键关联
+	                model.sectionid= ObjectHelper.ObjectToLong(item[1]);//小节ID；外键关联
 	                model.sn= ObjectHelper.ObjectToString(item[2]);//编号；长度50
 	                model.name= ObjectHelper.ObjectToString(item[3]);//名称；长度50
 	                model.type= ObjectHelper.ObjectToInt(item[4]);//类型_1图片_2附件

@@ -59,8 +59,8 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     addmodel.id = RandomHelper.GetId();
                     // Cells that cannot be read as numbers fall back to 0, so a blank or text cell
                     // gives course 0 rather than an error.
-                    addmodel.courseid = ObjectHelper.ObjectToInt(trow[0], 0);
-                    addmodel.sectionid = ObjectHelper.ObjectToInt(trow[1], 0);
+                    addmodel.courseid = ObjectHelper.ObjectToLong(trow[0], 0);
+                    addmodel.sectionid = ObjectHelper.ObjectToLong(trow[1], 0);
                     addmodel.sn = ObjectHelper.ObjectToString(trow[2]);
                     addmodel.name = ObjectHelper.ObjectToString(trow[3]);
                     addmodel.type = ObjectHelper.ObjectToInt(trow[4], 0);
@@ -275,9 +275,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     // Each imported row gets a new generated id, so reimporting a sheet duplicates
                     // its rows.
                     addmodel.id = RandomHelper.GetId();
-                    addmodel.courseid = ObjectHelper.ObjectToInt(trow[0], 0);
-                    addmodel.chapterid = ObjectHelper.ObjectToInt(trow[1], 0);
-                    addmodel.commentuid = ObjectHelper.ObjectToInt(trow[2], 0);
+                    addmodel.courseid = ObjectHelper.ObjectToLong(trow[0], 0);
+                    addmodel.chapterid = ObjectHelper.ObjectToLong(trow[1], 0);
+                    addmodel.commentuid = ObjectHelper.ObjectToLong(trow[2], 0);
                     addmodel.sort = ObjectHelper.ObjectToInt(trow[3], 0);
                     addmodel.addtime = DateTime.Now;
                     addmodel.adduid = WorkContext.Uid;
@@ -404,9 +404,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     breakRow++;
                     addmodel = new School_CoursecommentInfo();
                     addmodel.id = RandomHelper.GetId();
-                    addmodel.courseid = ObjectHelper.ObjectToInt(trow[0], 0);
-                    addmodel.chapterid = ObjectHelper.ObjectToInt(trow[1], 0);
-                    addmodel.commentuid = ObjectHelper.ObjectToInt(trow[2], 0);
+                    addmodel.courseid = ObjectHelper.ObjectToLong(trow[0], 0);
+                    addmodel.chapterid = ObjectHelper.ObjectToLong(trow[1], 0);
+                    addmodel.commentuid = ObjectHelper.ObjectToLong(trow[2], 0);
                     addmodel.sort = ObjectHelper.ObjectToInt(trow[3], 0);
                     addmodel.addtime = DateTime.Now;
                     addmodel.adduid = WorkContext.Uid;
@@ -600,9 +600,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     // A fresh id per row means the same sheet imported twice gives duplicate
                     // learning records.
                     addmodel.id = RandomHelper.GetId();
-                    addmodel.courseid = ObjectHelper.ObjectToInt(trow[0], 0);
-                    addmodel.chapterid = ObjectHelper.ObjectToInt(trow[1], 0);
-                    addmodel.uid = ObjectHelper.ObjectToInt(trow[2], 0);
+                    addmodel.courseid = ObjectHelper.ObjectToLong(trow[0], 0);
+                    addmodel.chapterid = ObjectHelper.ObjectToLong(trow[1], 0);
+                    addmodel.uid = ObjectHelper.ObjectToLong(trow[2], 0);
                     addmodel.isview = ObjectHelper.ObjectToInt(trow[3], 0);
                     addmodel.videolength = ObjectHelper.ObjectToInt(trow[4], 0);
                     addmodel.downloadtimes = ObjectHelper.ObjectToInt(trow[5], 0);

@@ -64,9 +64,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     // Columns are read by position, not by header name: courseid, chapterid, uid,
                     // isview, videolength, downloadtimes must sit in columns 0 to 5 in that order.
                     // Reordering the sheet shifts every value into the wrong field.
-                    info.courseid = ObjectHelper.ObjectToInt(row[0]);
-                    info.chapterid = ObjectHelper.ObjectToInt(row[1]);
-                    info.uid = ObjectHelper.ObjectToInt(row[2]);
+                    info.courseid = ObjectHelper.ObjectToLong(row[0]);
+                    info.chapterid = ObjectHelper.ObjectToLong(row[1]);
+                    info.uid = ObjectHelper.ObjectToLong(row[2]);
                     info.isview = ObjectHelper.ObjectToInt(row[3]);
                     info.videolength = ObjectHelper.ObjectToInt(row[4]);
                     info.downloadtimes = ObjectHelper.ObjectToInt(row[5]);
@@ -289,8 +289,8 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     info.id = RandomHelper.GetId();
                     // Column order for this sheet is courseid, chapterid, simplename, type, sort.
                     // simplename is not length-checked here, unlike the single-record add.
-                    info.courseid = ObjectHelper.ObjectToInt(row[0]);
-                    info.chapterid = ObjectHelper.ObjectToInt(row[1]);
+                    info.courseid = ObjectHelper.ObjectToLong(row[0]);
+                    info.chapterid = ObjectHelper.ObjectToLong(row[1]);
                     info.simplename = ObjectHelper.ObjectToString(row[2]);
                     info.type = ObjectHelper.ObjectToInt(row[3]);
                     info.sort = ObjectHelper.ObjectToInt(row[4]);
@@ -424,8 +424,8 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                     info = new School_CoursepreferenceInfo();
                     info.id = RandomHelper.GetId();
-                    info.courseid = ObjectHelper.ObjectToInt(row[0]);
-                    info.chapterid = ObjectHelper.ObjectToInt(row[1]);
+                    info.courseid = ObjectHelper.ObjectToLong(row[0]);
+                    info.chapterid = ObjectHelper.ObjectToLong(row[1]);
                     info.simplename = ObjectHelper.ObjectToString(row[2]);
                     info.type = ObjectHelper.ObjectToInt(row[3]);
                     info.sort = ObjectHelper.ObjectToInt(row[4]);
@@ -626,12 +626,12 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                     info = new School_CoursestudentInfo();
                     info.id = RandomHelper.GetId();
-                    info.courseid = ObjectHelper.ObjectToInt(row[0]);
-                    info.chapterid = ObjectHelper.ObjectToInt(row[1]);
-                    // Spreadsheet values are converted with ObjectToInt while the manual form uses
-                    // GetFormLong, so imported ids are limited to the int range.
-                    info.studentid = ObjectHelper.ObjectToInt(row[2]);
-                    info.uid = ObjectHelper.ObjectToInt(row[3]);
+                    info.courseid = ObjectHelper.ObjectToLong(row[0]);
+                    info.chapterid = ObjectHelper.ObjectToLong(row[1]);
+                    // Spreadsheet ids are read with ObjectToLong, as the manual form reads them with
+                    // GetFormLong.
+                    info.studentid = ObjectHelper.ObjectToLong(row[2]);
+                    info.uid = ObjectHelper.ObjectToLong(row[3]);
                     info.sort = ObjectHelper.ObjectToInt(row[4]);
                     info.addtime = DateTime.Now;
                     info.adduid = WorkContext.Uid;

@@ -57,10 +57,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     // Cells are read by position, not by header name: 0 courseid, 1 chapterid, 2
                     // studentid, 3 uid, 4 sort. A blank or non-numeric cell becomes 0 rather than
                     // failing the import.
-                    entity.courseid = ObjectHelper.ObjectToInt(row[0], 0);
-                    entity.chapterid = ObjectHelper.ObjectToInt(row[1], 0);
-                    entity.studentid = ObjectHelper.ObjectToInt(row[2], 0);
-                    entity.uid = ObjectHelper.ObjectToInt(row[3], 0);
+                    entity.courseid = ObjectHelper.ObjectToLong(row[0], 0);
+                    entity.chapterid = ObjectHelper.ObjectToLong(row[1], 0);
+                    entity.studentid = ObjectHelper.ObjectToLong(row[2], 0);
+                    entity.uid = ObjectHelper.ObjectToLong(row[3], 0);
                     entity.sort = ObjectHelper.ObjectToInt(row[4], 0);
                     // The time is taken per row, so rows in one import can differ slightly. adduid
                     // is always the signed-in user, whatever the sheet holds.
@@ -297,7 +297,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     entity.id = RandomHelper.GetId();
                     // Student sheet columns by position: 0 schoolid, 1 sn, 2 name, 3 mobile, 4
                     // cover, 5 des, 6 sort. No length or required checks run on imported rows.
-                    entity.schoolid = ObjectHelper.ObjectToInt(row[0], 0);
+                    entity.schoolid = ObjectHelper.ObjectToLong(row[0], 0);
                     entity.sn = ObjectHelper.ObjectToString(row[1]);
                     entity.name = ObjectHelper.ObjectToString(row[2]);
                     entity.mobile = ObjectHelper.ObjectToString(row[3]);
@@ -426,7 +426,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     excel_id = excel_id + 1;
                     entity = new School_StudentInfo();
                     entity.id = RandomHelper.GetId();
-                    entity.schoolid = ObjectHelper.ObjectToInt(row[0], 0);
+                    entity.schoolid = ObjectHelper.ObjectToLong(row[0], 0);
                     entity.sn = ObjectHelper.ObjectToString(row[1]);
                     entity.name = ObjectHelper.ObjectToString(row[2]);
                     entity.mobile = ObjectHelper.ObjectToString(row[3]);
@@ -629,12 +629,12 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     entity.id = RandomHelper.GetId();
                     // Study line sheet columns by position: 0 schoolid, 1 name, 2 cover, 3 author,
                     // 4 des, 5 publishuid, 6 sort. Numeric cells that cannot be read become 0.
-                    entity.schoolid = ObjectHelper.ObjectToInt(row[0], 0);
+                    entity.schoolid = ObjectHelper.ObjectToLong(row[0], 0);
                     entity.name = ObjectHelper.ObjectToString(row[1]);
                     entity.cover = ObjectHelper.ObjectToString(row[2]);
                     entity.author = ObjectHelper.ObjectToString(row[3]);
                     entity.des = ObjectHelper.ObjectToString(row[4]);
-                    entity.publishuid = ObjectHelper.ObjectToInt(row[5], 0);
+                    entity.publishuid = ObjectHelper.ObjectToLong(row[5], 0);
                     entity.sort = ObjectHelper.ObjectToInt(row[6], 0);
                     entity.addtime = DateTime.Now;
                     entity.adduid = WorkContext.Uid;

@@ -56,7 +56,7 @@ public partial class SchoolController : BaseAdminController
 				modTeacher = new()
 				{
 					id = RandomHelper.GetId(),
-					schoolid = ObjectHelper.ObjectToInt(myRow[0], 0),
+					schoolid = ObjectHelper.ObjectToLong(myRow[0], 0),
 					sn = ObjectHelper.ObjectToString(myRow[1]),
 					name = ObjectHelper.ObjectToString(myRow[2]),
 					mobile = ObjectHelper.ObjectToString(myRow[3]),

@@ -104,8 +104,8 @@ public partial class SchoolController : BaseAdminController
                 model.contactperson = ObjectHelper.ObjectToString(row[5]);
                 model.tell = ObjectHelper.ObjectToString(row[6]);
                 model.des = ObjectHelper.ObjectToString(row[7]);
-                // uid is read as an int here, while the form path reads it as a long.
-                model.uid = ObjectHelper.ObjectToInt(row[8],0);
+                // uid is read as a long here, as the form path reads it.
+                model.uid = ObjectHelper.ObjectToLong(row[8],0);
                 model.sort = ObjectHelper.ObjectToInt(row[9],0);
                 model.addtime = DateTime.Now;
                 model.adduid = WorkContext.Uid;
@@ -267,7 +267,7 @@ public partial class SchoolController : BaseAdminController
                 model.contactperson = ObjectHelper.ObjectToString(row[5]);
                 model.tell = ObjectHelper.ObjectToString(row[6]);
                 model.des = ObjectHelper.ObjectToString(row[7]);
-                model.uid = ObjectHelper.ObjectToInt(row[8], 0);
+                model.uid = ObjectHelper.ObjectToLong(row[8], 0);
                 model.sort = ObjectHelper.ObjectToInt(row[9], 0);
                 model.addtime = DateTime.Now;
                 model.adduid = WorkContext.Uid;
@@ -500,9 +500,9 @@ public partial class SchoolController : BaseAdminController
                 i++;
                 model = new ();
                 model.id = RandomHelper.GetId();
-                // schoolid is read as an int here but as a long in the form path; a cell that
+                // schoolid is read as a long here, as in the form path; a cell that
                 // doesn't convert becomes 0, which links the class to no school id.
-                model.schoolid = ObjectHelper.ObjectToInt(row[0],0);
+                model.schoolid = ObjectHelper.ObjectToLong(row[0],0);
                 model.sn = ObjectHelper.ObjectToString(row[1]);
                 model.name = ObjectHelper.ObjectToString(row[2]);
                 model.introduce = ObjectHelper.ObjectToString(row[3]);
@@ -680,7 +680,7 @@ public partial class SchoolController : BaseAdminController
                 i++;
                 model = new();
                 model.id = RandomHelper.GetId();
-                model.schoolid = ObjectHelper.ObjectToInt(row[0], 0);
+                model.schoolid = ObjectHelper.ObjectToLong(row[0], 0);
                 model.sn = ObjectHelper.ObjectToString(row[1]);
                 model.name = ObjectHelper.ObjectToString(row[2]);
                 model.introduce = ObjectHelper.ObjectToString(row[3]);
