@@ -195,11 +195,13 @@ namespace Ralvovo.Web.Tests
             Assert.Equal("编辑成功", (string)(await c.PostJson(S + "site_advertpositionsEdit", ("adposid", pos), ("title", t + "位"), ("description", "")))["msg"]);
             Assert.Contains(t + "位", await c.GetStringAsync(S + "site_advertpositionsInfo?adposid=" + pos));
 
-            Assert.Equal("添加成功", (string)(await c.PostJson(S + "site_advertsAdd", ("title", t), ("adposid", pos), ("image", "/upload/a.png"), ("starttime", "2026-01-01")))["msg"]);
+            Assert.Equal("添加成功", (string)(await c.PostJson(S + "site_advertsAdd", ("title", t), ("adposid", pos), ("image", "/upload/a.png"), ("starttime", "2026-01-01"), ("endtime", "2099-01-01")))["msg"]);
             Assert.Equal("已存在，请勿重复添加", (string)(await c.PostJson(S + "site_advertsAdd", ("title", t), ("adposid", pos)))["msg"]);
             var ad = Assert.Single(Rows(await c.PostJson(S + "site_advertsList", ("pageAction", "pageList"), ("adposid", pos))));
             Assert.Equal(t + "位", (string)ad["postitle"]);
             string adid = (string)ad["adid"];
+            Assert.Equal(t, (string)Assert.Single((await c.PostJson("/api/site/AdvertList", ("adposid", pos)))["datalist"])["title"]);
+            Assert.Equal("参数错误", (string)(await c.PostJson("/api/site/AdvertList", ("adposid", "abc")))["msg"]);
             Assert.Equal("更新成功", (string)(await c.PostJson(S + "site_advertsEdit", ("adid", adid), ("title", t + "改"), ("adposid", pos), ("state", "1")))["msg"]);
             Assert.Contains(t + "改", await c.GetStringAsync(S + "site_advertsInfo?adid=" + adid));
             Assert.Equal("删除成功", (string)(await c.PostJson(S + "site_advertsDel?adid=" + adid))["msg"]);

@@ -558,7 +558,7 @@ public class SiteController : BaseApiController
     /*反馈End*/
 
     /*广告Start*/
-    public JsonResult AdvertList(int adposid)
+    public JsonResult AdvertList(long adposid)
     {
         if (adposid<1)
         {

@@ -42,6 +42,6 @@ namespace Ralvovo.Services.Site
         /// <summary>
         /// The adverts shown now (state 0, inside their time) in a position, in display order.
         /// </summary>
-        public static List<Site_AdvertsInfo> GetAdvertList(int adposid) => DbHelper.GetList<Site_AdvertsInfo>(T, "adposid=@p0 and state=0 and starttime<=@p1 and endtime>=@p1", "displayorder,adid", adposid, DateTime.Now);
+        public static List<Site_AdvertsInfo> GetAdvertList(long adposid) => DbHelper.GetList<Site_AdvertsInfo>(T, "adposid=@p0 and state=0 and starttime<=@p1 and endtime>=@p1", "displayorder,adid", adposid, DateTime.Now);
     }
 }
