@@ -147,6 +147,15 @@ namespace Ralvovo.Web.Tests
         }
 
         [Fact]
+        public async Task Empty_student_sn_is_refused_under_a_code_key_the_page_script_reads()
+        {
+            var client = await TestSite.AdminClient();
+            var reply = await client.PostJson(S + "school_studentAdd", ("sn", ""), ("name", "无编号学员"));
+            Assert.Equal((100001, "不能为空"), ((int)reply["sa_code"], (string)reply["msg"]));
+            Assert.Contains("r.sa_code", await client.GetStringAsync("/js/admin.js"));
+        }
+
+        [Fact]
         public async Task Every_entity_has_its_list_add_and_import_pages()
         {
             var client = await TestSite.AdminClient();

@@ -9,7 +9,7 @@
     }
 
     function isSuccess(r) {
-        var code = r.statusCode !== undefined ? r.statusCode : r.status !== undefined ? r.status : r.code !== undefined ? r.code : r.state;
+        var code = r.statusCode !== undefined ? r.statusCode : r.status !== undefined ? r.status : r.code !== undefined ? r.code : r.state !== undefined ? r.state : r.ret !== undefined ? r.ret : r.sa_code !== undefined ? r.sa_code : r.result;
         return code === 100000 || code === '100000' || code === 'success' || code === 200 || (code === undefined && !r.error);
     }
 
