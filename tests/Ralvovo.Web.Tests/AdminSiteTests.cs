@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Ralvovo.Core;
 using Ralvovo.Factory;
@@ -105,6 +106,21 @@ namespace Ralvovo.Web.Tests
             Assert.Contains(t + "改", await c.GetStringAsync(S + "site_newsInfo?newsId=" + id));
             Assert.Equal("新闻删除成功", (string)(await c.PostJson(S + "site_newsDel?newsid=" + id))["msg"]);
             Assert.Null(Db("select NewsId from site_news where NewsId=@p0", id));
+        }
+
+        [Fact]
+        public async Task A_refused_news_edit_keeps_the_list_image_for_the_next_save()
+        {
+            var c = await TestSite.AdminClient();
+            string t = "图" + U(), img = "/upload/news/" + U() + ".png";
+            int id = await NewNews(c, t, 0);
+            await NewNews(c, t + "占", 0);
+            DbHelper.Execute("update site_news set listImg=@p0 where NewsId=@p1", img, id);
+            string again = await c.Post(S + "site_newsEdit", ("newsId", id.ToString()), ("Title", t + "占"), ("listImg_hidden", img));
+            Assert.Contains("名称已经存在", again);
+            string hidden = Regex.Match(again, "name=\"listImg_hidden\" value=\"([^\"]*)\"").Groups[1].Value;
+            Assert.Equal("新闻修改成功", (string)(await c.PostJson(S + "site_newsEdit", ("newsId", id.ToString()), ("Title", t + "改"), ("listImg_hidden", hidden)))["msg"]);
+            Assert.Equal(img, Db("select listImg from site_news where NewsId=@p0", id));
         }
 
         [Fact]

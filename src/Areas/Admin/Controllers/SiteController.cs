@@ -202,6 +202,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             else
             {
                 NewLoad();
+                model.Listimg = Request.Form["listImg_hidden"];
                 return View(model);
             }
         }
@@ -478,6 +479,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 //加载数据
                 NewLoad();
                 Load();
+                model.Listimg = Request.Form["listImg_hidden"];
                 return View(model);
             }
         }
