@@ -156,6 +156,16 @@ namespace Ralvovo.Web.Tests
         }
 
         [Fact]
+        public async Task Commenter_and_course_student_pickers_list_members()
+        {
+            var client = await TestSite.AdminClient();
+            Assert.Contains(await Page(client, null, "apimember", "getcommentuidpage", "school_coursecommentAdd"), r => (int)r["uid"] == 600);
+            Assert.Contains(await Page(client, null, "apimember", "getuidpage", "school_coursestudentEdit"), r => (int)r["uid"] == 600);
+            Assert.Empty(await Page(client, null, "apimember", "getpublishuidpage", "school_coursesectionAdd"));
+            Assert.Empty(await Page(client, null, "无此用户", "getcommentuidpage", "school_coursecommentEdit"));
+        }
+
+        [Fact]
         public async Task Every_entity_has_its_list_add_and_import_pages()
         {
             var client = await TestSite.AdminClient();

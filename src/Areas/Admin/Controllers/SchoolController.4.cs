@@ -333,7 +333,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-                pageList = Sys_Userdetails.GetAdminPageList(pageList);
+                pageList = Sys_Users.GetUserPageList(pageList);
                 object obj = new { status = ReturnStatusCode.Success, msg = "sucesss", allCount = pageList.ret_AllCount, pageTable = pageList.ret_Table };
                 pageList = null;
                 return Json(obj);
@@ -462,7 +462,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
-                pageList = Sys_Userdetails.GetAdminPageList(pageList);
+                pageList = Sys_Users.GetUserPageList(pageList);
                 object obj = new { status = ReturnStatusCode.Success, msg = "sucesss", allCount = pageList.ret_AllCount, pageTable = pageList.ret_Table };
                 pageList = null;
                 return Json(obj);

@@ -686,7 +686,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
                 pager.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pager.whereKey.Add("keyword", WebHelper.GetFormString("keyword"));
-                pager = Sys_Userdetails.GetAdminPageList(pager);
+                pager = Sys_Users.GetUserPageList(pager);
                 var pageData = new
                 {
                     status = 100000,

@@ -124,7 +124,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageInfo.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
     
-                pageInfo = Sys_Userdetails.GetAdminPageList(pageInfo);
+                pageInfo = Sys_Users.GetUserPageList(pageInfo);
                 var retModelList = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
                 pageInfo = null;
                 return Json(retModelList);
