@@ -1,4 +1,4 @@
-// Foreign-key pickers of the school admin forms:
+// Foreign-key pickers of the school admin forms, and the file upload that the admin forms share:
 // <select class="fk-picker" name="schoolid" data-action="getschoolidpage" data-value="…"> is filled from the form's own
 // POST with that pageAction (first 50 rows); the keyword box beside it narrows the list.
 // <input type="file" class="upload-file" data-for="cover"> sends the chosen file to the Api upload endpoint
