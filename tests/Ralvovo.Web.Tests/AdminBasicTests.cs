@@ -36,6 +36,10 @@ namespace Ralvovo.Web.Tests
             Assert.Equal(100000, (int)edited["statusCode"]);
             Assert.Equal("高级工程师", (string)Assert.Single(await List(client, "basic_positionList", sn))["title"]);
 
+            // A GET, or a post without the admin page's token (as from another site), deletes nothing.
+            Assert.NotEqual(System.Net.HttpStatusCode.OK, (await client.GetAsync(Basic + "basic_positionDel?id=" + id)).StatusCode);
+            Assert.Equal(System.Net.HttpStatusCode.BadRequest, (await (await TestSite.AdminClient(false)).PostAsync(Basic + "basic_positionDel?id=" + id, null)).StatusCode);
+            Assert.Single(await List(client, "basic_positionList", sn));
             Assert.Equal("删除成功", (string)(await client.PostJson(Basic + "basic_positionDel?id=" + id))["msg"]);
             Assert.Empty(await List(client, "basic_positionList", sn));
         }

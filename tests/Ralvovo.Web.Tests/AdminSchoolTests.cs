@@ -97,6 +97,9 @@ namespace Ralvovo.Web.Tests
             Assert.Contains("改名" + t, await client.GetStringAsync(S + "school_teacherInfo?id=" + id));
             Assert.Equal("数据不存在", (string)(await client.PostJson(S + "school_teacherEdit", ("id", "1"), ("sn", "x")))["errormsg"]);
 
+            Assert.NotEqual(System.Net.HttpStatusCode.OK, (await client.GetAsync(S + "school_teacherDel?id=" + id)).StatusCode);
+            Assert.Equal(System.Net.HttpStatusCode.BadRequest, (await (await TestSite.AdminClient(false)).PostAsync(S + "school_teacherDel?id=" + id, null)).StatusCode);
+            Assert.Single(await Page(client, "school_teacher", "T" + t));
             Assert.Equal("删除成功", (string)(await client.PostJson(S + "school_teacherDel?id=" + id))["msg"]);
             Assert.Empty(await Page(client, "school_teacher", "T" + t));
             Assert.Equal("删除失败", (string)(await client.PostJson(S + "school_teacherDel?id=" + id))["msg"]);

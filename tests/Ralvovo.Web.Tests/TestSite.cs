@@ -69,13 +69,24 @@ namespace Ralvovo.Web.Tests
         public static async Task<JObject> PostJson(this HttpClient client, string url, params (string key, string value)[] form) => JObject.Parse(await client.Post(url, form));
 
         /// <summary>
-        /// A client signed in through the admin login page as the seeded super administrator.
+        /// A client signed in through the admin login page as the seeded super administrator; without the
+        /// anti-forgery token it posts as a page of another site would.
         /// </summary>
-        public static async Task<HttpClient> AdminClient()
+        public static async Task<HttpClient> AdminClient(bool antiforgery = true)
         {
             var client = NewClient();
             var reply = await client.PostJson("/admin/account/login", ("accountName", "admin"), ("password", "admin123"));
             Assert.Equal("success", (string)reply["state"]);
+            return antiforgery ? await client.WithAntiforgery() : client;
+        }
+
+        /// <summary>
+        /// Sends the anti-forgery token of the admin layout with every request, as admin.js does.
+        /// </summary>
+        public static async Task<HttpClient> WithAntiforgery(this HttpClient client)
+        {
+            var page = await client.GetStringAsync("/admin/home/index");
+            client.DefaultRequestHeaders.Add("RequestVerificationToken", System.Text.RegularExpressions.Regex.Match(page, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value);
             return client;
         }
     }

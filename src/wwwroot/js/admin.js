@@ -2,8 +2,12 @@
 (function () {
     var countKeys = ['ret_AllCount', 'totalCount', 'total', 'count', 'allCount', 'rowscount', 'all_count', 'recordCount', 'TotalCount', 'totalcount'];
 
+    // The admin layout's anti-forgery token goes with every post; the delete actions require it.
     function post(url, data) {
-        return fetch(url, { method: 'POST', body: data, headers: { 'X-Requested-With': 'XMLHttpRequest' }, credentials: 'same-origin' })
+        var token = document.querySelector('input[name=__RequestVerificationToken]');
+        var headers = { 'X-Requested-With': 'XMLHttpRequest' };
+        if (token) headers.RequestVerificationToken = token.value;
+        return fetch(url, { method: 'POST', body: data, headers: headers, credentials: 'same-origin' })
             .then(function (r) { return r.text(); })
             .then(function (t) { try { return JSON.parse(t); } catch (e) { return { msg: t }; } });
     }
@@ -91,7 +95,7 @@
         post(a.href, new FormData()).then(function (r) {
             alert(message(r));
             var box = a.closest('.datalist');
-            if (box) loadList(box, 1);
+            if (box) loadList(box, 1); else location.reload();
         });
     });
 

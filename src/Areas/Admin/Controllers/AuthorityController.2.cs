@@ -357,6 +357,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult sys_companypositionDel(long id = -1)
         {
             // The record is checked to exist before deleting, so an unknown id gets "信息不存在" rather

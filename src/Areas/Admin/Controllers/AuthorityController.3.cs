@@ -161,6 +161,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult sys_companyorganizeDel(long id = -1)
         {
             if (id < 1)

@@ -224,6 +224,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 		}
 
 		//删除用户
+		[HttpPost, ValidateAntiForgeryToken]
 		public ActionResult sys_adminusersDel(long uid = -1)
         {
             if (uid < 1) { return PromptView("ID不存在", ((int)ReturnStatusCode.参数错误)); }

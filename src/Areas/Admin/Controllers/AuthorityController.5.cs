@@ -22,6 +22,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id">要删除的组织ID</param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult sys_userorganizeDel(long id = -1)
         {
             // Ids below 1 are rejected before the store is called. The default -1 covers a request
@@ -307,6 +308,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id">要删除的权限角色用户关系ID</param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult sys_adminroleuserDel(long id = -1)
         {
             // Ids below 1 are rejected without calling the store.
@@ -367,6 +369,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// 删除管理员操作日志
         /// </summary>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult sys_adminoperatelogsDel(Int32[] logIdList)
         {
             //删除日志记录
@@ -584,6 +587,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// <param name="id">要删除的菜单ID</param>
         /// <returns></returns>
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult sys_menuDel(string listitem = "", long id = -1)
         {
             if (!string.IsNullOrEmpty(listitem))

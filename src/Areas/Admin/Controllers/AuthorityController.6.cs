@@ -138,6 +138,7 @@ public partial class AuthorityController : BaseAdminController
     /// Ids below 1, including the default -1 when none is given, are refused before the delete is
     /// attempted.
     /// </summary>
+    [HttpPost, ValidateAntiForgeryToken]
     public ActionResult sys_adminroleDel(long id = -1)
     {
         if (id < 1)
@@ -316,6 +317,7 @@ public partial class AuthorityController : BaseAdminController
     /// <summary>
     /// 删除管理员组
     /// </summary>
+    [HttpPost, ValidateAntiForgeryToken]
     public ActionResult sys_admingroupsDel(int adminGid = -1)
     {
         // The service reports -1 when the group still has users and -2 for a built-in group. Any
@@ -548,6 +550,7 @@ public partial class AuthorityController : BaseAdminController
         }
     }
 
+    [HttpPost, ValidateAntiForgeryToken]
     public JsonResult sys_adminactionsDel(string listitem = "", int Adminaid = -1)
     {
         // A non-empty listitem selects the batch delete, and Adminaid is then ignored.

@@ -124,6 +124,7 @@ public partial class AuthorityController : BaseAdminController
     #endregion
 
     #region 系统会员列表 - 删除
+    [HttpPost, ValidateAntiForgeryToken]
     public ActionResult sys_usersDel(long uid = -1)
     {
         if (uid < 1)
@@ -412,6 +413,7 @@ public partial class AuthorityController : BaseAdminController
     #endregion
 
     #region 系统会员等级 - 删除
+    [HttpPost, ValidateAntiForgeryToken]
     public ActionResult sys_userranksDel(long id = -1)
     {
         if (id < 1)

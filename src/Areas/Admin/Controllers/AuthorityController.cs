@@ -367,6 +367,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// 删除信息
         /// </summary>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult sys_companyDel(long id = -1)
         {
             // Ids below 1 are rejected without calling the delete. Otherwise the reply depends
@@ -668,6 +669,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// 删除信息
         /// </summary>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult sys_companydepartmentDel(long id = -1)
         {
             // Ids below 1 are rejected without calling the delete.

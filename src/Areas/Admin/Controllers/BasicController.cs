@@ -154,6 +154,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// 删除职位信息
         /// </summary>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult basic_positionDel(long id = -1)
         {
 
@@ -340,6 +341,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// 删除专业信息
         /// </summary>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult basic_professionalDel(long id = -1)
         {
 
@@ -544,6 +546,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// 删除行业分类
         /// </summary>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult basic_industryDel(long id = -1)
         {
 
@@ -829,6 +832,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// 删除数据字典管理
         /// </summary>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult basic_dictionaryDel(long id = -1)
         {
 
@@ -1051,6 +1055,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// 删除单位管理
         /// </summary>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult basic_unitDel(long id = -1)
         {
 
@@ -1377,6 +1382,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// 删除单位换算管理
         /// </summary>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult basic_unittransformDel(long id = -1)
         {
 

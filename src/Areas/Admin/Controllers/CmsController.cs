@@ -262,6 +262,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// <summary>
         /// Deletes an item, its list image and its field values.
         /// </summary>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult cms_contentDel(long id = -1)
         {
             if (id < 1)
@@ -472,6 +473,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// <summary>
         /// Deletes only the field row; values stored for it are not touched here.
         /// </summary>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult cms_fieldDel(long id = -1)
         {
             if (id < 1)
@@ -626,6 +628,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// <summary>
         /// Deletes only the group row.
         /// </summary>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult cms_fieldgroupDel(long id = -1)
         {
             if (id < 1)

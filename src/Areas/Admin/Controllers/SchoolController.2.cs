@@ -292,6 +292,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 		/// <summary>
 		/// 删除课程
 		/// </summary>
+		[HttpPost, ValidateAntiForgeryToken]
 		public ActionResult school_courseDel(long id = -1)
         {
             // Ids below 1 are rejected before any service call. The default of -1 covers a request
@@ -601,6 +602,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 		/// <summary>
 		/// 删除章节
 		/// </summary>
+		[HttpPost, ValidateAntiForgeryToken]
 		public ActionResult school_coursechapterDel(long id = -1)
         {
             if (id < 1)

@@ -392,6 +392,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// [后台]删除School_CoursesectionInfo
         /// </summary>
         /// <param name="id">ID</param>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult school_coursesectionDel(long id = -1)
         {
             // Ids below 1 never reach the service. The default -1 lands here when no id is in the

@@ -160,6 +160,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         #endregion
 
         #region 删除讲课课件
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult school_coursematerialDel(long id=-1)
         {
             // Ids below 1, including the -1 default when none is passed, are rejected before any
@@ -494,6 +495,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         #endregion
 
         #region 删除课堂讨论
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult school_coursecommentDel(long id=-1)
         {
             if (id<1)

@@ -165,6 +165,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// <summary>
         /// 删除school_courselearnrecord
         /// </summary>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult school_courselearnrecordDel(long id = -1)
         {
             // Ids below 1, including the -1 default when none is passed, are rejected before
@@ -514,6 +515,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// <summary>
         /// 删除school_coursepreference
         /// </summary>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult school_coursepreferenceDel(long id = -1)
         {
             // Deletion is by id only; no existence check is made first, so a missing record shows

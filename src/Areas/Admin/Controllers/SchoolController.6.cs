@@ -164,6 +164,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// <summary>
         /// 删除操作
         /// </summary>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult school_coursestudentDel(long id = -1)
         {
             // Ids below 1, including the -1 default used when none is given, are turned away
@@ -503,6 +504,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// <summary>
         /// 删除操作
         /// </summary>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult school_studentDel(long id = -1)
         {
             if (id < 1)

@@ -129,6 +129,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 			}
 		}
 		
+		[HttpPost, ValidateAntiForgeryToken]
 		public ActionResult school_studylineDel(long id =-1)
 		{
 			// Ids below 1 are treated as missing, which also covers the default of -1 when no id
@@ -459,6 +460,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 			}
 		}
 		
+		[HttpPost, ValidateAntiForgeryToken]
 		public ActionResult school_studylinecourseDel(long id =-1)
 		{
 			if (id<1)

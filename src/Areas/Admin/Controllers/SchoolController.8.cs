@@ -161,6 +161,7 @@ public partial class SchoolController : BaseAdminController
 	/// <summary>
 	/// The default of -1 and any id below 1 are turned away before a delete is tried.
 	/// </summary>
+	[HttpPost, ValidateAntiForgeryToken]
 	public ActionResult school_teacherDel(long id = -1)
 	{
 		if (id < 1)

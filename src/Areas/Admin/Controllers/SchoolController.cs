@@ -353,6 +353,7 @@ public partial class SchoolController : BaseAdminController
     /// <summary>
     ///  schoolDel
     /// </summary>
+    [HttpPost, ValidateAntiForgeryToken]
     public ActionResult schoolDel(long id = -1)
     {
         // Ids below 1 are rejected before the service is called; the -1 default catches a request
@@ -789,6 +790,7 @@ public partial class SchoolController : BaseAdminController
     /// <summary>
     ///  school_classDel
     /// </summary>
+    [HttpPost, ValidateAntiForgeryToken]
     public ActionResult school_classDel(long id = -1)
     {
         if (id < 1)

@@ -214,6 +214,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="newsTypeId"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_newstypesDel(int newsTypeId = -1)
         {
             NewsTypeInfo info = Site_NewsTypes.GetNewsTypeById(newsTypeId);
@@ -489,6 +490,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="newsid"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_newsDel(long newsid)
         {
             Site_News.DeleteNewsById(newsid);
@@ -641,6 +643,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_newsSectionDel(long id)
         {
             if (id < 1)
@@ -875,6 +878,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_newsfileDel(long id = 0)
         {
             if (id < 1)
@@ -983,6 +987,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_newuserDel(int id = -1)
         {
             if (id < 1)
@@ -1132,6 +1137,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_newcommentDel(long id = -1)
         {
             if (id < 1)
@@ -1324,6 +1330,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="adposid"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_advertpositionsDel(long adposid = -1)
         {
             if (adposid < 1)
@@ -1530,6 +1537,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="adid"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_advertsDel(long adid = -1)
         {
             if (adid < 1)
@@ -1635,6 +1643,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_friendlinksDel(long id = -1)
         {
             if (id < 1)
@@ -1820,6 +1829,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_linktypeDel(int id = -1)
         {
             if (id < 1)
@@ -1991,6 +2001,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_helpsDel(int id = -1)
         {
             if (Site_Helps.GetAllByPid(id).Count > 0)
@@ -2247,6 +2258,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_downtypeDel(int id = -1)
         {
             if (id < 1)
@@ -2500,6 +2512,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_downloadDel(int id = -1)
         {
             if (id < 1)
@@ -2830,6 +2843,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_infoDel(int id = -1)
         {
             if (id < 1)
@@ -3086,6 +3100,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_infoSystemDel(int id = -1)
         {
             if (id < 1)
@@ -3221,6 +3236,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_infoediteDel(int id = -1)
         {
             if (id < 1)
@@ -3354,6 +3370,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_messageDel(long id = -1)
         {
             if (id < 1)
@@ -3546,6 +3563,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult site_navsDel(long id = -1)
         {
             int ret = Site_Navs.DeleteNavById(id);

@@ -81,6 +81,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// 删除操作日志
         /// </summary>
         /// <returns>ActionResult</returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ContentResult sys_apilogDel()
         {
             var listitem = WebHelper.GetFormString("listitem");
@@ -240,6 +241,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id">ID</param>
         /// <returns>ActionResult</returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult sys_appversionDel(int id = -1)
         {
             if (id < 1)
@@ -474,6 +476,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id">ID</param>
         /// <returns>ActionResult</returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult sys_groupingDel(int id = -1)
         {
             if (id < 1)
@@ -694,6 +697,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id">ID</param>
         /// <returns>ActionResult</returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult sys_villageDel(long id = -1)
         {
             if (id < 1)
@@ -870,6 +874,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="idList">禁止IP编号列表</param>
         /// <returns>ActionResult</returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult sys_bannedipsDel(int[] idList)
         {
             Sys_BannedIPs.DeleteBannedIPById(idList);
@@ -1727,6 +1732,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id">ID</param>
         /// <returns>ActionResult</returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult sys_loginfailDel(long id = -1)
         {
             if (id < 1)

@@ -425,6 +425,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult user_withdrawDel(long id = -1)
         {
             if (id < 1)
@@ -787,6 +788,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
+        [HttpPost, ValidateAntiForgeryToken]
         public ContentResult user_authcompanyDel(long id = -1)
         {
             if (id < 1)
@@ -853,6 +855,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult user_authselfDel(int id = -1)
         {
             if (id < 1)
