@@ -1,6 +1,7 @@
 using Newtonsoft.Json.Linq;
 using NPOI.XSSF.UserModel;
 using Ralvovo.Core;
+using Ralvovo.Factory;
 using Xunit;
 
 namespace Ralvovo.Web.Tests
@@ -91,10 +92,18 @@ namespace Ralvovo.Web.Tests
             await client.Post(S + "school_teacherAdd", ("sn", "T" + t), ("name", "讲师" + t));
             string id = await IdOf(client, "school_teacher", "T" + t);
             Assert.Contains("name=\"sn\" value=\"T" + t + "\"", await client.GetStringAsync(S + "school_teacherEdit?id=" + id));
+            const string Added = "update {0} set addtime='2020-01-02 03:04:05', adduid=7 where id=@p0", Kept = "select addtime||' '||adduid from {0} where id=@p0";
+            DbHelper.Execute(string.Format(Added, "school_teacher"), long.Parse(id));
 
             var edited = await client.PostJson(S + "school_teacherEdit", ("id", id), ("sn", "T" + t), ("name", "改名" + t), ("mobile", "139"));
             Assert.Equal("编辑成功", (string)edited["msg"]);
             Assert.Contains("改名" + t, await client.GetStringAsync(S + "school_teacherInfo?id=" + id));
+            Assert.Equal("2020-01-02 03:04:05 7", DbHelper.Scalar(string.Format(Kept, "school_teacher"), long.Parse(id)));
+            await client.Post(S + "school_courseAdd", ("sn", "EC" + t), ("name", "编课" + t));
+            string courseId = await IdOf(client, "school_course", "编课" + t);
+            DbHelper.Execute(string.Format(Added, "school_course"), long.Parse(courseId));
+            Assert.Equal("编辑成功", (string)(await client.PostJson(S + "school_courseEdit", ("id", courseId), ("sn", "EC" + t), ("name", "改课" + t)))["msg"]);
+            Assert.Equal("2020-01-02 03:04:05 7", DbHelper.Scalar(string.Format(Kept, "school_course"), long.Parse(courseId)));
             Assert.Equal("数据不存在", (string)(await client.PostJson(S + "school_teacherEdit", ("id", "1"), ("sn", "x")))["errormsg"]);
 
             Assert.Equal("删除成功", (string)(await client.PostJson(S + "school_teacherDel?id=" + id))["msg"]);

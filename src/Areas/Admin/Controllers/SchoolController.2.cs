@@ -268,10 +268,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             model.publishuid = WebHelper.GetFormLong("publishuid");
             model.des = WebHelper.GetFormString("des");
             model.sort = WebHelper.GetFormInt("sort");
-            // addtime and adduid are overwritten on every edit, so after an update they hold the
-            // last editor and edit time, not the creator.
-            model.addtime=DateTime.Now;
-			model.adduid=WorkContext.Uid;
             
             // Edit applies the length limits but, unlike add, has no empty-sn check.
             if (model.sn.Length> 30 || model.name.Length> 50 || model.cover.Length> 200 || model.author.Length> 50 || model.industrys.Length> 500 || model.types.Length> 500 || model.functions.Length> 500 || model.des.Length> int.MaxValue)
@@ -580,9 +576,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             model.contents = WebHelper.GetFormString("contents");
             model.author = WebHelper.GetFormString("author");
             model.sort = WebHelper.GetFormInt("sort");
-            // As with course edit, this overwrites the creation time and user with the editor's.
-            model.addtime=DateTime.Now;
-			model.adduid=WorkContext.Uid;
             
             // Edit has no empty-name check. Only the lengths are limited.
             if (model.name.Length> 50 || model.cover.Length> 200 || model.contents.Length> int.MaxValue || model.author.Length> 50)

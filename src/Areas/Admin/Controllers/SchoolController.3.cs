@@ -365,10 +365,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 model.viewtimes= WebHelper.GetFormInt("viewtimes");
                 model.liketimes= WebHelper.GetFormInt("liketimes");
                 model.sort= WebHelper.GetFormInt("sort");
-                // Edit also stamps the time and the current user onto the row, so these record the
-                // last save made through this form.
-                model.addtime=DateTime.Now;//添加时间
-                model.adduid = WorkContext.Uid;//添加人UID；外键关联 
                 //赋值结束
 
                 if (model.name.Length > 50 || model.cover.Length > 200 || model.videotitle.Length > 200 || model.videourl.Length > 200 || model.contents.Length > Int32.MaxValue || model.author.Length > 50)//长度判断

@@ -139,10 +139,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             reqModel.path = WebHelper.GetFormString("path");		//课件地址
             reqModel.des = WebHelper.GetFormString("des");		//课件说明
             reqModel.sort = WebHelper.GetFormInt("sort");		//排序
-            // Editing restamps addtime and adduid with the current time and user, so after an edit
-            // they record the last editor rather than the creator.
-            reqModel.addtime = DateTime.Now;
-            reqModel.adduid = WorkContext.Uid;
             //字段超出长度判断
             if (reqModel.sn.Length > 50 || reqModel.name.Length > 50 || reqModel.path.Length > 200 || reqModel.des.Length > 2147483647)
             {
@@ -481,10 +477,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             reqModel.chapterid = WebHelper.GetFormLong("chapterid");		//章节ID
             reqModel.commentuid = WebHelper.GetFormLong("commentuid");		//评论人ID
             reqModel.sort = WebHelper.GetFormInt("sort");		//排序
-            // As with course materials, editing restamps addtime and adduid with the current time
-            // and user.
-            reqModel.addtime = DateTime.Now;
-            reqModel.adduid = WorkContext.Uid;
             if (School_Coursecomment.Update(reqModel))
             {
                 return PromptView("编辑成功", (int)ReturnStatusCode.Success);

@@ -146,10 +146,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             model.isview = WebHelper.GetFormInt("isview");
             model.videolength = WebHelper.GetFormInt("videolength");
             model.downloadtimes = WebHelper.GetFormInt("downloadtimes");
-            // addtime and adduid are reset on edit, so they record the last editor and edit time,
-            // not the original creation.
-            model.addtime = DateTime.Now;
-            model.adduid = WorkContext.Uid;
             if (School_Courselearnrecord.Update(model))
             {
                 // Success and failure of an edit return a prompt view, while a missing record
@@ -492,8 +488,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             model.simplename = WebHelper.GetFormString("simplename");
             model.type = WebHelper.GetFormInt("type");
             model.sort = WebHelper.GetFormInt("sort");
-            model.addtime = DateTime.Now;
-            model.adduid = WorkContext.Uid;
             // Unlike the add action, edit has no empty check here; a blank simplename passes and
             // is saved, and the length rule alone applies (1 to 50 characters pass, 51 is
             // rejected).

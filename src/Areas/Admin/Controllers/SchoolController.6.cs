@@ -146,10 +146,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 entity.studentid = WebHelper.GetFormLong("studentid");
                 entity.uid = WebHelper.GetFormLong("uid");
                 entity.sort = WebHelper.GetFormInt("sort");
-                // addtime and adduid are overwritten on every edit, so after a save they hold the
-                // last editor and edit time, not the creator.
-                entity.addtime = DateTime.Now;
-                entity.adduid = WorkContext.Uid;
                 if (School_Coursestudent.Update(entity))
                 {
                     return PromptView("编辑成功", (int)ReturnStatusCode.success);
@@ -479,8 +475,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 entity.cover = WebHelper.GetFormString("cover");
                 entity.des = WebHelper.GetFormString("des");
                 entity.sort = WebHelper.GetFormInt("sort");
-                entity.addtime = DateTime.Now;
-                entity.adduid = WorkContext.Uid;
                 // On edit only the lengths are checked; sn is not tested for empty here, unlike on
                 // add.
                 if (entity.sn.Length > 30 || entity.name.Length > 50 || entity.mobile.Length > 30 || entity.cover.Length > 200 || entity.des.Length > int.MaxValue)

@@ -103,10 +103,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 			info.des=WebHelper.GetFormString("des");
 			info.publishuid=WebHelper.GetFormLong("publishuid");
 			info.sort=WebHelper.GetFormInt("sort");
-			// addtime and adduid are restamped with the current time and editor on every edit, so
-			// they record the last change rather than creation.
-			info.addtime=System.DateTime.Now;
-			info.adduid=WorkContext.Uid;
 
 			#region 后台验证
 
@@ -436,8 +432,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 			info.des=WebHelper.GetFormString("des");
 			info.publishuid=WebHelper.GetFormLong("publishuid");
 			info.sort=WebHelper.GetFormInt("sort");
-			info.addtime=System.DateTime.Now;
-			info.adduid=WorkContext.Uid;
 
 			#region 后台验证
 

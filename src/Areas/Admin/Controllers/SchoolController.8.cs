@@ -127,10 +127,6 @@ public partial class SchoolController : BaseAdminController
 			mod.cover = WebHelper.GetFormString("cover");
 			mod.des = WebHelper.GetFormString("des");
 			mod.sort = WebHelper.GetFormInt("sort");
-			// An edit restamps addtime and adduid with the editing user and current time, so the
-			// original creator and creation time are lost.
-			mod.addtime = DateTime.Now;
-			mod.adduid = WorkContext.Uid;
 			// Length limits are checked only after every field has been overwritten, so the stored
 			// row is untouched when this rejects; the des bound can never be exceeded by a string
 			// length.

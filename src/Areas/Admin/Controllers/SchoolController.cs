@@ -318,10 +318,6 @@ public partial class SchoolController : BaseAdminController
             model.des = WebHelper.GetFormString("des");
             model.uid = WebHelper.GetFormLong("uid");
             model.sort = WebHelper.GetFormInt("sort");
-            // addtime and adduid are reset on every edit, so after an edit they record the last
-            // editor and edit time, not the creator.
-            model.addtime = DateTime.Now;
-            model.adduid = WorkContext.Uid;
             // Unlike schoolAdd, the edit path has no empty-sn check, so an edit can save an empty
             // sn.
             if (model.sn.Length > 30 ||
@@ -760,8 +756,6 @@ public partial class SchoolController : BaseAdminController
             model.betime = WebHelper.GetFormDateTime("betime");
             model.endtime = WebHelper.GetFormDateTime("endtime");
             model.sort = WebHelper.GetFormInt("sort");
-            model.addtime = DateTime.Now;
-            model.adduid = WorkContext.Uid;
             // The edit path has no empty-sn check, unlike school_classAdd.
             if (model.sn.Length > 30 ||
                 model.name.Length > 50 ||
