@@ -367,6 +367,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 model.sort= WebHelper.GetFormInt("sort");
                 //赋值结束
 
+                if (string.IsNullOrEmpty(model.name))//为空判断
+                {
+                    return Json(new { status = 100002, message = "不能为空" });
+                }
                 if (model.name.Length > 50 || model.cover.Length > 200 || model.videotitle.Length > 200 || model.videourl.Length > 200 || model.contents.Length > Int32.MaxValue || model.author.Length > 50)//长度判断
                 {
                     return Json(new { status = 100002, message = "字符超出" });

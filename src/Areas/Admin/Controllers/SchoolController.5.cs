@@ -488,9 +488,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             model.simplename = WebHelper.GetFormString("simplename");
             model.type = WebHelper.GetFormInt("type");
             model.sort = WebHelper.GetFormInt("sort");
-            // Unlike the add action, edit has no empty check here; a blank simplename passes and
-            // is saved, and the length rule alone applies (1 to 50 characters pass, 51 is
-            // rejected).
+            // As on add, simplename must be 1 to 50 characters.
+            if (string.IsNullOrEmpty(model.simplename))
+            {
+                return Json(new { status = 100002, msg = "不能为空" });
+            }
             if (model.simplename.Length > 50)
             {
                 return Json(new { status = 100002, msg = "字符超出" });
