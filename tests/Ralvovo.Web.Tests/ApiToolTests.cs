@@ -71,6 +71,13 @@ namespace Ralvovo.Web.Tests
             Assert.Matches("^/upload/temp/\\d+\\.txt$", path);
             Assert.True(File.Exists(FileHelper.GetMapPath(path)));
             Assert.Equal("upload-14", await client.GetStringAsync(path));
+
+            // The editor upload keeps a given folder inside /upload/.
+            var escaped = await client.PostAsync("/api/tool/editorupload?folder=../outside23", new MultipartFormDataContent { { new ByteArrayContent(Encoding.UTF8.GetBytes("x")), "upfile", "note.txt" } });
+            Assert.Equal(100002, (int)JObject.Parse(await escaped.Content.ReadAsStringAsync())["statusCode"]);
+            Assert.False(Directory.Exists(FileHelper.GetMapPath("/outside23")));
+            var kept = await client.PostAsync("/api/tool/editorupload?folder=news23", new MultipartFormDataContent { { new ByteArrayContent(Encoding.UTF8.GetBytes("x")), "upfile", "note.txt" } });
+            Assert.StartsWith("/upload/news23/", (string)JObject.Parse(await kept.Content.ReadAsStringAsync())["url"]);
         }
 
         [Fact]
@@ -139,8 +146,8 @@ namespace Ralvovo.Web.Tests
                 Assert.Equal("t-14", (string)reply["data"]["data"]["token"]);
                 Assert.EndsWith(".mp4", (string)reply["filenamenew"]);
                 var request = api.Requests.Single();
-                string signed = api.Url + "auth/upload.json?filename=clip.mp4&vn=v14";
-                Assert.Equal("/auth/upload.json?filename=clip.mp4&vn=v14", request.RawUrl);
+                string signed = api.Url + "auth/upload.json?filename=" + reply["filenamenew"] + "&vn=v14";
+                Assert.Equal("/auth/upload.json?filename=" + reply["filenamenew"] + "&vn=v14", request.RawUrl);
                 Assert.Equal("TOKEN ak14:" + Dogecloud.HMACSHA1Text(signed, "sk14"), request.Authorization);
             }
             finally

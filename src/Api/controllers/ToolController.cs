@@ -363,6 +363,10 @@ namespace Ralvovo.Web.Api.Controllers
             {
                 folder = SqlFilterHelper.FilterSqlKeyWord(folder);
                 tmpPath = "/upload/" + folder + "/";
+                if (!Path.GetFullPath(FileHelper.GetMapPath(tmpPath)).StartsWith(Path.GetFullPath(FileHelper.GetMapPath("/upload/")), StringComparison.Ordinal))
+                {
+                    return Json(new { statusCode = 100002, msg = "参数错误" });
+                }
             }
             Sys_FileInfo rVideom = new Sys_FileInfo();
             foreach (var formFile in upfile)

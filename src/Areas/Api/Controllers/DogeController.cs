@@ -33,7 +33,7 @@ namespace Ralvovo.Web.Areas.Api.Controllers
             int extindex = filename.LastIndexOf(".");
             string filenamenew = RandomHelper.GetId().ToString() + (extindex >= 0 ? filename.Substring(extindex) : "");
 
-            string requstTxt = Dogecloud.ApiUrl + "/auth/upload.json?filename=" + filename + "&vn=" + videotitle;
+            string requstTxt = Dogecloud.ApiUrl + "/auth/upload.json?filename=" + filenamenew + "&vn=" + videotitle;
 
             string sign = Dogecloud.HMACSHA1Text(requstTxt, Dogecloud.SecretKey);
             sign = "TOKEN " + Dogecloud.AccessKey + ":" + sign;
