@@ -34,6 +34,8 @@ namespace Ralvovo.Web.Tests
             Assert.Equal(100004, (int)(await client.PostJson("/api/site/NewFavoriteMyNumberPage"))["statusCode"]);
             Assert.Equal(100004, (int)(await client.PostJson("/api/user/UserMsgSendMsg", ("title", "t"), ("contents", "c")))["statusCode"]);
             Assert.Equal("not login", (string)(await client.PostJson("/api/user/BankCreate"))["msg"]);
+            Assert.Equal(100004, (int)(await client.PostJson("/api/user/UserAuthself", ("realname", "张三")))["statusCode"]);
+            Assert.Equal(100004, (int)(await client.PostJson("/api/user/UserAuthcompany", ("name", "公司")))["statusCode"]);
         }
 
         [Fact]
@@ -68,10 +70,6 @@ namespace Ralvovo.Web.Tests
             Assert.Equal(1, (int)page["all_count"]);
             Assert.Equal("接口测试新闻", (string)page["datalist"][0]["Title"]);
             Assert.Equal(600, (int)(await member.PostJson("/api/site/NewFavoriteMyList"))["datalist"][0]["new_id"]);
-            // The likes page (it reads the favourites) is valid JSON now that its data key is quoted.
-            var likes = await member.PostJson("/api/site/NewLikePageList", ("pageIndex", "1"));
-            Assert.Equal(101004, (int)likes["statusCode"]);
-            Assert.Single((JArray)likes["data"]);
 
             Assert.Equal("删除收藏", (string)(await member.PostJson("/api/site/NewFavoriteDel", ("newsid", "600")))["msg"]);
             Assert.Equal(0, (int)(await member.PostJson("/api/site/NewFavoriteMyNumberPage"))["all_count"]);
@@ -145,6 +143,16 @@ namespace Ralvovo.Web.Tests
             Assert.Equal(100000, (int)(await member.PostJson("/api/user/UsersBindMyMobile", ("mobile", "13911110600"), ("smscode", "246810")))["statusCode"]);
             Assert.Equal("13911110600", (string)(await member.PostJson("/api/user/UsersGetMyInfo"))["item"]["mobile"]);
 
+            // A new photo replaces the member's own old one; another file posted as the old one stays.
+            string own = "/upload/temp/auth600.txt", other = "/upload/temp/other600.txt";
+            Directory.CreateDirectory(Core.FileHelper.GetMapPath("/upload/temp/"));
+            File.WriteAllText(Core.FileHelper.GetMapPath(own), "own");
+            File.WriteAllText(Core.FileHelper.GetMapPath(other), "other");
+            foreach (var (old, photo) in new[] { ("", own), (other, own), (own, "/upload/temp/x600.jpg") })
+                Assert.Equal(100000, (int)(await member.PostJson("/api/user/UserAuthself", ("realname", "赵六"), ("avatar", old), ("avatar_new", photo)))["statusCode"]);
+            Assert.True(File.Exists(Core.FileHelper.GetMapPath(other)));
+            Assert.False(File.Exists(Core.FileHelper.GetMapPath(own)));
+
             foreach (var name in new[] { "家", "公司" })
                 Assert.Equal(100000, (int)(await member.PostJson("/api/user/UserShipaddressesAddMy", ("regionid", "440305"), ("isdefault", "1"), ("alias", name), ("mobile", "13900000600"), ("address", "南山区" + name)))["statusCode"]);
             var all = (await member.PostJson("/api/user/UserShipaddressesGetMyAll"))["item"];
@@ -174,6 +182,10 @@ namespace Ralvovo.Web.Tests
             Assert.Equal("成功", (string)(await member.PostJson("/api/site/NewActivityAdd", ("newsid", "601"), ("type", "1")))["msg"]);
             Assert.Equal("失败", (string)(await member.PostJson("/api/site/NewActivityAdd", ("newsid", "601"), ("type", "1")))["msg"]);
             Assert.Equal(1L, DbScalar("select reviews from site_news where NewsId=601"));
+            // The likes page lists the liked article (not the favourites), as valid JSON now that its data key is quoted.
+            var likes = await member.PostJson("/api/site/NewLikePageList", ("pageIndex", "1"));
+            Assert.Equal(101004, (int)likes["statusCode"]);
+            Assert.Equal(601, (int)likes["data"].Single()["newsid"]);
 
             Assert.Equal("姓名过长", (string)(await member.PostJson("/api/site/FeedBack", ("contents", "建议"), ("user_name", new string('名', 31))))["msg"]);
             Assert.Equal("成功", (string)(await member.PostJson("/api/site/FeedBack", ("contents", "建议"), ("title", "反馈"), ("phone", "13900000600")))["msg"]);

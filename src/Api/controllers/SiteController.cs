@@ -351,7 +351,7 @@ public class SiteController : BaseApiController
         var pageInfo = new PageListInfo();
         pageInfo.pageSize = 20;
         pageInfo.pageIndex = WebHelper.GetFormInt("pageIndex", 1);
-        pageInfo = Site_Newsfavorite.GetPageList(pageInfo, WorkContext.Uid);
+        pageInfo = Site_Newsactivity.GetPageList(pageInfo, WorkContext.Uid);
         if (pageInfo.ret_Table == null || pageInfo.ret_Table.Rows.Count < 1)
         {
             json = "{\"statusCode\":101002,\"msg\":\"no data\"}";

@@ -424,6 +424,8 @@ namespace Ralvovo.Web.Api.controllers
         [HttpPost]
         public ContentResult UserAuthself()
         {
+            if (WorkContext.Uid < 1)
+                return Content("{\"statusCode\":100004,\"msg\":\"用户未登陆\"}");
             WorkContext.ResponseJsonStr = "{\"statusCode\":100001,\"msg\":\"system erro\"}";
             User_AuthselfInfo auth = new User_AuthselfInfo();
             auth.user_id = WorkContext.Uid;
@@ -447,10 +449,11 @@ namespace Ralvovo.Web.Api.controllers
                 return Content("{\"statusCode\":100002,\"msg\":\"参数错误\"}");
 
             //实名照片处理
+            User_AuthselfInfo saved = User_Authself.GetByUid(WorkContext.Uid) ?? new User_AuthselfInfo();
             string avatar_new = Request.Form["avatar_new"];
             if (string.IsNullOrEmpty(avatar_new) == false)
             {
-                if (string.IsNullOrEmpty(auth.avatar) == false)
+                if (string.IsNullOrEmpty(auth.avatar) == false && auth.avatar == saved.avatar)
                     DeleteMappedFile(auth.avatar);
                 auth.avatar = avatar_new;
             }
@@ -458,7 +461,7 @@ namespace Ralvovo.Web.Api.controllers
             string idcardpath_new = Request.Form["idcardpath_new"];
             if (string.IsNullOrEmpty(idcardpath_new) == false)
             {
-                if (string.IsNullOrEmpty(auth.idcardpath) == false)
+                if (string.IsNullOrEmpty(auth.idcardpath) == false && auth.idcardpath == saved.idcardpath)
                     DeleteMappedFile(auth.idcardpath);
                 auth.idcardpath = idcardpath_new;
             }
@@ -466,7 +469,7 @@ namespace Ralvovo.Web.Api.controllers
             string idcardbyhand_new = Request.Form["idcardbyhand_new"];
             if (string.IsNullOrEmpty(idcardbyhand_new) == false)
             {
-                if (string.IsNullOrEmpty(auth.idcardbyhand) == false)
+                if (string.IsNullOrEmpty(auth.idcardbyhand) == false && auth.idcardbyhand == saved.idcardbyhand)
                     DeleteMappedFile(auth.idcardbyhand);
                 auth.idcardbyhand = idcardbyhand_new;
             }
@@ -516,6 +519,8 @@ namespace Ralvovo.Web.Api.controllers
         [HttpPost]
         public ContentResult UserAuthcompany()
         {
+            if (WorkContext.Uid < 1)
+                return Content("{\"statusCode\":100004,\"msg\":\"用户未登陆\"}");
             WorkContext.ResponseJsonStr = "{\"statusCode\":100001,\"msg\":\"system erro\"}";
             User_AuthCompanyInfo auth = new User_AuthCompanyInfo();
             auth.name = Request.Form["name"];
@@ -543,10 +548,11 @@ namespace Ralvovo.Web.Api.controllers
                 return Content("{\"statusCode\":100002,\"msg\":\"参数错误\"}");
 
             //公司logo处理
+            User_AuthCompanyInfo saved = User_AuthCompany.GetByUid(WorkContext.Uid) ?? new User_AuthCompanyInfo();
             string avatar_new = Request.Form["logo_new"];
             if (string.IsNullOrEmpty(avatar_new) == false)
             {
-                if (string.IsNullOrEmpty(auth.logo) == false)
+                if (string.IsNullOrEmpty(auth.logo) == false && auth.logo == saved.logo)
                     DeleteMappedFile(auth.logo);
                 auth.logo = avatar_new;
             }
@@ -554,7 +560,7 @@ namespace Ralvovo.Web.Api.controllers
             string licensephoto_new = Request.Form["licensephoto_new"];
             if (string.IsNullOrEmpty(licensephoto_new) == false)
             {
-                if (string.IsNullOrEmpty(auth.licensephoto) == false)
+                if (string.IsNullOrEmpty(auth.licensephoto) == false && auth.licensephoto == saved.licensephoto)
                     DeleteMappedFile(auth.licensephoto);
                 auth.licensephoto = licensephoto_new;
             }

@@ -18,5 +18,10 @@ namespace Ralvovo.Services.Site
                 return false;
             return DbHelper.Insert("site_newsactivity", new Site_NewsactivityInfo { id = RandomHelper.GetId(), uid = uid, newsid = newsid, type = type, ip = ip ?? "", createtime = DateTime.Now }, "id") > 0;
         }
+
+        /// <summary>
+        /// One page of the member's likes (the activities that Api/Site/NewActivityAdd records), newest first, with the article's title.
+        /// </summary>
+        public static PageListInfo GetPageList(PageListInfo info, long uid) => DbHelper.GetPageList(info, "site_newsactivity a", "a.*,(select Title from site_news n where n.NewsId=a.newsid) as Title", "a.uid=@p0", "a.createtime desc,a.id desc", uid);
     }
 }
