@@ -74,6 +74,17 @@ namespace Ralvovo.Web.Controllers
             {
                 return Json(new c<int, string>(100002, "密码必须大于3且不大于32个字符"));
             }
+            if (CommonHelper.IsInArray(WorkContext.PageKey, WorkContext.ShopConfig.VerifyPages))
+            {
+                if (string.IsNullOrWhiteSpace(verifyCode))
+                {
+                    return Json(new c<int, string>(100002, "验证码不能为空"));
+                }
+                if (verifyCode.ToLower() != Core.Sessions.GetValueString(this.WorkContext.Sid, "verifyImageValue"))
+                {
+                    return Json(new c<int, string>(100002, "验证码不正确"));
+                }
+            }
             Sys_UsersInfo user = null;
             if (ConfigHelper.GetSystemConfigInfo().LoginType.Contains("2") && ValidateHelper.IsEmail(account))
             {
@@ -466,9 +477,9 @@ namespace Ralvovo.Web.Controllers
                 uinfo.regionid = WebHelper.GetFormInt("regionId");
                 uinfo.address = WebHelper.HtmlEncode(WebHelper.GetFormString("address"));
                 uinfo.bio = WebHelper.HtmlEncode(WebHelper.GetFormString("bio"));
-                Sys_Users.Insert(uinfo);
+                bool blres = Sys_Users.Insert(uinfo);
 
-                if (uinfo.uid < 1)
+                if (!blres)
                 {
                     return Content("{\"statusCode\":100002,\"msg\":\"创建用户失败,请联系管理员\"}");
                 }
@@ -532,6 +543,12 @@ namespace Ralvovo.Web.Controllers
                 uinfo.bday = ObjectHelper.ObjectToDateTime(WebHelper.GetFormString("bday"));
                 uinfo.idcard = WebHelper.GetFormString("idCard");
                 uinfo.regionid = WebHelper.GetFormInt("regionId");
+                //regtype 1 is email, 2 mobile, 3 and 0 user name; the shop's RegType calls these 2, 3 and 1
+                string shopRegType = regType switch { "1" => "2", "2" => "3", "3" or "0" => "1", _ => "" };
+                if (shopRegType.Length == 0 || !WorkContext.ShopConfig.RegType.Contains(shopRegType))
+                {
+                    return Content("{\"statusCode\":100002,\"msg\":\"系统目前已经关闭此注册方式!\"}");
+                }
                 if (regType.Contains("1"))
                 {
                     string emailProvider = CommonHelper.GetEmailProvider(uinfo.email);
@@ -846,6 +863,12 @@ namespace Ralvovo.Web.Controllers
                 uinfo.bday = ObjectHelper.ObjectToDateTime(WebHelper.GetFormString("bday"));
                 uinfo.idcard = WebHelper.GetFormString("idCard");
                 uinfo.regionid = WebHelper.GetFormInt("regionId");
+                //regtype 1 is email, 2 mobile, 3 and 0 user name; the shop's RegType calls these 2, 3 and 1
+                string shopRegType = regType switch { "1" => "2", "2" => "3", "3" or "0" => "1", _ => "" };
+                if (shopRegType.Length == 0 || !WorkContext.ShopConfig.RegType.Contains(shopRegType))
+                {
+                    return Content("{\"statusCode\":100002,\"msg\":\"系统目前已经关闭此注册方式!\"}");
+                }
                 if (regType.Contains("1"))
                 {
                     string emailProvider = CommonHelper.GetEmailProvider(uinfo.email);

@@ -39,6 +39,9 @@ namespace Ralvovo.Web.Tests
             var reply = await TestSite.NewClient().PostJson("/Account/RegisterByMoblie", ("regtype", "3"), ("accountName", "siteuser2"), ("password", "pass1234"), ("confirmPwd", "pass1234"));
             Assert.Equal("注册成功", (string)reply["msg"]);
             Assert.NotNull(Services.Sys_Users.GetByName("siteuser2"));
+            // A type outside 0-3, or email while the shop's RegType allows user names only, registers nobody.
+            foreach (var (type, url) in new[] { ("4", "/Account/RegisterByMail"), ("1", "/Account/RegisterByMoblie") })
+                Assert.Equal("系统目前已经关闭此注册方式!", (string)(await TestSite.NewClient().PostJson(url, ("regtype", type), ("accountName", "siteuser2"), ("email", "siteuser2@example.com"), ("password", "pass1234"), ("confirmPwd", "pass1234")))["msg"]);
         }
 
         [Fact]
@@ -180,11 +183,11 @@ namespace Ralvovo.Web.Tests
         }
 
         [Fact]
-        public async Task Find_password_checks_the_captcha_the_image_stored()
+        public async Task Find_password_and_login_check_the_captcha_the_image_stored()
         {
             var config = Core.ConfigHelper.GetSystemConfigInfo();
             string pages = config.VerifyPages;
-            config.VerifyPages = "account/findpwd";
+            config.VerifyPages = "account/findpwd,account/login";
             try
             {
                 var client = TestSite.Factory.CreateClient(new Microsoft.AspNetCore.Mvc.Testing.WebApplicationFactoryClientOptions { HandleCookies = false });
@@ -194,6 +197,8 @@ namespace Ralvovo.Web.Tests
                 var wrong = await client.PostJson("/Account/FindPwd", ("accountName", "admin"), ("verifyCode", code + "x"));
                 Assert.Equal("验证码不正确", (string)wrong["content"][0]["msg"]);
                 Assert.Equal("success", (string)(await client.PostJson("/Account/FindPwd", ("accountName", "admin"), ("verifyCode", code.ToUpper())))["state"]);
+                Assert.Equal("验证码不正确", (string)(await client.PostJson("/Account/Login", ("accountName", "admin"), ("password", "admin123"), ("verifyCode", code + "x")))["msg"]);
+                Assert.Equal(100000, (int)(await client.PostJson("/Account/Login", ("accountName", "admin"), ("password", "admin123"), ("verifyCode", code.ToUpper())))["statusCode"]);
             }
             finally
             {
