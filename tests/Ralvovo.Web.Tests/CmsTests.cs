@@ -1,4 +1,5 @@
 using Newtonsoft.Json.Linq;
+using Ralvovo.Factory;
 using Xunit;
 
 namespace Ralvovo.Web.Tests
@@ -42,6 +43,16 @@ namespace Ralvovo.Web.Tests
             Assert.Equal(1, (int)page["count"]);
             string id = (string)page["data"][0]["id"];
             Assert.Contains("张三", await admin.GetStringAsync("/admin/cms/cms_contentInfo?id=" + id));
+            Assert.Equal(1, DbHelper.Count("cms_fieldvalue", "columnid=@p0", column));
+
+            // Under a locked column the add form shows the fields of the column above it, and those are saved.
+            await admin.PostJson("/admin/cms/cms_contentAdd", ("type", "1"), ("fatherid", column), ("name", "锁定栏目A"), ("islock", "1"));
+            string locked = (string)(await admin.PostJson("/admin/cms/cms_contentList?pageAction=getcolumnpage", ("fatherid", column)))["data"][0]["id"];
+            Assert.Contains("name=\"author\"", await admin.GetStringAsync("/admin/cms/cms_contentAdd?fatherid=" + locked));
+            await admin.PostJson("/admin/cms/cms_contentAdd", ("type", "0"), ("fatherid", locked), ("name", "锁定篇"), ("author", "李四"));
+            string lockedItem = (string)(await admin.PostJson("/admin/cms/cms_contentList?pageAction=getcontentpage", ("fatherid", locked)))["data"][0]["id"];
+            Assert.Equal("李四", (string)(await TestSite.NewClient().PostJson("/api/cms/ContentGetById", ("id", lockedItem)))["item"]["author"]);
+            Assert.Contains("李四", await admin.GetStringAsync("/admin/cms/cms_contentEdit?id=" + lockedItem));
 
             var api = TestSite.NewClient();
             var read = await api.PostJson("/api/cms/ContentGetById", ("id", id));
@@ -65,11 +76,14 @@ namespace Ralvovo.Web.Tests
             await admin.PostJson("/admin/cms/cms_contentAdd", ("type", "0"), ("fatherid", column), ("name", "待编辑"), ("source", "旧来源"));
             var page = await admin.PostJson("/admin/cms/cms_contentList?pageAction=getcontentpage", ("fatherid", column));
             string id = (string)page["data"][0]["id"];
+            // A field added after the item: its first value is saved by the edit.
+            await AddFieldNoGroup(admin, column, "editor");
 
-            var edit = await admin.PostJson("/admin/cms/cms_contentEdit", ("id", id), ("name", "已编辑"), ("refreshtime", "2026-02-01 10:00:00"), ("source", "新来源"));
+            var edit = await admin.PostJson("/admin/cms/cms_contentEdit", ("id", id), ("name", "已编辑"), ("refreshtime", "2026-02-01 10:00:00"), ("source", "新来源"), ("editor", "王五"));
             Assert.Equal("编辑成功", (string)edit["msg"]);
             var read = await TestSite.NewClient().PostJson("/api/cms/ContentGetById", ("id", id));
             Assert.Equal("新来源", (string)read["item"]["source"]);
+            Assert.Equal("王五", (string)read["item"]["editor"]);
             Assert.Equal("已编辑", (string)read["model"]["name"]);
 
             Assert.Equal("删除成功", (string)(await admin.PostJson("/admin/cms/cms_contentDel?id=" + id))["msg"]);

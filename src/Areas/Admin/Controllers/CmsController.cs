@@ -36,7 +36,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
 
             //获取所有自定义字段
-            ViewBag.FieldList = Cms_Field.GetByContentidAndGroupid(model.fatherid);
+            ViewBag.FieldList = Cms_Field.GetByContentidAndGroupid(Cms_Content.GetNearEffectiveColumnById(model.fatherid)?.id ?? model.fatherid);
 
             //获取已填写的字段值
             Hashtable T = new Hashtable();
@@ -60,8 +60,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         public ActionResult cms_contentAdd(long fatherid)
         {
             ViewBag.Fatherid = fatherid;
-            // Fields here are looked up by the id of the column found, while the POST action looks
-            // them up by the posted fatherid.
+            // Fields here are looked up by the id of the column found, as the POST action does.
             Cms_ContentInfo C_Model = Cms_Content.GetNearEffectiveColumnById(fatherid);
             if (C_Model == null)
             {
@@ -118,7 +117,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             List<Cms_FieldvalueInfo> _Fieldvaluelist = new List<Cms_FieldvalueInfo>();
             //获取所有自定义字段
-            List<Cms_FieldInfo> _Fieldlist = Cms_Field.GetByContentidAndGroupid(_Contentmodel.fatherid);
+            List<Cms_FieldInfo> _Fieldlist = Cms_Field.GetByContentidAndGroupid(C_Model?.id ?? _Contentmodel.fatherid);
 
             if (_Fieldlist != null && _Fieldlist.Count > 0)
             {
@@ -126,9 +125,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 {
                     Cms_FieldvalueInfo model = new Cms_FieldvalueInfo();
                     model.id = RandomHelper.GetId(_indexid);
-                    // Each value's columnid is the fatherid of the nearest effective column found
-                    // from the posted fatherid, not the posted fatherid itself.
-                    model.columnid = C_Model.fatherid;
+                    // Each value's columnid is the nearest effective column found from the posted
+                    // fatherid, the column whose fields these are.
+                    model.columnid = C_Model.id;
                     model.fieldgroupid = item.fieldgroupid;
                     model.contentid = _Contentmodel.id;
                     model.fieldid = item.id;
@@ -169,7 +168,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
 
             //获取所有自定义字段
-            ViewBag.FieldList = Cms_Field.GetByContentidAndGroupid(model.fatherid);
+            ViewBag.FieldList = Cms_Field.GetByContentidAndGroupid(Cms_Content.GetNearEffectiveColumnById(model.fatherid)?.id ?? model.fatherid);
 
             //获取已填写的字段值
             Hashtable T = new Hashtable();
@@ -187,8 +186,8 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         }
 
         /// <summary>
-        /// Updates an item and its existing field values. The type, fatherid, creation time and
-        /// counters keep their stored values.
+        /// Updates an item and its field values, adding those of fields that have none yet. The
+        /// type, fatherid, creation time and counters keep their stored values.
         /// </summary>
         [HttpPost]
         public ActionResult cms_contentEdit()
@@ -223,16 +222,16 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             //修改自定义字段
             var _Fieldvaluelist = new List<Cms_FieldvalueInfo>();
             //获取所有自定义字段
-            var _Fieldlist = Cms_Field.GetByContentidAndGroupid(_Contentmodel.fatherid);
+            var _Fieldlist = Cms_Field.GetByContentidAndGroupid(Cms_Content.GetNearEffectiveColumnById(_Contentmodel.fatherid)?.id ?? _Contentmodel.fatherid);
             //获取已填写的自定义字段
             var _oldFieldvaluelist = Cms_Fieldvalue.GetByContentid(_Contentmodel.id);
+            var _newFieldvaluelist = new List<Cms_FieldvalueInfo>();
             if (_Fieldlist != null && _Fieldlist.Count > 0)
             {
                 foreach (var item in _Fieldlist)
                 {
-                    // Only fields that already have a stored value are updated here. A field added
-                    // after this item was created has no row yet, so whatever is posted for it is
-                    // dropped.
+                    // Fields that already have a stored value are updated. A field added after
+                    // this item was created has no row yet, so a new one is inserted for it.
                     Cms_FieldvalueInfo model = _oldFieldvaluelist.Find(new Predicate<Cms_FieldvalueInfo>(m => m.fieldid == item.id));
                     if (model != null)
                     {
@@ -240,6 +239,17 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                         model.fieldvalue = WebHelper.GetFormString(item.name);
 
                         _Fieldvaluelist.Add(model);
+                    }
+                    else
+                    {
+                        model = new Cms_FieldvalueInfo();
+                        model.id = RandomHelper.GetId();
+                        model.columnid = item.contentid;
+                        model.fieldgroupid = item.fieldgroupid;
+                        model.contentid = _Contentmodel.id;
+                        model.fieldid = item.id;
+                        model.fieldvalue = WebHelper.GetFormString(item.name);
+                        _newFieldvaluelist.Add(model);
                     }
 
                 }
@@ -251,6 +261,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 {
                     Cms_Fieldvalue.UpdateByList(_Fieldvaluelist);
                 }
+                Cms_Fieldvalue.InsertByList(_newFieldvaluelist);
                 return PromptView("编辑成功", 100000);
             }
             else
