@@ -45,10 +45,8 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             model.ShopVersion = "5.08.25";
             model.NetVersion = System.Environment.Version.ToString();
             model.OSVersion = System.Environment.OSVersion.ToString();
-            // Environment.TickCount is milliseconds since system start, not process start; it is
-            // an int that wraps negative after about 24.9 days, so this minute count can go
-            // negative.
-            model.TickCount = (System.Environment.TickCount / 1000 / 60).ToString();
+            // Environment.TickCount64 is milliseconds since system start, not process start.
+            model.TickCount = (System.Environment.TickCount64 / 1000 / 60).ToString();
             model.ProcessorCount = System.Environment.ProcessorCount.ToString();
             // WorkingSet is bytes; two integer divisions give whole megabytes, e.g. 157286400
             // becomes 150.
