@@ -802,10 +802,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             model.labelvalue = WebHelper.GetFormString("labelvalue");
             model.labelicon = WebHelper.GetFormString("labelicon");
             model.sort = WebHelper.GetFormInt("sort");
-            // addtime is overwritten with the edit time on every save, so after an edit it no
-            // longer holds the original creation time; adduid likewise becomes the editing user.
-            model.addtime = DateTime.Now;
-            model.adduid = WorkContext.Uid;
 
             // Unlike the add path there is no empty-name check here, so an edit may save a blank
             // name.
@@ -1027,9 +1023,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }            
             model.name = WebHelper.GetFormString("name");            
             model.sort = WebHelper.GetFormInt("sort");
-            // As with dictionary edits, the add time and adding user are replaced on each edit.
-            model.addtime = DateTime.Now;
-            model.adduid = WorkContext.Uid;
 
             if (model.name.Length > 50)
             {
