@@ -35,6 +35,14 @@ namespace Ralvovo.Web.Tests
         {
             var reply = await TestSite.NewClient().PostJson("/admin/account/login", ("accountName", ""), ("password", ""));
             Assert.Equal(new[] { "accountName", "password" }, reply["content"].Select(x => (string)x["key"]));
+
+            // Login by email and mobile only: a plain user name matches no lookup and is refused.
+            var config = Core.ConfigHelper.GetSystemConfigInfo();
+            string loginType = config.LoginType;
+            config.LoginType = "23";
+            try { reply = await TestSite.NewClient().PostJson("/admin/account/login", ("accountName", "admin"), ("password", "admin123")); }
+            finally { config.LoginType = loginType; }
+            Assert.Equal("账户名不存在", (string)reply["content"][0]["msg"]);
         }
 
         [Fact]

@@ -134,6 +134,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                         sbMessage.AppendFormat("{0}\"key\":\"{1}\",\"msg\":\"{2}\"{3},", "{", "accountName", "用户名不存在", "}");
                     }
                 }
+                else
+                {
+                    sbMessage.AppendFormat("{0}\"key\":\"{1}\",\"msg\":\"{2}\"{3},", "{", "accountName", "账户名不存在", "}");
+                }
 
                 if (model != null)
                 {
