@@ -25,7 +25,10 @@ namespace Ralvovo.Services
         /// </summary>
         public static string GenerateNo() => "BM" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + RandomHelper.GetRndNumString(2);
 
-        public static bool IsHaveSn(string sn) => DbHelper.Count(Table, "sn=@p0", sn) > 0;
+        /// <summary>
+        /// Whether another department (not the one with id exceptId) has this number.
+        /// </summary>
+        public static bool IsHaveSn(string sn, long exceptId = 0) => DbHelper.Count(Table, "sn=@p0 and id<>@p1", sn, exceptId) > 0;
 
         public static long Insert(Sys_CompanydepartmentInfo info) => DbHelper.Insert(Table, info, "id");
 

@@ -53,6 +53,7 @@ namespace Ralvovo.Web.Tests
             Assert.Equal(1, (int)page["totalcount"]);
             Assert.Equal(100000, (int)(await client.PostJson(U + "sys_companyEdit", ("id", id.ToString()), ("csn", csn), ("name", "乙公司")))["statusCode"]);
             Assert.Contains("乙公司", await client.GetStringAsync(U + "sys_companyInfo?id=" + id));
+            Assert.Equal("不能为空", (string)(await client.PostJson(U + "sys_companyEdit", ("id", id.ToString()), ("name", "乙公司")))["msg"]);
             Assert.Equal("删除成功", (string)(await client.PostJson(U + "sys_companyDel?id=" + id))["msg"]);
             Assert.Null(DbHelper.Scalar("select id from sys_company where id=@p0", id));
         }
@@ -71,6 +72,10 @@ namespace Ralvovo.Web.Tests
             string id = (string)row["id"];
             await client.Post(U + "sys_companydepartmentEdit", ("id", id), ("companyid", cid.ToString()), ("sn", "BM-X"), ("name", "测试部"));
             Assert.Contains("测试部", await client.GetStringAsync(U + "sys_companydepartmentEdit?id=" + id));
+            await client.Post(U + "sys_companydepartmentAdd", ("companyid", cid.ToString()), ("name", "二部"));
+            string other = Id("select id from sys_companydepartment where companyid=@p0 and name=@p1", cid, "二部").ToString();
+            Assert.Equal("编号已经存在", (string)(await client.PostJson(U + "sys_companydepartmentEdit", ("id", other), ("companyid", cid.ToString()), ("sn", "BM-X"), ("name", "二部")))["msg"]);
+            Assert.Equal("不能为空", (string)(await client.PostJson(U + "sys_companydepartmentEdit", ("id", other), ("companyid", cid.ToString()), ("name", "二部")))["msg"]);
             Assert.Equal("删除成功", (string)(await client.PostJson(U + "sys_companydepartmentDel?id=" + id))["msg"]);
         }
 

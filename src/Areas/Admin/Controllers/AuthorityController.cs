@@ -347,6 +347,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 model.addtime = DateTime.Now;
                 model.adduid = WorkContext.Uid;
                 //其他验证……
+                if (string.IsNullOrEmpty(model.csn))
+                {
+                    return Json(new { ret = (int)ReturnStatusCode.BusinessHandlingFailed, msg = "不能为空" });
+                }
                 if (model.csn.Length > 80 || model.name.Length > 150 || model.shortname.Length > 100 || model.logo.Length > 150 || model.tell.Length > 50 || model.fax.Length > 50 || model.adress.Length > 200 || model.legalperson.Length > 50 || model.legalpersonphone.Length > 50 || model.introduce.Length > Int32.MaxValue || model.pointx.Length > 50 || model.pointy.Length > 50 || model.mail.Length > 150 || model.licensecode.Length > 150 || model.licenseimg.Length > 150 || model.taxnumber.Length > 80)
                 {
                     return Json(new { ret = (int)ReturnStatusCode.BusinessHandlingFailed, msg = "字符超出" });
@@ -650,9 +654,17 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 model.addtime = DateTime.Now;
                 model.adduid = WorkContext.Uid;
                 //其他验证……
+                if (string.IsNullOrEmpty(model.sn))
+                {
+                    return Json(new { ret = (int)ReturnStatusCode.BusinessHandlingFailed, msg = "不能为空" });
+                }
                 if (model.sn.Length > 100 || model.name.Length > 200 || model.shortintroduce.Length > 500 || model.introduces.Length > Int32.MaxValue || model.listimg.Length > 200)
                 {
                     return Json(new { ret = (int)ReturnStatusCode.BusinessHandlingFailed, msg = "字符超出" });
+                }
+                if (Sys_Companydepartment.IsHaveSn(model.sn, model.id))
+                {
+                    return Json(new { ret = (int)ReturnStatusCode.BusinessHandlingFailed, msg = "编号已经存在" });
                 }
                 if (Sys_Companydepartment.Update(model))
                 {
