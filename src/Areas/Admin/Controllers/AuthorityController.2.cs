@@ -586,6 +586,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     // Child nodes inherit the parent's companyid, so every node in one tree shares
                     // the company of its root.
                     var ParentModel = Ralvovo.Services.Sys_Companyorganize.GetById(myModel.fatherid);
+                    if (ParentModel == null)
+                    {
+                        return Json(new Return_OnlyMsg<int, string>(100002, "数据不存在"));
+                    }
                     myModel.companyid = ParentModel.companyid;
                 }
                 // The add is refused when the service already counts a node for this fatherid and

@@ -118,9 +118,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             model.title = WebHelper.GetFormString("title");
             model.cover = WebHelper.GetFormString("cover");
             model.introduce = WebHelper.GetFormString("introduce");
-            model.addtime = DateTime.Now;
             model.sort = WebHelper.GetFormInt("sort");
-            model.adduid = WorkContext.Uid;
 
             if (model.title.Length > 200 || model.cover.Length > 200 || model.introduce.Length > 200)
             {
@@ -145,6 +143,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             else
             {
                 var fatherInfo = Sys_Companyorganize.GetById(model.fatherid);
+                if (fatherInfo == null)
+                {
+                    return Json(new ReturnResultInfo<GlobalVariable.ReturnStatusCode, string>(
+                        GlobalVariable.ReturnStatusCode.ParamsError, "数据不存在"));
+                }
                 model.companyid = fatherInfo.companyid;
             }
 

@@ -344,8 +344,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 model.companynature = WebHelper.GetFormInt("companynature");
                 model.peoplecount = WebHelper.GetFormInt("peoplecount");
                 model.sort = WebHelper.GetFormInt("sort");
-                model.addtime = DateTime.Now;
-                model.adduid = WorkContext.Uid;
                 //其他验证……
                 if (string.IsNullOrEmpty(model.csn))
                 {
@@ -649,10 +647,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 model.introduces = WebHelper.GetFormString("introduces");
                 model.listimg = WebHelper.GetFormString("listimg");
                 model.sort = WebHelper.GetFormInt("sort");
-                // The add time and adding user are overwritten with the current time and editor on
-                // every edit.
-                model.addtime = DateTime.Now;
-                model.adduid = WorkContext.Uid;
                 //其他验证……
                 if (string.IsNullOrEmpty(model.sn))
                 {
