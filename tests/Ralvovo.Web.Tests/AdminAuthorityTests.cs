@@ -88,6 +88,7 @@ namespace Ralvovo.Web.Tests
             long id = Id("select id from sys_companyposition where sn=@p0", sn);
             Assert.Equal(100000, (int)(await client.PostJson(U + "sys_companypositionEdit", ("id", id.ToString()), ("sn", sn), ("name", "总监")))["statusCode"]);
             Assert.Contains("总监", await client.GetStringAsync(U + "sys_companypositionInfo?id=" + id));
+            Assert.Equal("不能为空", (string)(await client.PostJson(U + "sys_companypositionEdit", ("id", id.ToString()), ("name", "总监")))["msg"]);
             Assert.Equal("删除成功", (string)(await client.PostJson(U + "sys_companypositionDel?id=" + id))["msg"]);
             Assert.Equal("信息不存在", (string)(await client.PostJson(U + "sys_companypositionDel?id=" + id))["msg"]);
             var refused = await client.PostJson(U + "sys_companypositionAdd", ("pageAction", "fileImport"), ("fileimport_value", "../Program.cs"));

@@ -335,7 +335,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     myModel.addtime = DateTime.Now;
                     myModel.sort = WebHelper.GetFormInt("sort");
 
-                    // The same length limits as on add apply, but an empty sn is accepted here.
+                    // The same checks as on add apply: sn is required and the same length limits hold.
+                    if (string.IsNullOrEmpty(myModel.sn))
+                    {
+                        return Json(new Return_OnlyMsg<int, string>(100002, "不能为空"));
+                    }
                     if (myModel.sn.Length > 50 || myModel.name.Length > 100 || myModel.subtitle.Length > 200)
                     {
                         return Json(new Return_OnlyMsg<int, string>(100002, "字符超出"));
