@@ -335,7 +335,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     myModel.addtime = DateTime.Now;
                     myModel.sort = WebHelper.GetFormInt("sort");
 
-                    // The same length limits as on add apply, but an empty sn is accepted here.
+                    // The same checks as on add apply: sn is required and the same length limits hold.
+                    if (string.IsNullOrEmpty(myModel.sn))
+                    {
+                        return Json(new Return_OnlyMsg<int, string>(100002, "不能为空"));
+                    }
                     if (myModel.sn.Length > 50 || myModel.name.Length > 100 || myModel.subtitle.Length > 200)
                     {
                         return Json(new Return_OnlyMsg<int, string>(100002, "字符超出"));
@@ -587,6 +591,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     // Child nodes inherit the parent's companyid, so every node in one tree shares
                     // the company of its root.
                     var ParentModel = Ralvovo.Services.Sys_Companyorganize.GetById(myModel.fatherid);
+                    if (ParentModel == null)
+                    {
+                        return Json(new Return_OnlyMsg<int, string>(100002, "数据不存在"));
+                    }
                     myModel.companyid = ParentModel.companyid;
                 }
                 // The add is refused when the service already counts a node for this fatherid and

@@ -344,9 +344,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 model.companynature = WebHelper.GetFormInt("companynature");
                 model.peoplecount = WebHelper.GetFormInt("peoplecount");
                 model.sort = WebHelper.GetFormInt("sort");
-                model.addtime = DateTime.Now;
-                model.adduid = WorkContext.Uid;
                 //其他验证……
+                if (string.IsNullOrEmpty(model.csn))
+                {
+                    return Json(new { ret = (int)ReturnStatusCode.BusinessHandlingFailed, msg = "不能为空" });
+                }
                 if (model.csn.Length > 80 || model.name.Length > 150 || model.shortname.Length > 100 || model.logo.Length > 150 || model.tell.Length > 50 || model.fax.Length > 50 || model.adress.Length > 200 || model.legalperson.Length > 50 || model.legalpersonphone.Length > 50 || model.introduce.Length > Int32.MaxValue || model.pointx.Length > 50 || model.pointy.Length > 50 || model.mail.Length > 150 || model.licensecode.Length > 150 || model.licenseimg.Length > 150 || model.taxnumber.Length > 80)
                 {
                     return Json(new { ret = (int)ReturnStatusCode.BusinessHandlingFailed, msg = "字符超出" });
@@ -646,14 +648,18 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 model.introduces = WebHelper.GetFormString("introduces");
                 model.listimg = WebHelper.GetFormString("listimg");
                 model.sort = WebHelper.GetFormInt("sort");
-                // The add time and adding user are overwritten with the current time and editor on
-                // every edit.
-                model.addtime = DateTime.Now;
-                model.adduid = WorkContext.Uid;
                 //其他验证……
+                if (string.IsNullOrEmpty(model.sn))
+                {
+                    return Json(new { ret = (int)ReturnStatusCode.BusinessHandlingFailed, msg = "不能为空" });
+                }
                 if (model.sn.Length > 100 || model.name.Length > 200 || model.shortintroduce.Length > 500 || model.introduces.Length > Int32.MaxValue || model.listimg.Length > 200)
                 {
                     return Json(new { ret = (int)ReturnStatusCode.BusinessHandlingFailed, msg = "字符超出" });
+                }
+                if (Sys_Companydepartment.IsHaveSn(model.sn, model.id))
+                {
+                    return Json(new { ret = (int)ReturnStatusCode.BusinessHandlingFailed, msg = "编号已经存在" });
                 }
                 if (Sys_Companydepartment.Update(model))
                 {
