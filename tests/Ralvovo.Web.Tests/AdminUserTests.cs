@@ -56,6 +56,7 @@ namespace Ralvovo.Web.Tests
             var client = await TestSite.AdminClient();
             Assert.Equal("参数为空", (string)(await client.PostJson(User + "user_authen", ("id", "52011"), ("state", "0")))["msg"]);
             Assert.Equal("认证项目不存在", (string)(await client.PostJson(User + "user_authen", ("id", "99999"), ("state", "1")))["msg"]);
+            Assert.Contains("审核不存在", await client.GetStringAsync(User + "user_authenInfo?id=99999"));
         }
 
         [Fact]
@@ -116,6 +117,8 @@ namespace Ralvovo.Web.Tests
 
             Assert.Equal("不能重复操作", (string)(await PostForm(client, User + "user_withdrawEdit", fields))["msg"]);
             Assert.Equal(150m, Sys_Users.GetByUid(5203).money);
+            fields[^1] = ("Id", "99999");
+            Assert.Equal("信息不存在", (string)(await PostForm(client, User + "user_withdrawEdit", fields))["msg"]);
             File.Delete(Core.FileHelper.GetMapPath(saved.transferimg));
         }
 
@@ -129,6 +132,7 @@ namespace Ralvovo.Web.Tests
             Db.Execute("insert into user_withdraw(id,uid,money,state,applytime,transferimg) values(52041,5204,5,0,@p0,@p1),(52042,5204,5,0,@p2,'')", DateTime.Now.AddDays(-200), image, DateTime.Now);
 
             Assert.Equal(100002, (int)(await client.PostJson(User + "user_withdrawDel?id=52042"))["statusCode"]);
+            Assert.Equal("信息不存在", (string)(await client.PostJson(User + "user_withdrawDel?id=99999"))["msg"]);
             var reply = await client.PostJson(User + "user_withdrawDel?id=52041");
             Assert.Equal("删除成功", (string)reply["msg"]);
             Assert.Null(User_Withdraw.GetById(52041));

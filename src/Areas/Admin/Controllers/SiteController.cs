@@ -1498,6 +1498,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             long tmpAdId = WebHelper.GetFormLong("adid");
 
             Site_AdvertsInfo DBSite_AdTb = Site_Adverts.GetById(tmpAdId);
+            if (DBSite_AdTb == null)
+            {
+                return Json(new PageResultInfo<int, string>(100002, "广告不存在"));
+            }
             DBSite_AdTb.adposid = WebHelper.GetFormLong("adposid");
             DBSite_AdTb.state = WebHelper.GetFormInt("state");//默认是开启广告 0表示开启
             DBSite_AdTb.starttime = TypeHelper.ObjectToDateTime(WebHelper.GetFormString("starttime", "1970-01-01"));
@@ -3035,6 +3039,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     isCanEdit = model.IsCanEdit
                 };
                 Site_InfoInfo infooldInfo = Site_Info.GetById(info.id);
+                if (infooldInfo == null)
+                {
+                    return PromptView("信息不存在");
+                }
                 //验证是否提交父类ID是否和本身ID相同，相同则提示错误
                 if (info.father_id == infooldInfo.id)
                 {

@@ -79,6 +79,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
 
             User_AuthenInfo authenInfo = User_Authen.GetById(id);
+            if (authenInfo == null)
+            {
+                return PromptView("user_authenList", "审核不存在");
+            }
 
             ViewData["authenInfo"] = authenInfo;
 
@@ -354,6 +358,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 // The stored record is loaded because the posted model carries no uid. The member
                 // to check and debit comes from oldWithdrawInfo.uid.
                 User_WithdrawInfo oldWithdrawInfo = User_Withdraw.GetById(userWithdrawInfo.id);
+                if (oldWithdrawInfo == null)
+                {
+                    return PromptView("user_withdrawList", "信息不存在");
+                }
 
                 // A record that is already Transferred cannot be edited again. This stops a second
                 // edit from debiting the balance a second time.
@@ -433,6 +441,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
 
             User_WithdrawInfo userWithdrawInfo = User_Withdraw.GetById(id);
+            if (userWithdrawInfo == null)
+            {
+                return Content("{\"statusCode\":100002,\"msg\":\"信息不存在\"}");
+            }
             // Transferred records are never deleted, so the balance debit made on transfer always
             // keeps a matching withdrawal row.
             if (userWithdrawInfo.state == (int)User_WithdrawInfo.WithdrawStateMenu.Transfered)
