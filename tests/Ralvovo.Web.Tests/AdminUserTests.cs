@@ -10,13 +10,13 @@ namespace Ralvovo.Web.Tests
         private const string User = "/admin/user/";
 
         /// <summary>
-        /// An AJAX multipart POST, with a small image under fileField when given.
+        /// An AJAX multipart POST, with a small image (named fileName) under fileField when given.
         /// </summary>
-        private static async Task<JObject> PostForm(HttpClient client, string url, IEnumerable<(string key, string value)> fields, string fileField = null)
+        private static async Task<JObject> PostForm(HttpClient client, string url, IEnumerable<(string key, string value)> fields, string fileField = null, string fileName = "x.png")
         {
             var content = new MultipartFormDataContent();
             foreach (var (k, v) in fields) content.Add(new StringContent(v), k);
-            if (fileField != null) content.Add(new ByteArrayContent(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }), fileField, "x.png");
+            if (fileField != null) content.Add(new ByteArrayContent(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }), fileField, fileName);
             var request = new HttpRequestMessage(HttpMethod.Post, url) { Content = content };
             request.Headers.Add("X-Requested-With", "XMLHttpRequest");
             return JObject.Parse(await (await client.SendAsync(request)).Content.ReadAsStringAsync());
@@ -177,6 +177,15 @@ namespace Ralvovo.Web.Tests
             Assert.Equal("改名有限公司", edited.enterprisename);
             Assert.Equal(added.regtime, edited.regtime);
             Assert.Contains("改名有限公司", await client.GetStringAsync(User + "user_authenInfo?id=" + added.authen_id));
+
+            // A refused upload (not an image) keeps the old logo and licence photo files.
+            string licence = "/upload/user/company/test-5208.png";
+            File.WriteAllText(Core.FileHelper.GetMapPath(licence), "x");
+            fields.Add(("Licensephoto", licence));
+            foreach (var file in new[] { "logofile", "Licensephotofile" })
+                await PostForm(client, User + "user_authcompanyEdit", fields, file, "x.txt");
+            Assert.True(File.Exists(Core.FileHelper.GetMapPath(added.logo)) && File.Exists(Core.FileHelper.GetMapPath(licence)));
+            File.Delete(Core.FileHelper.GetMapPath(licence));
 
             Assert.Equal(100000, (int)(await client.PostJson(User + "user_authcompanyDel?id=" + added.authen_id))["statusCode"]);
             Assert.Null(User_AuthCompany.GetByUid(5208));

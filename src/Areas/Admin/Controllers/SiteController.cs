@@ -1793,10 +1793,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 IFormFile file = Request.Form.Files.GetFile("listimgFile");
                 if (file != null && !string.IsNullOrEmpty(file.FileName))
                 {
-                    if (IsPathUnder(info.listimg, "/upload/"))
-                    {
-                        FileHelper.DeleteFile(FileHelper.GetMapPath(info.listimg));
-                    }
                     UploadFileInfo ufo = new UploadFileInfo();
                     ufo.inFormats = "jpg,png,gif,jpeg";
                     ufo.inHttpPostedFile = file;
@@ -1805,6 +1801,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     FileUploadHelper.UploadHttpPostedFile(ufo);
                     if (ufo.uploadState == 1)
                     {
+                        if (IsPathUnder(info.listimg, "/upload/"))
+                        {
+                            FileHelper.DeleteFile(FileHelper.GetMapPath(info.listimg));
+                        }
                         info.listimg = ufo.uploadFilePath;
                     }
                 }
@@ -2221,10 +2221,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 IFormFile file = Request.Form.Files.GetFile("listimgFile");
                 if (file != null && !string.IsNullOrEmpty(file.FileName))
                 {
-                    if (IsPathUnder(downType.listimg, "/upload/"))
-                    {
-                        FileHelper.DeleteFile(FileHelper.GetMapPath(downType.listimg));
-                    }
                     UploadFileInfo ufo = new UploadFileInfo();
                     ufo.inFormats = "jpg,png,gif,jpeg";
                     ufo.inHttpPostedFile = file;
@@ -2233,6 +2229,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     FileUploadHelper.UploadHttpPostedFile(ufo);
                     if (ufo.uploadState == 1)
                     {
+                        if (IsPathUnder(downType.listimg, "/upload/"))
+                        {
+                            FileHelper.DeleteFile(FileHelper.GetMapPath(downType.listimg));
+                        }
                         downType.listimg = ufo.uploadFilePath;
                     }
                 }
@@ -2443,10 +2443,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             IFormFile file = Request.Form.Files.GetFile("listimgFile");
             if (file != null && !string.IsNullOrEmpty(file.FileName))
             {
-                if (IsPathUnder(downInfo.listimg, "/upload/"))
-                {
-                    FileHelper.DeleteFile(FileHelper.GetMapPath(downInfo.listimg));
-                }
                 UploadFileInfo ufo = new UploadFileInfo();
                 ufo.inFormats = "jpg,png,gif,jpeg";
                 ufo.inHttpPostedFile = file;
@@ -2455,6 +2451,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 FileUploadHelper.UploadHttpPostedFile(ufo);
                 if (ufo.uploadState == 1)
                 {
+                    if (IsPathUnder(downInfo.listimg, "/upload/"))
+                    {
+                        FileHelper.DeleteFile(FileHelper.GetMapPath(downInfo.listimg));
+                    }
                     downInfo.listimg = ufo.uploadFilePath;
                 }
             }

@@ -736,16 +736,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 IFormFile logofile = Request.Form.Files.GetFile("logofile");
                 if (logofile != null && !string.IsNullOrEmpty(logofile.FileName))
                 {
-                    // The old logo is deleted before the new upload is tried. If the upload then
-                    // fails, the record keeps its old path, which now points to a file that has
-                    // been removed.
-                    if (!string.IsNullOrEmpty(userAuthCompanyInfo.logo) && IsUnderFolder(userAuthCompanyInfo.logo, "/upload/user/company/"))
-                    {
-                        // Only files inside the company upload folder are removed. This stops a
-                        // posted path from deleting files anywhere else.
-                        Ralvovo.Core.FileHelper.DeleteFile(Ralvovo.Core.FileHelper.GetMapPath(userAuthCompanyInfo.logo));
-                    }
-
                     UploadFileInfo inFile = new UploadFileInfo();
                     inFile.inFormats = "jpg,png,gif,jpeg";
                     inFile.inHttpPostedFile = logofile;
@@ -755,6 +745,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     FileUploadHelper.UploadHttpPostedFile(inFile);
                     if (inFile.uploadState == 1)
                     {
+                        // The old logo is deleted only once the new one is saved; a refused upload
+                        // keeps the old logo and its path.
+                        if (!string.IsNullOrEmpty(userAuthCompanyInfo.logo) && IsUnderFolder(userAuthCompanyInfo.logo, "/upload/user/company/"))
+                        {
+                            // Only files inside the company upload folder are removed. This stops a
+                            // posted path from deleting files anywhere else.
+                            Ralvovo.Core.FileHelper.DeleteFile(Ralvovo.Core.FileHelper.GetMapPath(userAuthCompanyInfo.logo));
+                        }
                         userAuthCompanyInfo.logo = inFile.uploadFilePath;
                     }
                 }
@@ -762,14 +760,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 IFormFile Licensephotofile = Request.Form.Files.GetFile("Licensephotofile");
                 if (Licensephotofile != null && !string.IsNullOrEmpty(Licensephotofile.FileName))
                 {
-                    // The old licence photo may sit in either company folder, depending on whether
-                    // it was saved by add or by edit.
-                    if (!string.IsNullOrEmpty(userAuthCompanyInfo.licensephoto)
-                        && (IsUnderFolder(userAuthCompanyInfo.licensephoto, "/upload/user/company/") || IsUnderFolder(userAuthCompanyInfo.licensephoto, "/upload/stores/company/")))
-                    {
-                        Ralvovo.Core.FileHelper.DeleteFile(Ralvovo.Core.FileHelper.GetMapPath(userAuthCompanyInfo.licensephoto));
-                    }
-
                     UploadFileInfo inFile = new UploadFileInfo();
                     inFile.inFormats = "jpg,png,gif,jpeg";
                     inFile.inHttpPostedFile = Licensephotofile;
@@ -779,6 +769,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     FileUploadHelper.UploadHttpPostedFile(inFile);
                     if (inFile.uploadState == 1)
                     {
+                        // The old licence photo may sit in either company folder, depending on whether
+                        // it was saved by add or by edit; it is deleted only once the new one is saved.
+                        if (!string.IsNullOrEmpty(userAuthCompanyInfo.licensephoto)
+                            && (IsUnderFolder(userAuthCompanyInfo.licensephoto, "/upload/user/company/") || IsUnderFolder(userAuthCompanyInfo.licensephoto, "/upload/stores/company/")))
+                        {
+                            Ralvovo.Core.FileHelper.DeleteFile(Ralvovo.Core.FileHelper.GetMapPath(userAuthCompanyInfo.licensephoto));
+                        }
                         userAuthCompanyInfo.licensephoto = inFile.uploadFilePath;
                     }
                 }
