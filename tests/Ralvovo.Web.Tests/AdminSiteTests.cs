@@ -336,7 +336,7 @@ namespace Ralvovo.Web.Tests
             var c = await TestSite.AdminClient();
             string t = "系统" + U();
             var sys = new List<(string, string)> { ("Code", "3001"), ("Subtitle", "s"), ("Abstracts", "a"), ("Tags", "t"), ("Videopath", "-"), ("Audiopath", "-"),
-                ("Bannerimg", "-"), ("Listimg", "-"), ("Introduction", "i"), ("Description", "d"), ("Levecount", "3"), ("Number", "n") };
+                ("Bannerimg", "-"), ("Listimg", "-"), ("Introduction", new string('介', 150)), ("Description", "d"), ("Levecount", "3"), ("Number", "n") };
             await c.PostJson(S + "site_infoSystemAdd", sys.Append(("Title", t)).ToArray());
             await c.PostJson(S + "site_infoSystemAdd", sys.Append(("Title", t + "二")).ToArray());
             string a = Db("select id from site_info where title=@p0", t).ToString(), b = Db("select id from site_info where title=@p0", t + "二").ToString();

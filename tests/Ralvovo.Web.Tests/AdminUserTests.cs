@@ -161,7 +161,7 @@ namespace Ralvovo.Web.Tests
             var client = await TestSite.AdminClient();
             AddMember(5208, "company1", 0);
             var fields = new List<(string, string)> { ("User_id", "5208"), ("Name", "测试公司"), ("Enterprisename", "测试有限公司"), ("Tell", "010-1"), ("Adress", "北京"), ("Licensenumber", "L1"),
-                ("Fax", "010-2"), ("Legalperson", "赵六"), ("Legalpersonphone", "13900000001"), ("Introduce", "介绍"), ("Pointx", "116.4"), ("Pointy", "39.9"), ("Sort", "0"),
+                ("Fax", "010-2"), ("Legalperson", "赵六"), ("Legalpersonphone", "13900000001"), ("Introduce", new string('介', 150)), ("Pointx", "116.4"), ("Pointy", "39.9"), ("Sort", "0"),
                 ("County_Id", "110101"), ("Mail", "c@example.com"), ("Service", "服务"), ("Contacttxt", "联系") };
             Assert.Equal("添加成功", (string)(await PostForm(client, User + "user_authcompanyAdd", fields, "logofile"))["msg"]);
             var added = User_AuthCompany.GetByUid(5208);

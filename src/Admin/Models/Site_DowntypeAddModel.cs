@@ -28,7 +28,7 @@ namespace Ralvovo.Web.Admin.Models
         /// </summary>
         [DisplayName("说明")]
         [Required(ErrorMessage = "说明不能为空")]
-        [StringLength(100, ErrorMessage = "说明过长！输入最大长度为2147483647")]
+        [StringLength(int.MaxValue, ErrorMessage = "说明过长！输入最大长度为2147483647")]
         public string Introduce { get; set; }
         
         /// <summary>

@@ -108,7 +108,7 @@ namespace Ralvovo.Web.Admin.Models
         /// </summary>
         [DisplayName("介绍")]
         [Required(ErrorMessage = "介绍不能为空")]
-        [StringLength(100, ErrorMessage = "介绍过长！输入最大长度为2147483647")]
+        [StringLength(int.MaxValue, ErrorMessage = "介绍过长！输入最大长度为2147483647")]
         public string Introduction { get; set; }
 
         /// <summary>
@@ -116,7 +116,7 @@ namespace Ralvovo.Web.Admin.Models
         /// </summary>
         [DisplayName("说明/规格")]
         [Required(ErrorMessage = "说明/规格不能为空")]
-        [StringLength(100, ErrorMessage = "说明/规格过长！输入最大长度为2147483647")]
+        [StringLength(int.MaxValue, ErrorMessage = "说明/规格过长！输入最大长度为2147483647")]
         public string Description { get; set; }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace Ralvovo.Web.Admin.Models
         /// </summary>
         [DisplayName("介绍")]
         [Required(ErrorMessage = "介绍不能为空")]
-        [StringLength(100, ErrorMessage = "介绍过长！输入最大长度为2147483647")]
+        [StringLength(int.MaxValue, ErrorMessage = "介绍过长！输入最大长度为2147483647")]
         public string Introduce { get; set; }
 
         /// <summary>

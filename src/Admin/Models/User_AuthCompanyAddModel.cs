@@ -13,7 +13,8 @@ namespace Ralvovo.Web.Admin.Models
     public class User_AuthCompanyAddModel
     {
         /// <summary>
-        /// Name needs 1 to 100 non-blank characters, as do the other required strings below.
+        /// Name needs 1 to 100 non-blank characters, as do the other required strings below but the
+        /// long texts (introduction, service, contact note), which have no practical length limit.
         /// </summary>
         [DisplayName(@"名称")]
         [DataAnnotations.Required(ErrorMessage = "名称不能为空")]
@@ -65,7 +66,7 @@ namespace Ralvovo.Web.Admin.Models
 		public string Legalpersonphone { get; set; }
         [DisplayName(@"介绍")]
         [DataAnnotations.Required(ErrorMessage = "介绍不能为空")]
-        [StringLength(100, ErrorMessage = "介绍过长！输入最大长度为2147483647")]
+        [StringLength(int.MaxValue, ErrorMessage = "介绍过长！输入最大长度为2147483647")]
 		public string Introduce { get; set; }
         /// <summary>
         /// A decimal is never null, so Required does not catch a missing value. Range rejects
@@ -100,11 +101,11 @@ namespace Ralvovo.Web.Admin.Models
 		public string Mail { get; set; }
         [DisplayName(@"企业服务")]
         [DataAnnotations.Required(ErrorMessage = "企业服务不能为空")]
-        [StringLength(100, ErrorMessage = "企业服务过长！输入最大长度为2147483647")]
+        [StringLength(int.MaxValue, ErrorMessage = "企业服务过长！输入最大长度为2147483647")]
 		public string Service { get; set; }
         [DisplayName(@"企业联系说明")]
         [DataAnnotations.Required(ErrorMessage = "企业联系说明不能为空")]
-        [StringLength(100, ErrorMessage = "企业联系说明过长！输入最大长度为2147483647")]
+        [StringLength(int.MaxValue, ErrorMessage = "企业联系说明过长！输入最大长度为2147483647")]
 		public string Contacttxt { get; set; }
     }
 }

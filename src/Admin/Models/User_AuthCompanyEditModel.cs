@@ -104,7 +104,7 @@ namespace Ralvovo.Web.Admin.Models
         /// </summary>
         [DisplayName("介绍")]
         [Required(ErrorMessage = "介绍不能为空")]
-        [StringLength(100, ErrorMessage = "介绍过长！输入最大长度为2147483647")]
+        [StringLength(int.MaxValue, ErrorMessage = "介绍过长！输入最大长度为2147483647")]
         public string Introduce { get; set; }
         /// <summary>
         /// 经度
@@ -142,7 +142,7 @@ namespace Ralvovo.Web.Admin.Models
         /// </summary>
         [DisplayName("企业服务")]
         [Required(ErrorMessage = "企业服务不能为空")]
-        [StringLength(100, ErrorMessage = "企业服务过长！输入最大长度为2147483647")]
+        [StringLength(int.MaxValue, ErrorMessage = "企业服务过长！输入最大长度为2147483647")]
         public string Service { get; set; }
         /// <summary>
         /// 企业联系说明
@@ -150,7 +150,7 @@ namespace Ralvovo.Web.Admin.Models
         /// </summary>
         [DisplayName("企业联系说明")]
         [Required(ErrorMessage = "企业联系说明不能为空")]
-        [StringLength(100, ErrorMessage = "企业联系说明过长！输入最大长度为2147483647")]
+        [StringLength(int.MaxValue, ErrorMessage = "企业联系说明过长！输入最大长度为2147483647")]
         public string Contacttxt { get; set; }
     }
 
