@@ -69,19 +69,19 @@ namespace Ralvovo.Web.Admin.Models
         [StringLength(int.MaxValue, ErrorMessage = "介绍过长！输入最大长度为2147483647")]
 		public string Introduce { get; set; }
         /// <summary>
-        /// A decimal is never null, so Required does not catch a missing value. Range rejects
-        /// anything below -1, so -10 fails while 0 passes.
+        /// A decimal is never null, so Required does not catch a missing value. Range takes any
+        /// longitude, west (negative) or east, from -180 to 180.
         /// </summary>
         [DisplayName(@"经度")]
         [DataAnnotations.Required(ErrorMessage = "经度不能为空")]
-		[DataAnnotations.Range(-1, int.MaxValue, ErrorMessage = "请选择排序")]
+		[DataAnnotations.Range(-180, 180, ErrorMessage = "经度应在-180到180之间")]
 		public decimal Pointx { get; set; }
         /// <summary>
-        /// The same rules as Pointx apply, and the message text is the same as the Sort message.
+        /// The same rules as Pointx apply, for a latitude from -90 to 90.
         /// </summary>
         [DisplayName(@"纬度")]
         [DataAnnotations.Required(ErrorMessage = "纬度不能为空")]
-		[DataAnnotations.Range(-1, int.MaxValue, ErrorMessage = "请选择排序")]
+		[DataAnnotations.Range(-90, 90, ErrorMessage = "纬度应在-90到90之间")]
 		public decimal Pointy { get; set; }
         [DataAnnotations.Range(-1, int.MaxValue, ErrorMessage = "请选择排序")]
         [DisplayName(@"排序")]

@@ -242,7 +242,7 @@ namespace Ralvovo.Web.Admin.Models
         /// 金额
         /// 
         /// </summary>
-        [Range(-1, int.MaxValue, ErrorMessage = "金额不能为空")]
+        [Range(0.01, int.MaxValue, ErrorMessage = "金额必须大于0")]
         [DisplayName("金额")]
         public decimal Money { get; set; }
         /// <summary>

@@ -3067,8 +3067,8 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 else
                 {
-                    info.deltime = DateTime.Now;
-                    info.del_uid = 0;
+                    info.deltime = infooldInfo.deltime;
+                    info.del_uid = infooldInfo.del_uid;
                 }
 
                 if (info.father_id == 0)
