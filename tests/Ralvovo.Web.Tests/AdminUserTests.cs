@@ -10,13 +10,13 @@ namespace Ralvovo.Web.Tests
         private const string User = "/admin/user/";
 
         /// <summary>
-        /// An AJAX multipart POST, with a small image under fileField when given.
+        /// An AJAX multipart POST, with a small image (named fileName) under fileField when given.
         /// </summary>
-        private static async Task<JObject> PostForm(HttpClient client, string url, IEnumerable<(string key, string value)> fields, string fileField = null)
+        private static async Task<JObject> PostForm(HttpClient client, string url, IEnumerable<(string key, string value)> fields, string fileField = null, string fileName = "x.png")
         {
             var content = new MultipartFormDataContent();
             foreach (var (k, v) in fields) content.Add(new StringContent(v), k);
-            if (fileField != null) content.Add(new ByteArrayContent(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }), fileField, "x.png");
+            if (fileField != null) content.Add(new ByteArrayContent(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }), fileField, fileName);
             var request = new HttpRequestMessage(HttpMethod.Post, url) { Content = content };
             request.Headers.Add("X-Requested-With", "XMLHttpRequest");
             return JObject.Parse(await (await client.SendAsync(request)).Content.ReadAsStringAsync());
@@ -56,6 +56,7 @@ namespace Ralvovo.Web.Tests
             var client = await TestSite.AdminClient();
             Assert.Equal("参数为空", (string)(await client.PostJson(User + "user_authen", ("id", "52011"), ("state", "0")))["msg"]);
             Assert.Equal("认证项目不存在", (string)(await client.PostJson(User + "user_authen", ("id", "99999"), ("state", "1")))["msg"]);
+            Assert.Contains("审核不存在", await client.GetStringAsync(User + "user_authenInfo?id=99999"));
         }
 
         [Fact]
@@ -116,6 +117,8 @@ namespace Ralvovo.Web.Tests
 
             Assert.Equal("不能重复操作", (string)(await PostForm(client, User + "user_withdrawEdit", fields))["msg"]);
             Assert.Equal(150m, Sys_Users.GetByUid(5203).money);
+            fields[^1] = ("Id", "99999");
+            Assert.Equal("信息不存在", (string)(await PostForm(client, User + "user_withdrawEdit", fields))["msg"]);
             File.Delete(Core.FileHelper.GetMapPath(saved.transferimg));
         }
 
@@ -129,6 +132,7 @@ namespace Ralvovo.Web.Tests
             Db.Execute("insert into user_withdraw(id,uid,money,state,applytime,transferimg) values(52041,5204,5,0,@p0,@p1),(52042,5204,5,0,@p2,'')", DateTime.Now.AddDays(-200), image, DateTime.Now);
 
             Assert.Equal(100002, (int)(await client.PostJson(User + "user_withdrawDel?id=52042"))["statusCode"]);
+            Assert.Equal("信息不存在", (string)(await client.PostJson(User + "user_withdrawDel?id=99999"))["msg"]);
             var reply = await client.PostJson(User + "user_withdrawDel?id=52041");
             Assert.Equal("删除成功", (string)reply["msg"]);
             Assert.Null(User_Withdraw.GetById(52041));
@@ -157,7 +161,7 @@ namespace Ralvovo.Web.Tests
             var client = await TestSite.AdminClient();
             AddMember(5208, "company1", 0);
             var fields = new List<(string, string)> { ("User_id", "5208"), ("Name", "测试公司"), ("Enterprisename", "测试有限公司"), ("Tell", "010-1"), ("Adress", "北京"), ("Licensenumber", "L1"),
-                ("Fax", "010-2"), ("Legalperson", "赵六"), ("Legalpersonphone", "13900000001"), ("Introduce", "介绍"), ("Pointx", "116.4"), ("Pointy", "39.9"), ("Sort", "0"),
+                ("Fax", "010-2"), ("Legalperson", "赵六"), ("Legalpersonphone", "13900000001"), ("Introduce", new string('介', 150)), ("Pointx", "116.4"), ("Pointy", "39.9"), ("Sort", "0"),
                 ("County_Id", "110101"), ("Mail", "c@example.com"), ("Service", "服务"), ("Contacttxt", "联系") };
             Assert.Equal("添加成功", (string)(await PostForm(client, User + "user_authcompanyAdd", fields, "logofile"))["msg"]);
             var added = User_AuthCompany.GetByUid(5208);
@@ -173,6 +177,15 @@ namespace Ralvovo.Web.Tests
             Assert.Equal("改名有限公司", edited.enterprisename);
             Assert.Equal(added.regtime, edited.regtime);
             Assert.Contains("改名有限公司", await client.GetStringAsync(User + "user_authenInfo?id=" + added.authen_id));
+
+            // A refused upload (not an image) keeps the old logo and licence photo files.
+            string licence = "/upload/user/company/test-5208.png";
+            File.WriteAllText(Core.FileHelper.GetMapPath(licence), "x");
+            fields.Add(("Licensephoto", licence));
+            foreach (var file in new[] { "logofile", "Licensephotofile" })
+                await PostForm(client, User + "user_authcompanyEdit", fields, file, "x.txt");
+            Assert.True(File.Exists(Core.FileHelper.GetMapPath(added.logo)) && File.Exists(Core.FileHelper.GetMapPath(licence)));
+            File.Delete(Core.FileHelper.GetMapPath(licence));
 
             Assert.Equal(100000, (int)(await client.PostJson(User + "user_authcompanyDel?id=" + added.authen_id))["statusCode"]);
             Assert.Null(User_AuthCompany.GetByUid(5208));

@@ -1505,6 +1505,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             long tmpAdId = WebHelper.GetFormLong("adid");
 
             Site_AdvertsInfo DBSite_AdTb = Site_Adverts.GetById(tmpAdId);
+            if (DBSite_AdTb == null)
+            {
+                return Json(new PageResultInfo<int, string>(100002, "广告不存在"));
+            }
             DBSite_AdTb.adposid = WebHelper.GetFormLong("adposid");
             DBSite_AdTb.state = WebHelper.GetFormInt("state");//默认是开启广告 0表示开启
             DBSite_AdTb.starttime = TypeHelper.ObjectToDateTime(WebHelper.GetFormString("starttime", "1970-01-01"));
@@ -1798,10 +1802,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 IFormFile file = Request.Form.Files.GetFile("listimgFile");
                 if (file != null && !string.IsNullOrEmpty(file.FileName))
                 {
-                    if (IsPathUnder(info.listimg, "/upload/"))
-                    {
-                        FileHelper.DeleteFile(FileHelper.GetMapPath(info.listimg));
-                    }
                     UploadFileInfo ufo = new UploadFileInfo();
                     ufo.inFormats = "jpg,png,gif,jpeg";
                     ufo.inHttpPostedFile = file;
@@ -1810,6 +1810,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     FileUploadHelper.UploadHttpPostedFile(ufo);
                     if (ufo.uploadState == 1)
                     {
+                        if (IsPathUnder(info.listimg, "/upload/"))
+                        {
+                            FileHelper.DeleteFile(FileHelper.GetMapPath(info.listimg));
+                        }
                         info.listimg = ufo.uploadFilePath;
                     }
                 }
@@ -2228,10 +2232,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 IFormFile file = Request.Form.Files.GetFile("listimgFile");
                 if (file != null && !string.IsNullOrEmpty(file.FileName))
                 {
-                    if (IsPathUnder(downType.listimg, "/upload/"))
-                    {
-                        FileHelper.DeleteFile(FileHelper.GetMapPath(downType.listimg));
-                    }
                     UploadFileInfo ufo = new UploadFileInfo();
                     ufo.inFormats = "jpg,png,gif,jpeg";
                     ufo.inHttpPostedFile = file;
@@ -2240,6 +2240,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     FileUploadHelper.UploadHttpPostedFile(ufo);
                     if (ufo.uploadState == 1)
                     {
+                        if (IsPathUnder(downType.listimg, "/upload/"))
+                        {
+                            FileHelper.DeleteFile(FileHelper.GetMapPath(downType.listimg));
+                        }
                         downType.listimg = ufo.uploadFilePath;
                     }
                 }
@@ -2451,10 +2455,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             IFormFile file = Request.Form.Files.GetFile("listimgFile");
             if (file != null && !string.IsNullOrEmpty(file.FileName))
             {
-                if (IsPathUnder(downInfo.listimg, "/upload/"))
-                {
-                    FileHelper.DeleteFile(FileHelper.GetMapPath(downInfo.listimg));
-                }
                 UploadFileInfo ufo = new UploadFileInfo();
                 ufo.inFormats = "jpg,png,gif,jpeg";
                 ufo.inHttpPostedFile = file;
@@ -2463,6 +2463,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 FileUploadHelper.UploadHttpPostedFile(ufo);
                 if (ufo.uploadState == 1)
                 {
+                    if (IsPathUnder(downInfo.listimg, "/upload/"))
+                    {
+                        FileHelper.DeleteFile(FileHelper.GetMapPath(downInfo.listimg));
+                    }
                     downInfo.listimg = ufo.uploadFilePath;
                 }
             }
@@ -3049,6 +3053,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     isCanEdit = model.IsCanEdit
                 };
                 Site_InfoInfo infooldInfo = Site_Info.GetById(info.id);
+                if (infooldInfo == null)
+                {
+                    return PromptView("信息不存在");
+                }
                 //验证是否提交父类ID是否和本身ID相同，相同则提示错误
                 if (info.father_id == infooldInfo.id)
                 {
@@ -3073,8 +3081,8 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 else
                 {
-                    info.deltime = DateTime.Now;
-                    info.del_uid = 0;
+                    info.deltime = infooldInfo.deltime;
+                    info.del_uid = infooldInfo.del_uid;
                 }
 
                 if (info.father_id == 0)

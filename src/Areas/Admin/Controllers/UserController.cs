@@ -79,6 +79,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
 
             User_AuthenInfo authenInfo = User_Authen.GetById(id);
+            if (authenInfo == null)
+            {
+                return PromptView("user_authenList", "审核不存在");
+            }
 
             ViewData["authenInfo"] = authenInfo;
 
@@ -354,6 +358,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 // The stored record is loaded because the posted model carries no uid. The member
                 // to check and debit comes from oldWithdrawInfo.uid.
                 User_WithdrawInfo oldWithdrawInfo = User_Withdraw.GetById(userWithdrawInfo.id);
+                if (oldWithdrawInfo == null)
+                {
+                    return PromptView("user_withdrawList", "信息不存在");
+                }
 
                 // A record that is already Transferred cannot be edited again. This stops a second
                 // edit from debiting the balance a second time.
@@ -434,6 +442,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
 
             User_WithdrawInfo userWithdrawInfo = User_Withdraw.GetById(id);
+            if (userWithdrawInfo == null)
+            {
+                return Content("{\"statusCode\":100002,\"msg\":\"信息不存在\"}");
+            }
             // Transferred records are never deleted, so the balance debit made on transfer always
             // keeps a matching withdrawal row.
             if (userWithdrawInfo.state == (int)User_WithdrawInfo.WithdrawStateMenu.Transfered)
@@ -725,16 +737,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 IFormFile logofile = Request.Form.Files.GetFile("logofile");
                 if (logofile != null && !string.IsNullOrEmpty(logofile.FileName))
                 {
-                    // The old logo is deleted before the new upload is tried. If the upload then
-                    // fails, the record keeps its old path, which now points to a file that has
-                    // been removed.
-                    if (!string.IsNullOrEmpty(userAuthCompanyInfo.logo) && IsUnderFolder(userAuthCompanyInfo.logo, "/upload/user/company/"))
-                    {
-                        // Only files inside the company upload folder are removed. This stops a
-                        // posted path from deleting files anywhere else.
-                        Ralvovo.Core.FileHelper.DeleteFile(Ralvovo.Core.FileHelper.GetMapPath(userAuthCompanyInfo.logo));
-                    }
-
                     UploadFileInfo inFile = new UploadFileInfo();
                     inFile.inFormats = "jpg,png,gif,jpeg";
                     inFile.inHttpPostedFile = logofile;
@@ -744,6 +746,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     FileUploadHelper.UploadHttpPostedFile(inFile);
                     if (inFile.uploadState == 1)
                     {
+                        // The old logo is deleted only once the new one is saved; a refused upload
+                        // keeps the old logo and its path.
+                        if (!string.IsNullOrEmpty(userAuthCompanyInfo.logo) && IsUnderFolder(userAuthCompanyInfo.logo, "/upload/user/company/"))
+                        {
+                            // Only files inside the company upload folder are removed. This stops a
+                            // posted path from deleting files anywhere else.
+                            Ralvovo.Core.FileHelper.DeleteFile(Ralvovo.Core.FileHelper.GetMapPath(userAuthCompanyInfo.logo));
+                        }
                         userAuthCompanyInfo.logo = inFile.uploadFilePath;
                     }
                 }
@@ -751,14 +761,6 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 IFormFile Licensephotofile = Request.Form.Files.GetFile("Licensephotofile");
                 if (Licensephotofile != null && !string.IsNullOrEmpty(Licensephotofile.FileName))
                 {
-                    // The old licence photo may sit in either company folder, depending on whether
-                    // it was saved by add or by edit.
-                    if (!string.IsNullOrEmpty(userAuthCompanyInfo.licensephoto)
-                        && (IsUnderFolder(userAuthCompanyInfo.licensephoto, "/upload/user/company/") || IsUnderFolder(userAuthCompanyInfo.licensephoto, "/upload/stores/company/")))
-                    {
-                        Ralvovo.Core.FileHelper.DeleteFile(Ralvovo.Core.FileHelper.GetMapPath(userAuthCompanyInfo.licensephoto));
-                    }
-
                     UploadFileInfo inFile = new UploadFileInfo();
                     inFile.inFormats = "jpg,png,gif,jpeg";
                     inFile.inHttpPostedFile = Licensephotofile;
@@ -768,6 +770,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     FileUploadHelper.UploadHttpPostedFile(inFile);
                     if (inFile.uploadState == 1)
                     {
+                        // The old licence photo may sit in either company folder, depending on whether
+                        // it was saved by add or by edit; it is deleted only once the new one is saved.
+                        if (!string.IsNullOrEmpty(userAuthCompanyInfo.licensephoto)
+                            && (IsUnderFolder(userAuthCompanyInfo.licensephoto, "/upload/user/company/") || IsUnderFolder(userAuthCompanyInfo.licensephoto, "/upload/stores/company/")))
+                        {
+                            Ralvovo.Core.FileHelper.DeleteFile(Ralvovo.Core.FileHelper.GetMapPath(userAuthCompanyInfo.licensephoto));
+                        }
                         userAuthCompanyInfo.licensephoto = inFile.uploadFilePath;
                     }
                 }
