@@ -143,15 +143,19 @@ namespace Ralvovo.Web.Tests
             Assert.Equal(100000, (int)(await member.PostJson("/api/user/UsersBindMyMobile", ("mobile", "13911110600"), ("smscode", "246810")))["statusCode"]);
             Assert.Equal("13911110600", (string)(await member.PostJson("/api/user/UsersGetMyInfo"))["item"]["mobile"]);
 
-            // A new photo replaces the member's own old one; another file posted as the old one stays.
-            string own = "/upload/temp/auth600.txt", other = "/upload/temp/other600.txt";
+            // A new photo replaces the member's own old one; another file posted as the old one stays,
+            // and so does a site file outside /upload/ that the member first saved as their photo.
+            string own = "/upload/temp/auth600.txt", other = "/upload/temp/other600.txt", site = "/site600.txt";
             Directory.CreateDirectory(Core.FileHelper.GetMapPath("/upload/temp/"));
             File.WriteAllText(Core.FileHelper.GetMapPath(own), "own");
             File.WriteAllText(Core.FileHelper.GetMapPath(other), "other");
-            foreach (var (old, photo) in new[] { ("", own), (other, own), (own, "/upload/temp/x600.jpg") })
+            File.WriteAllText(Core.FileHelper.GetMapPath(site), "site");
+            foreach (var (old, photo) in new[] { ("", own), (other, own), (own, site), (site, "/upload/temp/x600.jpg") })
                 Assert.Equal(100000, (int)(await member.PostJson("/api/user/UserAuthself", ("realname", "赵六"), ("avatar", old), ("avatar_new", photo)))["statusCode"]);
             Assert.True(File.Exists(Core.FileHelper.GetMapPath(other)));
             Assert.False(File.Exists(Core.FileHelper.GetMapPath(own)));
+            Assert.True(File.Exists(Core.FileHelper.GetMapPath(site)));
+            File.Delete(Core.FileHelper.GetMapPath(site));
 
             foreach (var name in new[] { "家", "公司" })
                 Assert.Equal(100000, (int)(await member.PostJson("/api/user/UserShipaddressesAddMy", ("regionid", "440305"), ("isdefault", "1"), ("alias", name), ("mobile", "13900000600"), ("address", "南山区" + name)))["statusCode"]);

@@ -603,7 +603,7 @@ namespace Ralvovo.Web.Api.controllers
 
         private static void DeleteMappedFile(string path)
         {
-            string root = Path.GetFullPath(FileHelper.GetMapPath("/"));
+            string root = Path.GetFullPath(FileHelper.GetMapPath("/upload/"));
             if (!root.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 root += Path.DirectorySeparatorChar;
             string full = Path.GetFullPath(FileHelper.GetMapPath(path));
