@@ -73,20 +73,20 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // not reached with a null code.
             if (string.IsNullOrEmpty(model.sn))
             {
-                return Json(new { status = 100002, msg = "不能为空" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "不能为空" });
             }
             // Limits are code 50, title and subtitle 200 characters. A null title or subtitle
             // would throw here, since only the code is checked for emptiness.
             if (model.sn.Length > 50 || model.title.Length > 200 || model.subtitle.Length > 200)
             {
-                return Json(new { status = 100002, msg = "字符超出" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
             // Insert reports success with a positive result; zero or less is treated as failure.
             if (Basic_Position.Insert(model) > 0)
             {
                 return Json(new { status = (int)(ReturnStatusCode.Success), msg = "添加成功" });
             }
-            return Json(new { status = 100002, msg = "添加失败" });
+            return Json(new { status = (int)ReturnStatusCode.Fail, msg = "添加失败" });
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             Basic_PositionInfo model = Basic_Position.GetById(id);
             if (model == null)
             {
-                return Json(new { status = 100002, msg = "数据不存在" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "数据不存在" });
             }
 
             model.sn = WebHelper.GetFormString("sn");
@@ -134,7 +134,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // code can be saved.
             if (model.sn.Length > 50 || model.title.Length > 200 || model.subtitle.Length > 200)
             {
-                return Json(new { status = 100002, msg = "字符超出" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
 
             // Length failures above return JSON, but the outcome here is a prompt view; the front
@@ -145,7 +145,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -162,7 +162,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // request with no id.
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             //删除相应数据       
             if (Basic_Position.DelById(id) == true)
@@ -171,7 +171,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else
             {
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -211,7 +211,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 else
                 {
-                    return Json(new { status = 100001, msg = "未知错误" });
+                    return Json(new { status = (int)ReturnStatusCode.UnknownError, msg = "未知错误" });
                 }
             }
 
@@ -271,17 +271,17 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (string.IsNullOrEmpty(model.sn))
             {
-                return Json(new { status = 100002, msg = "不能为空" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "不能为空" });
             }
             if (model.sn.Length > 50 || model.title.Length > 200 || model.subtitle.Length > 200)
             {
-                return Json(new { status = 100002, msg = "字符超出" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
             if (Basic_Professional.Insert(model) > 0)
             {
                 return Json(new { status = (int)(ReturnStatusCode.Success), msg = "添加成功" });
             }
-            return Json(new { status = 100002, msg = "添加失败" });
+            return Json(new { status = (int)ReturnStatusCode.Fail, msg = "添加失败" });
         }
 
         /// <summary>
@@ -312,7 +312,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             Basic_ProfessionalInfo model = Basic_Professional.GetById(id);
             if (model == null)
             {
-                return Json(new { status = 100002, msg = "数据不存在" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "数据不存在" });
             }
 
             model.sn = WebHelper.GetFormString("sn");
@@ -323,7 +323,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (model.sn.Length > 50 || model.title.Length > 200 || model.subtitle.Length > 200)
             {
-                return Json(new { status = 100002, msg = "字符超出" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
 
             if (Basic_Professional.Update(model) == true)
@@ -332,7 +332,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -347,7 +347,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             //删除相应数据       
             if (Basic_Professional.DelById(id) == true)
@@ -356,7 +356,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else
             {
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -388,7 +388,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 else
                 {
-                    return Json(new { status = 100001, msg = "未知错误" });
+                    return Json(new { status = (int)ReturnStatusCode.UnknownError, msg = "未知错误" });
                 }
             }
 
@@ -455,18 +455,18 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (string.IsNullOrEmpty(model.sn))
             {
-                return Json(new { status = 100002, msg = "不能为空" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "不能为空" });
             }
             // Limits are code 30, title 30, subtitle 800, image path 150 characters.
             if (model.sn.Length > 30 || model.title.Length > 30 || model.subtitle.Length > 800 || model.listimg.Length > 150)
             {
-                return Json(new { status = 100002, msg = "字符超出" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
             if (Basic_Industry.Insert(model) > 0)
             {
                 return Json(new { status = (int)(ReturnStatusCode.Success), msg = "添加成功" });
             }
-            return Json(new { status = 100002, msg = "添加失败" });
+            return Json(new { status = (int)ReturnStatusCode.Fail, msg = "添加失败" });
         }
 
         /// <summary>
@@ -513,7 +513,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             model = Basic_Industry.GetById(model.id);
             if (model == null)
             {
-                return Json(new { status = 100002, msg = "数据不存在" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "数据不存在" });
             }
 
             // The parent can be changed on edit, but the code is never read from the form, so the
@@ -528,7 +528,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // already in the database would block any edit.
             if (model.sn.Length > 30 || model.title.Length > 30 || model.subtitle.Length > 800 || model.listimg.Length > 150)
             {
-                return Json(new { status = 100002, msg = "字符超出" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
 
             if (Basic_Industry.Update(model) == true)
@@ -537,7 +537,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -552,7 +552,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             //删除相应数据       
             if (Basic_Industry.DelById(id) == true)
@@ -561,7 +561,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else
             {
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -593,7 +593,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 else
                 {
-                    return Json(new { status = 100001, msg = "未知错误" });
+                    return Json(new { status = (int)ReturnStatusCode.UnknownError, msg = "未知错误" });
                 }
             }
 
@@ -674,11 +674,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 var fileData = FileOfficeHelper.ReadExcelToDataTable(fileImportPath, "Sheet1");
                 if (fileData == null)
                 {
-                    return Json(new { status = 100002, msg = "无上传数据" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
                 if (fileData.Rows.Count < 1)
                 {
-                    return Json(new { status = 100002, msg = "无上传数据" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
                 var addRowdata = new List<Basic_DictionaryInfo>();
                 Basic_DictionaryInfo modelImport;
@@ -712,7 +712,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 {
                     return Json(new { status = (int)(ReturnStatusCode.Success), msg = "sucess" });
                 }
-                return Json(new { status = 100002, msg = "fail" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "fail" });
             }
             else if (pageAction == "getbelongidpage")
             {
@@ -749,21 +749,21 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // checks below from running on a null name.
             if (string.IsNullOrEmpty(model.name))
             {
-                return Json(new { status = 100002, msg = "不能为空" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "不能为空" });
             }
 
             // Limits are name 100, describes 2000, labelname, labelvalue 100 each, labelicon 200
             // characters.
             if (model.name.Length > 100 || model.describes.Length > 2000 || model.labelname.Length > 100 || model.labelvalue.Length > 100 || model.labelicon.Length > 200)
             {
-                return Json(new { status = 100002, msg = "字符超出" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
 
             if (Basic_Dictionary.Insert(model) > 0)
             {
                 return Json(new { status = (int)(ReturnStatusCode.Success), msg = "添加成功" });
             }
-            return Json(new { status = 100002, msg = "添加失败" });
+            return Json(new { status = (int)ReturnStatusCode.Fail, msg = "添加失败" });
         }
 
         /// <summary>
@@ -796,7 +796,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             model = Basic_Dictionary.GetById(model.id);
             if (model == null)
             {
-                return Json(new { status = 100002, msg = "数据不存在" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "数据不存在" });
             }
             model.name = WebHelper.GetFormString("name");
             model.describes = WebHelper.GetFormString("describes");
@@ -810,7 +810,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // name.
             if (model.name.Length > 100 || model.describes.Length > 2000 || model.labelname.Length > 100 || model.labelvalue.Length > 100 || model.labelicon.Length > 200)
             {
-                return Json(new { status = 100002, msg = "字符超出" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
 
             if (Basic_Dictionary.Update(model) == true)
@@ -819,7 +819,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -834,7 +834,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             //删除相应数据       
             if (Basic_Dictionary.DelById(id) == true)
@@ -843,7 +843,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else
             {
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -875,7 +875,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 else
                 {
-                    return Json(new { status = 100001, msg = "未知错误" });
+                    return Json(new { status = (int)ReturnStatusCode.UnknownError, msg = "未知错误" });
                 }
             }
 
@@ -941,11 +941,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 var fileData = FileOfficeHelper.ReadExcelToDataTable(fileImportPath, "Sheet1");
                 if (fileData == null)
                 {
-                    return Json(new { status = 100002, msg = "无上传数据" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
                 if (fileData.Rows.Count < 1)
                 {
-                    return Json(new { status = 100002, msg = "无上传数据" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
                 var addRowdata = new List<Basic_UnitInfo>();
                 Basic_UnitInfo modelImport;
@@ -967,7 +967,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 {
                     return Json(new { status = (int)(ReturnStatusCode.Success), msg = "sucess" });
                 }
-                return Json(new { status = 100002, msg = "fail" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "fail" });
             }
 
             Basic_UnitInfo model = new Basic_UnitInfo();
@@ -980,19 +980,19 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (string.IsNullOrEmpty(model.name))
             {
-                return Json(new { status = 100002, msg = "不能为空" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "不能为空" });
             }
             // Unit names are limited to 50 characters; imported names are not checked against this
             // limit.
             if (model.name.Length > 50)
             {
-                return Json(new { status = 100002, msg = "字符超出" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
             if (Basic_Unit.Insert(model) > 0)
             {
                 return Json(new { status = (int)(ReturnStatusCode.Success), msg = "添加成功" });
             }
-            return Json(new { status = 100002, msg = "添加失败" });
+            return Json(new { status = (int)ReturnStatusCode.Fail, msg = "添加失败" });
         }
 
         /// <summary>
@@ -1023,14 +1023,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             model = Basic_Unit.GetById(model.id);
             if (model == null)
             {
-                return Json(new { status = 100002, msg = "数据不存在" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "数据不存在" });
             }            
             model.name = WebHelper.GetFormString("name");            
             model.sort = WebHelper.GetFormInt("sort");
 
             if (model.name.Length > 50)
             {
-                return Json(new { status = 100002, msg = "字符超出" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
 
             if (Basic_Unit.Update(model) == true)
@@ -1039,7 +1039,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -1054,7 +1054,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             //删除相应数据       
             if (Basic_Unit.DelById(id) == true)
@@ -1063,7 +1063,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else
             {
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -1095,7 +1095,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 else
                 {
-                    return Json(new { status = 100001, msg = "未知错误" });
+                    return Json(new { status = (int)ReturnStatusCode.UnknownError, msg = "未知错误" });
                 }
             }
 
@@ -1159,11 +1159,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 var fileData = FileOfficeHelper.ReadExcelToDataTable(fileImportPath, "Sheet1");
                 if (fileData == null)
                 {
-                    return Json(new { status = 100002, msg = "无上传数据" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
                 if (fileData.Rows.Count < 1)
                 {
-                    return Json(new { status = 100002, msg = "无上传数据" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
                 var addRowdata = new List<Basic_UnittransformInfo>();
                 Basic_UnittransformInfo modelImport;
@@ -1190,7 +1190,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 {
                     return Json(new { status = (int)(ReturnStatusCode.Success), msg = "sucess" });
                 }
-                return Json(new { status = 100002, msg = "fail" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "fail" });
             }
             else if (pageAction == "getunitidpage")
             {
@@ -1241,7 +1241,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             {
                 return Json(new { status = (int)(ReturnStatusCode.Success), msg = "添加成功" });
             }
-            return Json(new { status = 100002, msg = "添加失败" });
+            return Json(new { status = (int)ReturnStatusCode.Fail, msg = "添加失败" });
         }
 
         /// <summary>
@@ -1280,11 +1280,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 var fileData = FileOfficeHelper.ReadExcelToDataTable(fileImportPath, "Sheet1");
                 if (fileData == null)
                 {
-                    return Json(new { status = 100002, msg = "无上传数据" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
                 if (fileData.Rows.Count < 1)
                 {
-                    return Json(new { status = 100002, msg = "无上传数据" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
                 var addRowdata = new List<Basic_UnittransformInfo>();
                 Basic_UnittransformInfo modelImport;
@@ -1306,7 +1306,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 {
                     return Json(new { status = (int)(ReturnStatusCode.Success), msg = "sucess" });
                 }
-                return Json(new { status = 100002, msg = "fail" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "fail" });
             }
             else if (pageAction == "getunitidpage")
             {
@@ -1346,7 +1346,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             model = Basic_Unittransform.GetById(model.id);
             if (model == null)
             {
-                return Json(new { status = 100002, msg = "数据不存在" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "数据不存在" });
             }
             model.unitid = WebHelper.GetFormLong("unitid");
             model.tounitid = WebHelper.GetFormLong("tounitid");
@@ -1366,7 +1366,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -1381,7 +1381,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             //删除相应数据       
             if (Basic_Unittransform.DelById(id) == true)
@@ -1390,7 +1390,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else
             {
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -1422,7 +1422,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 else
                 {
-                    return Json(new { status = 100001, msg = "未知错误" });
+                    return Json(new { status = (int)ReturnStatusCode.UnknownError, msg = "未知错误" });
                 }
             }
 

@@ -106,11 +106,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             _Contentmodel.issystem = WebHelper.GetFormInt("issystem");
             if (string.IsNullOrEmpty(_Contentmodel.name))
             {
-                return Json(new ModelMsg<int, string>(100002, "不能为空"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "不能为空"));
             }
             else if (_Contentmodel.name.Length > 200 || _Contentmodel.listimg.Length > 200 || _Contentmodel.seotitle.Length > 400 || _Contentmodel.seokeyword.Length > 400 || _Contentmodel.seodes.Length > 400)
             {
-                return Json(new ModelMsg<int, string>(100002, "字符超出"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "字符超出"));
             }
             _indexid++;
             Cms_ContentInfo C_Model = Cms_Content.GetNearEffectiveColumnById(_Contentmodel.fatherid);
@@ -147,11 +147,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     Cms_Fieldvalue.InsertByList(_Fieldvaluelist);
                 }
                 _Fieldvaluelist = null;
-                return Json(new ModelMsg<int, string>(100000, "添加成功"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Success, "添加成功"));
             }
             else
             {
-                return Json(new ModelMsg<int, string>(100002, "添加失败"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "添加失败"));
             }
         }
 
@@ -197,7 +197,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             Cms_ContentInfo _Contentmodel = Cms_Content.GetById(id);
             if (_Contentmodel == null)
             {
-                return PromptView("信息不存在", 100002);
+                return PromptView("信息不存在", (int)ReturnStatusCode.Fail);
             }
             _Contentmodel.language = WebHelper.GetFormInt("language");
             _Contentmodel.chid = WebHelper.GetFormLong("chid");
@@ -216,7 +216,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // These are the same limits as on add. An empty name is not rejected on edit.
             if (_Contentmodel.name.Length > 200 || _Contentmodel.listimg.Length > 200 || _Contentmodel.seotitle.Length > 400 || _Contentmodel.seokeyword.Length > 400 || _Contentmodel.seodes.Length > 400)
             {
-                return Json(new ModelMsg<int, string>(100002, "字符超出"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "字符超出"));
             }
 
             //修改自定义字段
@@ -262,11 +262,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     Cms_Fieldvalue.UpdateByList(_Fieldvaluelist);
                 }
                 Cms_Fieldvalue.InsertByList(_newFieldvaluelist);
-                return PromptView("编辑成功", 100000);
+                return PromptView("编辑成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -278,12 +278,12 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             Cms_ContentInfo model = Cms_Content.GetById(id);
             if (model == null)
             {
-                return PromptView("信息不存在", 100002);
+                return PromptView("信息不存在", (int)ReturnStatusCode.Fail);
             }
             // The list image file is removed before any database row. An empty path skips the file
             // step.
@@ -296,11 +296,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             Cms_Fieldvalue.DelByContentid(id);
             if (Cms_Content.DelById(id))
             {
-                return PromptView("删除成功", 100000);
+                return PromptView("删除成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -316,7 +316,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 {
                     // Without a posted fatherid this lists the columns under parent 0.
                     long parentid = WebHelper.GetFormLong("fatherid", 0);
-                    return Json(new ArrayMsg<int, string, List<Cms_ContentInfo>>(100000, "sucesss", Cms_Content.GetColumnByFatherid(parentid)));
+                    return Json(new ArrayMsg<int, string, List<Cms_ContentInfo>>((int)ReturnStatusCode.Success, "sucesss", Cms_Content.GetColumnByFatherid(parentid)));
                 }
                 else if (pageAction == "getcontentpage")
                 {
@@ -325,7 +325,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     // before any query runs.
                     if (fatherid < 1)
                     {
-                        return Json(new ModelMsg<int, string>(100002, "请选择栏目"));
+                        return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "请选择栏目"));
                     }
                     // The child column ids of the chosen column are passed as the fatherids
                     // filter, so the list covers more than that one column.
@@ -345,14 +345,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     //执行
                     page = Cms_Content.GetContentPage(page);
                     // Returns the total row count along with the table for the requested page.
-                    ArrayMsg<int, string, int, DataTable> _rModel = new ArrayMsg<int, string, int, DataTable>(100000, "sucesss", page.ret_AllCount, page.ret_Table);
+                    ArrayMsg<int, string, int, DataTable> _rModel = new ArrayMsg<int, string, int, DataTable>((int)ReturnStatusCode.Success, "sucesss", page.ret_AllCount, page.ret_Table);
                     page = null;
                     return Json(_rModel);
                 }
                 else
                 {
                     //未知操作
-                    return Json(new ModelMsg<int, string>(100001, "未知错误"));
+                    return Json(new ModelMsg<int, string>((int)ReturnStatusCode.UnknownError, "未知错误"));
                 }
             }
 
@@ -405,20 +405,20 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (string.IsNullOrEmpty(_Model.name))
             {
-                return Json(new ModelMsg<int, string>(100002, "不能为空"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "不能为空"));
             }
             else if (_Model.name.Length > 200)
             {
-                return Json(new ModelMsg<int, string>(100002, "字符超出"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "字符超出"));
             }
 
             if (Cms_Field.Insert(_Model) > 0)
             {
-                return Json(new ModelMsg<int, string>(100000, "添加成功"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Success, "添加成功"));
             }
             else
             {
-                return Json(new ModelMsg<int, string>(100002, "添加失败"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "添加失败"));
             }
         }
 
@@ -447,13 +447,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             long id = WebHelper.GetFormLong("id");
             if (id < 1)
             {
-                return PromptView("参数错误", 100002);
+                return PromptView("参数错误", (int)ReturnStatusCode.Fail);
             }
 
             Cms_FieldInfo _Model = Cms_Field.GetById(id);
             if (_Model == null)
             {
-                return PromptView("信息不存在", 100002);
+                return PromptView("信息不存在", (int)ReturnStatusCode.Fail);
             }
             _Model.fieldgroupid = WebHelper.GetFormLong("fieldgroupid");
             _Model.name = WebHelper.GetFormString("name");
@@ -468,16 +468,16 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (_Model.name.Length > 200)
             {
-                return Json(new ModelMsg<int, string>(100002, "字符超出"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "字符超出"));
             }
 
             if (Cms_Field.Update(_Model))
             {
-                return PromptView("编辑成功", 100000);
+                return PromptView("编辑成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -489,15 +489,15 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             if (Cms_Field.DelById(id))
             {
-                return PromptView("删除成功", 100000);
+                return PromptView("删除成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -511,7 +511,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     long parentid = WebHelper.GetFormLong("fatherid", 0);
                     // This uses the columns a field can be added to, not the full column list used
                     // for content.
-                    return Json(new ArrayMsg<int, string, List<Cms_ContentInfo>>(100000, "sucesss", Cms_Content.GetCanAddFiledColumnByFatherid(parentid)));
+                    return Json(new ArrayMsg<int, string, List<Cms_ContentInfo>>((int)ReturnStatusCode.Success, "sucesss", Cms_Content.GetCanAddFiledColumnByFatherid(parentid)));
                 }
                 else if (pageAction == "getpage")
                 {
@@ -527,14 +527,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                     //执行
                     page = Cms_Field.GetPageList(page);
-                    ArrayMsg<int, string, int, DataTable> _rModel = new ArrayMsg<int, string, int, DataTable>(100000, "sucesss", page.ret_AllCount, page.ret_Table);
+                    ArrayMsg<int, string, int, DataTable> _rModel = new ArrayMsg<int, string, int, DataTable>((int)ReturnStatusCode.Success, "sucesss", page.ret_AllCount, page.ret_Table);
                     page = null;
                     return Json(_rModel);
                 }
                 else
                 {
                     //未知操作
-                    return Json(new ModelMsg<int, string>(100001, "未知错误"));
+                    return Json(new ModelMsg<int, string>((int)ReturnStatusCode.UnknownError, "未知错误"));
                 }
             }
 
@@ -578,20 +578,20 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (string.IsNullOrEmpty(_Model.name))
             {
-                return Json(new ModelMsg<int, string>(100002, "不能为空"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "不能为空"));
             }
             else if (_Model.name.Length > 200)
             {
-                return Json(new ModelMsg<int, string>(100002, "字符超出"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "字符超出"));
             }
 
             if (Cms_Fieldgroup.Insert(_Model) > 0)
             {
-                return Json(new ModelMsg<int, string>(100000, "添加成功"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Success, "添加成功"));
             }
             else
             {
-                return Json(new ModelMsg<int, string>(100002, "添加失败"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "添加失败"));
             }
         }
 
@@ -623,16 +623,16 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (_Model.name.Length > 200)
             {
-                return Json(new ModelMsg<int, string>(100002, "字符超出"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "字符超出"));
             }
 
             if (Cms_Fieldgroup.Update(_Model))
             {
-                return PromptView("编辑成功", 100000);
+                return PromptView("编辑成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -644,15 +644,15 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             if (Cms_Fieldgroup.DelById(id))
             {
-                return PromptView("删除成功", 100000);
+                return PromptView("删除成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -677,14 +677,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                     //执行
                     page = Cms_Fieldgroup.GetPageList(page);
-                    ArrayMsg<int, string, int, DataTable> _rModel = new ArrayMsg<int, string, int, DataTable>(100000, "sucesss", page.ret_AllCount, page.ret_Table);
+                    ArrayMsg<int, string, int, DataTable> _rModel = new ArrayMsg<int, string, int, DataTable>((int)ReturnStatusCode.Success, "sucesss", page.ret_AllCount, page.ret_Table);
                     page = null;
                     return Json(_rModel);
                 }
                 else
                 {
                     //未知操作
-                    return Json(new ModelMsg<int, string>(100001, "未知错误"));
+                    return Json(new ModelMsg<int, string>((int)ReturnStatusCode.UnknownError, "未知错误"));
                 }
             }
             return View();

@@ -116,14 +116,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                     inPageListInfo = Sys_Apilog.GetPageList(inPageListInfo);
 
-                    var paramsJson = new { statusCode = 100000, msg = "sucesss", rowCount = inPageListInfo.ret_AllCount, data = inPageListInfo.ret_Table };
+                    var paramsJson = new { statusCode = (int)ReturnStatusCode.Success, msg = "sucesss", rowCount = inPageListInfo.ret_AllCount, data = inPageListInfo.ret_Table };
                     inPageListInfo = null;
                     return Json(paramsJson);
                 }
 
                 return Json(new
                 {
-                    statusCode = 100001,
+                    statusCode = (int)ReturnStatusCode.UnknownError,
                     msg = "未知错误"
                 });
             }
@@ -1737,13 +1737,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             if (Sys_Loginfail.DelById(id))
             {
-                return PromptView("删除成功", 100000);
+                return PromptView("删除成功", (int)ReturnStatusCode.Success);
             }
-            return PromptView("删除失败", 100002);
+            return PromptView("删除失败", (int)ReturnStatusCode.Fail);
         }
 
         /// <summary>
@@ -1764,14 +1764,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     inPageListInfo.pageSource = "sys_loginfailList";
                     inPageListInfo = Sys_Loginfail.GetPageList(inPageListInfo);
 
-                    var paramsJson = new { statusCode = 100000, msg = "sucesss", rowCount = inPageListInfo.ret_AllCount, data = inPageListInfo.ret_Table };
+                    var paramsJson = new { statusCode = (int)ReturnStatusCode.Success, msg = "sucesss", rowCount = inPageListInfo.ret_AllCount, data = inPageListInfo.ret_Table };
                     inPageListInfo = null;
                     return Json(paramsJson);
                 }
 
                 return Json(new
                 {
-                    statusCode = 100001,
+                    statusCode = (int)ReturnStatusCode.UnknownError,
                     msg = "未知错误"
                 });
             }
