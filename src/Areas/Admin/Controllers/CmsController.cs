@@ -39,16 +39,16 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             ViewBag.FieldList = Cms_Field.GetByContentidAndGroupid(Cms_Content.GetNearEffectiveColumnById(model.fatherid)?.id ?? model.fatherid);
 
             //获取已填写的字段值
-            Hashtable T = new Hashtable();
+            Hashtable fieldValues = new Hashtable();
             DataTable tb = Cms_Fieldvalue.GetTableByColumnidAndContentid(model.id);
             foreach (DataRow row in tb.Rows)
             {
                 // Hashtable.Add throws ArgumentException on a repeated key, so two stored values
                 // under the same field name stop the page from loading.
-                T.Add(row["name"], row["fieldvalue"]);
+                fieldValues.Add(row["name"], row["fieldvalue"]);
             }
-            ViewBag.Fieldvalue = T;
-            T = null;
+            ViewBag.Fieldvalue = fieldValues;
+            fieldValues = null;
 
             return View(model);
         }
@@ -61,13 +61,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             ViewBag.Fatherid = fatherid;
             // Fields here are looked up by the id of the column found, as the POST action does.
-            Cms_ContentInfo C_Model = Cms_Content.GetNearEffectiveColumnById(fatherid);
-            if (C_Model == null)
+            Cms_ContentInfo column = Cms_Content.GetNearEffectiveColumnById(fatherid);
+            if (column == null)
             {
                 return PromptView("栏目不存在");
             }
             //获取所有自定义字段
-            ViewBag.FieldList = Cms_Field.GetByContentidAndGroupid(C_Model.id);
+            ViewBag.FieldList = Cms_Field.GetByContentidAndGroupid(column.id);
             Load();
             return View();
         }
@@ -113,11 +113,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "字符超出"));
             }
             _indexid++;
-            Cms_ContentInfo C_Model = Cms_Content.GetNearEffectiveColumnById(_Contentmodel.fatherid);
+            Cms_ContentInfo column = Cms_Content.GetNearEffectiveColumnById(_Contentmodel.fatherid);
 
             List<Cms_FieldvalueInfo> _Fieldvaluelist = new List<Cms_FieldvalueInfo>();
             //获取所有自定义字段
-            List<Cms_FieldInfo> _Fieldlist = Cms_Field.GetByContentidAndGroupid(C_Model?.id ?? _Contentmodel.fatherid);
+            List<Cms_FieldInfo> _Fieldlist = Cms_Field.GetByContentidAndGroupid(column?.id ?? _Contentmodel.fatherid);
 
             if (_Fieldlist != null && _Fieldlist.Count > 0)
             {
@@ -127,7 +127,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     model.id = RandomHelper.GetId(_indexid);
                     // Each value's columnid is the nearest effective column found from the posted
                     // fatherid, the column whose fields these are.
-                    model.columnid = C_Model.id;
+                    model.columnid = column.id;
                     model.fieldgroupid = item.fieldgroupid;
                     model.contentid = _Contentmodel.id;
                     model.fieldid = item.id;
@@ -171,16 +171,16 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             ViewBag.FieldList = Cms_Field.GetByContentidAndGroupid(Cms_Content.GetNearEffectiveColumnById(model.fatherid)?.id ?? model.fatherid);
 
             //获取已填写的字段值
-            Hashtable T = new Hashtable();
+            Hashtable fieldValues = new Hashtable();
             DataTable tb = Cms_Fieldvalue.GetTableByColumnidAndContentid(model.id);
             foreach (DataRow row in tb.Rows)
             {
                 // Hashtable.Add throws ArgumentException on a repeated key, so two stored values
                 // under the same field name stop the page from loading.
-                T.Add(row["name"], row["fieldvalue"]);
+                fieldValues.Add(row["name"], row["fieldvalue"]);
             }
-            ViewBag.Fieldvalue = T;
-            T = null;
+            ViewBag.Fieldvalue = fieldValues;
+            fieldValues = null;
 
             return View(model);
         }
