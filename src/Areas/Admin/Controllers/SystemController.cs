@@ -1103,16 +1103,16 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         [HttpGet]
         public ActionResult SmsConfig()
         {
-            var emailConfigInfo = ConfigHelper.XmlConfigGet<SmsConfigInfo>(ConfigHelper.sms);
+            var smsConfigInfo = ConfigHelper.XmlConfigGet<SmsConfigInfo>(ConfigHelper.sms);
             //读取POST所保存的短信接口配置
             var model = new SMSModel();
-            model.Url = emailConfigInfo.Url;
-            model.UserName = emailConfigInfo.UserName;
-            model.Password = emailConfigInfo.Password;
-            model.FindPwdBody = emailConfigInfo.FindPwdBody;
-            model.SCVerifyBody = emailConfigInfo.SCVerifyBody;
-            model.SCUpdateBody = emailConfigInfo.SCUpdateBody;
-            model.WebcomeBody = emailConfigInfo.WebcomeBody;
+            model.Url = smsConfigInfo.Url;
+            model.UserName = smsConfigInfo.UserName;
+            model.Password = smsConfigInfo.Password;
+            model.FindPwdBody = smsConfigInfo.FindPwdBody;
+            model.SCVerifyBody = smsConfigInfo.SCVerifyBody;
+            model.SCUpdateBody = smsConfigInfo.SCUpdateBody;
+            model.WebcomeBody = smsConfigInfo.WebcomeBody;
             return View(model);
         }
 
@@ -1784,8 +1784,8 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         private void LoadFont()
         {
             List<SelectListItem> systemFontList = new List<SelectListItem>();
-            InstalledFontCollection Fonts = new InstalledFontCollection();
-            foreach (FontFamily ff in Fonts.Families)
+            InstalledFontCollection fonts = new InstalledFontCollection();
+            foreach (FontFamily ff in fonts.Families)
             {
                 systemFontList.Add(new SelectListItem { Text = ff.Name, Value = ff.Name });
             }
