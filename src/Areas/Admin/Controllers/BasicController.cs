@@ -84,7 +84,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // Insert reports success with a positive result; zero or less is treated as failure.
             if (Basic_Position.Insert(model) > 0)
             {
-                return Json(new { status = (int)(ReturnStatusCode.Success), msg = "添加成功" });
+                return Json(new { status = (int)ReturnStatusCode.Success, msg = "添加成功" });
             }
             return Json(new { status = (int)ReturnStatusCode.Fail, msg = "添加失败" });
         }
@@ -204,7 +204,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                     // The status is cast to int here, so the JSON carries a number; the picker
                     // branches elsewhere pass the enum value uncast.
-                    var jsondata = new { status = (int)(ReturnStatusCode.Success), msg = "sucesss", totalCount = pageListInfo.ret_AllCount, list = pageListInfo.ret_Table };
+                    var jsondata = new { status = (int)ReturnStatusCode.Success, msg = "sucesss", totalCount = pageListInfo.ret_AllCount, list = pageListInfo.ret_Table };
                     pageListInfo = null;
 
                     return Json(jsondata);
@@ -279,7 +279,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             if (Basic_Professional.Insert(model) > 0)
             {
-                return Json(new { status = (int)(ReturnStatusCode.Success), msg = "添加成功" });
+                return Json(new { status = (int)ReturnStatusCode.Success, msg = "添加成功" });
             }
             return Json(new { status = (int)ReturnStatusCode.Fail, msg = "添加失败" });
         }
@@ -381,7 +381,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
 
 
-                    var jsondata = new { status = (int)(ReturnStatusCode.Success), msg = "sucesss", totalCount = pageListInfo.ret_AllCount, list = pageListInfo.ret_Table };
+                    var jsondata = new { status = (int)ReturnStatusCode.Success, msg = "sucesss", totalCount = pageListInfo.ret_AllCount, list = pageListInfo.ret_Table };
                     pageListInfo = null;
 
                     return Json(jsondata);
@@ -464,7 +464,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             if (Basic_Industry.Insert(model) > 0)
             {
-                return Json(new { status = (int)(ReturnStatusCode.Success), msg = "添加成功" });
+                return Json(new { status = (int)ReturnStatusCode.Success, msg = "添加成功" });
             }
             return Json(new { status = (int)ReturnStatusCode.Fail, msg = "添加失败" });
         }
@@ -586,7 +586,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
 
 
-                    var jsondata = new { status = (int)(ReturnStatusCode.Success), msg = "sucesss", totalCount = pageListInfo.ret_AllCount, list = pageListInfo.ret_Table };
+                    var jsondata = new { status = (int)ReturnStatusCode.Success, msg = "sucesss", totalCount = pageListInfo.ret_AllCount, list = pageListInfo.ret_Table };
                     pageListInfo = null;
 
                     return Json(jsondata);
@@ -666,7 +666,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 string fileImportPath = MapImportPath(fileImportValue);
                 if (fileImportPath == null || !FileHelper.FileExists(fileImportPath))
                 {
-                    return Json(new { status = (int)(ReturnStatusCode.FileNotExist), msg = "文件不存在" });
+                    return Json(new { status = (int)ReturnStatusCode.FileNotExist, msg = "文件不存在" });
                 }
                 // Only the worksheet named "Sheet1" is read, so a workbook whose data sits on a
                 // differently named sheet comes back null or empty and is reported as having no
@@ -710,7 +710,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 // empty-name and length checks applied to single adds.
                 if (addRowdata.Count > 0 && Basic_Dictionary.InsertByList(addRowdata) == true)
                 {
-                    return Json(new { status = (int)(ReturnStatusCode.Success), msg = "sucess" });
+                    return Json(new { status = (int)ReturnStatusCode.Success, msg = "sucess" });
                 }
                 return Json(new { status = (int)ReturnStatusCode.Fail, msg = "fail" });
             }
@@ -761,7 +761,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (Basic_Dictionary.Insert(model) > 0)
             {
-                return Json(new { status = (int)(ReturnStatusCode.Success), msg = "添加成功" });
+                return Json(new { status = (int)ReturnStatusCode.Success, msg = "添加成功" });
             }
             return Json(new { status = (int)ReturnStatusCode.Fail, msg = "添加失败" });
         }
@@ -868,7 +868,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
 
 
-                    var jsondata = new { status = (int)(ReturnStatusCode.Success), msg = "sucesss", totalCount = pageListInfo.ret_AllCount, list = pageListInfo.ret_Table };
+                    var jsondata = new { status = (int)ReturnStatusCode.Success, msg = "sucesss", totalCount = pageListInfo.ret_AllCount, list = pageListInfo.ret_Table };
                     pageListInfo = null;
 
                     return Json(jsondata);
@@ -934,7 +934,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 string fileImportPath = MapImportPath(fileImportValue);
                 if (fileImportPath == null || !FileHelper.FileExists(fileImportPath))
                 {
-                    return Json(new { status = (int)(ReturnStatusCode.FileNotExist), msg = "文件不存在" });
+                    return Json(new { status = (int)ReturnStatusCode.FileNotExist, msg = "文件不存在" });
                 }
                 // Unit sheets use column 0 for name and column 1 for sort; any further columns are
                 // ignored.
@@ -965,7 +965,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 // test already rejects sheets with no rows.
                 if (addRowdata.Count > 0 && Basic_Unit.InsertByList(addRowdata) == true)
                 {
-                    return Json(new { status = (int)(ReturnStatusCode.Success), msg = "sucess" });
+                    return Json(new { status = (int)ReturnStatusCode.Success, msg = "sucess" });
                 }
                 return Json(new { status = (int)ReturnStatusCode.Fail, msg = "fail" });
             }
@@ -990,7 +990,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             if (Basic_Unit.Insert(model) > 0)
             {
-                return Json(new { status = (int)(ReturnStatusCode.Success), msg = "添加成功" });
+                return Json(new { status = (int)ReturnStatusCode.Success, msg = "添加成功" });
             }
             return Json(new { status = (int)ReturnStatusCode.Fail, msg = "添加失败" });
         }
@@ -1088,7 +1088,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
 
 
-                    var jsondata = new { status = (int)(ReturnStatusCode.Success), msg = "sucesss", totalCount = pageListInfo.ret_AllCount, list = pageListInfo.ret_Table };
+                    var jsondata = new { status = (int)ReturnStatusCode.Success, msg = "sucesss", totalCount = pageListInfo.ret_AllCount, list = pageListInfo.ret_Table };
                     pageListInfo = null;
 
                     return Json(jsondata);
@@ -1154,7 +1154,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 string fileImportPath = MapImportPath(fileImportValue);
                 if (fileImportPath == null || !FileHelper.FileExists(fileImportPath))
                 {
-                    return Json(new { status = (int)(ReturnStatusCode.FileNotExist), msg = "文件不存在" });
+                    return Json(new { status = (int)ReturnStatusCode.FileNotExist, msg = "文件不存在" });
                 }
                 var fileData = FileOfficeHelper.ReadExcelToDataTable(fileImportPath, "Sheet1");
                 if (fileData == null)
@@ -1188,7 +1188,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 if (addRowdata.Count > 0 && Basic_Unittransform.InsertByList(addRowdata) == true)
                 {
-                    return Json(new { status = (int)(ReturnStatusCode.Success), msg = "sucess" });
+                    return Json(new { status = (int)ReturnStatusCode.Success, msg = "sucess" });
                 }
                 return Json(new { status = (int)ReturnStatusCode.Fail, msg = "fail" });
             }
@@ -1239,7 +1239,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (Basic_Unittransform.Insert(model) > 0)
             {
-                return Json(new { status = (int)(ReturnStatusCode.Success), msg = "添加成功" });
+                return Json(new { status = (int)ReturnStatusCode.Success, msg = "添加成功" });
             }
             return Json(new { status = (int)ReturnStatusCode.Fail, msg = "添加失败" });
         }
@@ -1275,7 +1275,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 string fileImportPath = MapImportPath(fileImportValue);
                 if (fileImportPath == null || !FileHelper.FileExists(fileImportPath))
                 {
-                    return Json(new { status = (int)(ReturnStatusCode.FileNotExist), msg = "文件不存在" });
+                    return Json(new { status = (int)ReturnStatusCode.FileNotExist, msg = "文件不存在" });
                 }
                 var fileData = FileOfficeHelper.ReadExcelToDataTable(fileImportPath, "Sheet1");
                 if (fileData == null)
@@ -1304,7 +1304,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 if (addRowdata.Count > 0 && Basic_Unittransform.InsertByList(addRowdata) == true)
                 {
-                    return Json(new { status = (int)(ReturnStatusCode.Success), msg = "sucess" });
+                    return Json(new { status = (int)ReturnStatusCode.Success, msg = "sucess" });
                 }
                 return Json(new { status = (int)ReturnStatusCode.Fail, msg = "fail" });
             }
@@ -1415,7 +1415,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
 
 
-                    var jsondata = new { status = (int)(ReturnStatusCode.Success), msg = "sucesss", totalCount = pageListInfo.ret_AllCount, list = pageListInfo.ret_Table };
+                    var jsondata = new { status = (int)ReturnStatusCode.Success, msg = "sucesss", totalCount = pageListInfo.ret_AllCount, list = pageListInfo.ret_Table };
                     pageListInfo = null;
 
                     return Json(jsondata);
