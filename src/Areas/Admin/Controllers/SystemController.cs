@@ -88,14 +88,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (string.IsNullOrEmpty(listitem) || listitem.Length > 2000)
             {
-                return Content("{\"statusCode\":100002,\"msg\":\"参数为空\"}"); ;
+                return Content("{\"statusCode\":100002,\"msg\":\"参数为空\"}");
             }
 
             if (Sys_Apilog.DelByIds(listitem))
             {
                 return Content("{\"statusCode\":100000,\"msg\":\"删除成功\"}");
             }
-            return Content("{\"statusCode\":100002,\"msg\":\"删除失败\"}"); ;
+            return Content("{\"statusCode\":100002,\"msg\":\"删除失败\"}");
         }
 
         /// <summary>
