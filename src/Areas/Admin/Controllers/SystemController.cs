@@ -88,14 +88,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (string.IsNullOrEmpty(listitem) || listitem.Length > 2000)
             {
-                return Content("{\"statusCode\":100002,\"msg\":\"参数为空\"}"); ;
+                return Content("{\"statusCode\":100002,\"msg\":\"参数为空\"}");
             }
 
             if (Sys_Apilog.DelByIds(listitem))
             {
                 return Content("{\"statusCode\":100000,\"msg\":\"删除成功\"}");
             }
-            return Content("{\"statusCode\":100002,\"msg\":\"删除失败\"}"); ;
+            return Content("{\"statusCode\":100002,\"msg\":\"删除失败\"}");
         }
 
         /// <summary>
@@ -116,14 +116,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                     inPageListInfo = Sys_Apilog.GetPageList(inPageListInfo);
 
-                    var paramsJson = new { statusCode = 100000, msg = "sucesss", rowCount = inPageListInfo.ret_AllCount, data = inPageListInfo.ret_Table };
+                    var paramsJson = new { statusCode = (int)ReturnStatusCode.Success, msg = "sucesss", rowCount = inPageListInfo.ret_AllCount, data = inPageListInfo.ret_Table };
                     inPageListInfo = null;
                     return Json(paramsJson);
                 }
 
                 return Json(new
                 {
-                    statusCode = 100001,
+                    statusCode = (int)ReturnStatusCode.UnknownError,
                     msg = "未知错误"
                 });
             }
@@ -1103,16 +1103,16 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         [HttpGet]
         public ActionResult SmsConfig()
         {
-            var emailConfigInfo = ConfigHelper.XmlConfigGet<SmsConfigInfo>(ConfigHelper.sms);
+            var smsConfigInfo = ConfigHelper.XmlConfigGet<SmsConfigInfo>(ConfigHelper.sms);
             //读取POST所保存的短信接口配置
             var model = new SMSModel();
-            model.Url = emailConfigInfo.Url;
-            model.UserName = emailConfigInfo.UserName;
-            model.Password = emailConfigInfo.Password;
-            model.FindPwdBody = emailConfigInfo.FindPwdBody;
-            model.SCVerifyBody = emailConfigInfo.SCVerifyBody;
-            model.SCUpdateBody = emailConfigInfo.SCUpdateBody;
-            model.WebcomeBody = emailConfigInfo.WebcomeBody;
+            model.Url = smsConfigInfo.Url;
+            model.UserName = smsConfigInfo.UserName;
+            model.Password = smsConfigInfo.Password;
+            model.FindPwdBody = smsConfigInfo.FindPwdBody;
+            model.SCVerifyBody = smsConfigInfo.SCVerifyBody;
+            model.SCUpdateBody = smsConfigInfo.SCUpdateBody;
+            model.WebcomeBody = smsConfigInfo.WebcomeBody;
             return View(model);
         }
 
@@ -1737,13 +1737,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             if (Sys_Loginfail.DelById(id))
             {
-                return PromptView("删除成功", 100000);
+                return PromptView("删除成功", (int)ReturnStatusCode.Success);
             }
-            return PromptView("删除失败", 100002);
+            return PromptView("删除失败", (int)ReturnStatusCode.Fail);
         }
 
         /// <summary>
@@ -1764,14 +1764,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     inPageListInfo.pageSource = "sys_loginfailList";
                     inPageListInfo = Sys_Loginfail.GetPageList(inPageListInfo);
 
-                    var paramsJson = new { statusCode = 100000, msg = "sucesss", rowCount = inPageListInfo.ret_AllCount, data = inPageListInfo.ret_Table };
+                    var paramsJson = new { statusCode = (int)ReturnStatusCode.Success, msg = "sucesss", rowCount = inPageListInfo.ret_AllCount, data = inPageListInfo.ret_Table };
                     inPageListInfo = null;
                     return Json(paramsJson);
                 }
 
                 return Json(new
                 {
-                    statusCode = 100001,
+                    statusCode = (int)ReturnStatusCode.UnknownError,
                     msg = "未知错误"
                 });
             }
@@ -1784,8 +1784,8 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         private void LoadFont()
         {
             List<SelectListItem> systemFontList = new List<SelectListItem>();
-            InstalledFontCollection Fonts = new InstalledFontCollection();
-            foreach (FontFamily ff in Fonts.Families)
+            InstalledFontCollection fonts = new InstalledFontCollection();
+            foreach (FontFamily ff in fonts.Families)
             {
                 systemFontList.Add(new SelectListItem { Text = ff.Name, Value = ff.Name });
             }
