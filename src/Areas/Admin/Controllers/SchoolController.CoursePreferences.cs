@@ -40,13 +40,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 var importData = FileOfficeHelper.ReadExcelToDataTable(FileHelper.GetMapPath(fileimport_value), "Sheet1", true);
                 if (importData == null)
                 {
-                    return Json(new { status = 100002, msg = "无上传数据" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
                 // A sheet with only a header row yields zero data rows and is rejected here with
                 // the same message as a null read.
                 if (importData.Rows.Count < 1)
                 {
-                    return Json(new { status = 100002, msg = "无上传数据" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
 
                 List<School_CourselearnrecordInfo> _list = new List<School_CourselearnrecordInfo>();
@@ -80,11 +80,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 // before this point; a failure returns "fail" without telling which row caused it.
                 if (_list.Count > 0 && School_Courselearnrecord.InsertByList(_list))
                 {
-                    return Json(new { status = 100000, msg = "sucess" });
+                    return Json(new { status = (int)ReturnStatusCode.Success, msg = "sucess" });
                 }
                 else
                 {
-                    return Json(new { status = 100002, msg = "fail" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "fail" });
                 }
             }
             else if (pageAction == "getcourseidpage")
@@ -101,7 +101,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager = School_Course.GetPageList(pager);
                 var pageData = new
                 {
-                    status = 100000,
+                    status = (int)ReturnStatusCode.Success,
                     msg = "sucesss",
                     recordCount = pager.ret_AllCount,
                     dataList = pager.ret_Table
@@ -119,7 +119,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager = School_Coursechapter.GetPageList(pager);
                 var pageData = new
                 {
-                    status = 100000,
+                    status = (int)ReturnStatusCode.Success,
                     msg = "sucesss",
                     recordCount = pager.ret_AllCount,
                     dataList = pager.ret_Table
@@ -136,7 +136,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             model = School_Courselearnrecord.GetById(model.id);
             if (model == null)
             {
-                return Json(new { status = 100002, msg = "数据不存在" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "数据不存在" });
             }
             // Every editable field is overwritten from the form; a field left out of the post is
             // saved with the form reader's default rather than kept.
@@ -150,11 +150,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             {
                 // Success and failure of an edit return a prompt view, while a missing record
                 // returns JSON; callers must handle both response kinds.
-                return PromptView("编辑成功", 100000);
+                return PromptView("编辑成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -168,15 +168,15 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // touching storage.
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             if (School_Courselearnrecord.DelById(id))
             {
-                return PromptView("删除成功", 100000);
+                return PromptView("删除成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -201,7 +201,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     pager = School_Courselearnrecord.GetPageList(pager);
                     var pageData = new
                     {
-                        status = 100000,
+                        status = (int)ReturnStatusCode.Success,
                         msg = "sucesss",
                         recordCount = pager.ret_AllCount,
                         dataList = pager.ret_Table
@@ -212,7 +212,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     return Json(pageData);
                 }
                 // Any other POST action on the list endpoint returns 100001.
-                return Json(new { status = 100001, msg = "未知错误" });
+                return Json(new { status = (int)ReturnStatusCode.UnknownError, msg = "未知错误" });
             }
             return View();
         }
@@ -268,11 +268,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 var importData = FileOfficeHelper.ReadExcelToDataTable(FileHelper.GetMapPath(fileimport_value), "Sheet1", true);
                 if (importData == null)
                 {
-                    return Json(new { status = 100002, msg = "无上传数据" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
                 if (importData.Rows.Count < 1)
                 {
-                    return Json(new { status = 100002, msg = "无上传数据" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
 
                 List<School_CoursepreferenceInfo> _list = new List<School_CoursepreferenceInfo>();
@@ -297,11 +297,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 if (_list.Count > 0 && School_Coursepreference.InsertByList(_list))
                 {
-                    return Json(new { status = 100000, msg = "sucess" });
+                    return Json(new { status = (int)ReturnStatusCode.Success, msg = "sucess" });
                 }
                 else
                 {
-                    return Json(new { status = 100002, msg = "fail" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "fail" });
                 }
             }
             else if (pageAction == "getcourseidpage")
@@ -313,7 +313,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager = School_Course.GetPageList(pager);
                 var pageData = new
                 {
-                    status = 100000,
+                    status = (int)ReturnStatusCode.Success,
                     msg = "sucesss",
                     recordCount = pager.ret_AllCount,
                     dataList = pager.ret_Table
@@ -330,7 +330,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager = School_Coursechapter.GetPageList(pager);
                 var pageData = new
                 {
-                    status = 100000,
+                    status = (int)ReturnStatusCode.Success,
                     msg = "sucesss",
                     recordCount = pager.ret_AllCount,
                     dataList = pager.ret_Table
@@ -354,19 +354,19 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 // Insert runs only after these checks, so an empty or over-long simplename never
                 // reaches storage; the id and timestamps set above are simply discarded on
                 // rejection.
-                return Json(new { status = 100002, msg = "不能为空" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "不能为空" });
             }
             if (model.simplename.Length > 50)
             {
-                return Json(new { status = 100002, msg = "字符超出" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
             if (School_Coursepreference.Insert(model) > 0)
             {
-                return Json(new { status = 100000, msg = "添加成功" });
+                return Json(new { status = (int)ReturnStatusCode.Success, msg = "添加成功" });
             }
             else
             {
-                return Json(new { status = 100002, msg = "添加失败" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "添加失败" });
             }
         }
 
@@ -405,11 +405,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 var importData = FileOfficeHelper.ReadExcelToDataTable(FileHelper.GetMapPath(fileimport_value), "Sheet1", true);
                 if (importData == null)
                 {
-                    return Json(new { status = 100002, msg = "无上传数据" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
                 if (importData.Rows.Count < 1)
                 {
-                    return Json(new { status = 100002, msg = "无上传数据" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
 
                 List<School_CoursepreferenceInfo> _list = new List<School_CoursepreferenceInfo>();
@@ -432,11 +432,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 if (_list.Count > 0 && School_Coursepreference.InsertByList(_list))
                 {
-                    return Json(new { status = 100000, msg = "sucess" });
+                    return Json(new { status = (int)ReturnStatusCode.Success, msg = "sucess" });
                 }
                 else
                 {
-                    return Json(new { status = 100002, msg = "fail" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "fail" });
                 }
             }
             else if (pageAction == "getcourseidpage")
@@ -448,7 +448,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager = School_Course.GetPageList(pager);
                 var pageData = new
                 {
-                    status = 100000,
+                    status = (int)ReturnStatusCode.Success,
                     msg = "sucesss",
                     recordCount = pager.ret_AllCount,
                     dataList = pager.ret_Table
@@ -465,7 +465,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager = School_Coursechapter.GetPageList(pager);
                 var pageData = new
                 {
-                    status = 100000,
+                    status = (int)ReturnStatusCode.Success,
                     msg = "sucesss",
                     recordCount = pager.ret_AllCount,
                     dataList = pager.ret_Table
@@ -480,7 +480,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             model = School_Coursepreference.GetById(model.id);
             if (model == null)
             {
-                return Json(new { status = 100002, msg = "数据不存在" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "数据不存在" });
             }
             model.courseid = WebHelper.GetFormLong("courseid");
             model.chapterid = WebHelper.GetFormLong("chapterid");
@@ -492,19 +492,19 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // As on add, simplename must be 1 to 50 characters.
             if (string.IsNullOrEmpty(model.simplename))
             {
-                return Json(new { status = 100002, msg = "不能为空" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "不能为空" });
             }
             if (model.simplename.Length > 50)
             {
-                return Json(new { status = 100002, msg = "字符超出" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
             if (School_Coursepreference.Update(model))
             {
-                return PromptView("编辑成功", 100000);
+                return PromptView("编辑成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -518,15 +518,15 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // up as the failure prompt.
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             if (School_Coursepreference.DelById(id))
             {
-                return PromptView("删除成功", 100000);
+                return PromptView("删除成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -547,7 +547,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     pager = School_Coursepreference.GetPageList(pager);
                     var pageData = new
                     {
-                        status = 100000,
+                        status = (int)ReturnStatusCode.Success,
                         msg = "sucesss",
                         recordCount = pager.ret_AllCount,
                         dataList = pager.ret_Table
@@ -555,7 +555,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     pager = null;
                     return Json(pageData);
                 }
-                return Json(new { status = 100001, msg = "未知错误" });
+                return Json(new { status = (int)ReturnStatusCode.UnknownError, msg = "未知错误" });
             }
             return View();
         }
@@ -608,11 +608,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 var importData = FileOfficeHelper.ReadExcelToDataTable(FileHelper.GetMapPath(fileimport_value), "Sheet1", true);
                 if (importData == null)
                 {
-                    return Json(new { status = 100002, msg = "无上传数据" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
                 if (importData.Rows.Count < 1)
                 {
-                    return Json(new { status = 100002, msg = "无上传数据" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
 
                 List<School_CoursestudentInfo> _list = new List<School_CoursestudentInfo>();
@@ -637,11 +637,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 if (_list.Count > 0 && School_Coursestudent.InsertByList(_list))
                 {
-                    return Json(new { status = 100000, msg = "sucess" });
+                    return Json(new { status = (int)ReturnStatusCode.Success, msg = "sucess" });
                 }
                 else
                 {
-                    return Json(new { status = 100002, msg = "fail" });
+                    return Json(new { status = (int)ReturnStatusCode.Fail, msg = "fail" });
                 }
             }
             else if (pageAction == "getcourseidpage")
@@ -653,7 +653,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager = School_Course.GetPageList(pager);
                 var pageData = new
                 {
-                    status = 100000,
+                    status = (int)ReturnStatusCode.Success,
                     msg = "sucesss",
                     recordCount = pager.ret_AllCount,
                     dataList = pager.ret_Table
@@ -670,7 +670,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager = School_Coursechapter.GetPageList(pager);
                 var pageData = new
                 {
-                    status = 100000,
+                    status = (int)ReturnStatusCode.Success,
                     msg = "sucesss",
                     recordCount = pager.ret_AllCount,
                     dataList = pager.ret_Table
@@ -687,7 +687,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pager = Sys_Users.GetUserPageList(pager);
                 var pageData = new
                 {
-                    status = 100000,
+                    status = (int)ReturnStatusCode.Success,
                     msg = "sucesss",
                     recordCount = pager.ret_AllCount,
                     dataList = pager.ret_Table
@@ -709,11 +709,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // Insert.
             if (School_Coursestudent.Insert(model) > 0)
             {
-                return Json(new { status = 100000, msg = "添加成功" });
+                return Json(new { status = (int)ReturnStatusCode.Success, msg = "添加成功" });
             }
             else
             {
-                return Json(new { status = 100002, msg = "添加失败" });
+                return Json(new { status = (int)ReturnStatusCode.Fail, msg = "添加失败" });
             }
         }
 

@@ -48,11 +48,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 // tell a missing sheet from an empty one.
                 if (excelData==null)
                 {
-                    return Json(new { status = 100002, message = "无上传数据" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Fail, message = "无上传数据" });
                 }
                 if (excelData.Rows.Count<1)
                 {
-                    return Json(new { status = 100002, message = "无上传数据" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Fail, message = "无上传数据" });
                 }
                 List<School_CoursesectionInfo> list = new List<School_CoursesectionInfo>();
                 int k = 0;
@@ -92,7 +92,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 // the same "fail" as a failed insert.
                 if (list.Count > 0 && School_Coursesection.InsertByList(list))
                 {
-                    return Json(new { status = 100000, message = "sucess" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Success, message = "sucess" });
                 }
                 else
                 {
@@ -182,24 +182,24 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 if (string.IsNullOrEmpty(model.name))//为空判断
                 {
-                    return Json(new { status = 100002, message = "不能为空" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Fail, message = "不能为空" });
                 }
                 // The limits match the column sizes noted on the import mapping: name and author
                 // 50, cover, video title and video URL 200.
                 if (model.name.Length > 50 || model.cover.Length > 200 || model.videotitle.Length > 200 || model.videourl.Length > 200 || model.contents.Length > Int32.MaxValue || model.author.Length > 50)//长度判断
                 {
-                    return Json(new { status = 100002, message = "字符超出" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Fail, message = "字符超出" });
                 }
 
                 // Insert reports success as a positive return value, and anything else is treated
                 // as a failed add.
                 if (School_Coursesection.Insert(model) > 0)
                 {
-                    return Json(new { status = 100000, message = "添加成功" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Success, message = "添加成功" });
                 }
                 else
                 {
-                    return Json(new { status = 100002, message = "添加失败" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Fail, message = "添加失败" });
                 }
             }
         }
@@ -246,11 +246,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 DataTable excelData = FileOfficeHelper.ReadExcelToDataTable(FileHelper.GetMapPath(fileimport_value), "Sheet1");
                 if (excelData == null)
                 {
-                    return Json(new { status = 100002, message = "无上传数据" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Fail, message = "无上传数据" });
                 }
                 if (excelData.Rows.Count < 1)
                 {
-                    return Json(new { status = 100002, message = "无上传数据" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Fail, message = "无上传数据" });
                 }
                 List<School_CoursesectionInfo> list = new List<School_CoursesectionInfo>();
                 int k = 0;
@@ -280,7 +280,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 if (list.Count > 0 && School_Coursesection.InsertByList(list))
                 {
-                    return Json(new { status = 100000, message = "sucess" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Success, message = "sucess" });
                 }
                 else
                 {
@@ -369,21 +369,21 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 if (string.IsNullOrEmpty(model.name))//为空判断
                 {
-                    return Json(new { status = 100002, message = "不能为空" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Fail, message = "不能为空" });
                 }
                 if (model.name.Length > 50 || model.cover.Length > 200 || model.videotitle.Length > 200 || model.videourl.Length > 200 || model.contents.Length > Int32.MaxValue || model.author.Length > 50)//长度判断
                 {
-                    return Json(new { status = 100002, message = "字符超出" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Fail, message = "字符超出" });
                 }
 
                 // Update returns a bool, unlike Insert, which returns a number.
                 if (School_Coursesection.Update(model))
                 {
-                    return PromptView("编辑成功", 100000);
+                    return PromptView("编辑成功", (int)GlobalVariable.ReturnStatusCode.Success);
                 }
                 else
                 {
-                    return PromptView("编辑失败", 100002);
+                    return PromptView("编辑失败", (int)GlobalVariable.ReturnStatusCode.Fail);
                 }
             }
         }
@@ -399,15 +399,15 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // request.
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)GlobalVariable.ReturnStatusCode.Fail);
             }
             if (School_Coursesection.DelById(id))
             {
-                return PromptView("删除成功", 100000);
+                return PromptView("删除成功", (int)GlobalVariable.ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)GlobalVariable.ReturnStatusCode.Fail);
             }
         }
 
@@ -433,7 +433,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     pageList = School_Coursesection.GetPageList(pageList);
                     var tsModel = new
                     {
-                        status = 100000,
+                        status = (int)GlobalVariable.ReturnStatusCode.Success,
                         message = "sucesss",
                         rowscount = pageList.ret_AllCount,
                         rows = pageList.ret_Table
@@ -443,7 +443,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 else
                 {
-                    return Json(new { status = 100001, message = "未知错误" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.UnknownError, message = "未知错误" });
                 }
             }
             return View();
@@ -515,11 +515,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 DataTable excelData = FileOfficeHelper.ReadExcelToDataTable(FileHelper.GetMapPath(fileimport_value), "Sheet1");
                 if (excelData==null)
                 {
-                    return Json(new { status = 100002, message = "无上传数据" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Fail, message = "无上传数据" });
                 }
                 if (excelData.Rows.Count<1)
                 {
-                    return Json(new { status = 100002, message = "无上传数据" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Fail, message = "无上传数据" });
                 }
                 List<School_CoursematerialInfo> list = new List<School_CoursematerialInfo>();
                 int k = 0;
@@ -546,7 +546,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 if (list.Count > 0 && School_Coursematerial.InsertByList(list))
                 {
-                    return Json(new { status = 100000, message = "sucess" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Success, message = "sucess" });
                 }
                 else
                 {
@@ -608,22 +608,22 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 if (string.IsNullOrEmpty(model.sn))//为空判断
                 {
-                    return Json(new { status = 100002, message = "不能为空" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Fail, message = "不能为空" });
                 }
                 // Number and name are capped at 50 and path at 200, matching the import mapping
                 // comments.
                 if (model.sn.Length > 50 || model.name.Length > 50 || model.path.Length > 200 || model.des.Length > Int32.MaxValue)//长度判断
                 {
-                    return Json(new { status = 100002, message = "字符超出" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Fail, message = "字符超出" });
                 }
 
                 if (School_Coursematerial.Insert(model) > 0)
                 {
-                    return Json(new { status = 100000, message = "添加成功" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Success, message = "添加成功" });
                 }
                 else
                 {
-                    return Json(new { status = 100002, message = "添加失败" });
+                    return Json(new { status = (int)GlobalVariable.ReturnStatusCode.Fail, message = "添加失败" });
                 }
             }
         }

@@ -39,13 +39,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 if (dt == null)
                 {
-                    return Json(new { code = 100002, msg = "无上传数据" });
+                    return Json(new { code = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
                 else
                 {
                     if (dt.Rows.Count < 1)
                     {
-                        return Json(new { code = 100002, msg = "无上传数据" });
+                        return Json(new { code = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                     }
                 }
 
@@ -84,7 +84,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 {
                     if (School_Course.InsertByList(models))
                     {
-                        return Json(new { code = 100000, msg = "sucess" });
+                        return Json(new { code = (int)ReturnStatusCode.Success, msg = "sucess" });
                     }
                 }
 
@@ -130,7 +130,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // sn is the only required field on add. name may be empty.
             if (string.IsNullOrEmpty(model.sn))
             {
-                return Json( new { code = 100002, msg= "不能为空" });
+                return Json( new { code = (int)ReturnStatusCode.Fail, msg= "不能为空" });
             }
             
             // These limits are checked only after sn is known to be non-empty. The other strings
@@ -138,14 +138,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // des.Length > int.MaxValue can never be true, so des has no effective limit.
             if (model.sn.Length> 30 || model.name.Length> 50 || model.cover.Length> 200 || model.author.Length> 50 || model.industrys.Length> 500 || model.types.Length> 500 || model.functions.Length> 500 || model.des.Length> int.MaxValue)
             {
-                return Json( new { code = 100002, msg= "字符超出" });
+                return Json( new { code = (int)ReturnStatusCode.Fail, msg= "字符超出" });
             }
             
             if (School_Course.Insert(model) > 0)
             {
-                return Json(new { code = 100000 , msg= "添加成功" });
+                return Json(new { code = (int)ReturnStatusCode.Success , msg= "添加成功" });
             }
-            return Json(new { code = 100002, msg = "添加失败" });
+            return Json(new { code = (int)ReturnStatusCode.Fail, msg = "添加失败" });
 		}
 		
 		
@@ -191,13 +191,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 if (dt == null)
                 {
-                    return Json(new { code = 100002, msg = "无上传数据" });
+                    return Json(new { code = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
                 else
                 {
                     if (dt.Rows.Count < 1)
                     {
-                        return Json(new { code = 100002, msg = "无上传数据" });
+                        return Json(new { code = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                     }
                 }
 
@@ -228,7 +228,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 {
                     if (School_Course.InsertByList(models))
                     {
-                        return Json(new { code = 100000, msg = "sucess" });
+                        return Json(new { code = (int)ReturnStatusCode.Success, msg = "sucess" });
                     }
                 }
 
@@ -272,16 +272,16 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // Edit applies the length limits but, unlike add, has no empty-sn check.
             if (model.sn.Length> 30 || model.name.Length> 50 || model.cover.Length> 200 || model.author.Length> 50 || model.industrys.Length> 500 || model.types.Length> 500 || model.functions.Length> 500 || model.des.Length> int.MaxValue)
             {
-                return Json(new { code = 100002, msg = "字符超出" });
+                return Json(new { code = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
             
             // Success and failure here return PromptView, not the Json used by the validation
             // failures above, so the caller receives two different response shapes.
             if (School_Course.Update(model))
             {
-                return PromptView( "编辑成功",100000);
+                return PromptView( "编辑成功",(int)ReturnStatusCode.Success);
             }
-            return PromptView( "编辑失败",100002);
+            return PromptView( "编辑失败",(int)ReturnStatusCode.Fail);
         }
 
 
@@ -295,13 +295,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // with no id.
             if (id < 1)
             {
-                return PromptView( "ID不存在",100002);
+                return PromptView( "ID不存在",(int)ReturnStatusCode.Fail);
             }
             if (Ralvovo.Services.School_Course.DelById(id))
             {
-                return PromptView( "删除成功",100000);
+                return PromptView( "删除成功",(int)ReturnStatusCode.Success);
             }
-            return PromptView( "删除失败",100002);
+            return PromptView( "删除失败",(int)ReturnStatusCode.Fail);
         }
 
 		/// <summary>
@@ -324,11 +324,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     ret_pageinfo.pageSource = "school_courseList";
 
                     ret_pageinfo = Ralvovo.Services.School_Course.GetPageList(ret_pageinfo);
-                    var ret = new { code = 100000, msg = "sucesss", ret_AllCount = ret_pageinfo.ret_AllCount, ret_Table = ret_pageinfo.ret_Table };
+                    var ret = new { code = (int)ReturnStatusCode.Success, msg = "sucesss", ret_AllCount = ret_pageinfo.ret_AllCount, ret_Table = ret_pageinfo.ret_Table };
                     ret_pageinfo = null;
                     return Json(ret);
                 }
-                return Json(new { code = 100001, msg = "未知错误" });
+                return Json(new { code = (int)ReturnStatusCode.UnknownError, msg = "未知错误" });
             }
             
             return View();
@@ -386,13 +386,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 if (dt == null)
                 {
-                    return Json(new { code = 100002, msg = "无上传数据" });
+                    return Json(new { code = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
                 else
                 {
                     if (dt.Rows.Count < 1)
                     {
-                        return Json(new { code = 100002, msg = "无上传数据" });
+                        return Json(new { code = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                     }
                 }
 
@@ -420,7 +420,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 {
                     if (School_Coursechapter.InsertByList(models))
                     {
-                        return Json(new { code = 100000, msg = "sucess" });
+                        return Json(new { code = (int)ReturnStatusCode.Success, msg = "sucess" });
                     }
                 }
 
@@ -456,19 +456,19 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // true, so contents is effectively unlimited.
             if (string.IsNullOrEmpty(model.name))
             {
-                return Json( new { code = 100002, msg= "不能为空" });
+                return Json( new { code = (int)ReturnStatusCode.Fail, msg= "不能为空" });
             }
             
             if (model.name.Length> 50 || model.cover.Length> 200 || model.contents.Length> int.MaxValue || model.author.Length> 50)
             {
-                return Json( new { code = 100002, msg= "字符超出" });
+                return Json( new { code = (int)ReturnStatusCode.Fail, msg= "字符超出" });
             }
             
             if (School_Coursechapter.Insert(model) > 0)
             {
-                return Json(new { code = 100000 , msg= "添加成功" });
+                return Json(new { code = (int)ReturnStatusCode.Success , msg= "添加成功" });
             }
-            return Json(new { code = 100002, msg = "添加失败" });
+            return Json(new { code = (int)ReturnStatusCode.Fail, msg = "添加失败" });
 		}
 		
 		
@@ -512,13 +512,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 if (dt == null)
                 {
-                    return Json(new { code = 100002, msg = "无上传数据" });
+                    return Json(new { code = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                 }
                 else
                 {
                     if (dt.Rows.Count < 1)
                     {
-                        return Json(new { code = 100002, msg = "无上传数据" });
+                        return Json(new { code = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
                     }
                 }
 
@@ -543,7 +543,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 {
                     if (School_Coursechapter.InsertByList(models))
                     {
-                        return Json(new { code = 100000, msg = "sucess" });
+                        return Json(new { code = (int)ReturnStatusCode.Success, msg = "sucess" });
                     }
                 }
 
@@ -581,14 +581,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // Edit has no empty-name check. Only the lengths are limited.
             if (model.name.Length> 50 || model.cover.Length> 200 || model.contents.Length> int.MaxValue || model.author.Length> 50)
             {
-                return Json(new { code = 100002, msg = "字符超出" });
+                return Json(new { code = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
             
             if (School_Coursechapter.Update(model))
             {
-                return PromptView( "编辑成功",100000);
+                return PromptView( "编辑成功",(int)ReturnStatusCode.Success);
             }
-            return PromptView( "编辑失败",100002);
+            return PromptView( "编辑失败",(int)ReturnStatusCode.Fail);
         }
 
 
@@ -600,13 +600,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (id < 1)
             {
-                return PromptView( "ID不存在",100002);
+                return PromptView( "ID不存在",(int)ReturnStatusCode.Fail);
             }
             if (Ralvovo.Services.School_Coursechapter.DelById(id))
             {
-                return PromptView( "删除成功",100000);
+                return PromptView( "删除成功",(int)ReturnStatusCode.Success);
             }
-            return PromptView( "删除失败",100002);
+            return PromptView( "删除失败",(int)ReturnStatusCode.Fail);
         }
 
 		/// <summary>
@@ -627,11 +627,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     ret_pageinfo.pageSource = "school_coursechapterList";
 
                     ret_pageinfo = Ralvovo.Services.School_Coursechapter.GetPageList(ret_pageinfo);
-                    var ret = new { code = 100000, msg = "sucesss", ret_AllCount = ret_pageinfo.ret_AllCount, ret_Table = ret_pageinfo.ret_Table };
+                    var ret = new { code = (int)ReturnStatusCode.Success, msg = "sucesss", ret_AllCount = ret_pageinfo.ret_AllCount, ret_Table = ret_pageinfo.ret_Table };
                     ret_pageinfo = null;
                     return Json(ret);
                 }
-                return Json(new { code = 100001, msg = "未知错误" });
+                return Json(new { code = (int)ReturnStatusCode.UnknownError, msg = "未知错误" });
             }
             
             return View();

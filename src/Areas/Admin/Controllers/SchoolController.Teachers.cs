@@ -33,7 +33,7 @@ public partial class SchoolController : BaseAdminController
 			{
 				return Json(new
 				{
-					status = 100002,
+					status = (int)ReturnStatusCode.定义操作失败,
 					errormsg = "无上传数据"
 				});
 			}
@@ -41,7 +41,7 @@ public partial class SchoolController : BaseAdminController
 			{
 				return Json(new
 				{
-					status = 100002,
+					status = (int)ReturnStatusCode.定义操作失败,
 					errormsg = "无上传数据"
 				});
 			}
@@ -74,7 +74,7 @@ public partial class SchoolController : BaseAdminController
 			{
 				return Json(new
 				{
-					status = 100000,
+					status = (int)ReturnStatusCode.操作成功,
 					errormsg = "sucess"
 				});
 			}
@@ -138,18 +138,18 @@ public partial class SchoolController : BaseAdminController
 			{
 				return Json(new
 				{
-					status = 100002,
+					status = (int)ReturnStatusCode.定义操作失败,
 					errormsg = "字符超出"
 				});
 			}
 
 			if (School_Teacher.Update(mod))
 			{
-				return PromptView("编辑成功", 100000);
+				return PromptView("编辑成功", (int)ReturnStatusCode.操作成功);
 			}
 			else
 			{
-				return PromptView("编辑失败", 100002);
+				return PromptView("编辑失败", (int)ReturnStatusCode.定义操作失败);
 			}
 		}
 	}
@@ -162,15 +162,15 @@ public partial class SchoolController : BaseAdminController
 	{
 		if (id < 1)
 		{
-			return PromptView("ID不存在", 100002);
+			return PromptView("ID不存在", (int)ReturnStatusCode.定义操作失败);
 		}
 		if (School_Teacher.DelById(id))
 		{
-			return PromptView("删除成功", 100000);
+			return PromptView("删除成功", (int)ReturnStatusCode.操作成功);
 		}
 		else
 		{
-			return PromptView("删除失败", 100002);
+			return PromptView("删除失败", (int)ReturnStatusCode.定义操作失败);
 		}
 	}
 
@@ -193,7 +193,7 @@ public partial class SchoolController : BaseAdminController
 				myPageInfo = School_Teacher.GetPageList(myPageInfo);
 				var myData = new
 				{
-					status = 100000,
+					status = (int)ReturnStatusCode.操作成功,
 					errormsg = "sucesss",
 					count = myPageInfo.ret_AllCount,
 					data = myPageInfo.ret_Table
@@ -205,7 +205,7 @@ public partial class SchoolController : BaseAdminController
 			{
 				return Json(new
 				{
-					status = 100001,
+					status = (int)ReturnStatusCode.数据库错误,
 					errormsg = "未知错误"
 				});
 			}
