@@ -50,12 +50,12 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 					// Column positions are fixed: column 0 is schoolid, 1 name, 2 cover, 3 author,
 					// 4 des, 5 publishuid, 6 sort. A sheet with its columns in another order fills
 					// the wrong fields. A blank or non-numeric cell becomes 0.
-					infoIn.schoolid = Convert.ToInt64(ObjectHelper.ObjectToLong(row[0], 0));
+					infoIn.schoolid = ObjectHelper.ObjectToLong(row[0], 0);
 									infoIn.name = ObjectHelper.ObjectToString(row[1]);
 									infoIn.cover = ObjectHelper.ObjectToString(row[2]);
 									infoIn.author = ObjectHelper.ObjectToString(row[3]);
 									infoIn.des = ObjectHelper.ObjectToString(row[4]);
-									infoIn.publishuid = Convert.ToInt64(ObjectHelper.ObjectToLong(row[5], 0));
+									infoIn.publishuid = ObjectHelper.ObjectToLong(row[5], 0);
 									infoIn.sort = ObjectHelper.ObjectToInt(row[6], 0);
 									infoIn.addtime = System.DateTime.Now;
 					infoIn.adduid = WorkContext.Uid;
@@ -244,12 +244,12 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 					// Column positions are fixed: column 0 is studylineid, 1 courseid, 2 name, 3
 					// cover, 4 des, 5 publishuid, 6 sort. Cells that cannot be read as numbers
 					// become 0.
-					infoIn.studylineid = Convert.ToInt64(ObjectHelper.ObjectToLong(row[0], 0));
-									infoIn.courseid = Convert.ToInt64(ObjectHelper.ObjectToLong(row[1], 0));
+					infoIn.studylineid = ObjectHelper.ObjectToLong(row[0], 0);
+									infoIn.courseid = ObjectHelper.ObjectToLong(row[1], 0);
 									infoIn.name = ObjectHelper.ObjectToString(row[2]);
 									infoIn.cover = ObjectHelper.ObjectToString(row[3]);
 									infoIn.des = ObjectHelper.ObjectToString(row[4]);
-									infoIn.publishuid = Convert.ToInt64(ObjectHelper.ObjectToLong(row[5], 0));
+									infoIn.publishuid = ObjectHelper.ObjectToLong(row[5], 0);
 									infoIn.sort = ObjectHelper.ObjectToInt(row[6], 0);
 									infoIn.addtime = System.DateTime.Now;
 					infoIn.adduid = WorkContext.Uid;
@@ -373,12 +373,12 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 					infoIn.id = RandomHelper.GetId();
 					// The column layout is the same as the add import: 0 studylineid, 1 courseid,
 					// 2 name, 3 cover, 4 des, 5 publishuid, 6 sort.
-					infoIn.studylineid = Convert.ToInt64(ObjectHelper.ObjectToLong(row[0], 0));
-									infoIn.courseid = Convert.ToInt64(ObjectHelper.ObjectToLong(row[1], 0));
+					infoIn.studylineid = ObjectHelper.ObjectToLong(row[0], 0);
+									infoIn.courseid = ObjectHelper.ObjectToLong(row[1], 0);
 									infoIn.name = ObjectHelper.ObjectToString(row[2]);
 									infoIn.cover = ObjectHelper.ObjectToString(row[3]);
 									infoIn.des = ObjectHelper.ObjectToString(row[4]);
-									infoIn.publishuid = Convert.ToInt64(ObjectHelper.ObjectToLong(row[5], 0));
+									infoIn.publishuid = ObjectHelper.ObjectToLong(row[5], 0);
 									infoIn.sort = ObjectHelper.ObjectToInt(row[6], 0);
 									infoIn.addtime = System.DateTime.Now;
 					infoIn.adduid = WorkContext.Uid;
@@ -566,7 +566,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 					// Column positions are fixed: column 0 is schoolid, 1 sn, 2 name, 3 mobile, 4
 					// cover, 5 des, 6 sort. Imported rows are not checked for an empty sn or for
 					// length, unlike the single-record add form.
-					infoIn.schoolid = Convert.ToInt64(ObjectHelper.ObjectToLong(row[0], 0));
+					infoIn.schoolid = ObjectHelper.ObjectToLong(row[0], 0);
 									infoIn.sn = ObjectHelper.ObjectToString(row[1]);
 									infoIn.name = ObjectHelper.ObjectToString(row[2]);
 									infoIn.mobile = ObjectHelper.ObjectToString(row[3]);
