@@ -140,7 +140,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             reqModel.des = WebHelper.GetFormString("des");		//课件说明
             reqModel.sort = WebHelper.GetFormInt("sort");		//排序
             //字段超出长度判断
-            if (reqModel.sn.Length > 50 || reqModel.name.Length > 50 || reqModel.path.Length > 200 || reqModel.des.Length > 2147483647)
+            if (reqModel.sn.Length > 50 || reqModel.name.Length > 50 || reqModel.path.Length > 200 || reqModel.des.Length > int.MaxValue)
             {
                 return Json(new { status = ReturnStatusCode.Error, msg = "字符超出" });
             }

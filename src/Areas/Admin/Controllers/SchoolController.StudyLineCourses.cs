@@ -108,7 +108,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
 			// These limits are checked only after the object is filled. Nothing is stored unless
 			// every field fits: name 50, cover 200, author 50.
-			if (info.name.Length > 50 || info.cover.Length > 200 || info.author.Length > 50 || info.des.Length > 2147483647)
+			if (info.name.Length > 50 || info.cover.Length > 200 || info.author.Length > 50 || info.des.Length > int.MaxValue)
 			{
 				return Json(new { ret = (int)ReturnStatusCode.Failure, msg = "字符超出" });
 			}
@@ -310,7 +310,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             {
                 return Json(new { ret = (int)ReturnStatusCode.Failure, msg = "不能为空" });
             }
-            if (info.name.Length > 50 || info.cover.Length > 200 || info.des.Length > 2147483647)
+            if (info.name.Length > 50 || info.cover.Length > 200 || info.des.Length > int.MaxValue)
 			{
 				return Json(new { ret = (int)ReturnStatusCode.Failure, msg = "字符超出" });
 			}
@@ -437,7 +437,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 			#region 后台验证
 
 			// The edit form has no empty-name check, only the length limits: name 50, cover 200.
-			if (info.name.Length > 50 || info.cover.Length > 200 || info.des.Length > 2147483647)
+			if (info.name.Length > 50 || info.cover.Length > 200 || info.des.Length > int.MaxValue)
 			{
 				return Json(new { ret = (int)ReturnStatusCode.Failure, msg = "字符超出" });
 			}
@@ -619,7 +619,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 return Json(new { ret = (int)ReturnStatusCode.Failure, msg = "不能为空" });
             }
             // The limits are sn 30, name 50, mobile 30 and cover 200 characters.
-            if (info.sn.Length > 30 || info.name.Length > 50 || info.mobile.Length > 30 || info.cover.Length > 200 || info.des.Length > 2147483647)
+            if (info.sn.Length > 30 || info.name.Length > 50 || info.mobile.Length > 30 || info.cover.Length > 200 || info.des.Length > int.MaxValue)
 			{
 				return Json(new { ret = (int)ReturnStatusCode.Failure, msg = "字符超出" });
 			}
