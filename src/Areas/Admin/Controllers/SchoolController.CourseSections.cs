@@ -110,7 +110,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
                 pageList = School_Course.GetPageList(pageList);
-                var tsModel = new
+                var dataResult = new
                 {
                     status = GlobalVariable.ReturnStatusCode.Success,
                     message = "sucesss",
@@ -118,7 +118,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     rows = pageList.ret_Table
                 };
                 pageList = null;
-                return Json(tsModel);
+                return Json(dataResult);
             }
             else if (pageAction == "getchapteridpage")
             {
@@ -128,7 +128,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
                 pageList = School_Coursechapter.GetPageList(pageList);
-                var tsModel = new
+                var dataResult = new
                 {
                     status = GlobalVariable.ReturnStatusCode.Success,
                     message = "sucesss",
@@ -136,7 +136,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     rows = pageList.ret_Table
                 };
                 pageList = null;
-                return Json(tsModel);
+                return Json(dataResult);
             }
             else if (pageAction == "getpublishuidpage")
             {
@@ -146,7 +146,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
                 pageList = Sys_Userdetails.GetAdminPageList(pageList);
-                var tsModel = new
+                var dataResult = new
                 {
                     status = GlobalVariable.ReturnStatusCode.Success,
                     message = "sucesss",
@@ -154,7 +154,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     rows = pageList.ret_Table
                 };
                 pageList = null;
-                return Json(tsModel);
+                return Json(dataResult);
             }
             else//添加
             {
@@ -294,7 +294,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
                 pageList = School_Course.GetPageList(pageList);
-                var tsModel = new
+                var dataResult = new
                 {
                     status = GlobalVariable.ReturnStatusCode.Success,
                     message = "sucesss",
@@ -302,7 +302,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     rows = pageList.ret_Table
                 };
                 pageList = null;
-                return Json(tsModel);
+                return Json(dataResult);
             }
             else if (pageAction == "getchapteridpage")
             {
@@ -311,7 +311,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
                 pageList = School_Coursechapter.GetPageList(pageList);
-                var tsModel = new
+                var dataResult = new
                 {
                     status = GlobalVariable.ReturnStatusCode.Success,
                     message = "sucesss",
@@ -319,7 +319,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     rows = pageList.ret_Table
                 };
                 pageList = null;
-                return Json(tsModel);
+                return Json(dataResult);
             }
             else if (pageAction == "getpublishuidpage")
             {
@@ -328,7 +328,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
                 pageList = Sys_Userdetails.GetAdminPageList(pageList);
-                var tsModel = new
+                var dataResult = new
                 {
                     status = GlobalVariable.ReturnStatusCode.Success,
                     message = "sucesss",
@@ -336,7 +336,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     rows = pageList.ret_Table
                 };
                 pageList = null;
-                return Json(tsModel);
+                return Json(dataResult);
             }
             else
             {
@@ -431,7 +431,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     // can shape its result for this page.
                     pageList.pageSource = "school_coursesectionList";  //或者直接使用语言包键值也可
                     pageList = School_Coursesection.GetPageList(pageList);
-                    var tsModel = new
+                    var dataResult = new
                     {
                         status = (int)GlobalVariable.ReturnStatusCode.Success,
                         message = "sucesss",
@@ -439,7 +439,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                         rows = pageList.ret_Table
                     };
                     pageList = null;
-                    return Json(tsModel);
+                    return Json(dataResult);
                 }
                 else
                 {
@@ -560,7 +560,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
                 pageList = School_Course.GetPageList(pageList);
-                var tsModel = new
+                var dataResult = new
                 {
                     status = GlobalVariable.ReturnStatusCode.Success,
                     message = "sucesss",
@@ -568,7 +568,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     rows = pageList.ret_Table
                 };
                 pageList = null;
-                return Json(tsModel);
+                return Json(dataResult);
             }
             else if (pageAction == "getsectionidpage")
             {
@@ -577,7 +577,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageList.pageSize = WebHelper.GetFormInt("pageSize", 20);
                 pageList.whereKey["keyword"] = WebHelper.GetFormString("keyword");
                 pageList = School_Coursesection.GetPageList(pageList);
-                var tsModel = new
+                var dataResult = new
                 {
                     status = GlobalVariable.ReturnStatusCode.Success,
                     message = "sucesss",
@@ -585,7 +585,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     rows = pageList.ret_Table
                 };
                 pageList = null;
-                return Json(tsModel);
+                return Json(dataResult);
             }
             else//添加
             {

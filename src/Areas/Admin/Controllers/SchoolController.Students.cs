@@ -97,11 +97,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 // This lookup sends only the keyword and leaves pageSource unset, unlike the list
                 // action.
                 pageInfo = School_Course.GetPageList(pageInfo);
-                var retModelList = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
+                var dataResult = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
                 // The reply object already holds ret_AllCount and ret_Table, so dropping pageInfo
                 // here does not empty the response.
                 pageInfo = null;
-                return Json(retModelList);
+                return Json(dataResult);
             }
             else if (pageAction == "getchapteridpage")
             {
@@ -112,9 +112,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
     
                 pageInfo = School_Coursechapter.GetPageList(pageInfo);
-                var retModelList = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
+                var dataResult = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
                 pageInfo = null;
-                return Json(retModelList);
+                return Json(dataResult);
             }
             else if (pageAction == "getuidpage")
             {
@@ -125,9 +125,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
     
                 pageInfo = Sys_Users.GetUserPageList(pageInfo);
-                var retModelList = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
+                var dataResult = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
                 pageInfo = null;
-                return Json(retModelList);
+                return Json(dataResult);
             }
             else
             {
@@ -200,9 +200,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     // the only caller here that sets it.
                     pageInfo.pageSource = "school_coursestudentList";
                     pageInfo = School_Coursestudent.GetPageList(pageInfo);
-                    var retModelList = new { sa_code = (int)ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
+                    var dataResult = new { sa_code = (int)ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
                     pageInfo = null;
-                    return Json(retModelList);
+                    return Json(dataResult);
                 }
                 else
                 {
@@ -327,9 +327,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 // The school id picker pages through School with the typed keyword as its
                 // only filter.
                 pageInfo = School.GetPageList(pageInfo);
-                var retModelList = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
+                var dataResult = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
                 pageInfo = null;
-                return Json(retModelList);
+                return Json(dataResult);
             }
             else
             {
@@ -454,9 +454,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
     
                 pageInfo = School.GetPageList(pageInfo);
-                var retModelList = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
+                var dataResult = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
                 pageInfo = null;
-                return Json(retModelList);
+                return Json(dataResult);
             }
             else
             {
@@ -533,9 +533,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     pageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
                     pageInfo.pageSource = "school_studentList";
                     pageInfo = School_Student.GetPageList(pageInfo);
-                    var retModelList = new { sa_code = (int)ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
+                    var dataResult = new { sa_code = (int)ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
                     pageInfo = null;
-                    return Json(retModelList);
+                    return Json(dataResult);
                 }
                 else
                 {
@@ -658,9 +658,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
     
                 pageInfo = School.GetPageList(pageInfo);
-                var retModelList = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
+                var dataResult = new { sa_code = ReturnStatusCode.success, msg = "sucesss", allCount = pageInfo.ret_AllCount, list = pageInfo.ret_Table };
                 pageInfo = null;
-                return Json(retModelList);
+                return Json(dataResult);
             }
             else
             {
