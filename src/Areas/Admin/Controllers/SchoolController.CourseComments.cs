@@ -46,13 +46,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 List<School_CoursematerialInfo> addList = new List<School_CoursematerialInfo>();
                 School_CoursematerialInfo addmodel;
-                int breakRow = 0;//已读取的数据数
+                int rowCount = 0;//已读取的数据数
                 // Columns are read by position, not by header text: 0 course, 1 section, 2 number,
                 // 3 name, 4 type, 5 path, 6 description, 7 sort. Reordering the sheet's columns
                 // silently shifts fields.
                 foreach (DataRow trow in dt.Rows)
                 {
-                    breakRow++;
+                    rowCount++;
                     addmodel = new School_CoursematerialInfo();
                     // Every imported row gets a fresh generated id, so importing the same sheet
                     // twice adds the rows twice.
@@ -262,12 +262,12 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 List<School_CoursecommentInfo> addList = new List<School_CoursecommentInfo>();
                 School_CoursecommentInfo addmodel;
-                int breakRow = 0;//已读取的数据数
+                int rowCount = 0;//已读取的数据数
                 // Columns are taken by position: 0 course, 1 chapter, 2 commenter, 3 sort;
                 // unreadable cells become 0.
                 foreach (DataRow trow in dt.Rows)
                 {
-                    breakRow++;
+                    rowCount++;
                     addmodel = new School_CoursecommentInfo();
                     // Each imported row gets a new generated id, so reimporting a sheet duplicates
                     // its rows.
@@ -395,10 +395,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 List<School_CoursecommentInfo> addList = new List<School_CoursecommentInfo>();
                 School_CoursecommentInfo addmodel;
-                int breakRow = 0;//已读取的数据数
+                int rowCount = 0;//已读取的数据数
                 foreach (DataRow trow in dt.Rows)
                 {
-                    breakRow++;
+                    rowCount++;
                     addmodel = new School_CoursecommentInfo();
                     addmodel.id = RandomHelper.GetId();
                     addmodel.courseid = ObjectHelper.ObjectToLong(trow[0], 0);
@@ -584,12 +584,12 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 List<School_CourselearnrecordInfo> addList = new List<School_CourselearnrecordInfo>();
                 School_CourselearnrecordInfo addmodel;
-                int breakRow = 0;//已读取的数据数
+                int rowCount = 0;//已读取的数据数
                 // Columns by position: 0 course, 1 chapter, 2 learner, 3 viewed flag, 4 video
                 // length, 5 count; unreadable cells become 0.
                 foreach (DataRow trow in dt.Rows)
                 {
-                    breakRow++;
+                    rowCount++;
                     addmodel = new School_CourselearnrecordInfo();
                     // A fresh id per row means the same sheet imported twice gives duplicate
                     // learning records.
