@@ -32,11 +32,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 if (action == "getdata")
                 {
-                    return Json(new PageResultInfoWithData<int, string, List<NewsTypeInfo>>(100000, "sucesss", Site_NewsTypes.GetNewsTypeList()));
+                    return Json(new PageResultInfoWithData<int, string, List<NewsTypeInfo>>((int)ReturnStatusCode.Success, "sucesss", Site_NewsTypes.GetNewsTypeList()));
                 }
 
 
-                return Json(new PageResultInfo<int, string>(100001, "未知错误"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.SystemError, "未知错误"));
             }
             else
             {
@@ -218,7 +218,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         public ActionResult site_newstypesDel(int newsTypeId = -1)
         {
             NewsTypeInfo info = Site_NewsTypes.GetNewsTypeById(newsTypeId);
-            if (info == null) { return PromptView("新闻类型不存在", 100002); }
+            if (info == null) { return PromptView("新闻类型不存在", (int)ReturnStatusCode.Fail); }
             //删除原来的文件
             if (!string.IsNullOrEmpty(info.listImg))
             {
@@ -227,7 +227,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             Site_NewsTypes.DeleteNewsTypeById(newsTypeId);
             AddAdminOperateLog("删除新闻类型", "删除新闻类型,新闻类型ID为:" + newsTypeId);
-            return PromptView("新闻类型删除成功", 100000);
+            return PromptView("新闻类型删除成功", (int)ReturnStatusCode.Success);
         }
 
 
@@ -268,7 +268,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     pageListInfo.whereKey["newstypeid"] = WebHelper.GetFormInt("newstypeid", -1);
                     pageListInfo.pageSource = "adminGetList";
                     pageListInfo = Site_News.GetPageList(pageListInfo);
-                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>(100000, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
+                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>((int)ReturnStatusCode.Success, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
                     pageListInfo = null;
                     return Json(resultData);
                 }
@@ -276,9 +276,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 if (action == "getcategories")
                 {
-                    return Json(new PageResultInfoWithData<int, string, List<NewsTypeInfo>>(100000, "sucesss", Site_NewsTypes.GetNewsTypeList()));
+                    return Json(new PageResultInfoWithData<int, string, List<NewsTypeInfo>>((int)ReturnStatusCode.Success, "sucesss", Site_NewsTypes.GetNewsTypeList()));
                 }
-                return Json(new PageResultInfo<int, string>(100001, "未知错误"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.SystemError, "未知错误"));
             }
             else
             {
@@ -522,7 +522,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             {
 
 
-                return Json(new PageResultInfoWithData<int, string, List<Site_NewssectionInfo>>(100000, "sucesss", Site_Newssection.GetListTreeCache().FindAll(m => m.newsid == newsId)));
+                return Json(new PageResultInfoWithData<int, string, List<Site_NewssectionInfo>>((int)ReturnStatusCode.Success, "sucesss", Site_Newssection.GetListTreeCache().FindAll(m => m.newsid == newsId)));
             }
 
             //获取文件列表
@@ -535,7 +535,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageListInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword", "");
                 pageListInfo.pageSource = "site_newsSectionList";
                 pageListInfo = Site_Newsfile.GetPageList(pageListInfo);
-                PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>(100000, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
+                PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>((int)ReturnStatusCode.Success, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
                 pageListInfo = null;
                 return Json(resultData);
             }
@@ -545,17 +545,17 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 long id = WebHelper.GetFormLong("id");
                 if (id<0)
                 {
-                    return Json(new PageResultInfo<int, string>(100002, "参数错误"));
+                    return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "参数错误"));
                 }
                 Site_NewssectionInfo newSection = Site_Newssection.GetById(id);
                 if (newSection == null)
                 {
-                    return Json(new PageResultInfo<int, string>(100002, "数据不存在"));
+                    return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "数据不存在"));
                 }
 
-                return Json(new PageResultInfoWithData<int, string, Site_NewssectionInfo>(100000, "sucesss", newSection));
+                return Json(new PageResultInfoWithData<int, string, Site_NewssectionInfo>((int)ReturnStatusCode.Success, "sucesss", newSection));
             }
-            return Json(new PageResultInfo<int, string>(100001, "未知错误"));
+            return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.SystemError, "未知错误"));
         }
 
 
@@ -587,11 +587,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (Site_Newssection.Insert(info) > 0)
             {
-                return PromptView("添加成功", 100000);
+                return PromptView("添加成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("添加失败", 100002);
+                return PromptView("添加失败", (int)ReturnStatusCode.Fail);
             }
 
 
@@ -628,11 +628,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             if (Site_Newssection.Update(info))
             {
               
-                return PromptView("编辑成功", 100000);
+                return PromptView("编辑成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
 
 
@@ -648,24 +648,24 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (id < 1)
             {
-                return PromptView("参数错误", 100002);
+                return PromptView("参数错误", (int)ReturnStatusCode.Fail);
             }
             Site_NewssectionInfo news = Site_Newssection.GetById(id);
             if (news == null)
             {
-                return PromptView("信息不存在", 100002);
+                return PromptView("信息不存在", (int)ReturnStatusCode.Fail);
             }
             if (Site_Newssection.DelById(id))
             {
                 Site_Newssection.UpdateOtherSortById(news.id, news.sort);
                 news = null;
-                return PromptView("删除成功", 100000);
+                return PromptView("删除成功", (int)ReturnStatusCode.Success);
 
             }
             else
             {
                 news = null;
-                return PromptView("删除失败", 100001);
+                return PromptView("删除失败", (int)ReturnStatusCode.SystemError);
             }
         }
 
@@ -682,7 +682,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             pageListInfo.whereKey["fileType"] = WebHelper.GetFormInt("fileType", -1);
             pageListInfo.pageSource = "site_newsSectionList";
             pageListInfo = Site_Newsfile.GetPageList(pageListInfo);
-            PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>(100000, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
+            PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>((int)ReturnStatusCode.Success, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
             pageListInfo = null;
             return Json(resultData);
         }
@@ -710,7 +710,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             pageListInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword", "");
             pageListInfo.pageSource = "site_newsfileList";
             pageListInfo = Site_Newsfile.GetPageList(pageListInfo);
-            PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>(100000, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
+            PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>((int)ReturnStatusCode.Success, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
             pageListInfo = null;
             return Json(resultData);
         }
@@ -777,10 +777,10 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             if (Site_Newsfile.Insert(info) > 0)
             {
-                return PromptView("添加成功", 100000);
+                return PromptView("添加成功", (int)ReturnStatusCode.Success);
             }
 
-            return PromptView("添加失败", 100002);
+            return PromptView("添加失败", (int)ReturnStatusCode.Fail);
         }
 
         /// <summary>
@@ -793,7 +793,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (newsId < 1 || id < 1)
             {
-                return PromptView("参数错误", 100002);
+                return PromptView("参数错误", (int)ReturnStatusCode.Fail);
             }
             Site_NewsfileInfo file = Site_Newsfile.GetById(newsId, id);
 
@@ -808,12 +808,12 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (id < 1)
             {
-                return PromptView("参数错误", 100002);
+                return PromptView("参数错误", (int)ReturnStatusCode.Fail);
             }
             Site_NewsfileInfo file = Site_Newsfile.GetById(id);
             if (file == null)
             {
-                return PromptView("文件不存在", 100002);
+                return PromptView("文件不存在", (int)ReturnStatusCode.Fail);
             }
 
             file.id = WebHelper.GetFormLong("id");
@@ -867,11 +867,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (Site_Newsfile.Update(file))
             {
-                return PromptView("编辑成功", 100000);
+                return PromptView("编辑成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("编辑失败", 100001);
+                return PromptView("编辑失败", (int)ReturnStatusCode.SystemError);
             }
 
 
@@ -883,12 +883,12 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (id < 1)
             {
-                return PromptView("参数错误", 100002);
+                return PromptView("参数错误", (int)ReturnStatusCode.Fail);
             }
             Site_NewsfileInfo file = Site_Newsfile.GetById(id);
             if (file == null)
             {
-                return PromptView("不存在该文件", 100002);
+                return PromptView("不存在该文件", (int)ReturnStatusCode.Fail);
             }
             if (!string.IsNullOrWhiteSpace(file.filecover))
             {
@@ -907,11 +907,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (Site_Newsfile.DelById(file.id))
             {
-                return PromptView("删除成功", 100000);
+                return PromptView("删除成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("删除失败", 100001);
+                return PromptView("删除失败", (int)ReturnStatusCode.SystemError);
             }
 
         }
@@ -922,7 +922,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (newsId < 1 || id < 1)
             {
-                return PromptView("参数错误", 100002);
+                return PromptView("参数错误", (int)ReturnStatusCode.Fail);
             }
             Site_NewsfileInfo file = Site_Newsfile.GetById(newsId, id);
 
@@ -1023,13 +1023,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     pageListInfo.pageSize = WebHelper.GetFormInt("pageSize", 20);
                     pageListInfo.pageSource = "site_newuserList";
                     pageListInfo = Site_Newuser.GetPageList(pageListInfo);
-                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>(100000, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
+                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>((int)ReturnStatusCode.Success, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
                     pageListInfo = null;
                     return Json(resultData);
                 }
 
 
-                return Json(new PageResultInfo<int, string>(100001, "未知错误"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.SystemError, "未知错误"));
             }
             else
             {
@@ -1067,19 +1067,19 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             n.ip = WebHelper.GetFormString("ip");
             if (string.IsNullOrEmpty(n.nickname))
             {
-                return Json(new PageResultInfo<int, string>(100002, "不能为空"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "不能为空"));
             }
             if (n.nickname.Length > 20 || n.message.Length > 120 || n.ip.Length > 50)
             {
-                return Json(new PageResultInfo<int, string>(100002, "字符超出"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "字符超出"));
             }
             if (Site_Newcomment.Insert(n) > 0)
             {
-                return Json(new PageResultInfo<int, string>(100000, "添加成功"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Success, "添加成功"));
             }
             else
             {
-                return Json(new PageResultInfo<int, string>(100002, "添加失败"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "添加失败"));
             }
         }
 
@@ -1120,15 +1120,15 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             n.ip = WebHelper.GetFormString("ip");
             if (n.nickname.Length > 20 || n.message.Length > 120 || n.ip.Length > 50)
             {
-                return Json(new PageResultInfo<int, string>(100002, "字符超出"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "字符超出"));
             }
             if (Site_Newcomment.Update(n))
             {
-                return PromptView($"编辑成功", 100000);
+                return PromptView($"编辑成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -1142,15 +1142,15 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             if (Site_Newcomment.DelById(id))
             {
-                return PromptView("删除成功", 100000);
+                return PromptView("删除成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)ReturnStatusCode.Fail);
             }
 
         }
@@ -1174,7 +1174,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 pageListInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
                 pageListInfo.whereKey["verifycode"] = WebHelper.GetFormInt("verifycode", -1);
                 pageListInfo = Site_Newcomment.AdminGetPageList(pageListInfo);
-                PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>(100000, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
+                PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>((int)ReturnStatusCode.Success, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
                 pageListInfo = null;
                 return Json(resultData);
             }
@@ -1188,7 +1188,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 if (Site_Newcomment.UpdateVerifycode(id, verifycode))
                 {
-                    return Json(new PageResultInfo<int, string>(100000, "sucess"));
+                    return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Success, "sucess"));
                 }
                 else
                 {
@@ -1197,7 +1197,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else
             {
-                return Json(new PageResultInfo<int, string>(100001, "未知错误"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.SystemError, "未知错误"));
             }
         }
 
@@ -1261,21 +1261,21 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             info.description = WebHelper.GetFormString("description");
             if (string.IsNullOrEmpty(info.title))
             {
-                return Json(new PageResultInfo<int, string>(100002, "不能为空"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "不能为空"));
             }
 
             if (info.title.Length > 50 || info.description.Length > 500)
             {
-                return Json(new PageResultInfo<int, string>(100002, "字符超出"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "字符超出"));
             }
 
             if (Site_Advertpositions.Insert(info) > 0)
             {
-                return Json(new PageResultInfo<int, string>(100000, "添加成功"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Success, "添加成功"));
             }
             else
             {
-                return Json(new PageResultInfo<int, string>(100002, "添加失败"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "添加失败"));
             }
         }
 
@@ -1313,15 +1313,15 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (info.title.Length > 50 || info.description.Length > 500)
             {
-                return Json(new PageResultInfo<int, string>(100002, "字符超出"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "字符超出"));
             }
             if (Site_Advertpositions.Update(info))
             {
-                return PromptView("编辑成功", 100000);
+                return PromptView("编辑成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -1335,15 +1335,15 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (adposid < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             if (Site_Advertpositions.DelById(adposid))
             {
-                return PromptView("删除成功", 100000);
+                return PromptView("删除成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -1365,13 +1365,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     pageListInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
                     pageListInfo.pageSource = "/admin/site/site_advertpositionslist";
                     pageListInfo = Site_Advertpositions.GetPageList(pageListInfo);
-                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>(100000, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
+                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>((int)ReturnStatusCode.Success, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
                     pageListInfo = null;
                     return Json(resultData);
                 }
                 else
                 {
-                    return Json(new PageResultInfo<int, string>(100001, "未知错误"));
+                    return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.SystemError, "未知错误"));
                 }
             }
             else
@@ -1414,17 +1414,17 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     pageListInfo.whereKey["adposid"] = WebHelper.GetFormLong("adposid", 0);
                     pageListInfo.pageSource = "/admin/site/site_advertslist";
                     pageListInfo = Site_Adverts.GetPageList(pageListInfo);
-                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>(100000, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
+                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>((int)ReturnStatusCode.Success, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
                     pageListInfo = null;
                     return Json(resultData);
                 }
                 else if (pageAction == "getgroup")
                 {
-                    return Json(new PageResultInfoWithData<int, string, List<Site_AdvertpositionsInfo>>(100000, "sucesss", Site_Advertpositions.GetAllAdvertPosition()));
+                    return Json(new PageResultInfoWithData<int, string, List<Site_AdvertpositionsInfo>>((int)ReturnStatusCode.Success, "sucesss", Site_Advertpositions.GetAllAdvertPosition()));
                 }
                 else
                 {
-                    return Json(new PageResultInfo<int, string>(100001, "未知错误"));
+                    return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.SystemError, "未知错误"));
                 }
             }
             else
@@ -1467,16 +1467,16 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (string.IsNullOrEmpty(DBSite_AdTb.title) || string.IsNullOrEmpty(DBSite_AdTb.clickcount.ToString()))
             {
-                return Json(new PageResultInfo<int, string>(100002, "不能为空"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "不能为空"));
             }
             //根据名单进行查找，如果查找到数据则不再进行插入
             bool flag = Site_Adverts.GetByName(DBSite_AdTb.title, 0);
             if (flag == true)
             {
-                return Json(new PageResultInfo<int, string>(100002, "已存在，请勿重复添加"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "已存在，请勿重复添加"));
             }
             Site_Adverts.Insert(DBSite_AdTb);
-            return Json(new PageResultInfo<int, string>(100000, "添加成功"));
+            return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Success, "添加成功"));
         }
 
 
@@ -1507,7 +1507,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             Site_AdvertsInfo DBSite_AdTb = Site_Adverts.GetById(tmpAdId);
             if (DBSite_AdTb == null)
             {
-                return Json(new PageResultInfo<int, string>(100002, "广告不存在"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "广告不存在"));
             }
             DBSite_AdTb.adposid = WebHelper.GetFormLong("adposid");
             DBSite_AdTb.state = WebHelper.GetFormInt("state");//默认是开启广告 0表示开启
@@ -1526,13 +1526,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (string.IsNullOrEmpty(DBSite_AdTb.title) || string.IsNullOrEmpty(DBSite_AdTb.clickcount.ToString()))
             {
-                return Json(new PageResultInfo<int, string>(100002, "不能为空"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "不能为空"));
             }
             if (Site_Adverts.Update(DBSite_AdTb))
             {
-                return Json(new PageResultInfo<int, string>(100000, "更新成功"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Success, "更新成功"));
             }
-            return Json(new PageResultInfo<int, string>(100002, "更新失败"));
+            return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "更新失败"));
 
         }
 
@@ -1547,11 +1547,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             if (adid < 1)
             {
 
-                return Json(new PageResultInfo<int, string>(100002, "删除失败"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "删除失败"));
             }
 
             Site_Adverts.DelById(adid);
-            return Json(new PageResultInfo<int, string>(100000, "删除成功"));
+            return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Success, "删除成功"));
         }
 
 
@@ -1580,20 +1580,20 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             _site_friendlinksInfo.type_id = WebHelper.GetFormLong("type_id");
             if (string.IsNullOrEmpty(_site_friendlinksInfo.name))
             {
-                return Json(new PageResultInfo<int, string>(100002, "不能为空"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "不能为空"));
             }
             if (_site_friendlinksInfo.name.Length > 50 || _site_friendlinksInfo.title.Length > 100 || _site_friendlinksInfo.logo.Length > 250 || _site_friendlinksInfo.url.Length > 250)
             {
-                return Json(new PageResultInfo<int, string>(100002, "字符超出"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "字符超出"));
             }
             if (Site_Friendlinks.Insert(_site_friendlinksInfo) > 0)
             {
                 AddAdminOperateLog("添加友情链接", "添加友情链接,友情链接为:" + _site_friendlinksInfo.name);
-                return Json(new PageResultInfo<int, string>(100000, "添加成功"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Success, "添加成功"));
             }
             else
             {
-                return Json(new PageResultInfo<int, string>(100002, "添加失败"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "添加失败"));
             }
         }
 
@@ -1630,15 +1630,15 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             _site_friendlinksInfo.type_id = WebHelper.GetFormInt("type_id");
             if (_site_friendlinksInfo.name.Length > 50 || _site_friendlinksInfo.title.Length > 100 || _site_friendlinksInfo.logo.Length > 250 || _site_friendlinksInfo.url.Length > 250)
             {
-                return Json(new PageResultInfo<int, string>(100002, "字符超出"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "字符超出"));
             }
             if (Site_Friendlinks.Update(_site_friendlinksInfo))
             {
-                return PromptView("编辑成功", 100000);
+                return PromptView("编辑成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -1652,15 +1652,15 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             if (Site_Friendlinks.DelById(id))
             {
-                return PromptView("删除成功", 100000);
+                return PromptView("删除成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -1681,13 +1681,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     pageListInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
                     pageListInfo.pageSource = "/admin/site/site_friendlinkslist";
                     pageListInfo = Site_Friendlinks.GetPageList(pageListInfo);
-                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>(100000, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
+                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>((int)ReturnStatusCode.Success, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
                     pageListInfo = null;
                     return Json(resultData);
                 }
                 else
                 {
-                    return Json(new PageResultInfo<int, string>(100001, "未知错误"));
+                    return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.SystemError, "未知错误"));
                 }
             }
             else
@@ -1893,7 +1893,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     pageListInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword", "");
                     pageListInfo.pageSource = "/admin/site/site_helpslist";
                     pageListInfo = Site_Helps.GetPageList(pageListInfo);
-                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>(100000, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
+                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>((int)ReturnStatusCode.Success, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
                     pageListInfo = null;
                     return Json(resultData);
                 }
@@ -1901,11 +1901,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 {
 
 
-                    return Json(new PageResultInfoWithData<int, string, List<Site_HelpsInfo>>(100000, "sucesss", Site_Helps.GetAllByPid(0)));
+                    return Json(new PageResultInfoWithData<int, string, List<Site_HelpsInfo>>((int)ReturnStatusCode.Success, "sucesss", Site_Helps.GetAllByPid(0)));
                 }
 
 
-                return Json(new PageResultInfo<int, string>(100001, "未知错误"));
+                return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.SystemError, "未知错误"));
             }
             else
             {
@@ -1942,11 +1942,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             if (Site_Helps.CreateHelp(h) > 0)
             {
                 AddAdminOperateLog("添加帮助", "添加帮助,帮助为:" + h.title);
-                return PromptView("帮助添加成功", 100000);
+                return PromptView("帮助添加成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("帮助添加失败", 100002);
+                return PromptView("帮助添加失败", (int)ReturnStatusCode.Fail);
             }
 
 
@@ -1977,7 +1977,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             h.id = WebHelper.GetFormInt("id");
             h = Site_Helps.GetHelpById(h.id);
             if (h == null)
-                return PromptView("帮助不存在", 100002);
+                return PromptView("帮助不存在", (int)ReturnStatusCode.Fail);
             h.pid = WebHelper.GetFormInt("pid");
             h.title = WebHelper.GetFormString("title");
             h.url = WebHelper.GetFormString("url");
@@ -1988,12 +1988,12 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             if (Site_Helps.UpdateHelp(h))
             {
                 AddAdminOperateLog("修改帮助", "修改帮助,帮助ID为:" + h.id);
-                return PromptView("帮助修改成功", 100000);
+                return PromptView("帮助修改成功", (int)ReturnStatusCode.Success);
 
             }
             else
             {
-                return PromptView("帮助修改失败", 100002);
+                return PromptView("帮助修改失败", (int)ReturnStatusCode.Fail);
 
             }
 
@@ -2010,16 +2010,16 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (Site_Helps.GetAllByPid(id).Count > 0)
             {
-                return PromptView("删除失败，请先删除此分类下的帮助", 100002);
+                return PromptView("删除失败，请先删除此分类下的帮助", (int)ReturnStatusCode.Fail);
             }
             if (Site_Helps.DeleteHelpById(id))
             {
                 AddAdminOperateLog("删除帮助", "删除帮助,帮助ID为:" + id);
-                return PromptView("帮助删除成功", 100000);
+                return PromptView("帮助删除成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("帮助删除失败", 100002);
+                return PromptView("帮助删除失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -2297,13 +2297,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     pageListInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
                     pageListInfo.pageSource = "/admin/site/site_downtypelist";
                     pageListInfo = Site_Downtype.GetPageList(pageListInfo);
-                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>(100000, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
+                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>((int)ReturnStatusCode.Success, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
                     pageListInfo = null;
                     return Json(resultData);
                 }
                 else
                 {
-                    return Json(new PageResultInfo<int, string>(100001, "系统错误"));
+                    return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.SystemError, "系统错误"));
                 }
             }
             else
@@ -2554,14 +2554,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     pageListInfo.pageSource = "/admin/site/site_downloadlist";
                     pageListInfo = Site_Download.GetPageList(pageListInfo);
 
-                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>(100000, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
+                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>((int)ReturnStatusCode.Success, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
                     pageListInfo = null;
                     return Json(resultData);
                 }
 
                 else
                 {
-                    return Json(new PageResultInfo<int, string>(100001, "系统错误"));
+                    return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.SystemError, "系统错误"));
                 }
             }
             else
@@ -3383,7 +3383,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             if (id < 1)
             {
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
             }
             if (Site_Message.DelById(id))
             {
@@ -3392,7 +3392,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             else
             {
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)ReturnStatusCode.Fail);
             }
         }
 
@@ -3413,13 +3413,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     pageListInfo.pageSize = WebHelper.GetFormInt("pageSize", 20);
                     pageListInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword");
                     pageListInfo = Site_Message.GetPageList(pageListInfo);
-                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>(100000, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
+                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>((int)ReturnStatusCode.Success, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
                     pageListInfo = null;
                     return Json(resultData);
                 }
                 else
                 {
-                    return Json(new PageResultInfo<int, string>(100001, "未知错误"));
+                    return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.SystemError, "未知错误"));
                 }
             }
             else
@@ -3449,13 +3449,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     pageListInfo.whereKey["keyword"] = WebHelper.GetFormString("keyword", "");
                     pageListInfo.pageSource = "/admin/site/site_navslist";
                     pageListInfo = Site_Navs.GetPageList(pageListInfo);
-                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>(100000, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
+                    PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable> resultData = new PageResultInfoWithDataAndTotal<int, string, int, System.Data.DataTable>((int)ReturnStatusCode.Success, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
                     pageListInfo = null;
                     return Json(resultData);
                 }
                 else
                 {
-                    return Json(new PageResultInfo<int, string>(100001, "未知错误"));
+                    return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.SystemError, "未知错误"));
                 }
 
             }
@@ -3498,13 +3498,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 if (Site_Navs.GetNavById(n.Pid) == null)
                 {
 
-                    return PromptView("父导航不存在", 100002);
+                    return PromptView("父导航不存在", (int)ReturnStatusCode.Fail);
 
                 }
             }
             Site_Navs.CreateNav(n);
             AddAdminOperateLog("添加导航", "添加导航,导航为:" + n.Name);
-            return PromptView("导航添加成功", 100000);
+            return PromptView("导航添加成功", (int)ReturnStatusCode.Success);
 
           
 
@@ -3546,23 +3546,23 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
             if (navInfo.Pid == navInfo.Id)
             {
-                return PromptView("不能将自己作为父导航", 100002);
+                return PromptView("不能将自己作为父导航", (int)ReturnStatusCode.Fail);
 
             }
             if (navInfo.Pid != 0)
             {
                 if (Site_Navs.GetNavById(navInfo.Pid) == null)
                 {
-                    return PromptView("父导航不存在", 100002);
+                    return PromptView("父导航不存在", (int)ReturnStatusCode.Fail);
                 }
                 if (Site_Navs.GetSubNavList(navInfo.Id).FindIndex(x => x.Id == navInfo.Pid) != -1)
                 {
-                    return PromptView("不能将导航调整到自己子导航下", 100002);
+                    return PromptView("不能将导航调整到自己子导航下", (int)ReturnStatusCode.Fail);
                 }
             }
             Site_AdminNavs.UpdateNav(navInfo, oldPid);
             AddAdminOperateLog("修改导航", "修改导航,导航ID为:" + id);
-            return PromptView("导航修改成功", 100000);
+            return PromptView("导航修改成功", (int)ReturnStatusCode.Success);
 
         }
 
@@ -3578,11 +3578,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             //如果为0 ，则表示含有子导航
             if (ret == 0)
             {
-                return PromptView("删除失败，请先删除此导航下的子导航", 100002);
+                return PromptView("删除失败，请先删除此导航下的子导航", (int)ReturnStatusCode.Fail);
             }
             //删除成功
             AddAdminOperateLog("删除导航", "删除导航,导航ID为:" + id);
-            return PromptView("导航删除成功", 100000);
+            return PromptView("导航删除成功", (int)ReturnStatusCode.Success);
 
         }
 

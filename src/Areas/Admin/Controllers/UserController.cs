@@ -50,14 +50,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                     // 100000 is the success code used by every JSON reply in this controller.
                     // 100001 and 100002 mark errors.
-                    TableResult<int, string, int, System.Data.DataTable> resultObj = new TableResult<int, string, int, System.Data.DataTable>(100000, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
+                    TableResult<int, string, int, System.Data.DataTable> resultObj = new TableResult<int, string, int, System.Data.DataTable>((int)ReturnStatusCode.Success, "sucesss", pageListInfo.ret_AllCount, pageListInfo.ret_Table);
 
                     pageListInfo = null;
                     return Json(resultObj);
                 }
                 else
                 {
-                    return Json(new JsonResult<int, string>(100001, "未知错误"));
+                    return Json(new JsonResult<int, string>((int)ReturnStatusCode.SystemError, "未知错误"));
                 }
             }
             else
