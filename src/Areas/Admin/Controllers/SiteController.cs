@@ -1447,35 +1447,35 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 List<Site_AdvertpositionsInfo> adsGroupList = Site_Advertpositions.GetAllAdvertPosition();
                 return View(adsGroupList);
             }
-            Site_AdvertsInfo DBSite_AdTb = new Site_AdvertsInfo();
-            DBSite_AdTb.adid = RandomHelper.GetId();
-            DBSite_AdTb.clickcount = WebHelper.GetFormInt("clickcount");
-            DBSite_AdTb.adposid = WebHelper.GetFormLong("adposid");
-            DBSite_AdTb.state = WebHelper.GetFormInt("state");//默认是开启广告 0表示开启
-            DBSite_AdTb.starttime = TypeHelper.ObjectToDateTime(WebHelper.GetFormString("starttime", "1970-01-01"));
-            DBSite_AdTb.endtime = TypeHelper.ObjectToDateTime(WebHelper.GetFormString("endtime", "1970-01-01"));
-            DBSite_AdTb.displayorder = WebHelper.GetFormInt("displayorder");
+            Site_AdvertsInfo adsInfo = new Site_AdvertsInfo();
+            adsInfo.adid = RandomHelper.GetId();
+            adsInfo.clickcount = WebHelper.GetFormInt("clickcount");
+            adsInfo.adposid = WebHelper.GetFormLong("adposid");
+            adsInfo.state = WebHelper.GetFormInt("state");//默认是开启广告 0表示开启
+            adsInfo.starttime = TypeHelper.ObjectToDateTime(WebHelper.GetFormString("starttime", "1970-01-01"));
+            adsInfo.endtime = TypeHelper.ObjectToDateTime(WebHelper.GetFormString("endtime", "1970-01-01"));
+            adsInfo.displayorder = WebHelper.GetFormInt("displayorder");
 
-            DBSite_AdTb.title = WebHelper.GetFormString("title");
-            DBSite_AdTb.image = WebHelper.GetFormString("image");
-            DBSite_AdTb.url = WebHelper.GetFormString("url");
-            DBSite_AdTb.extfield1 = WebHelper.GetFormString("extfield1");
-            DBSite_AdTb.extfield2 = WebHelper.GetFormString("extfield2");
-            DBSite_AdTb.extfield3 = WebHelper.GetFormString("extfield3");
-            DBSite_AdTb.extfield4 = WebHelper.GetFormString("extfield4");
-            DBSite_AdTb.extfield5 = WebHelper.GetFormString("extfield5");
+            adsInfo.title = WebHelper.GetFormString("title");
+            adsInfo.image = WebHelper.GetFormString("image");
+            adsInfo.url = WebHelper.GetFormString("url");
+            adsInfo.extfield1 = WebHelper.GetFormString("extfield1");
+            adsInfo.extfield2 = WebHelper.GetFormString("extfield2");
+            adsInfo.extfield3 = WebHelper.GetFormString("extfield3");
+            adsInfo.extfield4 = WebHelper.GetFormString("extfield4");
+            adsInfo.extfield5 = WebHelper.GetFormString("extfield5");
 
-            if (string.IsNullOrEmpty(DBSite_AdTb.title) || string.IsNullOrEmpty(DBSite_AdTb.clickcount.ToString()))
+            if (string.IsNullOrEmpty(adsInfo.title) || string.IsNullOrEmpty(adsInfo.clickcount.ToString()))
             {
                 return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "不能为空"));
             }
             //根据名单进行查找，如果查找到数据则不再进行插入
-            bool flag = Site_Adverts.GetByName(DBSite_AdTb.title, 0);
+            bool flag = Site_Adverts.GetByName(adsInfo.title, 0);
             if (flag == true)
             {
                 return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "已存在，请勿重复添加"));
             }
-            Site_Adverts.Insert(DBSite_AdTb);
+            Site_Adverts.Insert(adsInfo);
             return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Success, "添加成功"));
         }
 
@@ -1502,33 +1502,33 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         [HttpPost]
         public ActionResult site_advertsEdit()
         {
-            long tmpAdId = WebHelper.GetFormLong("adid");
+            long adid = WebHelper.GetFormLong("adid");
 
-            Site_AdvertsInfo DBSite_AdTb = Site_Adverts.GetById(tmpAdId);
-            if (DBSite_AdTb == null)
+            Site_AdvertsInfo adsInfo = Site_Adverts.GetById(adid);
+            if (adsInfo == null)
             {
                 return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "广告不存在"));
             }
-            DBSite_AdTb.adposid = WebHelper.GetFormLong("adposid");
-            DBSite_AdTb.state = WebHelper.GetFormInt("state");//默认是开启广告 0表示开启
-            DBSite_AdTb.starttime = TypeHelper.ObjectToDateTime(WebHelper.GetFormString("starttime", "1970-01-01"));
-            DBSite_AdTb.endtime = TypeHelper.ObjectToDateTime(WebHelper.GetFormString("endtime", "1970-01-01"));
-            DBSite_AdTb.displayorder = WebHelper.GetFormInt("displayorder");
+            adsInfo.adposid = WebHelper.GetFormLong("adposid");
+            adsInfo.state = WebHelper.GetFormInt("state");//默认是开启广告 0表示开启
+            adsInfo.starttime = TypeHelper.ObjectToDateTime(WebHelper.GetFormString("starttime", "1970-01-01"));
+            adsInfo.endtime = TypeHelper.ObjectToDateTime(WebHelper.GetFormString("endtime", "1970-01-01"));
+            adsInfo.displayorder = WebHelper.GetFormInt("displayorder");
 
-            DBSite_AdTb.title = WebHelper.GetFormString("title");
-            DBSite_AdTb.image = WebHelper.GetFormString("image");
-            DBSite_AdTb.url = WebHelper.GetFormString("url");
-            DBSite_AdTb.extfield1 = WebHelper.GetFormString("extfield1");
-            DBSite_AdTb.extfield2 = WebHelper.GetFormString("extfield2");
-            DBSite_AdTb.extfield3 = WebHelper.GetFormString("extfield3");
-            DBSite_AdTb.extfield4 = WebHelper.GetFormString("extfield4");
-            DBSite_AdTb.extfield5 = WebHelper.GetFormString("extfield5");
+            adsInfo.title = WebHelper.GetFormString("title");
+            adsInfo.image = WebHelper.GetFormString("image");
+            adsInfo.url = WebHelper.GetFormString("url");
+            adsInfo.extfield1 = WebHelper.GetFormString("extfield1");
+            adsInfo.extfield2 = WebHelper.GetFormString("extfield2");
+            adsInfo.extfield3 = WebHelper.GetFormString("extfield3");
+            adsInfo.extfield4 = WebHelper.GetFormString("extfield4");
+            adsInfo.extfield5 = WebHelper.GetFormString("extfield5");
 
-            if (string.IsNullOrEmpty(DBSite_AdTb.title) || string.IsNullOrEmpty(DBSite_AdTb.clickcount.ToString()))
+            if (string.IsNullOrEmpty(adsInfo.title) || string.IsNullOrEmpty(adsInfo.clickcount.ToString()))
             {
                 return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "不能为空"));
             }
-            if (Site_Adverts.Update(DBSite_AdTb))
+            if (Site_Adverts.Update(adsInfo))
             {
                 return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Success, "更新成功"));
             }
