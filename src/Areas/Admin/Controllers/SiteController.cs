@@ -235,11 +235,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
         public ActionResult site_newsInfo(int newsId = -1)
         {
-            NewsInfo b = Site_News.GetNewsById(newsId);
+            NewsInfo newsInfo = Site_News.GetNewsById(newsId);
             List<Site_NewssectionInfo> list = Site_Newssection.GetListTreeCache();
             Site_NewsInfoModel model = new Site_NewsInfoModel
             {
-                NewsInfo = b,
+                NewsInfo = newsInfo,
                 NewsecctionList = list.FindAll(m => m.newsid == newsId)
             };
 
@@ -942,13 +942,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             {
                 return PromptView("ID不存在");
             }
-            Site_NewuserInfo n = Site_Newuser.GetById(id);
-            if (n == null)
+            Site_NewuserInfo newuserInfo = Site_Newuser.GetById(id);
+            if (newuserInfo == null)
             {
                 return PromptView("信息不存在");
             }
             Load();
-            return View(n);
+            return View(newuserInfo);
         }
 
 
@@ -958,7 +958,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             if (ModelState.IsValid)
             {
 
-                Site_NewuserInfo n = new Site_NewuserInfo
+                Site_NewuserInfo newuserInfo = new Site_NewuserInfo
                 {
                     id = WebHelper.GetFormInt("id"),
                     uid = WorkContext.Uid,
@@ -971,7 +971,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     modulecode = WebHelper.GetFormInt("modulecode"),
                 };
 
-                Site_Newuser.Update(n);
+                Site_Newuser.Update(newuserInfo);
                 return PromptView("编辑成功");
 
 
@@ -1053,27 +1053,27 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         [HttpPost]
         public ActionResult site_newcommentAdd(string action = "add")
         {
-            Site_NewcommentInfo n = new Site_NewcommentInfo();
-            n.id = WebHelper.GetFormInt("id");
-            n.nid = WebHelper.GetFormInt("nid");
+            Site_NewcommentInfo commentInfo = new Site_NewcommentInfo();
+            commentInfo.id = WebHelper.GetFormInt("id");
+            commentInfo.nid = WebHelper.GetFormInt("nid");
 
-            n.uid = WebHelper.GetFormInt("uid");
-            n.nickname = WebHelper.GetFormString("nickname");
-            n.parentid = WebHelper.GetFormInt("parentid");
-            n.message = WebHelper.GetFormString("message");
-            n.reviewtime = TypeHelper.ObjectToDateTime(WebHelper.GetFormString("reviewtime", "1970-01-01"));
-            n.zancount = WebHelper.GetFormInt("zancount");
-            n.capingcount = WebHelper.GetFormInt("capingcount");
-            n.ip = WebHelper.GetFormString("ip");
-            if (string.IsNullOrEmpty(n.nickname))
+            commentInfo.uid = WebHelper.GetFormInt("uid");
+            commentInfo.nickname = WebHelper.GetFormString("nickname");
+            commentInfo.parentid = WebHelper.GetFormInt("parentid");
+            commentInfo.message = WebHelper.GetFormString("message");
+            commentInfo.reviewtime = TypeHelper.ObjectToDateTime(WebHelper.GetFormString("reviewtime", "1970-01-01"));
+            commentInfo.zancount = WebHelper.GetFormInt("zancount");
+            commentInfo.capingcount = WebHelper.GetFormInt("capingcount");
+            commentInfo.ip = WebHelper.GetFormString("ip");
+            if (string.IsNullOrEmpty(commentInfo.nickname))
             {
                 return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "不能为空"));
             }
-            if (n.nickname.Length > 20 || n.message.Length > 120 || n.ip.Length > 50)
+            if (commentInfo.nickname.Length > 20 || commentInfo.message.Length > 120 || commentInfo.ip.Length > 50)
             {
                 return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "字符超出"));
             }
-            if (Site_Newcomment.Insert(n) > 0)
+            if (Site_Newcomment.Insert(commentInfo) > 0)
             {
                 return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Success, "添加成功"));
             }
@@ -1093,36 +1093,36 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             {
                 return PromptView("ID不存在");
             }
-            Site_NewcommentInfo n = Site_Newcomment.GetById(id);
-            if (n == null)
+            Site_NewcommentInfo commentInfo = Site_Newcomment.GetById(id);
+            if (commentInfo == null)
             {
                 return PromptView("信息不存在");
             }
 
 
-            return View(n);
+            return View(commentInfo);
         }
 
 
         [HttpPost]
         public ActionResult site_newcommentEdit()
         {
-            Site_NewcommentInfo n = new Site_NewcommentInfo();
-            n.id = WebHelper.GetFormInt("id");
-            n.nid = WebHelper.GetFormInt("nid");
-            n.uid = WebHelper.GetFormInt("uid");
-            n.nickname = WebHelper.GetFormString("nickname");
-            n.parentid = WebHelper.GetFormInt("parentid");
-            n.message = WebHelper.GetFormString("message");
-            n.reviewtime = TypeHelper.ObjectToDateTime(WebHelper.GetFormString("reviewtime", "1970-01-01"));
-            n.zancount = WebHelper.GetFormInt("zancount");
-            n.capingcount = WebHelper.GetFormInt("capingcount");
-            n.ip = WebHelper.GetFormString("ip");
-            if (n.nickname.Length > 20 || n.message.Length > 120 || n.ip.Length > 50)
+            Site_NewcommentInfo commentInfo = new Site_NewcommentInfo();
+            commentInfo.id = WebHelper.GetFormInt("id");
+            commentInfo.nid = WebHelper.GetFormInt("nid");
+            commentInfo.uid = WebHelper.GetFormInt("uid");
+            commentInfo.nickname = WebHelper.GetFormString("nickname");
+            commentInfo.parentid = WebHelper.GetFormInt("parentid");
+            commentInfo.message = WebHelper.GetFormString("message");
+            commentInfo.reviewtime = TypeHelper.ObjectToDateTime(WebHelper.GetFormString("reviewtime", "1970-01-01"));
+            commentInfo.zancount = WebHelper.GetFormInt("zancount");
+            commentInfo.capingcount = WebHelper.GetFormInt("capingcount");
+            commentInfo.ip = WebHelper.GetFormString("ip");
+            if (commentInfo.nickname.Length > 20 || commentInfo.message.Length > 120 || commentInfo.ip.Length > 50)
             {
                 return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "字符超出"));
             }
-            if (Site_Newcomment.Update(n))
+            if (Site_Newcomment.Update(commentInfo))
             {
                 return PromptView($"编辑成功", (int)ReturnStatusCode.Success);
             }
@@ -1607,14 +1607,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             {
                 return PromptView("ID不存在");
             }
-            Site_FriendlinksInfo n = Site_Friendlinks.GetById(id);
-            if (n == null)
+            Site_FriendlinksInfo friendlinksInfo = Site_Friendlinks.GetById(id);
+            if (friendlinksInfo == null)
             {
                 return PromptView("信息不存在");
             }
 
 
-            return View(n);
+            return View(friendlinksInfo);
         }
         [HttpPost]
         public ActionResult site_friendlinksEdit()
@@ -1929,19 +1929,19 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         [HttpPost]
         public ActionResult site_helpsAdd(HelpModel model)
         {
-            Site_HelpsInfo h = new Site_HelpsInfo();
-            h.pid = WebHelper.GetFormInt("pid");
-            h.title = WebHelper.GetFormString("title");
-            h.url = WebHelper.GetFormString("url");
-            h.description = model.Description;
-            h.displayorder = WebHelper.GetFormInt("displayorder");
-            h.language = WebHelper.GetFormInt("language");
-            h.state = WebHelper.GetFormInt("state");
+            Site_HelpsInfo helpInfo = new Site_HelpsInfo();
+            helpInfo.pid = WebHelper.GetFormInt("pid");
+            helpInfo.title = WebHelper.GetFormString("title");
+            helpInfo.url = WebHelper.GetFormString("url");
+            helpInfo.description = model.Description;
+            helpInfo.displayorder = WebHelper.GetFormInt("displayorder");
+            helpInfo.language = WebHelper.GetFormInt("language");
+            helpInfo.state = WebHelper.GetFormInt("state");
 
 
-            if (Site_Helps.CreateHelp(h) > 0)
+            if (Site_Helps.CreateHelp(helpInfo) > 0)
             {
-                AddAdminOperateLog("添加帮助", "添加帮助,帮助为:" + h.title);
+                AddAdminOperateLog("添加帮助", "添加帮助,帮助为:" + helpInfo.title);
                 return PromptView("帮助添加成功", (int)ReturnStatusCode.Success);
             }
             else
@@ -1973,21 +1973,21 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         public ActionResult site_helpsEdit(HelpModel model)
         {
 
-            Site_HelpsInfo h = new Site_HelpsInfo();
-            h.id = WebHelper.GetFormInt("id");
-            h = Site_Helps.GetHelpById(h.id);
-            if (h == null)
+            Site_HelpsInfo helpInfo = new Site_HelpsInfo();
+            helpInfo.id = WebHelper.GetFormInt("id");
+            helpInfo = Site_Helps.GetHelpById(helpInfo.id);
+            if (helpInfo == null)
                 return PromptView("帮助不存在", (int)ReturnStatusCode.Fail);
-            h.pid = WebHelper.GetFormInt("pid");
-            h.title = WebHelper.GetFormString("title");
-            h.url = WebHelper.GetFormString("url");
-            h.description = model.Description;
-            h.displayorder = WebHelper.GetFormInt("displayorder");
-            h.language = WebHelper.GetFormInt("language");
-            h.state = WebHelper.GetFormInt("state");
-            if (Site_Helps.UpdateHelp(h))
+            helpInfo.pid = WebHelper.GetFormInt("pid");
+            helpInfo.title = WebHelper.GetFormString("title");
+            helpInfo.url = WebHelper.GetFormString("url");
+            helpInfo.description = model.Description;
+            helpInfo.displayorder = WebHelper.GetFormInt("displayorder");
+            helpInfo.language = WebHelper.GetFormInt("language");
+            helpInfo.state = WebHelper.GetFormInt("state");
+            if (Site_Helps.UpdateHelp(helpInfo))
             {
-                AddAdminOperateLog("修改帮助", "修改帮助,帮助ID为:" + h.id);
+                AddAdminOperateLog("修改帮助", "修改帮助,帮助ID为:" + helpInfo.id);
                 return PromptView("帮助修改成功", (int)ReturnStatusCode.Success);
 
             }
@@ -3484,26 +3484,26 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         [HttpPost]
         public ActionResult site_navsAdd(string pageAction = "")
         {
-            NavInfo n = new NavInfo();
-            n.Id = RandomHelper.GetId();
-            n.Pid = WebHelper.GetFormLong("Pid", 0);
-            n.Name = WebHelper.GetFormString("Name");
-            n.Title = WebHelper.GetFormString("Title");
-            n.Url = WebHelper.GetFormString("Url");
-            n.Target = WebHelper.GetFormInt("Target", 0);
-            n.DisplayOrder = WebHelper.GetFormInt("DisplayOrder", 0);
+            NavInfo navInfo = new NavInfo();
+            navInfo.Id = RandomHelper.GetId();
+            navInfo.Pid = WebHelper.GetFormLong("Pid", 0);
+            navInfo.Name = WebHelper.GetFormString("Name");
+            navInfo.Title = WebHelper.GetFormString("Title");
+            navInfo.Url = WebHelper.GetFormString("Url");
+            navInfo.Target = WebHelper.GetFormInt("Target", 0);
+            navInfo.DisplayOrder = WebHelper.GetFormInt("DisplayOrder", 0);
 
-            if (n.Pid != 0)
+            if (navInfo.Pid != 0)
             {
-                if (Site_Navs.GetNavById(n.Pid) == null)
+                if (Site_Navs.GetNavById(navInfo.Pid) == null)
                 {
 
                     return PromptView("父导航不存在", (int)ReturnStatusCode.Fail);
 
                 }
             }
-            Site_Navs.CreateNav(n);
-            AddAdminOperateLog("添加导航", "添加导航,导航为:" + n.Name);
+            Site_Navs.CreateNav(navInfo);
+            AddAdminOperateLog("添加导航", "添加导航,导航为:" + navInfo.Name);
             return PromptView("导航添加成功", (int)ReturnStatusCode.Success);
 
           
