@@ -2794,13 +2794,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 //附件
 
-                string articleFilePath = WebHelper.GetFormString("VideopathOld");
+                string videopathOld = WebHelper.GetFormString("VideopathOld");
 
-                if (info.videopath != articleFilePath && IsPathUnder(info.videopath, "/"))
+                if (info.videopath != videopathOld && IsPathUnder(info.videopath, "/"))
                 {
-                    if (IsPathUnder(articleFilePath, "/upload/"))
+                    if (IsPathUnder(videopathOld, "/upload/"))
                     {
-                        FileHelper.DeleteFile(FileHelper.GetMapPath(articleFilePath));
+                        FileHelper.DeleteFile(FileHelper.GetMapPath(videopathOld));
                     }
                     string articleFileNewPath = FileHelper.MoveFileReNewPath(info.videopath, "/upload/site/info");
                     FileHelper.DeleteFile(FileHelper.GetMapPath(info.videopath));
@@ -2808,17 +2808,17 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 else
                 {
-                    info.videopath = articleFilePath;//还原为原来的值
+                    info.videopath = videopathOld;//还原为原来的值
                 }
 
 
-                string articleFilePath2 = WebHelper.GetFormString("AudiopathOld");
+                string audiopathOld = WebHelper.GetFormString("AudiopathOld");
 
-                if (info.audiopath != articleFilePath2 && IsPathUnder(info.audiopath, "/"))
+                if (info.audiopath != audiopathOld && IsPathUnder(info.audiopath, "/"))
                 {
-                    if (IsPathUnder(articleFilePath2, "/upload/"))
+                    if (IsPathUnder(audiopathOld, "/upload/"))
                     {
-                        FileHelper.DeleteFile(FileHelper.GetMapPath(articleFilePath2));
+                        FileHelper.DeleteFile(FileHelper.GetMapPath(audiopathOld));
                     }
                     string articleFileNewPath = FileHelper.MoveFileReNewPath(info.audiopath, "/upload/site/info");
                     FileHelper.DeleteFile(FileHelper.GetMapPath(info.audiopath));
@@ -2826,7 +2826,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 else
                 {
-                    info.audiopath = articleFilePath2;
+                    info.audiopath = audiopathOld;
                 }
 
 
