@@ -373,7 +373,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
         {
             //加载数据
             NewLoad();
-            NewsInfo infoData = Site_News.GetNewsById((long)newsId);
+            NewsInfo infoData = Site_News.GetNewsById(newsId);
             if (infoData == null)
                 return PromptView("site_newsList", "新闻不存在");
 
@@ -1470,8 +1470,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "不能为空"));
             }
             //根据名单进行查找，如果查找到数据则不再进行插入
-            bool flag = Site_Adverts.GetByName(adsInfo.title, 0);
-            if (flag == true)
+            if (Site_Adverts.GetByName(adsInfo.title, 0))
             {
                 return Json(new PageResultInfo<int, string>((int)ReturnStatusCode.Fail, "已存在，请勿重复添加"));
             }
@@ -3360,7 +3359,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             {
                 Site_MessageInfo messageInfo = new Site_MessageInfo
                 {
-                    id = (long)model.Id,
+                    id = model.Id,
                     title = model.Title,
                     contents = model.Contents,
                     userName = model.Username,
