@@ -7,7 +7,7 @@ using System;
 using System.IO;
 using static Ralvovo.Model.GlobalVariable;
 
-namespace Ralvovo.Web.Api.controllers
+namespace Ralvovo.Web.Api.Controllers
 {
     [Area("Api")]
     public class UserController : Ralvovo.Web.Framework.BaseApiController
