@@ -26,21 +26,6 @@ namespace Ralvovo.Web.Models
     }
 
     /// <summary>
-    /// The public login's JSON reply: {statusCode, msg}, as every other reply of the Account pages.
-    /// </summary>
-    public class c<T0, T1>
-    {
-        public c(T0 code, T1 msg)
-        {
-            statusCode = code;
-            this.msg = msg;
-        }
-
-        public T0 statusCode { get; set; }
-        public T1 msg { get; set; }
-    }
-
-    /// <summary>
     /// The course study page: the course, its sections, the section shown and its materials.
     /// </summary>
     public class CourseInfoModel
