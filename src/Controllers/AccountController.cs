@@ -56,33 +56,33 @@ namespace Ralvovo.Web.Controllers
             int isRemember = WebHelper.GetFormInt("isRemember");
             if (string.IsNullOrWhiteSpace(account))
             {
-                return Json(new ModelMsg<int, string>(100002, "账户名不能为空"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "账户名不能为空"));
             }
             if (account.Length < 4 || account.Length > 50)
             {
-                return Json(new ModelMsg<int, string>(100002, "账户名必须大于3且不大于50个字符"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "账户名必须大于3且不大于50个字符"));
             }
             if (!SecureHelper.IsSafeSqlString(account, false))
             {
-                return Json(new ModelMsg<int, string>(100002, "账户名不存在"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "账户名不存在"));
             }
             if (string.IsNullOrWhiteSpace(password))
             {
-                return Json(new ModelMsg<int, string>(100002, "密码不能为空"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "密码不能为空"));
             }
             if (password.Length < 4 || password.Length > 32)
             {
-                return Json(new ModelMsg<int, string>(100002, "密码必须大于3且不大于32个字符"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "密码必须大于3且不大于32个字符"));
             }
             if (CommonHelper.IsInArray(WorkContext.PageKey, WorkContext.ShopConfig.VerifyPages))
             {
                 if (string.IsNullOrWhiteSpace(verifyCode))
                 {
-                    return Json(new ModelMsg<int, string>(100002, "验证码不能为空"));
+                    return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "验证码不能为空"));
                 }
                 if (verifyCode.ToLower() != Core.Sessions.GetValueString(this.WorkContext.Sid, "verifyImageValue"))
                 {
-                    return Json(new ModelMsg<int, string>(100002, "验证码不正确"));
+                    return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "验证码不正确"));
                 }
             }
             Sys_UsersInfo user = null;
@@ -91,7 +91,7 @@ namespace Ralvovo.Web.Controllers
                 user = Ralvovo.Services.Sys_Users.GetByEmail(account);
                 if (user == null)
                 {
-                    return Json(new ModelMsg<int, string>(100002, "邮箱不存在"));
+                    return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "邮箱不存在"));
                 }
             }
             else if (ConfigHelper.GetSystemConfigInfo().LoginType.Contains("3") && ValidateHelper.IsMobile(account))
@@ -99,7 +99,7 @@ namespace Ralvovo.Web.Controllers
                 user = Ralvovo.Services.Sys_Users.GetByMobile(account);
                 if (user == null)
                 {
-                    return Json(new ModelMsg<int, string>(100002, "手机不存在"));
+                    return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "手机不存在"));
                 }
             }
             else if (ConfigHelper.GetSystemConfigInfo().LoginType.Contains("1"))
@@ -107,7 +107,7 @@ namespace Ralvovo.Web.Controllers
                 user = Ralvovo.Services.Sys_Users.GetByName(account);
                 if (user == null)
                 {
-                    return Json(new ModelMsg<int, string>(100002, "用户名不存在"));
+                    return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "用户名不存在"));
                 }
             }
 
@@ -116,7 +116,7 @@ namespace Ralvovo.Web.Controllers
                 if (Services.Sys_Users.CreateUserPassword(password, user.salt) != user.password)
                 {
                     Ralvovo.Services.User_Loginfaillogs.AddLoginFailTimes(WorkContext.IP, System.DateTime.Now);
-                    return Json(new ModelMsg<int, string>(100002, "密码不正确"));
+                    return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "密码不正确"));
                 }
                 if (user.userrid == 1)
                 {
@@ -128,19 +128,19 @@ namespace Ralvovo.Web.Controllers
                     }
                     else
                     {
-                        return Json(new ModelMsg<int, string>(100002, "您的账号当前被锁定,不能访问"));
+                        return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "您的账号当前被锁定,不能访问"));
                     }
                 }
             }
             if (user == null)
             {
-                return Json(new ModelMsg<int, string>(100002, "账户名不存在"));
+                return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Fail, "账户名不存在"));
             }
             Ralvovo.Services.User_Loginfaillogs.DeleteLoginFailLogByIP(this.WorkContext.IP);
             Ralvovo.Services.Sys_Users.UpdateUserLastVisit(user.uid, DateTime.Now, this.WorkContext.IP, this.WorkContext.RegionId);
             Ralvovo.Services.Sys_Users.SetUserCookie(user, WorkContext.ShopConfig.IsRemember == 1 && isRemember == 1 ? 30 : -1, WorkContext.ShopConfig.CookieDomain, WorkContext.ShopConfig.SecretKey);
 
-            return Json(new ModelMsg<int, string>(100000, "登录成功"));
+            return Json(new ModelMsg<int, string>((int)ReturnStatusCode.Success, "登录成功"));
 
         }
         #endregion

@@ -113,7 +113,7 @@ namespace Ralvovo.Web.Controllers
                 pageListInfo.whereKey["chapterid"] = chapterid;
 
                 pageListInfo = School_Coursecomment.GetPageList(pageListInfo);
-                return Json(new { code = 100000, msg = "sucess", count = pageListInfo.ret_AllCount, data = pageListInfo.ret_Table });
+                return Json(new { code = (int)ReturnStatusCode.Success, msg = "sucess", count = pageListInfo.ret_AllCount, data = pageListInfo.ret_Table });
             }
             else if (pageAction == "subcomment")
             {
@@ -148,13 +148,13 @@ namespace Ralvovo.Web.Controllers
                 {
                     long id = model.id;
                     model = null;
-                    return Json(new { code = 100000, msg = "评论成功", data = School_Coursecomment.GetFullById(id) });
+                    return Json(new { code = (int)ReturnStatusCode.Success, msg = "评论成功", data = School_Coursecomment.GetFullById(id) });
                 }
-                return Json(new { code = 100002, msg = "提交错误" });
+                return Json(new { code = (int)ReturnStatusCode.Fail, msg = "提交错误" });
             }
             else
             {
-                return Json(new { code = 100001, msg = "错误,请检查问题" });
+                return Json(new { code = (int)ReturnStatusCode.SystemError, msg = "错误,请检查问题" });
             }
         }
 

@@ -53,7 +53,7 @@ public class SiteController : BaseApiController
         pageInfo = Site_News.GetPageList(pageInfo);
         var addo = new
         {
-            statusCode = 100000,
+            statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "sucess",
             all_count = pageInfo.ret_AllCount,
             datalist = pageInfo.ret_Table
@@ -73,7 +73,7 @@ public class SiteController : BaseApiController
         pageInfo = Site_News.GetSolidPageByTime(pageInfo);
         var addo = new
         {
-            statusCode = 100000,
+            statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "sucess",
             all_count = pageInfo.ret_AllCount,
             datalist = pageInfo.ret_Table
@@ -91,7 +91,7 @@ public class SiteController : BaseApiController
         pageInfo = Site_News.GetSolidPageById(pageInfo);
         var addo = new
         {
-            statusCode = 100000,
+            statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "ok",
             all_count = pageInfo.ret_AllCount,
             datalist = pageInfo.ret_Table
@@ -117,7 +117,7 @@ public class SiteController : BaseApiController
         }
         var addo = new
         {
-            statusCode = 100000,
+            statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "sucess",
             item = newinfo
         };
@@ -144,7 +144,7 @@ public class SiteController : BaseApiController
         pageInfo = Site_Newsfavorite.GetPageList(pageInfo, WorkContext.Uid);
         var addo1 = new
         {
-            statusCode = 100000,
+            statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "sucess",
             all_count = pageInfo.ret_AllCount,
             datalist = pageInfo.ret_Table
@@ -161,7 +161,7 @@ public class SiteController : BaseApiController
         }
         var addo = new
         {
-            statusCode = 100000,
+            statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "sucess",
             datalist = Site_Newsfavorite.GetList(WorkContext.Uid)
         };
@@ -200,7 +200,7 @@ public class SiteController : BaseApiController
         {
             var addos = new
             {
-                statusCode = 100002,
+                statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "已收藏"
             };
             return Json(addos);
@@ -211,7 +211,7 @@ public class SiteController : BaseApiController
             ServicesHelper.UpdateStrIntFild("site_news", "followcount", "followcount+1", " and newsid=" + model.new_id.ToString());
             var addo = new
             {
-                statusCode = 100000,
+                statusCode = (int)ReturnStatusCode.定义返回成功,
                 msg = "收藏成功"
             };
             return Json(addo);
@@ -232,19 +232,19 @@ public class SiteController : BaseApiController
         {
             var addos = new
             {
-                statusCode = 100002,
+                statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "参数错误"
             };
             return Json(addos);
         }
         if (WorkContext.Uid <1)
         {
-            return PromptView(100002, "用户未登录");
+            return PromptView((int)ReturnStatusCode.定义操作失败, "用户未登录");
         }
         Site_Newsfavorite.DelById(newsid, WorkContext.Uid);
         var addo = new
         {
-            statusCode = 100000,
+            statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "删除收藏"
         };
         return Json(addo);
@@ -269,7 +269,7 @@ public class SiteController : BaseApiController
         pageInfo = Site_Newsbrowse.ApiGetMySlidePage(pageInfo);
         var addo = new
         {
-            statusCode = 100000,
+            statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "sucesss",
             all_count = pageInfo.ret_AllCount,
             datalist = pageInfo.ret_Table
@@ -284,7 +284,7 @@ public class SiteController : BaseApiController
         {
             var addo1 = new
             {
-                statusCode = 100002,
+                statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "参数错误"
             };
             return Json(addo1);
@@ -294,7 +294,7 @@ public class SiteController : BaseApiController
         {
             var addo = new
             {
-                statusCode = 100002,
+                statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "用户为空"
             };
             return Json(addo);
@@ -305,7 +305,7 @@ public class SiteController : BaseApiController
             Site_Newsbrowse.UpdateCount(newsid, WorkContext.Uid);
             var addo1 = new
             {
-                statusCode = 100000,
+                statusCode = (int)ReturnStatusCode.定义返回成功,
                 msg = "成功"
             };
             return Json(addo1);
@@ -322,7 +322,7 @@ public class SiteController : BaseApiController
         {
             var addos = new
             {
-                statusCode = 100000,
+                statusCode = (int)ReturnStatusCode.定义返回成功,
                 msg = "成功"
             };
             return Json(addos);
@@ -331,7 +331,7 @@ public class SiteController : BaseApiController
         {
             var addo = new
             {
-                statusCode = 100002,
+                statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "失败"
             };
             return Json(addo);
@@ -403,7 +403,7 @@ public class SiteController : BaseApiController
         {
             var addo1 = new
             {
-                statusCode = 100002,
+                statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "内容不存在"
             };
             return Json(addo1);
@@ -436,7 +436,7 @@ public class SiteController : BaseApiController
         {
             var addo1 = new
             {
-                statusCode = 100002,
+                statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "参数错误"
             };
             return Json(addo1);
@@ -446,7 +446,7 @@ public class SiteController : BaseApiController
         {
             var addo = new
             {
-                statusCode = 100002,
+                statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "用户为空"
             };
             return Json(addo);
@@ -457,7 +457,7 @@ public class SiteController : BaseApiController
         {
             var addo = new
             {
-                statusCode = 100002,
+                statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "内容不存在"
             };
             return Json(addo);
@@ -468,7 +468,7 @@ public class SiteController : BaseApiController
         {
             var addos = new
             {
-                statusCode = 100000,
+                statusCode = (int)ReturnStatusCode.定义返回成功,
                 msg = "点赞成功"
             };
             return Json(addos);
@@ -490,7 +490,7 @@ public class SiteController : BaseApiController
     {
         if (WorkContext.Uid < 1)
         {
-            return PromptView(100002, "用户未登录");
+            return PromptView((int)ReturnStatusCode.定义操作失败, "用户未登录");
         }
 
         var model = new Site_MessageInfo();
@@ -507,52 +507,52 @@ public class SiteController : BaseApiController
         model.modulecode = WebHelper.GetFormInt("modulecode");
         if (string.IsNullOrEmpty(model.contents))
         {
-            return PromptView(100002, "内容不能为空");
+            return PromptView((int)ReturnStatusCode.定义操作失败, "内容不能为空");
         }
         else
         {
             if (model.contents.Length > 1000)
             {
-                return PromptView(100002, "内容过长");
+                return PromptView((int)ReturnStatusCode.定义操作失败, "内容过长");
             }
         }
         if (!string.IsNullOrEmpty(model.email))
         {
             if (!ValidateHelper.IsEmail(model.email))
             {
-                return PromptView(100002, "邮件格式不正确");
+                return PromptView((int)ReturnStatusCode.定义操作失败, "邮件格式不正确");
             }
         }
         if (!string.IsNullOrEmpty(model.userName))
         {
             if (model.userName.Length > 30)
             {
-                return PromptView(100002, "姓名过长");
+                return PromptView((int)ReturnStatusCode.定义操作失败, "姓名过长");
             }
         }
         if (!string.IsNullOrEmpty(model.title))
         {
             if (model.title.Length > 120)
             {
-                return PromptView(100002, "标题过长");
+                return PromptView((int)ReturnStatusCode.定义操作失败, "标题过长");
             }
         }
         if (!string.IsNullOrEmpty(model.phone))
         {
             if (!ValidateHelper.IsMobile(model.phone))
             {
-                return PromptView(100002, "手机号码输入错误");
+                return PromptView((int)ReturnStatusCode.定义操作失败, "手机号码输入错误");
             }
         }
 
         var count = Site_Message.Insert(model);
         if (count > 0)
         {
-            return PromptView(100000, "成功");
+            return PromptView((int)ReturnStatusCode.定义返回成功, "成功");
         }
         else
         {
-            return PromptView(100002, "失败");
+            return PromptView((int)ReturnStatusCode.定义操作失败, "失败");
         }
     }
     /*反馈End*/
@@ -562,11 +562,11 @@ public class SiteController : BaseApiController
     {
         if (adposid<1)
         {
-            return PromptView(100002, "参数错误");
+            return PromptView((int)ReturnStatusCode.定义操作失败, "参数错误");
         }
         var addo = new
         {
-            statusCode = 100000,
+            statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "sucess",
             datalist = Site_Adverts.GetAdvertList(adposid)
         };

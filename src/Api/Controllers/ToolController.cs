@@ -125,11 +125,11 @@ namespace Ralvovo.Web.Api.Controllers
             verificodeInfo.osname = WebHelper.GetOSName();
             if (Sys_Verificode.SendSms(verificodeInfo))
             {
-                return PromptView(100000, "sucess");
+                return PromptView((int)ReturnStatusCode.Success, "sucess");
             }
             else
             {            
-                return PromptView(100003, "fail");
+                return PromptView((int)ReturnStatusCode.ParamsError, "fail");
             }
         }
         #endregion
@@ -326,7 +326,7 @@ namespace Ralvovo.Web.Api.Controllers
             IFormFileCollection files = Request.Form.Files;
             if (null == files || files.Count < 1)
             {
-                return Json(new { statusCode = 100002, msg = "文件不能为空" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "文件不能为空" });
             }
             int uploadCount = 0;
             List<string> list = new List<string>();
@@ -346,7 +346,7 @@ namespace Ralvovo.Web.Api.Controllers
                     listName.Add(fileInfo.inHttpPostedFile.FileName);
                 }
             }
-            return Json(new { code = 100000, msg = "sucess", filenumber = uploadCount, data = list ,datalistname = listName});
+            return Json(new { code = (int)ReturnStatusCode.Success, msg = "sucess", filenumber = uploadCount, data = list ,datalistname = listName});
         }
 
         #endregion
@@ -365,7 +365,7 @@ namespace Ralvovo.Web.Api.Controllers
                 tmpPath = "/upload/" + folder + "/";
                 if (!Path.GetFullPath(FileHelper.GetMapPath(tmpPath)).StartsWith(Path.GetFullPath(FileHelper.GetMapPath("/upload/")), StringComparison.Ordinal))
                 {
-                    return Json(new { statusCode = 100002, msg = "参数错误" });
+                    return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "参数错误" });
                 }
             }
             Sys_FileInfo rVideom = new Sys_FileInfo();

@@ -16,7 +16,7 @@ namespace Ralvovo.Web.Api.Controllers
         public JsonResult UserMsgSendMsg(string title, string contents,long receiveuid)
         {
             if (WorkContext.Uid < 1)
-                return Json(new { statusCode = 100004, msg = "用户未登陆" });
+                return Json(new { statusCode = (int)ReturnStatusCode.LoginErrorApi, msg = "用户未登陆" });
             User_MsgInfo model = new User_MsgInfo();
             model.id = RandomHelper.GetId();
             model.createtime = DateTime.Now;
@@ -36,15 +36,15 @@ namespace Ralvovo.Web.Api.Controllers
             model.receiveisdel = (int)MsgReceiveisread.未读;
             //参数验证
             if (string.IsNullOrEmpty(model.title))
-                return Json(new { statusCode = 100002, msg = "标题不能为空" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "标题不能为空" });
             if (string.IsNullOrEmpty(model.contents))
-                return Json(new { statusCode = 100002, msg = "内容不能为空" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "内容不能为空" });
             if (model.contents.Length>1000)
-                return Json(new { statusCode = 100002, msg = "长度过长" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "长度过长" });
             
             if (User_Msg.Insert(model) > 0)
-                return Json(new { statusCode = 100000, msg = "发送成功",id= model.id });
-            return Json(new { statusCode = 100002, msg = "发送失败" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Success, msg = "发送成功",id= model.id });
+            return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "发送失败" });
         }
 
         /// <summary>
@@ -55,12 +55,12 @@ namespace Ralvovo.Web.Api.Controllers
         public JsonResult UserMsgDelMyInfo(long id)
         {
             if (WorkContext.Uid < 1)
-                return Json(new { statusCode = 100004, msg = "用户未登陆" });
+                return Json(new { statusCode = (int)ReturnStatusCode.LoginErrorApi, msg = "用户未登陆" });
             if (id<1)
-                return Json(new { statusCode = 100002, msg = "参数错误" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "参数错误" });
             if (User_Msg.DelById(id, WorkContext.Uid))
-                return Json(new { statusCode = 100000, msg = "删除成功" });
-            return Json(new { statusCode = 100002, msg = "删除失败" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Success, msg = "删除成功" });
+            return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "删除失败" });
         }
 
         /// <summary>
@@ -72,13 +72,13 @@ namespace Ralvovo.Web.Api.Controllers
         public JsonResult UserMsgSetMyInfoRead(long id)
         {
             if (WorkContext.Uid < 1)
-                return Json(new { statusCode = 100004, msg = "请先登陆" });
+                return Json(new { statusCode = (int)ReturnStatusCode.LoginErrorApi, msg = "请先登陆" });
             if (id<1)
-                return Json(new { statusCode = 100002, msg = "参数错误" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "参数错误" });
 
             if (User_Msg.UpdateReadByReceive(id, WorkContext.Uid))
-                return Json(new { statusCode = 100000, msg = "更新成功" });
-            return Json(new { statusCode = 100002, msg = "更新失败" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Success, msg = "更新成功" });
+            return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "更新失败" });
         }
 
         /// <summary>
@@ -89,15 +89,15 @@ namespace Ralvovo.Web.Api.Controllers
         public JsonResult UserMsgGetMyInfo(long id)
         {
             if (WorkContext.Uid < 1)
-                return Json(new { statusCode = 100004, msg = "请先登陆" });
+                return Json(new { statusCode = (int)ReturnStatusCode.LoginErrorApi, msg = "请先登陆" });
             if (id<1)
-                return Json(new { statusCode = 100002, msg = "参数错误" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "参数错误" });
 
             User_MsgInfo model = User_Msg.GetByIdAndReceiveuid(id,WorkContext.Uid);
             if (model == null)
-                return Json(new { statusCode = 100002, msg = "不存在或已删除" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "不存在或已删除" });
 
-            return Json(new { statusCode = 100000, msg = "sucess",id=model.id,title=model.title,contents=model.contents,createtime= model.createtime});
+            return Json(new { statusCode = (int)ReturnStatusCode.Success, msg = "sucess",id=model.id,title=model.title,contents=model.contents,createtime= model.createtime});
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace Ralvovo.Web.Api.Controllers
 
             var ret = new
             {
-                statusCode = 100000,
+                statusCode = (int)ReturnStatusCode.Success,
                 msg = "sucesss",
                 pageCount = pageinfo.ret_AllCount,
                 item = pageinfo.ret_Table,
@@ -139,7 +139,7 @@ namespace Ralvovo.Web.Api.Controllers
         public JsonResult UserMsgGetMySolidPage(int pageType=0,int pageSize = 20, long pageObj = 0,int type=-1)
         {
             if (WorkContext.Uid < 1)
-                return Json(new { statusCode = (ReturnStatusCode)100004, msg = "请先登陆" });
+                return Json(new { statusCode = ReturnStatusCode.LoginErrorApi, msg = "请先登陆" });
 
             PageListInfo pageinfo = new PageListInfo();
             pageinfo.pageSize = pageSize;
@@ -150,7 +150,7 @@ namespace Ralvovo.Web.Api.Controllers
             pageinfo = User_Msg.ApiGetMySolidPage(pageinfo);
             var ret = new
             {
-                statusCode = 100000,
+                statusCode = (int)ReturnStatusCode.Success,
                 msg = "sucesss",
                 pageCount = pageinfo.ret_AllCount,
                 item = pageinfo.ret_Table,
@@ -277,7 +277,7 @@ namespace Ralvovo.Web.Api.Controllers
         public JsonResult UsersEditMyPass(string oldpass,string newpass,string passconfirm)
         {
             if (WorkContext.Uid < 1)
-                return PromptView(100004, "请先登录");
+                return PromptView((int)ReturnStatusCode.LoginErrorApi, "请先登录");
             if (string.IsNullOrEmpty(oldpass) || string.IsNullOrEmpty(newpass) || string.IsNullOrEmpty(passconfirm))
                 return PromptView(101, "请填写完整");
             else if (newpass != passconfirm)
@@ -296,7 +296,7 @@ namespace Ralvovo.Web.Api.Controllers
             newpass = Sys_Users.CreateUserPassword(newpass, WorkContext.Sys_UsersInfo.salt);
             Sys_Users.UpdateUserPasswordByUid(sys_User.uid, newpass);
 
-            return PromptView(100000, "修改成功"); 
+            return PromptView((int)ReturnStatusCode.Success, "修改成功"); 
         }
 
         /// <summary>
@@ -307,12 +307,12 @@ namespace Ralvovo.Web.Api.Controllers
         public JsonResult UsersUnsubscribeMyAccount()
         {
             if (WorkContext.Uid < 1)
-                return PromptView(100004, "请先登录");
+                return PromptView((int)ReturnStatusCode.LoginErrorApi, "请先登录");
 
             if (Sys_Users.UpdateUnsubscribe(WorkContext.Uid))
-                return PromptView(100000, "操作成功");
+                return PromptView((int)ReturnStatusCode.Success, "操作成功");
             else
-                return PromptView(100002, "操作失败");
+                return PromptView((int)ReturnStatusCode.Fail, "操作失败");
         }
 
         /// <summary>
@@ -323,7 +323,7 @@ namespace Ralvovo.Web.Api.Controllers
         public JsonResult UsersGetMyInfo()
         {
             if (WorkContext.Uid < 1)
-                return PromptView(100004, "请先登录");
+                return PromptView((int)ReturnStatusCode.LoginErrorApi, "请先登录");
 
             Sys_UsersFullInfo sys_User = Sys_Users.GetFullByUid(WorkContext.Uid);
             if (sys_User == null)
@@ -336,7 +336,7 @@ namespace Ralvovo.Web.Api.Controllers
             sys_User.role = 0;
             sys_User.islogin = 0;
 
-            return Json(new { statusCode = 100000, msg = "sucesss", item = sys_User });
+            return Json(new { statusCode = (int)ReturnStatusCode.Success, msg = "sucesss", item = sys_User });
         }
 
         /// <summary>
@@ -347,7 +347,7 @@ namespace Ralvovo.Web.Api.Controllers
         public JsonResult UsersUpMyInfo()
         {
             if (WorkContext.Uid < 1)
-                return PromptView(100004, "请先登录");
+                return PromptView((int)ReturnStatusCode.LoginErrorApi, "请先登录");
 
             Sys_UsersFullInfo sys_User = Sys_Users.GetFullByUid(WorkContext.Uid);
             if (sys_User == null)
@@ -365,7 +365,7 @@ namespace Ralvovo.Web.Api.Controllers
             sys_User.nickname = WebHelper.GetFormString("nickname", sys_User.nickname);
             sys_User.avatar = WebHelper.GetFormString("avatar", sys_User.avatar);
             Sys_Users.UpdateFull(sys_User);
-            return Json(new { statusCode = 100000, msg = "sucesss"});
+            return Json(new { statusCode = (int)ReturnStatusCode.Success, msg = "sucesss"});
         }
 
         /// <summary>
@@ -378,7 +378,7 @@ namespace Ralvovo.Web.Api.Controllers
         public JsonResult UsersBindMyMobile(string mobile, string smscode)
         {
             if (WorkContext.Uid < 1)
-                return PromptView(100004, "请先登录");
+                return PromptView((int)ReturnStatusCode.LoginErrorApi, "请先登录");
             if (string.IsNullOrEmpty(mobile))
                 return PromptView(101, "手机号不能为空");
             if (string.IsNullOrEmpty(smscode))
@@ -397,7 +397,7 @@ namespace Ralvovo.Web.Api.Controllers
                 return PromptView(100007, "手机验证码错误");
             
             Sys_Users.UpdateUserMobileByUid(WorkContext.Uid, mobile);
-            return PromptView(100000, "sucesss");
+            return PromptView((int)ReturnStatusCode.Success, "sucesss");
         }
 
 
@@ -411,7 +411,7 @@ namespace Ralvovo.Web.Api.Controllers
         {
             if (string.IsNullOrEmpty(loginname))
                 return PromptView(101, "参数错误");
-            return PromptView(100000, "sucesss");
+            return PromptView((int)ReturnStatusCode.Success, "sucesss");
         }
         #endregion
 
@@ -624,7 +624,7 @@ namespace Ralvovo.Web.Api.Controllers
         public JsonResult UserMoneyGetMyLogNumberPage(int type,int action = -1,int pageIndex = 1, int pageSize = 20)
         {
             if (WorkContext.Uid < 1)
-                return Json(new { statusCode = 100004, msg = "请先登陆" });
+                return Json(new { statusCode = (int)ReturnStatusCode.LoginErrorApi, msg = "请先登陆" });
 
             PageListInfo pageinfo = new PageListInfo();
             pageinfo.pageIndex = pageIndex;
@@ -636,7 +636,7 @@ namespace Ralvovo.Web.Api.Controllers
 
             var ret = new
             {
-                statusCode = 100000,
+                statusCode = (int)ReturnStatusCode.Success,
                 msg = "sucesss",
                 pageCount = pageinfo.ret_AllCount,
                 item = pageinfo.ret_Table,
@@ -656,7 +656,7 @@ namespace Ralvovo.Web.Api.Controllers
         public JsonResult UserMoneyGetMyLogSolidPage(int type, int action = -1, int pageType = 0, int pageSize = 20, long pageObj = 0)
         {
             if (WorkContext.Uid < 1)
-                return Json(new { statusCode = 100004, msg = "请先登陆" });
+                return Json(new { statusCode = (int)ReturnStatusCode.LoginErrorApi, msg = "请先登陆" });
 
             PageListInfo pageinfo = new PageListInfo();
             pageinfo.pageSize = pageSize;
@@ -668,7 +668,7 @@ namespace Ralvovo.Web.Api.Controllers
             pageinfo = User_Moneylog.ApiGetMySolidPage(pageinfo);
             var ret = new
             {
-                statusCode = 100000,
+                statusCode = (int)ReturnStatusCode.Success,
                 msg = "sucesss",
                 pageCount = pageinfo.ret_AllCount,
                 item = pageinfo.ret_Table,
@@ -690,8 +690,8 @@ namespace Ralvovo.Web.Api.Controllers
         public JsonResult UserShipaddressesGetMyAll()
         {
             if (WorkContext.Uid < 1)
-                return PromptView(100004, "用户未登录");
-            return Json(new { statusCode = 100000, msg = "sucesss", item = User_Shipaddresses.GetByUid(WorkContext.Uid) });
+                return PromptView((int)ReturnStatusCode.LoginErrorApi, "用户未登录");
+            return Json(new { statusCode = (int)ReturnStatusCode.Success, msg = "sucesss", item = User_Shipaddresses.GetByUid(WorkContext.Uid) });
         }
 
         /// <summary>
@@ -712,7 +712,7 @@ namespace Ralvovo.Web.Api.Controllers
         public JsonResult UserShipaddressesUpMy(long id, int regionid = 0,int isdefault = 0, string alias = "", string consignee = "", string mobile = "", string phone = "", string email = "", string zipcode = "", string address = "")
         {
             if (WorkContext.Uid < 1)
-                return PromptView(100004,"用户未登录");
+                return PromptView((int)ReturnStatusCode.LoginErrorApi,"用户未登录");
             if (id<1)
                 return PromptView(100, "参数错误");
             if (regionid < 1)
@@ -741,10 +741,10 @@ namespace Ralvovo.Web.Api.Controllers
             {
                 if (model.isdefault == 1)
                     User_Shipaddresses.UpdateShipAddressIsDefault(model.id, model.uid);
-                return Json(new { statusCode = 100000, msg = "sucesss" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Success, msg = "sucesss" });
             }
             else
-                return Json(new { statusCode = 100002, msg = "失败" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "失败" });
         }
 
         /// <summary>
@@ -764,7 +764,7 @@ namespace Ralvovo.Web.Api.Controllers
         public JsonResult UserShipaddressesAddMy(int regionid = 0, int isdefault = 0, string alias = "", string consignee = "", string mobile = "", string phone = "", string email = "", string zipcode = "", string address = "")
         {
             if (WorkContext.Uid < 1)
-                return PromptView(100004, "用户未登录");
+                return PromptView((int)ReturnStatusCode.LoginErrorApi, "用户未登录");
             if (regionid < 1)
                 return PromptView(101, "请填写区域信息");
             if (string.IsNullOrEmpty(mobile))
@@ -791,10 +791,10 @@ namespace Ralvovo.Web.Api.Controllers
             {
                 if (model.isdefault == 1)
                     User_Shipaddresses.UpdateShipAddressIsDefault(model.id, model.uid);
-                return Json(new { statusCode = 100000, msg = "sucesss" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Success, msg = "sucesss" });
             }
             else
-                return Json(new { statusCode = 100002, msg = "失败" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "失败" });
         }
 
         /// <summary>
@@ -806,14 +806,14 @@ namespace Ralvovo.Web.Api.Controllers
         public JsonResult UserShipaddressesDelMyById(long id)
         {
             if (WorkContext.Uid < 1)
-                return PromptView(100004, "用户未登录");
+                return PromptView((int)ReturnStatusCode.LoginErrorApi, "用户未登录");
             if (id<1)
                 return PromptView(101, "参数错误");
             
             if (User_Shipaddresses.DeleteShipAddress(id, WorkContext.Uid))
-                return Json(new { statusCode = 100000, msg = "sucesss" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Success, msg = "sucesss" });
             else
-                return Json(new { statusCode = 100002, msg = "失败" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "失败" });
         }
         #endregion
 
