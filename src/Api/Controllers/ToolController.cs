@@ -89,8 +89,8 @@ namespace Ralvovo.Web.Api.Controllers
         [HttpPost]
         public ContentResult GetToken()
         {
-            string sTrr = Sys_Users.CreateToken(ObjectHelper.ObjectToLong(Request.Form["uid"]),Request.Form["sid"]);
-            return Content(sTrr);
+            string token = Sys_Users.CreateToken(ObjectHelper.ObjectToLong(Request.Form["uid"]),Request.Form["sid"]);
+            return Content(token);
         }
         #endregion
         #region 发送验证码
@@ -171,7 +171,7 @@ namespace Ralvovo.Web.Api.Controllers
             if (null != files && files.Count > 0)
             {
                 int _count = 0;
-                string _imgjosn = "{";
+                string _imgJson = "{";
                 foreach (var formFile in files)
                 {
                     UploadFileInfo fileInfo = new UploadFileInfo();
@@ -181,12 +181,12 @@ namespace Ralvovo.Web.Api.Controllers
                     await FileUploadHelper.UploadHttpPostedFileAsync(fileInfo);
                     if (fileInfo.uploadState == 1)
                     {
-                        _imgjosn += (_count > 0 ? "},{" : "") + "\"url\":\"" + fileInfo.uploadFilePath + "\"";
+                        _imgJson += (_count > 0 ? "},{" : "") + "\"url\":\"" + fileInfo.uploadFilePath + "\"";
                         _count += 1;
                     }
                 }
-                _imgjosn += "}";
-                jsonStr = "{\"success\":true,\"erro\":1,\"msg\":\"sucess\",\"count\":" + _count.ToString() + ",\"imgurls\":[" + _imgjosn + "]}";
+                _imgJson += "}";
+                jsonStr = "{\"success\":true,\"erro\":1,\"msg\":\"sucess\",\"count\":" + _count.ToString() + ",\"imgurls\":[" + _imgJson + "]}";
             }
             return Content(jsonStr);
         }
@@ -230,7 +230,7 @@ namespace Ralvovo.Web.Api.Controllers
             else
             {
                 int _count = 0;
-                string _imgjosn = "";
+                string _imgJson = "";
                 foreach (var file in files)
                 {
                     UploadFileInfo fileInfo = new UploadFileInfo();
@@ -241,15 +241,15 @@ namespace Ralvovo.Web.Api.Controllers
                     if (fileInfo.uploadState == 1)
                     {
                         _count += 1;
-                        _imgjosn += ",{\"path\":\"" + fileInfo.uploadFilePath +"\",\"size\":\"" + fileInfo.uploadFileSize
+                        _imgJson += ",{\"path\":\"" + fileInfo.uploadFilePath +"\",\"size\":\"" + fileInfo.uploadFileSize
                             + "\",\"format\":\"" + fileInfo.uploadFileFormat + "\"}";
                     }
                 }
-                if (!string.IsNullOrEmpty(_imgjosn))
+                if (!string.IsNullOrEmpty(_imgJson))
                 {
-                    _imgjosn = _imgjosn.Substring(1, _imgjosn.Length - 1);
+                    _imgJson = _imgJson.Substring(1, _imgJson.Length - 1);
                 }
-                jsonStr = "{\"statusCode\":100000,\"msg\":\"sucess\",\"allcount\":\"" + _count + "\",\"imgspath\":[" + _imgjosn + "]}";
+                jsonStr = "{\"statusCode\":100000,\"msg\":\"sucess\",\"allcount\":\"" + _count + "\",\"imgspath\":[" + _imgJson + "]}";
                 return Content(jsonStr);
             }
         }
@@ -368,7 +368,7 @@ namespace Ralvovo.Web.Api.Controllers
                     return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "参数错误" });
                 }
             }
-            Sys_FileInfo rVideom = new Sys_FileInfo();
+            Sys_FileInfo uploadedFile = new Sys_FileInfo();
             foreach (var formFile in upfile)
             {
                 UploadFileInfo fileInfo = new UploadFileInfo();
@@ -379,13 +379,13 @@ namespace Ralvovo.Web.Api.Controllers
                 await FileUploadHelper.UploadHttpPostedFileAsync(fileInfo);
                 if (fileInfo.uploadState == 1)
                 {
-                    rVideom.filename = formFile.FileName;
-                    rVideom.fileformat = fileInfo.uploadFileFormat;
-                    rVideom.filesize = fileInfo.uploadFileSize;
-                    rVideom.filepath = fileInfo.uploadFilePath;
+                    uploadedFile.filename = formFile.FileName;
+                    uploadedFile.fileformat = fileInfo.uploadFileFormat;
+                    uploadedFile.filesize = fileInfo.uploadFileSize;
+                    uploadedFile.filepath = fileInfo.uploadFilePath;
                 }
             }
-            return Json(new { state = "SUCCESS", original = rVideom.filename, size = rVideom.filesize, url = rVideom.filepath, title = "title", type = rVideom.fileformat, statusCode = 0 });
+            return Json(new { state = "SUCCESS", original = uploadedFile.filename, size = uploadedFile.filesize, url = uploadedFile.filepath, title = "title", type = uploadedFile.fileformat, statusCode = 0 });
         }
 
         #endregion

@@ -84,15 +84,15 @@ namespace Ralvovo.Web.Api.Controllers
                 }
                 string filename = Request.Form["fileName"];
                 string fileExt = Path.GetExtension(filename);
-                string path1 = CombineWithin(TmpPath, filename);
-                if (path1 == null)
+                string mergedPath = CombineWithin(TmpPath, filename);
+                if (mergedPath == null)
                 {
                     throw new ArgumentException("fileName");
                 }
                 string[] infile = Directory.GetFiles(temporary);
 
                 //通过FileStream把文件块二进制读出合併一目的路径文件
-                using (var fs = new FileStream(path1, FileMode.Create))
+                using (var fs = new FileStream(mergedPath, FileMode.Create))
                 {
                     foreach (var part in infile.OrderBy(x => x.Length).ThenBy(x => x))
                     {

@@ -549,12 +549,12 @@ namespace Ralvovo.Web.Api.Controllers
 
             //公司logo处理
             User_AuthCompanyInfo saved = User_AuthCompany.GetByUid(WorkContext.Uid) ?? new User_AuthCompanyInfo();
-            string avatar_new = Request.Form["logo_new"];
-            if (string.IsNullOrEmpty(avatar_new) == false)
+            string logo_new = Request.Form["logo_new"];
+            if (string.IsNullOrEmpty(logo_new) == false)
             {
                 if (string.IsNullOrEmpty(auth.logo) == false && auth.logo == saved.logo)
                     DeleteMappedFile(auth.logo);
-                auth.logo = avatar_new;
+                auth.logo = logo_new;
             }
             //工商执照
             string licensephoto_new = Request.Form["licensephoto_new"];
@@ -865,11 +865,11 @@ namespace Ralvovo.Web.Api.Controllers
 
             if (model.id > 0)
             {
-                int ret1 = User_Withdraw.UpdateByUser(model);
-                if (ret1 > 0)
+                int updatedRows = User_Withdraw.UpdateByUser(model);
+                if (updatedRows > 0)
                     ret = "{\"statusCode\":100000,\"msg\":\"更新成功\"}";
                 else
-                    ret = "{\"statusCode\":100002,\"msg\":\"更新失败" + ret1.ToString() + "\"}";
+                    ret = "{\"statusCode\":100002,\"msg\":\"更新失败" + updatedRows.ToString() + "\"}";
             }
             else
             {

@@ -33,11 +33,11 @@ namespace Ralvovo.Web.Areas.Api.Controllers
             int extindex = filename.LastIndexOf(".");
             string filenamenew = RandomHelper.GetId().ToString() + (extindex >= 0 ? filename.Substring(extindex) : "");
 
-            string requstTxt = Dogecloud.ApiUrl + "/auth/upload.json?filename=" + filenamenew + "&vn=" + videotitle;
+            string requestUrl = Dogecloud.ApiUrl + "/auth/upload.json?filename=" + filenamenew + "&vn=" + videotitle;
 
-            string sign = Dogecloud.HMACSHA1Text(requstTxt, Dogecloud.SecretKey);
+            string sign = Dogecloud.HMACSHA1Text(requestUrl, Dogecloud.SecretKey);
             sign = "TOKEN " + Dogecloud.AccessKey + ":" + sign;
-            string message = NetHelper.HttpGet(requstTxt, "", sign);
+            string message = NetHelper.HttpGet(requestUrl, "", sign);
 
             //the token API's answer goes back to the caller, with the file name to upload under
             return Json(new
