@@ -351,7 +351,7 @@ namespace Ralvovo.Web.Api.Controllers
 
         #endregion
 
-        #region Utuedit编辑器上传
+        #region UEditor编辑器上传
         public async Task<IActionResult> EditorUpload(List<IFormFile> upfile, string folder = "")
         {
             if (upfile.Count < 1)
