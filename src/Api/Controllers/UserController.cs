@@ -579,7 +579,7 @@ namespace Ralvovo.Web.Api.Controllers
                 authen.audituid = 0;
                 authen.auditexplan = "";
                 User_Authen.Insert(authen);
-                auth.authen_id = (decimal)authen.id;
+                auth.authen_id = authen.id;
                 User_AuthCompany.InsertByUser(auth);
             }
             else
@@ -594,7 +594,7 @@ namespace Ralvovo.Web.Api.Controllers
                 authen.audituid = 0;
                 authen.auditexplan = "";
                 User_Authen.Update(authen);
-                auth.authen_id = (decimal)authen.id;
+                auth.authen_id = authen.id;
                 User_AuthCompany.Update(auth);
             }
             WorkContext.ResponseJsonStr = "{\"statusCode\":100000,\"msg\":\"sucess\"}";
