@@ -31,7 +31,6 @@ namespace Ralvovo.Web.Api.Controllers
         public async Task<IActionResult> FileSave()
         {
             string TmpPath = FileHelper.GetMapPath("/upload/temp/");
-            var httpRequest = Request;
             var files =Request.Form.Files;
             long size = files.Sum(f => f.Length);
             // full path to file in temp location
@@ -41,7 +40,6 @@ namespace Ralvovo.Web.Api.Controllers
                 {
                     //文件后缀
                     string fileExt = Path.GetExtension(file.FileName);
-                    long fileSize = file.Length;
                     //创建每次上传文件的文件夹
                     string temporary = CombineWithin(TmpPath, Request.Form["guid"]);
                     if (temporary == null)
