@@ -174,30 +174,30 @@ namespace Ralvovo.Web.Api.Controllers
             WorkContext.ResponseJsonStr = "{\"statusCode\":100001,\"msg\":\"system erro\"}";
             if (WebHelper.IsPost())
             {
-                User_BankInfo A = new User_BankInfo();
-                A.id= RandomHelper.GetId();
-                A.bankid = WebHelper.GetFormInt("bankid");
-                A.uid = WorkContext.Uid;
-                A.username = WebHelper.GetFormString("username");
-                A.bankname = WebHelper.GetFormString("bankname");
-                A.bankdotname = WebHelper.GetFormString("bankdotname");
-                A.bankcode = WebHelper.GetFormString("bankcode");
-                A.countyid = WebHelper.GetFormInt("countyid");
-                A.isdefault = WebHelper.GetFormInt("isdefault");
-                A.description = WebHelper.GetFormString("description");
-                A.sort = WebHelper.GetFormInt("sort");
-                A.createtime = DateTime.Now;
-                A.mobile = WebHelper.GetFormString("mobile");
+                User_BankInfo bank = new User_BankInfo();
+                bank.id= RandomHelper.GetId();
+                bank.bankid = WebHelper.GetFormInt("bankid");
+                bank.uid = WorkContext.Uid;
+                bank.username = WebHelper.GetFormString("username");
+                bank.bankname = WebHelper.GetFormString("bankname");
+                bank.bankdotname = WebHelper.GetFormString("bankdotname");
+                bank.bankcode = WebHelper.GetFormString("bankcode");
+                bank.countyid = WebHelper.GetFormInt("countyid");
+                bank.isdefault = WebHelper.GetFormInt("isdefault");
+                bank.description = WebHelper.GetFormString("description");
+                bank.sort = WebHelper.GetFormInt("sort");
+                bank.createtime = DateTime.Now;
+                bank.mobile = WebHelper.GetFormString("mobile");
                 //参数验证
-                if (string.IsNullOrEmpty(A.username) || string.IsNullOrEmpty(A.bankname) || string.IsNullOrEmpty(A.bankcode) || string.IsNullOrEmpty(A.mobile))
+                if (string.IsNullOrEmpty(bank.username) || string.IsNullOrEmpty(bank.bankname) || string.IsNullOrEmpty(bank.bankcode) || string.IsNullOrEmpty(bank.mobile))
                     return Content("{\"statusCode\":100002,\"msg\":\"请填写完整\"}");
                 //长度控制
-                if (A.username.Length > 30 || A.bankname.Length > 30 || A.bankdotname.Length > 50 || A.bankcode.Length > 50 || A.description.Length > 200)
+                if (bank.username.Length > 30 || bank.bankname.Length > 30 || bank.bankdotname.Length > 50 || bank.bankcode.Length > 50 || bank.description.Length > 200)
                     return Content("{\"statusCode\":100002,\"msg\":\"字符超出\"}");
                 //如果设置默认 清空默认设置
-                if (A.isdefault > 0)
+                if (bank.isdefault > 0)
                     User_Bank.UpdateAllDefault(WorkContext.Uid, 0);
-                if (User_Bank.Insert(A) > 0)
+                if (User_Bank.Insert(bank) > 0)
                 { WorkContext.ResponseJsonStr = "{\"statusCode\":100000,\"msg\":\"添加成功\"}"; }
                 else
                 { WorkContext.ResponseJsonStr = "{\"statusCode\":100002,\"msg\":\"添加失败\"}"; }
@@ -213,30 +213,30 @@ namespace Ralvovo.Web.Api.Controllers
             WorkContext.ResponseJsonStr = "{\"statusCode\":100001,\"msg\":\"system erro\"}";
             if (WebHelper.IsPost())
             {
-                User_BankInfo A = new User_BankInfo();
-                A.id = ObjectHelper.ObjectToLong(WebHelper.GetFormString("bank_id"));
-                A.bankid = WebHelper.GetFormInt("bankid");
-                A.uid = WorkContext.Uid;
-                A.username = WebHelper.GetFormString("username");
-                A.bankname = WebHelper.GetFormString("bankname");
-                A.bankdotname = WebHelper.GetFormString("bankdotname");
-                A.bankcode = WebHelper.GetFormString("bankcode");
-                A.countyid = WebHelper.GetFormInt("countyid");
-                A.isdefault = WebHelper.GetFormInt("isdefault");
-                A.description = WebHelper.GetFormString("description");
-                A.sort = WebHelper.GetFormInt("sort");
-                A.createtime = DateTime.Now;
-                A.mobile = WebHelper.GetFormString("mobile");
+                User_BankInfo bank = new User_BankInfo();
+                bank.id = ObjectHelper.ObjectToLong(WebHelper.GetFormString("bank_id"));
+                bank.bankid = WebHelper.GetFormInt("bankid");
+                bank.uid = WorkContext.Uid;
+                bank.username = WebHelper.GetFormString("username");
+                bank.bankname = WebHelper.GetFormString("bankname");
+                bank.bankdotname = WebHelper.GetFormString("bankdotname");
+                bank.bankcode = WebHelper.GetFormString("bankcode");
+                bank.countyid = WebHelper.GetFormInt("countyid");
+                bank.isdefault = WebHelper.GetFormInt("isdefault");
+                bank.description = WebHelper.GetFormString("description");
+                bank.sort = WebHelper.GetFormInt("sort");
+                bank.createtime = DateTime.Now;
+                bank.mobile = WebHelper.GetFormString("mobile");
                 //参数验证
-                if (string.IsNullOrEmpty(A.username) || string.IsNullOrEmpty(A.bankname) || string.IsNullOrEmpty(A.bankcode) || string.IsNullOrEmpty(A.mobile))
+                if (string.IsNullOrEmpty(bank.username) || string.IsNullOrEmpty(bank.bankname) || string.IsNullOrEmpty(bank.bankcode) || string.IsNullOrEmpty(bank.mobile))
                     return Content("{\"statusCode\":100002,\"msg\":\"请填写完整\"}");
                 //长度控制
-                if (A.username.Length > 30 || A.bankname.Length > 30 || A.bankdotname.Length > 50 || A.bankcode.Length > 50 || A.description.Length > 200)
+                if (bank.username.Length > 30 || bank.bankname.Length > 30 || bank.bankdotname.Length > 50 || bank.bankcode.Length > 50 || bank.description.Length > 200)
                     return Content("{\"statusCode\":100002,\"msg\":\"字符超出\"}");
                 //如果设置默认 清空默认设置
-                if (A.isdefault>0)
+                if (bank.isdefault>0)
                     User_Bank.UpdateAllDefault(WorkContext.Uid, 0);
-                if (User_Bank.Update(A))
+                if (User_Bank.Update(bank))
                     WorkContext.ResponseJsonStr = "{\"statusCode\":100000,\"msg\":\"更新成功\"}";
                 else
                     WorkContext.ResponseJsonStr = "{\"statusCode\":100002,\"msg\":\"更新失败\"}";
