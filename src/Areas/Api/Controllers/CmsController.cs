@@ -39,11 +39,11 @@ namespace Ralvovo.Web.Areas.Api.Controllers
 
 
 
-            int Idint = 0;
+            int idSeed = 0;
             long fieldgroupid = WebHelper.GetFormLong("fieldgroupid", 0);
 
             Cms_ContentInfo ccinfonew = new Cms_ContentInfo();
-            ccinfonew.id = RandomHelper.GetId(Idint);//主键            
+            ccinfonew.id = RandomHelper.GetId(idSeed);//主键            
             ccinfonew.type = 0;
             ccinfonew.fatherid = fatherid;
             ccinfonew.language = WebHelper.GetFormInt("language", 100);
@@ -65,10 +65,10 @@ namespace Ralvovo.Web.Areas.Api.Controllers
             ccinfonew.seokeyword = WebHelper.GetFormString("seokeyword");
             ccinfonew.seodes = WebHelper.GetFormString("seodes");
             ccinfonew.issystem = 0;
-            Idint++;
+            idSeed++;
 
 
-            List<Cms_FieldvalueInfo> Cms_FieldvalueList = new List<Cms_FieldvalueInfo>();
+            List<Cms_FieldvalueInfo> fieldvalueList = new List<Cms_FieldvalueInfo>();
 
             List<Cms_FieldInfo> listfields = Cms_Field.GetByContentidAndGroupid(fatherid, fieldgroupid);
             if (listfields != null && listfields.Count > 0)
@@ -78,25 +78,25 @@ namespace Ralvovo.Web.Areas.Api.Controllers
                 {
                     cfinfonew = new Cms_FieldvalueInfo();
 
-                    cfinfonew.id = RandomHelper.GetId(Idint);//主键
+                    cfinfonew.id = RandomHelper.GetId(idSeed);//主键
                     cfinfonew.columnid = fatherid;
                     cfinfonew.fieldgroupid = finfo.fieldgroupid;
                     cfinfonew.contentid = ccinfonew.id;
                     cfinfonew.fieldid = finfo.id;
                     cfinfonew.fieldvalue = WebHelper.GetFormString(finfo.name);
 
-                    Cms_FieldvalueList.Add(cfinfonew);
-                    Idint++;
+                    fieldvalueList.Add(cfinfonew);
+                    idSeed++;
                 }
             }
 
-            int N = Cms_Content.Insert(ccinfonew);//添加信息
-            if (N > 0)
+            int rows = Cms_Content.Insert(ccinfonew);//添加信息
+            if (rows > 0)
             {
 
-                if (Cms_FieldvalueList != null && Cms_FieldvalueList.Count > 0)
+                if (fieldvalueList != null && fieldvalueList.Count > 0)
                 {
-                    Cms_Fieldvalue.InsertByList(Cms_FieldvalueList);
+                    Cms_Fieldvalue.InsertByList(fieldvalueList);
                 }
 
 
