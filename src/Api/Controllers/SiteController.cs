@@ -51,7 +51,7 @@ public class SiteController : BaseApiController
         pageInfo.pageSource = "apiGetList";
         pageInfo.whereKey["newstypeid"] = newstypeid;
         pageInfo = Site_News.GetPageList(pageInfo);
-        var addo = new
+        var reply = new
         {
             statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "sucess",
@@ -59,7 +59,7 @@ public class SiteController : BaseApiController
             datalist = pageInfo.ret_Table
         };
         pageInfo = null;
-        return Json(addo);
+        return Json(reply);
     }
 
     public JsonResult NewPageListByTime(int pageType = 0, int pageSize = 20, long pageObj = 0,long newstypeid=0)
@@ -71,7 +71,7 @@ public class SiteController : BaseApiController
         pageInfo.pageSource = "apiGetListByTime";
         pageInfo.whereKey["newstypeid"] = newstypeid;          
         pageInfo = Site_News.GetSolidPageByTime(pageInfo);
-        var addo = new
+        var reply = new
         {
             statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "sucess",
@@ -79,7 +79,7 @@ public class SiteController : BaseApiController
             datalist = pageInfo.ret_Table
         };
         pageInfo = null;
-        return Json(addo);
+        return Json(reply);
     }
     public JsonResult NewSolidPageById(int pageType = 0, int pageSize = 20, long pageObj = 0,long newstypeid=0)
     {
@@ -89,7 +89,7 @@ public class SiteController : BaseApiController
         pageInfo.pageObj = pageObj;
         pageInfo.whereKey["newstypeid"] = newstypeid;
         pageInfo = Site_News.GetSolidPageById(pageInfo);
-        var addo = new
+        var reply = new
         {
             statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "ok",
@@ -97,7 +97,7 @@ public class SiteController : BaseApiController
             datalist = pageInfo.ret_Table
         };
         pageInfo = null;
-        return Json(addo);
+        return Json(reply);
     }
 
     public JsonResult NewInfo(long newsid = 0)
@@ -115,13 +115,13 @@ public class SiteController : BaseApiController
         {
             return PromptViewFail("文章不存在");
         }
-        var addo = new
+        var reply = new
         {
             statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "sucess",
             item = newinfo
         };
-        return Json(addo);
+        return Json(reply);
     }
     /*新闻End*/
 
@@ -131,18 +131,18 @@ public class SiteController : BaseApiController
     {
         if (WorkContext.Uid <1)
         {
-            var addo = new
+            var refusal = new
             {
                 statusCode = ReturnStatusCode.LoginErrorApi,
                 msg = "用户未登录"
             };
-            return Json(addo);
+            return Json(refusal);
         }
         var pageInfo = new PageListInfo();
         pageInfo.pageIndex = pageIndex;
         pageInfo.pageSize = pageSize;
         pageInfo = Site_Newsfavorite.GetPageList(pageInfo, WorkContext.Uid);
-        var addo1 = new
+        var reply = new
         {
             statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "sucess",
@@ -150,7 +150,7 @@ public class SiteController : BaseApiController
             datalist = pageInfo.ret_Table
         };
         pageInfo = null;
-        return Json(addo1);
+        return Json(reply);
 
     }
     public JsonResult NewFavoriteMyList()
@@ -159,13 +159,13 @@ public class SiteController : BaseApiController
         {
             return PromptView((int)ReturnStatusCode.LoginErrorApi, "用户未登录");
         }
-        var addo = new
+        var reply = new
         {
             statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "sucess",
             datalist = Site_Newsfavorite.GetList(WorkContext.Uid)
         };
-        return Json(addo);
+        return Json(reply);
     }
     public JsonResult NewFavoriteAdd(long newsid)
     {
@@ -180,74 +180,74 @@ public class SiteController : BaseApiController
         model.user_id = WorkContext.Uid;
         if (model.new_id <1)
         {
-            var addos = new
+            var reply = new
             {
                 statusCode = 101001,
                 msg = "文章ID为空"
             };
-            return Json(addos);
+            return Json(reply);
         }
         if (model.user_id < 1)
         {
-            var addos = new
+            var reply = new
             {
                 statusCode = 101002,
                 msg = "用户为空"
             };
-            return Json(addos);
+            return Json(reply);
         }
         if (Site_Newsfavorite.IsFavorite(model.new_id, model.user_id))
         {
-            var addos = new
+            var reply = new
             {
                 statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "已收藏"
             };
-            return Json(addos);
+            return Json(reply);
         }
         var count = Site_Newsfavorite.Insert(model);
         if (count > 0)
         {
             ServicesHelper.UpdateStrIntFild("site_news", "followcount", "followcount+1", " and newsid=" + model.new_id.ToString());
-            var addo = new
+            var reply = new
             {
                 statusCode = (int)ReturnStatusCode.定义返回成功,
                 msg = "收藏成功"
             };
-            return Json(addo);
+            return Json(reply);
         }
         else
         {
-            var addo = new
+            var reply = new
             {
                 statusCode = 101003,
                 msg = "添加失败"
             };
-            return Json(addo);
+            return Json(reply);
         }
     }
     public JsonResult NewFavoriteDel(long newsid)
     {
         if (newsid<1)
         {
-            var addos = new
+            var refusal = new
             {
                 statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "参数错误"
             };
-            return Json(addos);
+            return Json(refusal);
         }
         if (WorkContext.Uid <1)
         {
             return PromptView((int)ReturnStatusCode.定义操作失败, "用户未登录");
         }
         Site_Newsfavorite.DelById(newsid, WorkContext.Uid);
-        var addo = new
+        var reply = new
         {
             statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "删除收藏"
         };
-        return Json(addo);
+        return Json(reply);
     }
     /*新闻收藏End*/
 
@@ -267,7 +267,7 @@ public class SiteController : BaseApiController
         pageInfo.whereKey["keyword"] = keyword;
         pageInfo.whereKey["uid"] = WorkContext.Uid;
         pageInfo = Site_Newsbrowse.ApiGetMySlidePage(pageInfo);
-        var addo = new
+        var reply = new
         {
             statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "sucesss",
@@ -275,40 +275,40 @@ public class SiteController : BaseApiController
             datalist = pageInfo.ret_Table
         };
         pageInfo = null;
-        return Json(addo);
+        return Json(reply);
     }
     [HttpPost]
     public JsonResult NewBrowsingAdd(long newsid)
     {
         if (newsid<1)
         {
-            var addo1 = new
+            var reply = new
             {
                 statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "参数错误"
             };
-            return Json(addo1);
+            return Json(reply);
         }
 
         if (WorkContext.Uid < 1)
         {
-            var addo = new
+            var reply = new
             {
                 statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "用户为空"
             };
-            return Json(addo);
+            return Json(reply);
         }
 
         if (Site_Newsbrowse.IsBrowse(newsid, WorkContext.Uid))
         {
             Site_Newsbrowse.UpdateCount(newsid, WorkContext.Uid);
-            var addo1 = new
+            var reply = new
             {
                 statusCode = (int)ReturnStatusCode.定义返回成功,
                 msg = "成功"
             };
-            return Json(addo1);
+            return Json(reply);
         }
 
         var model = new Site_NewsbrowseInfo();
@@ -320,21 +320,21 @@ public class SiteController : BaseApiController
         var count = Site_Newsbrowse.Insert(model);
         if (count > 0)
         {
-            var addos = new
+            var reply = new
             {
                 statusCode = (int)ReturnStatusCode.定义返回成功,
                 msg = "成功"
             };
-            return Json(addos);
+            return Json(reply);
         }
         else
         {
-            var addo = new
+            var reply = new
             {
                 statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "失败"
             };
-            return Json(addo);
+            return Json(reply);
         }
     }
     /*新闻浏览记录End*/
@@ -381,106 +381,106 @@ public class SiteController : BaseApiController
         }
         if (newsid < 1)
         {
-            var addo = new
+            var reply = new
             {
                 statusCode = 101,
                 msg = "参数错误"
             };
-            return Json(addo);
+            return Json(reply);
         }
         if (type < 0 || type > 3)
         {
-            var addo = new
+            var reply = new
             {
                 statusCode = 102,
                 msg = "参数错误"
             };
-            return Json(addo);
+            return Json(reply);
         }
 
         var newmodel = Site_News.GetNewsById(newsid);
         if (newmodel == null)
         {
-            var addo1 = new
+            var reply = new
             {
                 statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "内容不存在"
             };
-            return Json(addo1);
+            return Json(reply);
         }
         newmodel = null;
         var state = Site_Newsactivity.Add(WorkContext.Uid, newsid, type, WorkContext.IP);
         if (state)
         {
             Site_News.SetLike(newsid, WorkContext.Uid);
-            var addo = new
+            var reply = new
             {
                 statusCode = ReturnStatusCode.定义返回成功,
                 msg = "成功"
             };
-            return Json(addo);
+            return Json(reply);
         }
         else
         {
-            var addo = new
+            var reply = new
             {
                 statusCode = ReturnStatusCode.定义操作失败,
                 msg = "失败"
             };
-            return Json(addo);
+            return Json(reply);
         }
     }
     public JsonResult NewLikeDel(long newsid)
     {
         if (newsid <1)
         {
-            var addo1 = new
+            var reply = new
             {
                 statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "参数错误"
             };
-            return Json(addo1);
+            return Json(reply);
         }
 
         if (WorkContext.Uid < 1)
         {
-            var addo = new
+            var reply = new
             {
                 statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "用户为空"
             };
-            return Json(addo);
+            return Json(reply);
         }
 
         var newmodel = Site_News.GetNewsById(newsid);
         if (newmodel == null)
         {
-            var addo = new
+            var reply = new
             {
                 statusCode = (int)ReturnStatusCode.定义操作失败,
                 msg = "内容不存在"
             };
-            return Json(addo);
+            return Json(reply);
         }
         newmodel = null;
         var state = Site_News.SetLike(newsid, WorkContext.Uid);
         if (state)
         {
-            var addos = new
+            var reply = new
             {
                 statusCode = (int)ReturnStatusCode.定义返回成功,
                 msg = "点赞成功"
             };
-            return Json(addos);
+            return Json(reply);
         }
         else
         {
-            var addo = new
+            var reply = new
             {
                 statusCode = 101003,
                 msg = "点赞失败"
             };
-            return Json(addo);
+            return Json(reply);
         }
     }
     /*新闻点赞End*/
@@ -564,13 +564,13 @@ public class SiteController : BaseApiController
         {
             return PromptView((int)ReturnStatusCode.定义操作失败, "参数错误");
         }
-        var addo = new
+        var reply = new
         {
             statusCode = (int)ReturnStatusCode.定义返回成功,
             msg = "sucess",
             datalist = Site_Adverts.GetAdvertList(adposid)
         };
-        return Json(addo);
+        return Json(reply);
     }
     /*广告End*/
 }
