@@ -31,7 +31,6 @@ namespace Ralvovo.Web.Api.Controllers
         public async Task<IActionResult> FileSave()
         {
             string TmpPath = FileHelper.GetMapPath("/upload/temp/");
-            var httpRequest = Request;
             var files =Request.Form.Files;
             long size = files.Sum(f => f.Length);
             // full path to file in temp location
@@ -41,7 +40,6 @@ namespace Ralvovo.Web.Api.Controllers
                 {
                     //文件后缀
                     string fileExt = Path.GetExtension(file.FileName);
-                    long fileSize = file.Length;
                     //创建每次上传文件的文件夹
                     string temporary = CombineWithin(TmpPath, Request.Form["guid"]);
                     if (temporary == null)
@@ -84,15 +82,15 @@ namespace Ralvovo.Web.Api.Controllers
                 }
                 string filename = Request.Form["fileName"];
                 string fileExt = Path.GetExtension(filename);
-                string path1 = CombineWithin(TmpPath, filename);
-                if (path1 == null)
+                string mergedPath = CombineWithin(TmpPath, filename);
+                if (mergedPath == null)
                 {
                     throw new ArgumentException("fileName");
                 }
                 string[] infile = Directory.GetFiles(temporary);
 
                 //通过FileStream把文件块二进制读出合併一目的路径文件
-                using (var fs = new FileStream(path1, FileMode.Create))
+                using (var fs = new FileStream(mergedPath, FileMode.Create))
                 {
                     foreach (var part in infile.OrderBy(x => x.Length).ThenBy(x => x))
                     {

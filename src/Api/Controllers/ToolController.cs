@@ -89,8 +89,8 @@ namespace Ralvovo.Web.Api.Controllers
         [HttpPost]
         public ContentResult GetToken()
         {
-            string sTrr = Sys_Users.CreateToken(ObjectHelper.ObjectToLong(Request.Form["uid"]),Request.Form["sid"]);
-            return Content(sTrr);
+            string token = Sys_Users.CreateToken(ObjectHelper.ObjectToLong(Request.Form["uid"]),Request.Form["sid"]);
+            return Content(token);
         }
         #endregion
         #region 发送验证码
@@ -125,11 +125,11 @@ namespace Ralvovo.Web.Api.Controllers
             verificodeInfo.osname = WebHelper.GetOSName();
             if (Sys_Verificode.SendSms(verificodeInfo))
             {
-                return PromptView(100000, "sucess");
+                return PromptView((int)ReturnStatusCode.Success, "sucess");
             }
             else
             {            
-                return PromptView(100003, "fail");
+                return PromptView((int)ReturnStatusCode.ParamsError, "fail");
             }
         }
         #endregion
@@ -171,7 +171,7 @@ namespace Ralvovo.Web.Api.Controllers
             if (null != files && files.Count > 0)
             {
                 int _count = 0;
-                string _imgjosn = "{";
+                string _imgJson = "{";
                 foreach (var formFile in files)
                 {
                     UploadFileInfo fileInfo = new UploadFileInfo();
@@ -181,12 +181,12 @@ namespace Ralvovo.Web.Api.Controllers
                     await FileUploadHelper.UploadHttpPostedFileAsync(fileInfo);
                     if (fileInfo.uploadState == 1)
                     {
-                        _imgjosn += (_count > 0 ? "},{" : "") + "\"url\":\"" + fileInfo.uploadFilePath + "\"";
+                        _imgJson += (_count > 0 ? "},{" : "") + "\"url\":\"" + fileInfo.uploadFilePath + "\"";
                         _count += 1;
                     }
                 }
-                _imgjosn += "}";
-                jsonStr = "{\"success\":true,\"erro\":1,\"msg\":\"sucess\",\"count\":" + _count.ToString() + ",\"imgurls\":[" + _imgjosn + "]}";
+                _imgJson += "}";
+                jsonStr = "{\"success\":true,\"erro\":1,\"msg\":\"sucess\",\"count\":" + _count.ToString() + ",\"imgurls\":[" + _imgJson + "]}";
             }
             return Content(jsonStr);
         }
@@ -230,7 +230,7 @@ namespace Ralvovo.Web.Api.Controllers
             else
             {
                 int _count = 0;
-                string _imgjosn = "";
+                string _imgJson = "";
                 foreach (var file in files)
                 {
                     UploadFileInfo fileInfo = new UploadFileInfo();
@@ -241,15 +241,15 @@ namespace Ralvovo.Web.Api.Controllers
                     if (fileInfo.uploadState == 1)
                     {
                         _count += 1;
-                        _imgjosn += ",{\"path\":\"" + fileInfo.uploadFilePath +"\",\"size\":\"" + fileInfo.uploadFileSize
+                        _imgJson += ",{\"path\":\"" + fileInfo.uploadFilePath +"\",\"size\":\"" + fileInfo.uploadFileSize
                             + "\",\"format\":\"" + fileInfo.uploadFileFormat + "\"}";
                     }
                 }
-                if (!string.IsNullOrEmpty(_imgjosn))
+                if (!string.IsNullOrEmpty(_imgJson))
                 {
-                    _imgjosn = _imgjosn.Substring(1, _imgjosn.Length - 1);
+                    _imgJson = _imgJson.Substring(1, _imgJson.Length - 1);
                 }
-                jsonStr = "{\"statusCode\":100000,\"msg\":\"sucess\",\"allcount\":\"" + _count + "\",\"imgspath\":[" + _imgjosn + "]}";
+                jsonStr = "{\"statusCode\":100000,\"msg\":\"sucess\",\"allcount\":\"" + _count + "\",\"imgspath\":[" + _imgJson + "]}";
                 return Content(jsonStr);
             }
         }
@@ -326,7 +326,7 @@ namespace Ralvovo.Web.Api.Controllers
             IFormFileCollection files = Request.Form.Files;
             if (null == files || files.Count < 1)
             {
-                return Json(new { statusCode = 100002, msg = "文件不能为空" });
+                return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "文件不能为空" });
             }
             int uploadCount = 0;
             List<string> list = new List<string>();
@@ -346,12 +346,12 @@ namespace Ralvovo.Web.Api.Controllers
                     listName.Add(fileInfo.inHttpPostedFile.FileName);
                 }
             }
-            return Json(new { code = 100000, msg = "sucess", filenumber = uploadCount, data = list ,datalistname = listName});
+            return Json(new { code = (int)ReturnStatusCode.Success, msg = "sucess", filenumber = uploadCount, data = list ,datalistname = listName});
         }
 
         #endregion
 
-        #region Utuedit编辑器上传
+        #region UEditor编辑器上传
         public async Task<IActionResult> EditorUpload(List<IFormFile> upfile, string folder = "")
         {
             if (upfile.Count < 1)
@@ -365,10 +365,10 @@ namespace Ralvovo.Web.Api.Controllers
                 tmpPath = "/upload/" + folder + "/";
                 if (!Path.GetFullPath(FileHelper.GetMapPath(tmpPath)).StartsWith(Path.GetFullPath(FileHelper.GetMapPath("/upload/")), StringComparison.Ordinal))
                 {
-                    return Json(new { statusCode = 100002, msg = "参数错误" });
+                    return Json(new { statusCode = (int)ReturnStatusCode.Fail, msg = "参数错误" });
                 }
             }
-            Sys_FileInfo rVideom = new Sys_FileInfo();
+            Sys_FileInfo uploadedFile = new Sys_FileInfo();
             foreach (var formFile in upfile)
             {
                 UploadFileInfo fileInfo = new UploadFileInfo();
@@ -379,13 +379,13 @@ namespace Ralvovo.Web.Api.Controllers
                 await FileUploadHelper.UploadHttpPostedFileAsync(fileInfo);
                 if (fileInfo.uploadState == 1)
                 {
-                    rVideom.filename = formFile.FileName;
-                    rVideom.fileformat = fileInfo.uploadFileFormat;
-                    rVideom.filesize = fileInfo.uploadFileSize;
-                    rVideom.filepath = fileInfo.uploadFilePath;
+                    uploadedFile.filename = formFile.FileName;
+                    uploadedFile.fileformat = fileInfo.uploadFileFormat;
+                    uploadedFile.filesize = fileInfo.uploadFileSize;
+                    uploadedFile.filepath = fileInfo.uploadFilePath;
                 }
             }
-            return Json(new { state = "SUCCESS", original = rVideom.filename, size = rVideom.filesize, url = rVideom.filepath, title = "title", type = rVideom.fileformat, statusCode = 0 });
+            return Json(new { state = "SUCCESS", original = uploadedFile.filename, size = uploadedFile.filesize, url = uploadedFile.filepath, title = "title", type = uploadedFile.fileformat, statusCode = 0 });
         }
 
         #endregion
