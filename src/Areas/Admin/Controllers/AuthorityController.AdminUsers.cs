@@ -256,7 +256,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 					Pinfo = null;
 					return Json(obj);
 				}
-				return Json(new { result = 100001, message = "未知错误" });
+				return Json(new { result = ((int)ReturnStatusCode.系统错误), message = "未知错误" });
 			}
 			List<SelectListItem> Admingid = new List<SelectListItem>();
 			foreach (DictionaryEntry item in Sys_Users.GetAdmingidHashtable())

@@ -107,9 +107,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 // Only the worksheet named "Sheet1" is read. Rows on other sheets are ignored.
                 var mytable = FileOfficeHelper.ReadExcelToDataTable(FileHelper.GetMapPath(filepath), "Sheet1", true);
                 if (mytable == null)
-                    return Json(new Return_OnlyMsg<int, string>(100002, "无上传数据"));
+                    return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.Fail, "无上传数据"));
                 if (mytable.Rows.Count < 1)
-                    return Json(new Return_OnlyMsg<int, string>(100002, "无上传数据"));
+                    return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.Fail, "无上传数据"));
 
                 var myList = new List<Sys_CompanypositionInfo>();
                 Sys_CompanypositionInfo myModelTmp;
@@ -137,7 +137,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 // failed insert both answer "fail".
                 if (myList.Count > 0 && Ralvovo.Services.Sys_Companyposition.InsertByList(myList))
                 {
-                    return Json(new Return_OnlyMsg<int, string>(100000, "sucess"));
+                    return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.SUCCESSS_REQ, "sucess"));
                 }
                 else
                 {
@@ -201,21 +201,21 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 // their length limits.
                 if (string.IsNullOrEmpty(myModel.sn))
                 {
-                    return Json(new Return_OnlyMsg<int, string>(100002, "不能为空"));
+                    return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.Fail, "不能为空"));
                 }
                 // The limits are 50 characters for sn, 100 for name and 200 for subtitle. Anything
                 // longer is refused before any insert.
                 if (myModel.sn.Length > 50 || myModel.name.Length > 100 || myModel.subtitle.Length > 200)
                 {
-                    return Json(new Return_OnlyMsg<int, string>(100002, "字符超出"));
+                    return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.Fail, "字符超出"));
                 }
                 if (Ralvovo.Services.Sys_Companyposition.Insert(myModel) > 0)
                 {
-                    return Json(new Return_OnlyMsg<int, string>(100000, "添加成功"));
+                    return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.SUCCESSS_REQ, "添加成功"));
                 }
                 else
                 {
-                    return Json(new Return_OnlyMsg<int, string>(100002, "添加失败"));
+                    return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.Fail, "添加失败"));
                 }
             }
         }
@@ -239,9 +239,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     return Json(new Return_OnlyMsg<int, string>(101, "文件不存在"));
                 var mytable = FileOfficeHelper.ReadExcelToDataTable(FileHelper.GetMapPath(filepath), "Sheet1", true);
                 if (mytable == null)
-                    return Json(new Return_OnlyMsg<int, string>(100002, "无上传数据"));
+                    return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.Fail, "无上传数据"));
                 if (mytable.Rows.Count < 1)
-                    return Json(new Return_OnlyMsg<int, string>(100002, "无上传数据"));
+                    return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.Fail, "无上传数据"));
 
                 var myList = new List<Sys_CompanypositionInfo>();
                 Sys_CompanypositionInfo myModelTmp;
@@ -265,7 +265,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                 }
                 if (myList.Count > 0 && Ralvovo.Services.Sys_Companyposition.InsertByList(myList))
                 {
-                    return Json(new Return_OnlyMsg<int, string>(100000, "sucess"));
+                    return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.SUCCESSS_REQ, "sucess"));
                 }
                 else
                 {
@@ -338,19 +338,19 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     // The same checks as on add apply: sn is required and the same length limits hold.
                     if (string.IsNullOrEmpty(myModel.sn))
                     {
-                        return Json(new Return_OnlyMsg<int, string>(100002, "不能为空"));
+                        return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.Fail, "不能为空"));
                     }
                     if (myModel.sn.Length > 50 || myModel.name.Length > 100 || myModel.subtitle.Length > 200)
                     {
-                        return Json(new Return_OnlyMsg<int, string>(100002, "字符超出"));
+                        return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.Fail, "字符超出"));
                     }
                     if (Ralvovo.Services.Sys_Companyposition.Update(myModel))
                     {
-                        return PromptView("编辑成功", 100000);
+                        return PromptView("编辑成功", (int)GlobalVariable.ReturnStatusCode.SUCCESSS_REQ);
                     }
                     else
                     {
-                        return PromptView("编辑失败", 100002);
+                        return PromptView("编辑失败", (int)GlobalVariable.ReturnStatusCode.Fail);
                     }
                 }
             }
@@ -367,14 +367,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // The record is checked to exist before deleting, so an unknown id gets "信息不存在" rather
             // than "删除失败".
             if (id < 1)
-                return PromptView("ID不存在", 100002);
+                return PromptView("ID不存在", (int)GlobalVariable.ReturnStatusCode.Fail);
             var myModel = Ralvovo.Services.Sys_Companyposition.GetById(id);
             if (myModel == null)
-                return PromptView("信息不存在", 100002);
+                return PromptView("信息不存在", (int)GlobalVariable.ReturnStatusCode.Fail);
             if (Ralvovo.Services.Sys_Companyposition.DelById(id))
-                return PromptView("删除成功", 100000);
+                return PromptView("删除成功", (int)GlobalVariable.ReturnStatusCode.SUCCESSS_REQ);
             else
-                return PromptView("删除失败", 100002);
+                return PromptView("删除失败", (int)GlobalVariable.ReturnStatusCode.Fail);
         }
 
         public ActionResult sys_companypositionList(string pageAction = "")
@@ -562,13 +562,13 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 if (string.IsNullOrEmpty(myModel.title))
                 {
-                    return Json(new Return_OnlyMsg<int, string>(100002, "不能为空"));
+                    return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.Fail, "不能为空"));
                 }
                 // The limits are 200 characters for title, 200 for cover and 500 for introduce.
                 // Only title must be non-empty.
                 if (myModel.title.Length > 200 || myModel.cover.Length > 200 || myModel.introduce.Length > 500)
                 {
-                    return Json(new Return_OnlyMsg<int, string>(100002, "字符超出"));
+                    return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.Fail, "字符超出"));
                 }
                 // Tree rule: a node with no father (fatherid 0) must be a company (type 1), and a
                 // company can only sit at the top.
@@ -593,7 +593,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     var ParentModel = Ralvovo.Services.Sys_Companyorganize.GetById(myModel.fatherid);
                     if (ParentModel == null)
                     {
-                        return Json(new Return_OnlyMsg<int, string>(100002, "数据不存在"));
+                        return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.Fail, "数据不存在"));
                     }
                     myModel.companyid = ParentModel.companyid;
                 }
@@ -610,11 +610,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 
                 if (Ralvovo.Services.Sys_Companyorganize.Insert(myModel) > 0)
                 {
-                    return Json(new Return_OnlyMsg<int, string>(100000, "添加成功"));
+                    return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.SUCCESSS_REQ, "添加成功"));
                 }
                 else
                 {
-                    return Json(new Return_OnlyMsg<int, string>(100002, "添加失败"));
+                    return Json(new Return_OnlyMsg<int, string>((int)GlobalVariable.ReturnStatusCode.Fail, "添加失败"));
                 }
             }
         }

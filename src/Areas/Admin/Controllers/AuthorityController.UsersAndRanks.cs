@@ -30,11 +30,11 @@ public partial class AuthorityController : BaseAdminController
             System.Data.DataTable excelDataTable = FileOfficeHelper.ReadExcelToDataTable(FileHelper.GetMapPath(fileImport_value), "Sheet1", true);
             if (excelDataTable == null)
             {
-                return Json(new { code = 100002, msg = "无上传数据" });
+                return Json(new { code = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
             }
             if (excelDataTable.Rows.Count < 1)
             {
-                return Json(new { code = 100002, msg = "无上传数据" });
+                return Json(new { code = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
             }
             //定义列表
             List<Sys_UsersInfo> entitys = new List<Sys_UsersInfo>();
@@ -71,7 +71,7 @@ public partial class AuthorityController : BaseAdminController
             }
             if (entitys.Count > 0 && Sys_Users.InsertByList(entitys))
             {
-                return Json(new { code = 100000, msg = "sucess" });
+                return Json(new { code = (int)ReturnStatusCode.Success, msg = "sucess" });
             }
             else
             {
@@ -107,16 +107,16 @@ public partial class AuthorityController : BaseAdminController
             #region 验证
             if (entity.username.Length > 50 || entity.email.Length > 50 || entity.mobile.Length > 50 || entity.password.Length > 50 || entity.nickname.Length > 50 || entity.avatar.Length > 150 || entity.salt.Length > 50 || entity.actions.Length > int.MaxValue || entity.identitys.Length > 50)
             {
-                return Json(new { code = 100002, msg = "字符超出" });
+                return Json(new { code = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
             #endregion
             if (Sys_Users.Update(entity))
             {
-                return PromptView("编辑成功", 100000);
+                return PromptView("编辑成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
         }
         #endregion
@@ -129,15 +129,15 @@ public partial class AuthorityController : BaseAdminController
     {
         if (uid < 1)
         {
-            return PromptView("ID不存在", 100002);
+            return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
         }
         if (Sys_Users.DelByUid(uid))
         {
-            return PromptView("删除成功", 100000);
+            return PromptView("删除成功", (int)ReturnStatusCode.Success);
         }
         else
         {
-            return PromptView("删除失败", 100002);
+            return PromptView("删除失败", (int)ReturnStatusCode.Fail);
         }
     }
     #endregion
@@ -160,7 +160,7 @@ public partial class AuthorityController : BaseAdminController
                 pageListInfo = Sys_Users.GetUserPageList(pageListInfo);
                 return Json(new
                 {
-                    code = 100000,
+                    code = (int)ReturnStatusCode.Success,
                     msg = "sucesss",
                     count = pageListInfo.ret_AllCount,
                     data = pageListInfo.ret_Table
@@ -168,7 +168,7 @@ public partial class AuthorityController : BaseAdminController
             }
             else
             {
-                return Json(new { code = 100001, msg = "未知错误" });
+                return Json(new { code = (int)ReturnStatusCode.ApiError, msg = "未知错误" });
             }
         }
         else
@@ -224,11 +224,11 @@ public partial class AuthorityController : BaseAdminController
             System.Data.DataTable excelDataTable = FileOfficeHelper.ReadExcelToDataTable(FileHelper.GetMapPath(fileImport_value), "Sheet1", true);
             if (excelDataTable == null)
             {
-                return Json(new { code = 100002, msg = "无上传数据" });
+                return Json(new { code = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
             }
             if (excelDataTable.Rows.Count < 1)
             {
-                return Json(new { code = 100002, msg = "无上传数据" });
+                return Json(new { code = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
             }
             //定义列表
             List<Sys_UserranksInfo> entitys = new List<Sys_UserranksInfo>();
@@ -256,7 +256,7 @@ public partial class AuthorityController : BaseAdminController
             }
             if (entitys.Count > 0 && Sys_Userranks.InsertByList(entitys))
             {
-                return Json(new { code = 100000, msg = "sucess" });
+                return Json(new { code = (int)ReturnStatusCode.Success, msg = "sucess" });
             }
             else
             {
@@ -282,20 +282,20 @@ public partial class AuthorityController : BaseAdminController
             #region 验证
             if (string.IsNullOrEmpty(entity.title))
             {
-                return Json(new { code = 100002, msg = "不能为空" });
+                return Json(new { code = (int)ReturnStatusCode.Fail, msg = "不能为空" });
             }
             if (entity.title.Length > 200 || entity.subtitle.Length > 200 || entity.avatar.Length > 200)
             {
-                return Json(new { code = 100002, msg = "字符超出" });
+                return Json(new { code = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
             #endregion
             if (Sys_Userranks.Insert(entity) > 0)
             {
-                return Json(new { code = 100000, msg = "添加成功" });
+                return Json(new { code = (int)ReturnStatusCode.Success, msg = "添加成功" });
             }
             else
             {
-                return Json(new { code = 100002, msg = "添加失败" });
+                return Json(new { code = (int)ReturnStatusCode.Fail, msg = "添加失败" });
             }
         }
         #endregion
@@ -333,11 +333,11 @@ public partial class AuthorityController : BaseAdminController
             System.Data.DataTable excelDataTable = FileOfficeHelper.ReadExcelToDataTable(FileHelper.GetMapPath(fileImport_value), "Sheet1", true);
             if (excelDataTable == null)
             {
-                return Json(new { code = 100002, msg = "无上传数据" });
+                return Json(new { code = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
             }
             if (excelDataTable.Rows.Count < 1)
             {
-                return Json(new { code = 100002, msg = "无上传数据" });
+                return Json(new { code = (int)ReturnStatusCode.Fail, msg = "无上传数据" });
             }
             //定义列表
             List<Sys_UserranksInfo> entitys = new List<Sys_UserranksInfo>();
@@ -365,7 +365,7 @@ public partial class AuthorityController : BaseAdminController
             }
             if (entitys.Count > 0 && Sys_Userranks.InsertByList(entitys))
             {
-                return Json(new { code = 100000, msg = "sucess" });
+                return Json(new { code = (int)ReturnStatusCode.Success, msg = "sucess" });
             }
             else
             {
@@ -396,16 +396,16 @@ public partial class AuthorityController : BaseAdminController
             #region 验证
             if (entity.title.Length > 200 || entity.subtitle.Length > 200 || entity.avatar.Length > 200)
             {
-                return Json(new { code = 100002, msg = "字符超出" });
+                return Json(new { code = (int)ReturnStatusCode.Fail, msg = "字符超出" });
             }
             #endregion
             if (Sys_Userranks.Update(entity))
             {
-                return PromptView("编辑成功", 100000);
+                return PromptView("编辑成功", (int)ReturnStatusCode.Success);
             }
             else
             {
-                return PromptView("编辑失败", 100002);
+                return PromptView("编辑失败", (int)ReturnStatusCode.Fail);
             }
         }
         #endregion
@@ -418,15 +418,15 @@ public partial class AuthorityController : BaseAdminController
     {
         if (id < 1)
         {
-            return PromptView("ID不存在", 100002);
+            return PromptView("ID不存在", (int)ReturnStatusCode.Fail);
         }
         if (Sys_Userranks.DelById(id))
         {
-            return PromptView("删除成功", 100000);
+            return PromptView("删除成功", (int)ReturnStatusCode.Success);
         }
         else
         {
-            return PromptView("删除失败", 100002);
+            return PromptView("删除失败", (int)ReturnStatusCode.Fail);
         }
     }
     #endregion
@@ -448,7 +448,7 @@ public partial class AuthorityController : BaseAdminController
                 pageListInfo = Sys_Userranks.GetPageList(pageListInfo);
                 return Json(new
                 {
-                    code = 100000,
+                    code = (int)ReturnStatusCode.Success,
                     msg = "sucesss",
                     count = pageListInfo.ret_AllCount,
                     data = pageListInfo.ret_Table
@@ -456,7 +456,7 @@ public partial class AuthorityController : BaseAdminController
             }
             else
             {
-                return Json(new { code = 100001, msg = "未知错误" });
+                return Json(new { code = (int)ReturnStatusCode.ApiError, msg = "未知错误" });
             }
         }
         else
