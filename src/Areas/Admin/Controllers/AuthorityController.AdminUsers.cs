@@ -274,8 +274,8 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 			if (uid < 1) { return PromptView("sys_adminusersList", "用户不存在"); }
 			Sys_UsersInfo userInfo = Sys_Users.GetByUid(uid);
 			if (userInfo == null) { return PromptView("sys_adminusersList", "用户不存在"); }
-			if (userInfo.admingid == 2) { return PromptView("sys_adminusersList", "无权编辑"); }
-			if (userInfo.uid == 1) { return PromptView("sys_adminusersList", "无权编辑"); }
+			if (userInfo.admingid == Sys_Users.SuperAdminGid) { return PromptView("sys_adminusersList", "无权编辑"); }
+			if (userInfo.uid == Sys_Users.SuperAdminUid) { return PromptView("sys_adminusersList", "无权编辑"); }
 			return View();
 		}
 		

@@ -358,7 +358,7 @@ public partial class AuthorityController : BaseAdminController
             return PromptView("更新成功", (int)ReturnStatusCode.HandledSuccessfully);
         }
         // Group 2 may have an empty action list; any other group with an empty list is refused.
-        if (model.admingid != 2 && string.IsNullOrEmpty(model.actionlist))
+        if (model.admingid != Services.Sys_Users.SuperAdminGid && string.IsNullOrEmpty(model.actionlist))
         {
             return PromptView("分组不存在", (int)ReturnStatusCode.ExecuteFailed);
         }
