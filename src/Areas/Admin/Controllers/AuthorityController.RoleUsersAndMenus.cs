@@ -296,11 +296,11 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             }
             if (Sys_Adminroleuser.Update(model))
             {
-                return PromptView("编辑成功", Convert.ToInt32(ReturnStatusCode.success));
+                return PromptView("编辑成功", (int)ReturnStatusCode.success);
             }
             else
             {
-                return PromptView("编辑失败", Convert.ToInt32(ReturnStatusCode.fail));
+                return PromptView("编辑失败", (int)ReturnStatusCode.fail);
             }
         }
         /// <summary>
@@ -314,15 +314,15 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             // Ids below 1 are rejected without calling the store.
             if (id < 1)
             {
-                return PromptView("ID不存在", Convert.ToInt32(ReturnStatusCode.fail));
+                return PromptView("ID不存在", (int)ReturnStatusCode.fail);
             }
             if (Sys_Adminroleuser.DelById(id))
             {
-                return PromptView("删除成功", Convert.ToInt32(ReturnStatusCode.success));
+                return PromptView("删除成功", (int)ReturnStatusCode.success);
             }
             else
             {
-                return PromptView("删除失败", Convert.ToInt32(ReturnStatusCode.fail));
+                return PromptView("删除失败", (int)ReturnStatusCode.fail);
             }
         }
         /// <summary>
@@ -376,7 +376,7 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
             Sys_Adminoperatelogs.DeleteAdminOperateLogById(logIdList);
             //记录日志
             AddAdminOperateLog("删除管理员操作日志", "删除管理员操作日志,日志ID为:" + CommonHelper.IntArrayToString(logIdList));
-            return PromptView("管理员操作日志删除成功", Convert.ToInt32(ReturnStatusCode.success));
+            return PromptView("管理员操作日志删除成功", (int)ReturnStatusCode.success);
         }
         /// <summary>
         /// 操作日志列表
