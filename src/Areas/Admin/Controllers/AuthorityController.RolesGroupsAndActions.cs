@@ -73,35 +73,35 @@ public partial class AuthorityController : BaseAdminController
         var sel_actionList = Services.Sys_Adminactions.GetAdminActionList();
         // These are the permission rows the role holds before this edit. They are compared with
         // the posted ids, so only ids not already held become new rows.
-        var sde_roleactionList = Services.Sys_Adminroleaction.GetByRoleid(entity.id);
+        var old_roleactionList = Services.Sys_Adminroleaction.GetByRoleid(entity.id);
         var ins_roleactionList = new List<Sys_AdminroleactionInfo>();
         int curNum = 0;
         if (!string.IsNullOrEmpty(roleValues)) {
             string[] tmpIds = roleValues.Split(',');
-            Sys_AdminroleactionInfo p2;
+            Sys_AdminroleactionInfo roleAction;
             foreach (var id in tmpIds) {
                 long adminaid = ObjectHelper.ObjectToLong(id);
-                p2 = sde_roleactionList.Find(m => m.actionid == adminaid);
+                roleAction = old_roleactionList.Find(m => m.actionid == adminaid);
                 // An action id already held by the role is skipped. Posting the same id twice
                 // therefore never re-adds an existing row.
-                if (p2 == null) {//p2为null：角色权限对应表差异项
+                if (roleAction == null) {//roleAction为null：角色权限对应表差异项
                     // curNum is passed to GetId so each new row created in this one request gets
                     // its own id seed: 1 for the first new row, 2 for the second, and so on.
                     curNum++;
-                    Sys_AdminactionsInfo p1 = sel_actionList.Find(m => m.adminaid == adminaid);
+                    Sys_AdminactionsInfo action = sel_actionList.Find(m => m.adminaid == adminaid);
                     // Ids not in the action list are skipped, as on add.
-                    if (p1 == null) continue;
-                    p2 = new Sys_AdminroleactionInfo();
-                    p2.id = RandomHelper.GetId(curNum);
-                    p2.roleid = entity.id;
-                    p2.actionid = p1.adminaid;
+                    if (action == null) continue;
+                    roleAction = new Sys_AdminroleactionInfo();
+                    roleAction.id = RandomHelper.GetId(curNum);
+                    roleAction.roleid = entity.id;
+                    roleAction.actionid = action.adminaid;
                     // The stored permission value is area, controller and action joined by "@",
                     // for example "admin@authority@list".
-                    p2.actionvalue = p1.area + "@" + p1.controller + "@" + p1.action;
-                    p2.sort = p1.displayorder;
-                    p2.addtime = DateTime.Now;
-                    p2.adduid = WorkContext.Uid;
-                    ins_roleactionList.Add(p2);
+                    roleAction.actionvalue = action.area + "@" + action.controller + "@" + action.action;
+                    roleAction.sort = action.displayorder;
+                    roleAction.addtime = DateTime.Now;
+                    roleAction.adduid = WorkContext.Uid;
+                    ins_roleactionList.Add(roleAction);
                 }
             }
         }
