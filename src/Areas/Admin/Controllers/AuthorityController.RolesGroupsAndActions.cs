@@ -77,9 +77,8 @@ public partial class AuthorityController : BaseAdminController
         var ins_roleactionList = new List<Sys_AdminroleactionInfo>();
         int curNum = 0;
         if (!string.IsNullOrEmpty(roleValues)) {
-            string[] tmpIds = roleValues.Split(',');
             Sys_AdminroleactionInfo roleAction;
-            foreach (var id in tmpIds) {
+            foreach (var id in roleValues.Split(',')) {
                 long adminaid = ObjectHelper.ObjectToLong(id);
                 roleAction = old_roleactionList.Find(m => m.actionid == adminaid);
                 // An action id already held by the role is skipped. Posting the same id twice
@@ -145,8 +144,7 @@ public partial class AuthorityController : BaseAdminController
         {
             return PromptView("ID不存在", (int)ReturnStatusCode.ExecuteFailed);
         }
-        var delResult = Services.Sys_Adminrole.DelById(id);
-        if (delResult)
+        if (Services.Sys_Adminrole.DelById(id))
         {
             return PromptView("删除成功", (int)ReturnStatusCode.HandledSuccessfully);
         }
@@ -576,8 +574,7 @@ public partial class AuthorityController : BaseAdminController
                 else
                 {
                     #region 执行
-                    bool loopResult = Services.Sys_Adminactions.DelByIds(safeIds);
-                    if (loopResult)
+                    if (Services.Sys_Adminactions.DelByIds(safeIds))
                     {
                         return Json(new { code = (int)ReturnStatusCode.HandledSuccessfully, msg = "删除成功" });
                     }
@@ -608,8 +605,7 @@ public partial class AuthorityController : BaseAdminController
                 else
                 {
                     #region 执行
-                    bool loopResult = Services.Sys_Adminactions.AdminActionDelByAdminAid(Adminaid);
-                    if (loopResult)
+                    if (Services.Sys_Adminactions.AdminActionDelByAdminAid(Adminaid))
                     {
                         return Json(new { code = (int)ReturnStatusCode.HandledSuccessfully, msg = "删除成功" });
                     }
