@@ -150,9 +150,9 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
                     {
                         if (model.liftbantime < DateTime.Now)
                         {
-                            Sys_UserranksInfo urinfo = Sys_Userranks.GetUserRankByCredits(model.paycredits);
-                            Sys_Users.UpdateUserRankByUid(model.uid, urinfo.id);
-                            model.userrid = urinfo.id;
+                            Sys_UserranksInfo userRank = Sys_Userranks.GetUserRankByCredits(model.paycredits);
+                            Sys_Users.UpdateUserRankByUid(model.uid, userRank.id);
+                            model.userrid = userRank.id;
                         }
                         else
                         {
