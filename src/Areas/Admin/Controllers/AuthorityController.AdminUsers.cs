@@ -258,12 +258,12 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 				}
 				return Json(new { result = ((int)ReturnStatusCode.系统错误), message = "未知错误" });
 			}
-			List<SelectListItem> Admingid = new List<SelectListItem>();
+			List<SelectListItem> listAdmingid = new List<SelectListItem>();
 			foreach (DictionaryEntry item in Sys_Users.GetAdmingidHashtable())
 			{
-				Admingid.Add(new SelectListItem(item.Key.ToString(), item.Value.ToString()));
+				listAdmingid.Add(new SelectListItem(item.Key.ToString(), item.Value.ToString()));
 			}
-			ViewBag.listAdmingid = Admingid;
+			ViewBag.listAdmingid = listAdmingid;
 			//返回对象
 			return View();
 		}
