@@ -256,14 +256,14 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 					Pinfo = null;
 					return Json(obj);
 				}
-				return Json(new { result = 100001, message = "未知错误" });
+				return Json(new { result = ((int)ReturnStatusCode.系统错误), message = "未知错误" });
 			}
-			List<SelectListItem> Admingid = new List<SelectListItem>();
+			List<SelectListItem> listAdmingid = new List<SelectListItem>();
 			foreach (DictionaryEntry item in Sys_Users.GetAdmingidHashtable())
 			{
-				Admingid.Add(new SelectListItem(item.Key.ToString(), item.Value.ToString()));
+				listAdmingid.Add(new SelectListItem(item.Key.ToString(), item.Value.ToString()));
 			}
-			ViewBag.listAdmingid = Admingid;
+			ViewBag.listAdmingid = listAdmingid;
 			//返回对象
 			return View();
 		}
@@ -274,8 +274,8 @@ namespace Ralvovo.Web.Areas.Admin.Controllers
 			if (uid < 1) { return PromptView("sys_adminusersList", "用户不存在"); }
 			Sys_UsersInfo userInfo = Sys_Users.GetByUid(uid);
 			if (userInfo == null) { return PromptView("sys_adminusersList", "用户不存在"); }
-			if (userInfo.admingid == 2) { return PromptView("sys_adminusersList", "无权编辑"); }
-			if (userInfo.uid == 1) { return PromptView("sys_adminusersList", "无权编辑"); }
+			if (userInfo.admingid == Sys_Users.SuperAdminGid) { return PromptView("sys_adminusersList", "无权编辑"); }
+			if (userInfo.uid == Sys_Users.SuperAdminUid) { return PromptView("sys_adminusersList", "无权编辑"); }
 			return View();
 		}
 		
